@@ -1,0 +1,23 @@
+namespace BellaLin.BCS.Net.Application.Common.Interfaces
+{
+    /// <summary>
+    /// NotSet is the zero value, so it is what an uninitialised field holds.
+    /// </summary>
+    public enum LogCategory
+    {
+        NotSet,
+        Server,
+        Bridgemate,
+        Eventqueue,
+        Program,
+        BoardResult,
+        TDCall,
+        Handrecord,
+        Database,
+        Player,
+        Movement,
+        Performance,
+        Logging,
+        DataConnector
+    }
+}

@@ -1,0 +1,15 @@
+using BellaLin.Framework.WinUI.Enums;
+
+namespace BellaLin.Framework.WinUI.Interfaces
+{
+    /// <summary>
+    /// Accepts any topic id, including null, and shows nothing.
+    /// </summary>
+    public class EmptyHelpInvocator : IHelpInvocation
+    {
+        public void ShowHelp(string alternativeHelpTopicId = null)
+        {
+            return;
+        }
+    }
+}

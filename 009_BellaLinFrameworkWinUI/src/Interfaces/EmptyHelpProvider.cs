@@ -1,0 +1,17 @@
+using BellaLin.Framework.WinUI.Enums;
+using BellaLin.Framework.WinUI.Services;
+
+namespace BellaLin.Framework.WinUI.Interfaces
+{
+    /// <summary>
+    /// Help provider that shows nothing.
+    /// </summary>
+    public class EmptyHelpProvider : IHelpProvision
+    {
+        /// <summary>
+        /// Ignores all arguments, including a null parameter.
+        /// </summary>
+        public void ShowHelp(string programName, string topicId, object parameter = null)
+        { }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BellaLin.BCS.App.Results
+{
+    /// <summary>
+    /// Result to SessionInitializerRequest
+    /// </summary>
+    public class SessionInitializerResult : CommunicationResult
+    {
+    }
+}

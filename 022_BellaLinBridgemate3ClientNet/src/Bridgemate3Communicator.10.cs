@@ -1,0 +1,21 @@
+using ACBLConverter;
+using BellaLin.Bridgemate3.Client.Requests;
+using BellaLin.Bridgemate3.Client.Responses;
+using BellaLin.Bridgemate3.Infrastructure.Common;
+using BellaLin.Bridgemate3.Infrastructure.Data;
+using BellaLin.Bridgemate3.Infrastructure.Enums;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using DirectoryProvider;
+using Microsoft.Win32.SafeHandles;
+using System.Buffers;
+using System.Collections.Concurrent;
+using System.Net.NetworkInformation;
+
+namespace BellaLin.Bridgemate3.Client.Net
+{
+    public partial class Bridgemate3Communicator : BridgemateServerCommunicator, IServerCommunication
+    {
+    }
+}

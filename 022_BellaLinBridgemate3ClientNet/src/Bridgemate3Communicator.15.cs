@@ -1,0 +1,15 @@
+using BellaLin.Bridgemate3.Infrastructure.Common;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Net.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes.BoardInfo;
+
+namespace BellaLin.Bridgemate3.Client.Net
+{
+	public partial class Bridgemate3Communicator : BridgemateServerCommunicator, 
+		IServerCommunication,
+		IBridgemateServer,
+		ITableManagement
+	{
+	}
+}
