@@ -245,9 +245,12 @@ namespace DdsWrapper
                     Results = new int[20]
                 };
 
-                // The return code of the table calculation is discarded; only the code from Par
-                // reaches the caller.
-                CalcDDtable(tableDeal, ref results);
+                // A failing table calculation is returned before Par runs on an empty table.
+                var tableCode = CalcDDtable(tableDeal, ref results);
+                if (tableCode != (int) ReturnCode.NoFault)
+                {
+                    return (ReturnCode) tableCode;
+                }
                 var parResults = ParResult.Create();
                 var returnCode = Par(ref results, ref parResults, vulnerability);
                 // Twenty flat results become five rows of four, one row per denomination.
@@ -273,8 +276,8 @@ namespace DdsWrapper
                 tableDeals.Deals = deals.Select(dl => new TableDeal(dl))
                     .Concat(Enumerable.Range(1, ( 32 - count )).Select(idx => new TableDeal(firstDeal))).ToArray();
 
-                // NumberOfResults records the real count, but the result array still holds 160
-                // entries.
+                // The result array holds 160 entries; the native call overwrites NumberOfResults
+                // with its count of solved boards, so the real count is set back afterwards.
                 var results = TableResults.Create(count);
                 var parScores = AllParResults.Create();
                 // An all-zero filter of five entries, one per denomination, is passed to the
@@ -285,10 +288,9 @@ namespace DdsWrapper
                 // The vulnerability value is passed as the mode argument.
                 CalcAllTables(ref tableDeals, ( int ) vulnerability, trumpFilter, ref results, ref parScores);
                 sw.Stop();
+                results.NumberOfResults = count;
                 var resultsCollection = new List<ParResultsMasterSides>();
-                // This walks every allocated result slot, padding ones included, not just the
-                // first count entries.
-                foreach (var tableResult in results.Results)
+                foreach (var tableResult in results.Results.Take(count))
                 {
                     var result = tableResult;
                     var parResults = ParResultsMasterSides.Create();
@@ -420,7 +422,11 @@ namespace DdsWrapper
                     Results = new int[20]
                 };
 
-                CalcDDtable(tableDeal, ref results);
+                var tableCode = CalcDDtable(tableDeal, ref results);
+                if (tableCode != (int) ReturnCode.NoFault)
+                {
+                    return (ReturnCode) tableCode;
+                }
                 var parResults = ParResult.Create();
                 var returnCode = Par(ref results, ref parResults, vulnerability);
                 resultsByDenomination = results.ConvertToTwoDimensionalArray();
@@ -452,8 +458,9 @@ namespace DdsWrapper
                 CalcAllTables(ref tableDeals, (int) vulnerability, trumpFilter, ref results, ref parScores);
 
                 sw.Stop();
+                results.NumberOfResults = count;
                 var resultsCollection = new List<ParResultsMasterSides>();
-                foreach (var tableResult in results.Results)
+                foreach (var tableResult in results.Results.Take(count))
                 {
                     var result = tableResult;
                     var parResults = ParResultsMasterSides.Create();

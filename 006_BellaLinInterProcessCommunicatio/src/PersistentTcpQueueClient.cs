@@ -169,7 +169,7 @@ public class PersistentTcpQueueClient : IDisposable
     {
         DebugLogger.Debug($"Sending {dto} to {_host}:{_port} ({_owner})");
 
-        if (!_isConnected)
+        if (!_isConnected && !await ConnectAsync(cancellationToken))
         {
             ErrorLogger.Warn($"Not connected to {_host}:{_port} ({_owner}). Aborting...");
             return new InterprocessDTO { Command = InterProcessCommands.NotConnected };

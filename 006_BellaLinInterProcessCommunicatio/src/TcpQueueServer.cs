@@ -43,7 +43,7 @@ public class TcpQueueServer
 
     public async Task StartAsync(CancellationToken cancellationToken = default)
     {
-        _listener = new TcpListener(IPAddress.Loopback, _port);
+        _listener = new TcpListener(IPAddress.Any, _port);
         _listener.Start();
 
         Console.WriteLine($"TCP server started on port {_port}.");

@@ -6,7 +6,6 @@ using BellaLin.Bridge.Net5.Extensions;
 using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Framework.Net5.Extensions;
-using BellaLin.Framework.Net5.Resources;
 using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate2.Client;

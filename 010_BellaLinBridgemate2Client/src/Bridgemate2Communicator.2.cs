@@ -11,7 +11,6 @@ using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Communication;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
-using BellaLin.Framework.Net5.Timing;
 
 using BM3Infrastructure.Enums;
 using BM3Infrastructure.Service;

@@ -5,9 +5,8 @@ using BellaLin.Bridge.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
-using BellaLin.Framework.Net5.ValueTypes;
 using BM3Infrastructure.Enums;
 using BM3Infrastructure.Extensions;
 

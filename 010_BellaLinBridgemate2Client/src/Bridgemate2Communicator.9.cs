@@ -6,7 +6,7 @@ using Bm2USBService;
 using Bridge;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 

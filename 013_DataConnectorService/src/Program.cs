@@ -13,7 +13,6 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging.Configuration;
 using Microsoft.Extensions.Logging.EventLog;
 using System.Reflection;
-using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Framework.Net5.Interfaces;
 using Microsoft.Data.Sqlite;
 using BellaLin.Bridgemate.DataConnectorClasses.Communication;

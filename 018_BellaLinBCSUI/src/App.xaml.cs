@@ -245,7 +245,7 @@ namespace BellaLin.BCS.UI
         /// <param name="e"></param>
         private void OnAppDomainUnhandledException(object sender, System.UnhandledExceptionEventArgs e)
         {
-            CompositeErrorLogger.Fatal(e.ExceptionObject as Exception, "CurrentDomain.UnhandledException", B3I_Source.BCS, LogCategory.ProgramFlow);
+            CompositeErrorLogger.Fatal(e.ExceptionObject as Exception, "CurrentDomain.UnhandledException");
             // The exit runs on a pool thread so that logging finishes and the handler returns
             // before shutdown.
             Task.Run(() => Environment.Exit(1));
@@ -271,7 +271,7 @@ namespace BellaLin.BCS.UI
         /// <param name="e"></param>
         private void OnApp_UnhandledException(object sender, Microsoft.UI.Xaml.UnhandledExceptionEventArgs e)
         {
-            CompositeErrorLogger.Fatal(e.Exception, "Unhandled exception in the application", B3I_Source.BCS, LogCategory.ProgramFlow);
+            CompositeErrorLogger.Fatal(e.Exception, "Unhandled exception in the application");
             Task.Run(() => Environment.Exit(1));
         }
 

@@ -31,7 +31,6 @@ using BellaLin.Bridgemate.DataConnector.Data.MpaQualification.InputModels;
 using BellaLin.Framework.Net5.Extensions;
 using System.Data.Common;
 using System.Data;
-using BellaLin.Framework.Net5.Conversion;
 using BellaLin.Framework.Net5.Logging;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Services;

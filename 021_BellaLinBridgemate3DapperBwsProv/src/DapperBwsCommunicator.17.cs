@@ -26,8 +26,6 @@ using BellaLin.Bridge.Net5.Domain.Extensions;
 using BellaLin.Bridgemate3.DapperBwsProvider.Process;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Logging;
-using BellaLin.Framework.Net5.Models;
-using BellaLin.Framework.Net5.Models.Json;
 using Environment = System.Environment;
 
 namespace BellaLin.Bridgemate3.DapperBwsProvider

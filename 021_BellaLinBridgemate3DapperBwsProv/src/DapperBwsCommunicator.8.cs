@@ -10,8 +10,6 @@ using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
-using BellaLin.Framework.Net5.Collections;
-using BellaLin.Framework.Net5.Events;
 using BellaLin.Framework.Net5.Extensions;
 using Dapper;
 using BellaLin.Bridgemate3.Infrastructure;

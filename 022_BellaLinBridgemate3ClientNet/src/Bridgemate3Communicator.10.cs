@@ -6,7 +6,7 @@ using BellaLin.Bridgemate3.Infrastructure.Data;
 using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using DirectoryProvider;
 using Microsoft.Win32.SafeHandles;
 using System.Buffers;

@@ -3,7 +3,7 @@ using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using static BM3Client.Bm3Client;
 
 namespace BellaLin.Bridgemate3.Client.Net

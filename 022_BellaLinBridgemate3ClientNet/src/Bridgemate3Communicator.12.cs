@@ -1,7 +1,7 @@
 using BellaLin.Bridgemate3.Client.Requests;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate3.Client.Net;

@@ -2,7 +2,7 @@ using BM3Infrastructure.Enums;
 using BM3Infrastructure.Types;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using System;
 using System.Threading.Tasks;
 

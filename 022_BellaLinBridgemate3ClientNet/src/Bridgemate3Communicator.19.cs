@@ -3,7 +3,7 @@ using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BM3Infrastructure.Enums;
 using System.Diagnostics;
 using static BellaLin.Bridgemate3.Client.Requests.SystemUpdateRequest;

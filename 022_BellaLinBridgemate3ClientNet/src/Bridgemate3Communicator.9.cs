@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 #pragma warning disable CS1591
 

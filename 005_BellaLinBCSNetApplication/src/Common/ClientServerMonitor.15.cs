@@ -2,7 +2,7 @@ using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.BCS.Net.Application.Common;
 

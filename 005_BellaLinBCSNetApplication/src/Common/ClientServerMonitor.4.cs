@@ -6,7 +6,7 @@ using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 // ReSharper disable All
 
 namespace BellaLin.BCS.Net.Application.Common;

@@ -8,7 +8,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.ProgramSettings;
 using BellaLin.Bridgemate3.Infrastructure.Models.TableLocations;
 using BellaLin.Bridgemate3.Infrastructure.Models.WinningTables;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridgemate3.Net.Common.Models.BridgeServices;
 using BellaLin.Framework.Net5.Extensions;
 using Microsoft.Win32;

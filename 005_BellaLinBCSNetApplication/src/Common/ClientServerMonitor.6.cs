@@ -13,7 +13,7 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using System.Text.Json;

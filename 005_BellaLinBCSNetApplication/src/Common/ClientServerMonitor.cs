@@ -14,7 +14,7 @@ using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Extensions.Dto;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Utilities;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes.TableStatus;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;

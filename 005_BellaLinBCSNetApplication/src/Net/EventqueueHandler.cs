@@ -2,7 +2,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes.Enum;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BM3Infrastructure.Enums;

@@ -45,10 +45,13 @@ namespace BackgroundUpdater.Services
             // Progress then still has a total to compare against.
             var totalBytes = expectedSize > 0 ? expectedSize : new FileInfo(sourcePath).Length;
 
+            // The copy goes to a ".partial" file that is renamed when complete, so an interrupted
+            // copy never leaves a truncated file under the final name.
+            var partialPath = destinationPath + ".partial";
             // FileShare.Read lets other clients read the same installer on the share while this
             // copy is running.
             using (var sourceStream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read, FileShare.Read, BufferSize, useAsync: true))
-            using (var destStream = new FileStream(destinationPath, FileMode.Create, FileAccess.Write, FileShare.None, BufferSize, useAsync: true))
+            using (var destStream = new FileStream(partialPath, FileMode.Create, FileAccess.Write, FileShare.None, BufferSize, useAsync: true))
             {
                 var buffer = new byte[BufferSize];
                 long totalRead = 0;
@@ -63,6 +66,7 @@ namespace BackgroundUpdater.Services
                     reporter.Update(totalRead);
                 }
             }
+            File.Move(partialPath, destinationPath, true);
 
             _logger.LogInfo($"Copy completed: {destinationPath}");
             return destinationPath;

@@ -415,9 +415,10 @@ namespace BackgroundUpdater.Services
 		/// Finds the first staging file that contains a version greater than the specified version.
 		/// </summary>
 		/// <param name="currentVersion">The current version to compare against.</param>
+		/// <param name="zipOnly">True to consider only zip files.</param>
 		/// <returns>The version and file path if found, otherwise null.</returns>
 		/// <exception cref="ArgumentNullException">Thrown if currentVersion is null.</exception>
-		public (Version newVersion, string filePath)? CheckForNewerDownloadedVersion(Version currentVersion)
+		public (Version newVersion, string filePath)? CheckForNewerDownloadedVersion(Version currentVersion, bool zipOnly = false)
 		{
 			if ( currentVersion == null )
 			{
@@ -431,7 +432,7 @@ namespace BackgroundUpdater.Services
 				return null;
 			}
 
-			string[] exeFiles = Directory.GetFiles(stagingFolder, "*.exe");
+			string[] exeFiles = zipOnly ? new string[0] : Directory.GetFiles(stagingFolder, "*.exe");
 			string[] zipFiles = Directory.GetFiles(stagingFolder, "*.zip");
 			string[] allFiles = new string[exeFiles.Length + zipFiles.Length];
 			exeFiles.CopyTo(allFiles, 0);
@@ -742,7 +743,7 @@ namespace BackgroundUpdater.Services
 		/// <returns>The process that was started, or null if no zip found.</returns>
 		public Process ApplyZipUpdate(string targetFolder, string executableName)
 		{
-			(Version newVersion, string zipPath)? zipFile = CheckForNewerDownloadedVersion(_config.CurrentVersion);
+			(Version newVersion, string zipPath)? zipFile = CheckForNewerDownloadedVersion(_config.CurrentVersion, zipOnly: true);
 			if ( !zipFile.HasValue )
 			{
 				_logger.LogError("ApplyZipUpdate called but no newer download found in staging folder.");

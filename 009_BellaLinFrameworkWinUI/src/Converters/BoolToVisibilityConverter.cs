@@ -1,4 +1,3 @@
-using BellaLin.Framework.Net5.Commands;
 using BellaLin.Framework.WinUI.Extensions;
 using Microsoft.UI;
 using Microsoft.UI.Xaml;

@@ -4,7 +4,6 @@ using BellaLin.BCS.Styles;
 using BellaLin.BCS.Styles.Helpers;
 using BellaLin.Bridgemate.ServerLib.Net5.Communication;
 using BellaLin.Bridgemate.ServerLib.Net5.Extensions;
-using BellaLin.Framework.Net5.Helpers;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;

@@ -1,6 +1,6 @@
 using BellaLin.BCS.Net.WinUI.Viewmodels;
 using BellaLin.BCS.UI.Viewmodels;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;

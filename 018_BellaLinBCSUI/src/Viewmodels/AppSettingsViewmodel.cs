@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using BellaLin.Framework.WinUI.Viewmodels;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.BCS.App;
-using BellaLin.Framework.Net5.Helpers;
 using BellaLin.Framework.WinUI.Helpers;
 
 namespace BellaLin.BCS.UI.Viewmodels

@@ -1,7 +1,7 @@
 using BellaLin.Bridgemate3.Infrastructure.EnumDescriptors;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Services;

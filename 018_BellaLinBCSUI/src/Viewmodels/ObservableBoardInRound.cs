@@ -18,7 +18,6 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemates.Application;
 using BellaLin.Bridgemates.Application.TableDomainData;
 using BellaLin.Bridgemates.Infrastructure;
-using BellaLin.Framework.Net5.EventNotification;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;

@@ -27,7 +27,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue.Base;
 using BellaLin.Bridgemate3.Infrastructure.Models.ExternalPlayerRegistration;
 using BellaLin.Bridgemate3.Infrastructure.ModelUtilities;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes.BridgeObjectTags;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridgemate3.Mock.ConsoleHost;
 using BellaLin.BCS.Net.Application.Common.Extensions;
 using BellaLin.BCS.Net.Application.Common.Updating;

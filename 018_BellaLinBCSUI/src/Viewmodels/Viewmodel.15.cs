@@ -16,14 +16,12 @@ using BellaLin.Framework.WinUI.Interfaces;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.WinUI.Extensions;
-using BellaLin.Framework.Net5.Threading;
 using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.Application.Common.Settings;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using Microsoft.UI.Dispatching;
 using Bridgemate.DataConnectorClasses;
-using BellaLin.Framework.Net5.Services;
 using StartupOptions = BellaLin.BCS.UI.Classes.StartupOptions;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
@@ -41,7 +39,6 @@ using AppServerClient;
 using Microsoft.UI.Xaml;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using System.Xml.Linq;
-using BellaLin.Framework.Net5.Installation;
 
 namespace BellaLin.BCS.UI.Viewmodels
 {
@@ -186,7 +183,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             var mockOptions = sessions
                 .GroupBy(s => s.EventGuid)
                 .Select(g => new SelectableEventViewmodel(g.Key ?? string.Empty,
-                    Extensions.TextExtensions.ConvertToDateTime(
+                    TextExtensions.ConvertToDateTime(
                         g.First().GetSessionInfoItem(SessionInfoName.StartDateTimeLocal).Value) ?? DateTime.Now,
                     g.First().GetSessionInfoItem(SessionInfoName.EventName).Value))
                 .OrderByDescending(s => s.StartDateTimeLocal)

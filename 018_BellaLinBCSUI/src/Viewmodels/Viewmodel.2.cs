@@ -38,7 +38,6 @@ using BellaLin.Bridgemate3.Infrastructure.Models.SectionModels;
 using BellaLin.Bridgemate3.Infrastructure.Models.DataConnectorModels;
 using BellaLin.Bridgemate3.Infrastructure.Models.SessionResultsModels;
 using BellaLin.Framework.Net5;
-using BellaLin.Framework.Net5.Serialization;
 using BellaLin.Framework.Net5.Threading;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;
@@ -114,12 +113,10 @@ namespace BellaLin.BCS.UI.Viewmodels
             _recentEventInformation = new List<RecentEventInformation>();
             _resourceloader = SafeResourceLoader.Instance;
             // The gate reads the token through a lambda, so it sees the field's current value on
-            // every call. Calls through it are spaced at least 1000 ms apart.
+            // every call. A request without its own time-out waits at most 1000 ms.
             _gate = new ServerAccessGate(
-                minGapMs: 1000,
-                cancellationToken: () => _cancellationToken,
-                faultHandler: null,
-                reporter: null
+                timeOut: 1000,
+                cancellationToken: () => _cancellationToken
             );
 
             _updateTimerTimeOut = 100;

@@ -5,7 +5,6 @@ using System.Linq;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.BWSApi;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Framework.Net5.Constants;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;

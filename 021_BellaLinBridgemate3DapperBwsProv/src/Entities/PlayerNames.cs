@@ -4,7 +4,6 @@ using System.Linq;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.BWSApi;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Framework.Net5.Constants;
 using BellaLin.Framework.Net5.Extensions;
 using Dapper;
 

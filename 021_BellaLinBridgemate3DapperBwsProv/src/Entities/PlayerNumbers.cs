@@ -5,7 +5,6 @@ using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.BWSApi;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Framework.Net5.Constants;
 using BellaLin.Framework.Net5.Extensions;
 using Dapper;
 

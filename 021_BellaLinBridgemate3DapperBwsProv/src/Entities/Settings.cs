@@ -4,7 +4,7 @@ using System.Linq;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Models.BridgemateModel;
+using static BellaLin.Bridgemate3.Infrastructure.Models.BridgemateModel;
 using BellaLin.Framework.Net5.Extensions;
 using Dapper;
 

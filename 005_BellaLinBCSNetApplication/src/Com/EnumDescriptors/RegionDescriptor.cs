@@ -1,4 +1,4 @@
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.SpecialTypes;
 using Properties = BellaLin.BCS.Net.Application.Common.Properties;

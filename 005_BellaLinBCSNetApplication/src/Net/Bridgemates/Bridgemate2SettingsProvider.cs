@@ -1,5 +1,4 @@
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Framework.Net5.Enumerations;
 using BellaLin.Framework.Net5.Extensions;
 
 namespace BellaLin.BCS.Net.Application.Net.Bridgemates;

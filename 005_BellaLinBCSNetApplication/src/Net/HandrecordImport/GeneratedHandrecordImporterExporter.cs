@@ -1,7 +1,6 @@
 using BM3Infrastructure.Extensions;
 using BellaLin.Bridge.Net5;
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridge.Net5.Enumerations;
 using BellaLin.Bridge.Net5.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 

@@ -127,6 +127,7 @@ namespace BellaLin.BCS.Net.Application.Net.HandrecordImport
                 // English ones.
                 case "NIEM.":
                 case "NONE":
+                case "LOVE":
                     vulnerabilityFlags = VulnerabilityFlags.None;
                     break;
                 case "NZ":
@@ -139,6 +140,8 @@ namespace BellaLin.BCS.Net.Application.Net.HandrecordImport
                     break;
                 case "ALLEN":
                 case "ALL":
+                case "AL":
+                case "BOTH":
                     vulnerabilityFlags = VulnerabilityFlags.VulnerableNorthSouth | VulnerabilityFlags.VulnerableEastWest;
                     break;
             }

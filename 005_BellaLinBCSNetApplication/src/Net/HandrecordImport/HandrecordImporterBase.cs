@@ -1,9 +1,7 @@
 using System.Text;
 using BM3Infrastructure.Extensions;
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridge.Net5.Enumerations;
 using BellaLin.Bridge.Net5.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Interfaces;

@@ -1,9 +1,7 @@
 using BellaLin.Bridge.Net5.Domain;
 using BM3Infrastructure.Enums;
-using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Framework.Net5.Enumerations;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
 

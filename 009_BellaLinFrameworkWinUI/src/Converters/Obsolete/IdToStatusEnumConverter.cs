@@ -1,7 +1,5 @@
-using BellaLin.Framework.Net5.Commands;
 using Microsoft.UI.Xaml.Data;
 using System;
-using static BellaLin.Framework.Net5.Commands.BellaLinColours;
 
 namespace BellaLin.Framework.WinUI.Converters.Obsolete
 {

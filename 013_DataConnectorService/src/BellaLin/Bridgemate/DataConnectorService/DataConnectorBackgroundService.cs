@@ -2,8 +2,6 @@ using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using Microsoft.Extensions.Hosting;
 using System.Text.Json;
-using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using Microsoft.Extensions.Logging;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
@@ -52,9 +50,9 @@ public sealed class DataConnectorBackgroundService : BackgroundService
 
             while (!stoppingToken.IsCancellationRequested)
             {
-                Task.WaitAll([.. communicator.Tasks]);
+                await Task.WhenAll(communicator.Tasks).WaitAsync(stoppingToken);
                 logger.LogWarning($"Server tasks completed, looping.");
-                await Task.Delay(5000);
+                await Task.Delay(5000, stoppingToken);
             }
         }
         catch (OperationCanceledException)

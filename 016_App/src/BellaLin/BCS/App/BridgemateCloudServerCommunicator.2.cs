@@ -15,7 +15,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.Infrastructure.Models.Settings;
 using BellaLin.Bridgemate3.Infrastructure.Models.Uploads;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 using BellaLin.Bridge;
 using BellaLin.Bridge.Utils;
@@ -706,7 +706,7 @@ namespace BellaLin.BCS.App
                     }
                     catch (Exception ex)
                     {
-                        CompositeErrorLogger.Error(ex, "Error updating participations", true);
+                        CompositeErrorLogger.Error(ex, "Error updating participations");
                         return ExternalErrorInitResult(ServerType, ex);
                     }
                     finally

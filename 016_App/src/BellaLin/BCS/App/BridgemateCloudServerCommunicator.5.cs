@@ -12,7 +12,7 @@ using BellaLin.Framework.Net5.Extensions;
 using System.Linq;
 using BM3Infrastructure.ValueTypes;
 using BM3Infrastructure.Enums;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridgemate3.Infrastructure.Factories;
 using static BellaLin.Framework.Net5.Extensions.StringExtensions;
 using BM3Infrastructure.Interfaces;

@@ -21,7 +21,7 @@ using BellaLin.Bridgemate3.Infrastructure.Databank.Models;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Logging;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Messaging;
 using Newtonsoft.Json;
 

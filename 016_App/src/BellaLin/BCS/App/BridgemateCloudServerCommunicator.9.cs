@@ -4,7 +4,7 @@ using BellaLin.Bridgemate3.Infrastructure.Message;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Result;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.BCS.App.ControllerConsumer;
 using BellaLin.BCS.App.Interfaces;
 using BellaLin.Framework.Net5;

@@ -9,7 +9,6 @@ using BellaLin.Bridgemate3.Infrastructure.Types;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
 using Bellalin.Bridge.Net5.ScoreCalculation;
-using BellaLin.Framework.Net5.Utils;
 
 namespace BellaLin.BCS.App
 {

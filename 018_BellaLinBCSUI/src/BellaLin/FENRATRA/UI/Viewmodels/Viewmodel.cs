@@ -25,7 +25,7 @@ using BellaLin.Bridgemate3.Infrastructure.EnumDescriptors;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.WinUI;

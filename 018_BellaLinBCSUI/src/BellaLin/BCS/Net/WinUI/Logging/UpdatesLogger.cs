@@ -56,7 +56,7 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                 var server = this.GetServer(updateResult.ServerType);
                 if (server is null)
                 {
-                    this.Logger.Error($"For server {updateResult.ServerType} there are movement updates but no such server is connected.", source, LogCategory.Draw);
+                    this.Logger.Error(source, LogCategory.Draw, $"For server {updateResult.ServerType} there are movement updates but no such server is connected.");
                 }
 
                 // A missing server is logged but does not stop processing; the table entries are
@@ -77,7 +77,7 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                 // clears the server's error flag, marking it as recovered.
                 if (nameResult.ResultCode == ResultCode.Failure || nameResult.ResultCode == ResultCode.CommunicationFailed)
                 {
-                    this.Logger.Error($"Updated names produced error for server {nameResult.ServerType}.", nameResult.ServerType.ToSource(), LogCategory.Local);
+                    this.Logger.Error(nameResult.ServerType.ToSource(), LogCategory.Local, $"Updated names produced error for server {nameResult.ServerType}.");
                 }
                 else
                 {
@@ -98,7 +98,7 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                     Func<IEnumerable<string>, string> tableDescriptor = i => i.Count() < 2 ? "table" : "tables";
                     // Each section gives one line, for example "... updated participations for
                     // tables A1 round:3), A2 rounds:1, 2)".
-                    this.Logger.Info($"{nameResult.ServerType} updated participations for {tableDescriptor(tableDescriptors)} {string.Join(", ", tableDescriptors)}", B3I_Source.Server, LogCategory.Keyboard);
+                    this.Logger.Info(B3I_Source.Server, LogCategory.Keyboard, $"{nameResult.ServerType} updated participations for {tableDescriptor(tableDescriptors)} {string.Join(", ", tableDescriptors)}");
                 }
             }
         }
@@ -114,12 +114,12 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                 if (updateResult.Success)
                 {
                     var message = $"New handrecords for {sectionDescriptor} {sections}.";
-                    this.Logger.Info(message, updateResult.ServerType.ToSource(), LogCategory.Deal);
+                    this.Logger.Info(updateResult.ServerType.ToSource(), LogCategory.Deal, message);
                 }
                 else
                 {
                     var message = "Update of new handrecords failed for " + sections + ".";
-                    this.Logger.Error(message, updateResult.ServerType.ToSource(), LogCategory.Deal);
+                    this.Logger.Error(updateResult.ServerType.ToSource(), LogCategory.Deal, message);
                 }
             }
         }
@@ -144,7 +144,7 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                         }
 
                         message += string.Join(", ", tableMessages);
-                        this.Logger.Info(message, updateResult.ServerType.ToSource(), LogCategory.Network);
+                        this.Logger.Info(updateResult.ServerType.ToSource(), LogCategory.Network, message);
                     }
                 }
                 else
@@ -152,7 +152,7 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                     // A failure lists every section, not only those with board results, and is
                     // logged under the Deal category while successes use Network.
                     var message2 = "Update of new boardresults failed for " + string.Join(", ", updateResult.UpdatedSections.Select(s => s.SectionLetters)) + ".";
-                    this.Logger.Error(message2, updateResult.ServerType.ToSource(), LogCategory.Deal);
+                    this.Logger.Error(updateResult.ServerType.ToSource(), LogCategory.Deal, message2);
                 }
             }
         }
@@ -182,7 +182,7 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                     var tableResult = getUpdateResult(table);
                     if (tableResult == TableInfo.TableUpdateResult.Failed)
                     {
-                        this.Logger.Error(updateDescription + " " + tableDescriptor + " produced an error.", source, LogCategory.System);
+                        this.Logger.Error(source, LogCategory.System, updateDescription + " " + tableDescriptor + " produced an error.");
                         if (server != null)
                         {
                             server.HasError = true;
@@ -220,14 +220,14 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                             message = message + "\t   " + newRounds;
                         }
 
-                        this.Logger.Info(message, source, LogCategory.Draw);
+                        this.Logger.Info(source, LogCategory.Draw, message);
                     }
                     else if (tableResult == TableInfo.TableUpdateResult.Added)
                     {
                         var roundsDescriptor = table.NumberOfRounds == 1 ? "round" : "rounds";
                         var boardsDescriptor = table.NumberOfBoards == 1 ? "board" : "boards";
                         var message = $"Table {section.SectionLetters}{table.TableNumber} added for {updateResult.ServerType} ({table.NumberOfRounds} {roundsDescriptor}, {table.NumberOfBoards} {boardsDescriptor})";
-                        this.Logger.Info(message, source, LogCategory.Draw);
+                        this.Logger.Info(source, LogCategory.Draw, message);
                     }
                 }
             }

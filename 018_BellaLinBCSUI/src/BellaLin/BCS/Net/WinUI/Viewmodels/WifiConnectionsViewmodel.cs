@@ -6,7 +6,6 @@ using BellaLin.BCS.UI.Settings;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
-using BellaLin.Framework.Net5.Web;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Helpers;

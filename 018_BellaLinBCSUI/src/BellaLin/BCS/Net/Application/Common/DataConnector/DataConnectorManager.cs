@@ -10,7 +10,6 @@ using System.Text;
 using System.Threading.Tasks;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
-using BellaLin.Framework.Net5.Error;
 using BellaLin.Framework.Net5.Extensions;
 using Microsoft.Win32;
 using ProcessUtilities;

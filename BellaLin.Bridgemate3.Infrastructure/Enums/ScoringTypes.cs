@@ -1,0 +1,27 @@
+namespace BM3Infrastructure.Enums;
+
+public enum ScoringTypes
+{
+    None = 0, NotSet = None,
+    Matchpoints, MP = Matchpoints, Percentage, NeubergMoody, NeubergMoodyPlus, BoardMatch, SWISS,
+    Butler, ButlerPlus, ButlerPercentage, IMP_TB, Teams, TeamsImps,
+    CrossImp, CrossImpNotTotalled, CrossImp_BB, CrossImp_BM3CrossImpMethod_BM2Result, ValueImp, ValueImpNotTotalled,
+    Imp_DateScoreMethod_NoExclusion, Imp_DateScoreMethod_NBB, Imp_DateScoreMethod_TenPercent,
+    Imp_DateScoreMethod_NoExclusion_AveragePlus_3, Imp_DateScoreMethod_NBB_AveragePlus_3, Imp_DateScoreMethod_TenPercent_AveragePlus_3,
+    PairsMatchPointsPlus, PairsMatchPointsMinus, PairsMatchPointsNone, PairsMatchPointsNA, PairsIMPPlus, PairsIMPMinus,
+    TeamsMatchPointsPlus, TeamsMatchPointsMinus, TeamsIMPPlus, TeamsIMPMinus, TeamsTransferImpPlus, TeamsTransferImpMinus,
+    View2PairsOnBridgemate
+}
+
+public static class ScoringTypesExtensions
+{
+    /// <summary>Butler scoring: imps against the (date-)average of the other results.</summary>
+    public static bool IsButlerImpScoringMethod(this ScoringTypes scoringType) => scoringType is ScoringTypes.Butler or ScoringTypes.ButlerPlus
+        or ScoringTypes.ButlerPercentage or ScoringTypes.IMP_TB or ScoringTypes.Imp_DateScoreMethod_NoExclusion or ScoringTypes.Imp_DateScoreMethod_NBB
+        or ScoringTypes.Imp_DateScoreMethod_TenPercent or ScoringTypes.Imp_DateScoreMethod_NoExclusion_AveragePlus_3
+        or ScoringTypes.Imp_DateScoreMethod_NBB_AveragePlus_3 or ScoringTypes.Imp_DateScoreMethod_TenPercent_AveragePlus_3;
+
+    /// <summary>Cross-imp scoring: imps against every other result.</summary>
+    public static bool IsCrossImpScoringMethod(this ScoringTypes scoringType) => scoringType is ScoringTypes.CrossImp
+        or ScoringTypes.CrossImpNotTotalled or ScoringTypes.CrossImp_BB or ScoringTypes.CrossImp_BM3CrossImpMethod_BM2Result;
+}

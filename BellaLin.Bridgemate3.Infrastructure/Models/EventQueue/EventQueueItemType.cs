@@ -1,0 +1,11 @@
+namespace BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
+
+public enum EventQueueItemType
+{
+    Connect, Disconnect, SaveBoardResult, DeleteBoardResult, SetPlayerNumber, SetPlayerName, SetPlayerData,
+    SetHandRecordBoard, IncomingHandRecord = SetHandRecordBoard, DeleteHandrecord, FetchHandRecords,
+    SwapPlayers, SwapPlayer = SwapPlayers, SwapPlayersResult, CallTD
+}
+
+/// <summary>How far a player correction reaches: this round only, later rounds, the section or the whole event.</summary>
+public enum PlayerCorrectionScope { Auto, Round, LaterRounds, Section, Event, Registration }

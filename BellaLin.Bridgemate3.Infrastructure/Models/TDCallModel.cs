@@ -1,0 +1,30 @@
+using System;
+using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
+using BM3Infrastructure.Enums;
+
+namespace BellaLin.Bridgemate3.Infrastructure.Models;
+
+/// <summary>A call for the tournament director from a table.</summary>
+public class TDCallModel
+{
+    public TDCallModel(string sectionLetterId, int tableNumberId, int roundId)
+    {
+        SectionLetterId = sectionLetterId;
+        TableNumberId = tableNumberId;
+        RoundId = roundId;
+        TimeStamp = DateTime.Now;
+    }
+
+    public TDCallModel(CallTDEventQueueItem item) : this(item.SectionLetters, item.TableNumber, item.RoundNumber)
+    {
+        Status = item.TDCallStatus;
+        TimeStamp = item.TimeStamp;
+    }
+
+    public int Id { get; set; }
+    public string SectionLetterId { get; set; }
+    public int TableNumberId { get; set; }
+    public int RoundId { get; set; }
+    public TDCallStatus Status { get; set; }
+    public DateTime TimeStamp { get; set; }
+}

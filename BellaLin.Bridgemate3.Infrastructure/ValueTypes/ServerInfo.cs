@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+
+namespace BellaLin.Bridgemate3.Infrastructure.ValueTypes;
+
+/// <summary>What a scoring server (device, cloud or mock) reports about itself.</summary>
+public class ServerInfo
+{
+    public enum BridgemateServerType
+    {
+        None = 0, Empty = None, Unknown, Invalid,
+        Bridgemate3, Bm3 = Bridgemate3, BestBM3Server,
+        Bridgemate2, BmTwo = Bridgemate2, BridgemateII = Bridgemate2,
+        MockServer, BcsApp, Internal, ServerCommunicator, Event, Fullsize, Viewer
+    }
+
+    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, NotApplicable, Europe, NorthAmerica, USA = NorthAmerica, Japan, Oceania, AuNZ = Oceania, Israel, B }
+
+    public const int BatteryLevelUnknown = -1;
+    public const Regions DefaultRegion = Regions.Europe;
+    public const int DefaultChannel = 1;
+
+    public BridgemateServerType ServerType { get; set; }
+    public int CommandVersion { get; set; }
+    public Version NetVersion { get; set; }
+    public Version HardwareVersion { get; set; }
+    public Version ServerVersion { get; set; }
+    public string Build { get; set; }
+    public string SerialNumber { get; set; }
+    public int Channel { get; set; } = DefaultChannel;
+    public Regions Region { get; set; } = DefaultRegion;
+    public Dictionary<string, string> FirmwareProperties { get; set; } = new Dictionary<string, string>();
+    public bool ConnectionTimedOut { get; private init; }
+    public bool ConnectionError { get; private init; }
+
+    /// <summary>The server did not answer in time.</summary>
+    public static ServerInfo TimeOut() => new ServerInfo { ConnectionTimedOut = true };
+
+    /// <summary>The server answered with an error, or could not be reached.</summary>
+    public static ServerInfo Error() => new ServerInfo { ConnectionError = true };
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+
+namespace BellaLin.Framework.Net5.Extensions
+{
+    public static class NumberExtensions
+    {
+        public static int? ToNullable(this int value) => value;
+
+        /// <summary>The value, or 0 when there is none.</summary>
+        public static int ToInteger(this int? value) => value ?? 0;
+
+        /// <summary>The quotient, or 0 when the divisor is 0.</summary>
+        public static double SafeDivideBy(this double value, double divisor) => divisor == 0 ? 0 : value / divisor;
+
+        /// <summary>"+3", "-2", and <paramref name="zeroText"/> for 0.</summary>
+        public static string ToSignedString(this int value, string zeroText = "0") => value > 0 ? "+" + value : value < 0 ? value.ToString() : zeroText;
+
+        /// <summary>Rounds away from zero to a multiple of ten: 11 gives 20, -11 gives -20.</summary>
+        public static int RoundToMultipleOfTenFarthestFromZero(this int value) => Math.Sign(value) * ((Math.Abs(value) + 9) / 10 * 10);
+
+        /// <summary>The letter of a 1-based number: 1 gives 'a'.</summary>
+        public static char ToLowerCaseAscii(this int value) => (char)('a' + value - 1);
+
+        public static byte SetBits(this byte value, int bits) => (byte)(value | bits);
+
+        /// <summary>True when all bits of the mask are set.</summary>
+        public static bool HasSetBits(this byte value, int mask) => (value & mask) == mask;
+
+        /// <summary>True when bit <paramref name="index"/> (0 is the lowest) is set.</summary>
+        public static bool GetBit(this byte value, int index) => (value & (1 << index)) != 0;
+
+        /// <summary>The number in packed BCD, two digits a byte, most significant first, padded with leading zero bytes to <paramref name="length"/> bytes.</summary>
+        public static byte[] ToBCD(this long value, int length = 0)
+        {
+            var bytes = new List<byte>();
+            do
+            {
+                bytes.Insert(0, (byte)(value % 10 | value / 10 % 10 << 4));
+                value /= 100;
+            } while (value > 0);
+            while (bytes.Count < length)
+                bytes.Insert(0, 0);
+            return bytes.ToArray();
+        }
+
+        /// <summary>The number held in packed BCD bytes, most significant first.</summary>
+        public static int FromBcdToInt(this IEnumerable<byte> bytes)
+        {
+            var value = 0;
+            foreach (var b in bytes)
+                value = value * 100 + (b >> 4) * 10 + (b & 0x0F);
+            return value;
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Http.Json;
+using System.Net.Sockets;
+using System.Text.Json;
+using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
+using BellaLin.Bridgemate.DataConnectorClasses;
+using BellaLin.Bridgemate.DataConnectorClasses.Communication;
+using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
+using Microsoft.Data.Sqlite;
+using Xunit;
+using static BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The built data-connector service (013), started on a free loopback port with its data under a temporary folder.</summary>
+public sealed class RunningService : IDisposable
+{
+    public readonly string DataHome = Directory.CreateTempSubdirectory().FullName;
+    public readonly string Url;
+    private readonly Process process;
+
+    public RunningService()
+    {
+        TcpListener probe = new(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        string testDir = Path.GetDirectoryName(typeof(RunningService).Assembly.Location)!;
+        string configuration = new DirectoryInfo(testDir).Parent!.Name;
+        string exe = Path.GetFullPath(Path.Combine(testDir, "../../../../../013_DataConnectorService/bin", configuration, "net10.0/BellaLin.Bridgemate.DataConnectorService"));
+        ProcessStartInfo start = new(exe) { ArgumentList = { "--httpbinding", "local", "--httpport", port.ToString() }, RedirectStandardOutput = true, RedirectStandardInput = true };
+        start.Environment["XDG_DATA_HOME"] = Directory.CreateDirectory(Path.Combine(DataHome, "data")).FullName;
+        process = Process.Start(start)!;
+        process.StandardInput.Close();
+        Task<string?> ready = Task.Run(() =>
+        {
+            string? line;
+            while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("Ready for scoring programs"))
+            {
+            }
+            return line;
+        });
+        Assert.True(ready.Wait(30000) && ready.Result != null, "the service did not start");
+        Url = $"http://localhost:{port}";
+        // requests are answered once the start-up migration has run
+        Assert.True(SpinWait.SpinUntil(() => Bcs().Ping().Result.DataType == DataConnectorResponseData.Info, 20000));
+    }
+
+    public string DatabasePath => Path.Combine(DataHome, "data/BCS.Net/ScoringFiles/BellaLin.Bridgemate.DataConnector.db");
+
+    public BcsDataConnectorClient Bcs() => (BcsDataConnectorClient)BcsDataConnectorClientProvider.GetClient(DataConnectorConnectionMode.LocalHttp, "club", "key", Url);
+
+    public async Task<BcsResponse> ScoringProgram(ScoringProgramCommand command, DataConnectorResponseData dataType, string session, object? data = null)
+    {
+        using HttpClient http = new();
+        HttpResponseMessage reply = await http.PostAsJsonAsync($"{Url}/dc-scoringprogram", new ScoringProgramRequest
+        {
+            Command = command, DataType = dataType, SessionGuid = session, SerializedData = data is null ? null : JsonSerializer.Serialize(data)
+        });
+        return JsonSerializer.Deserialize<BcsResponse>(await reply.Content.ReadAsStringAsync())!;
+    }
+
+    public void Dispose()
+    {
+        if (!process.HasExited)
+        {
+            process.Kill();
+            process.WaitForExit(5000);
+        }
+    }
+}
+
+public class DataConnectorServiceTests : IClassFixture<RunningService>
+{
+    private readonly RunningService service;
+
+    public DataConnectorServiceTests(RunningService service) => this.service = service;
+
+    [Fact]
+    public async Task ScoringProgramDataIsReadAndAcceptedByBcs_AndBcsResultsReachTheScoringProgram()
+    {
+        await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Players, "S1", new[] { new PlayerDataDTO { SessionGuid = "S1", PlayerNumber = "12", LastName = "Smith" } });
+        BcsDataConnectorClient bcs = service.Bcs();
+
+        BcsResponse players = await bcs.PollForPlayerDataAsync("S1");
+        Assert.Equal(DataConnectorCommandsFromBCS.GetPlayerData, players.RequestCommand);
+        Assert.Equal(DataConnectorResponseData.Players, players.DataType);
+        Assert.Equal("Smith", Assert.Single(JsonSerializer.Deserialize<List<PlayerDataDTO>>(players.SerializedData!)!).LastName);
+        await bcs.AcceptPlayerData("S1");
+        Assert.Equal(DataConnectorResponseData.NoData, (await bcs.PollForPlayerDataAsync("S1")).DataType);
+
+        Assert.Equal(ErrorType.NoError, (await bcs.SendResultsAsync([new ResultDTO { SessionGuid = "S1", SectionLetters = "A", BoardNumber = 3 }], "S1")).ErrorType);
+        BcsResponse results = await service.ScoringProgram(ScoringProgramCommand.Get, DataConnectorResponseData.Results, "S1");
+        Assert.Equal(3, Assert.Single(JsonSerializer.Deserialize<List<ResultDTO>>(results.SerializedData!)!).BoardNumber);
+    }
+
+    [Fact]
+    public async Task CloseRequestIsAnsweredOnce()
+    {
+        await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.CloseRequest, null!, "close");
+        BcsDataConnectorClient bcs = service.Bcs();
+        Assert.Equal(DataConnectorResponseData.CloseRequest, (await bcs.PollForShutdownRequest()).DataType);
+        Assert.Equal(DataConnectorResponseData.NoData, (await bcs.PollForShutdownRequest()).DataType);
+    }
+
+    [Fact]
+    public async Task DatabaseIsCreatedByTheStartupMigration()
+    {
+        using HttpClient http = new();
+        Assert.StartsWith("Bridgemate dataconnector service version", await http.GetStringAsync(service.Url + "/"));
+        using SqliteConnection connection = new($"Data Source={service.DatabasePath};Mode=ReadOnly");
+        connection.Open();
+        using SqliteCommand command = new("SELECT MigrationId FROM __EFMigrationsHistory", connection);
+        Assert.Equal("20250622141809_InitialSetup", command.ExecuteScalar());
+    }
+
+    [Fact]
+    public async Task BadRequestsAreRefused()
+    {
+        using HttpClient http = new();
+        HttpResponseMessage malformed = await http.PostAsync(service.Url + "/dc-bcs", new StringContent("{\"Command\":", System.Text.Encoding.UTF8, "application/json"));
+        Assert.Equal(HttpStatusCode.BadRequest, malformed.StatusCode);
+
+        HttpResponseMessage unknown = await http.PostAsJsonAsync(service.Url + "/dc-bcs", new BcsRequest { Command = (DataConnectorCommandsFromBCS)999 });
+        BcsResponse answer = JsonSerializer.Deserialize<BcsResponse>(await unknown.Content.ReadAsStringAsync())!;
+        Assert.Equal(DataConnectorResponseData.ErrorOccurred, answer.DataType);
+    }
+
+    [Fact]
+    public async Task ResultsWaitInTheQueueWhileTheServiceIsUnreachable()
+    {
+        BcsDataConnectorHttpClient bcs = new("club", "key", "http://127.0.0.1:1");
+        Assert.Equal(ErrorType.Enqueued, (await bcs.SendResultsAsync([new ResultDTO { SessionGuid = "Q1", BoardNumber = 7 }], "Q1")).ErrorType);
+        Assert.Equal(ErrorType.ConnectionError, (await bcs.RetrySendEnqueuedResults()).ErrorType);
+
+        bcs.BaseAddress = service.Url;
+        Assert.Equal(ErrorType.NoError, (await bcs.RetrySendEnqueuedResults()).ErrorType);
+        BcsResponse results = await service.ScoringProgram(ScoringProgramCommand.Get, DataConnectorResponseData.Results, "Q1");
+        Assert.Equal(7, Assert.Single(JsonSerializer.Deserialize<List<ResultDTO>>(results.SerializedData!)!).BoardNumber);
+    }
+
+    [Fact]
+    public async Task BcsRequestsAreServedOnTheNamedPipe()
+    {
+        BcsDataConnectorPipeClient pipe = new("club", "key");
+        Assert.Equal(DataConnectorResponseData.Info, (await pipe.Ping()).DataType);
+        Assert.True(pipe.IsActive);
+        await pipe.DisconnectAsync();
+    }
+}
