@@ -33,6 +33,7 @@ public class CryptoBridgeDealByNumberGenerator
     private static BridgeHandrecord FromNumber(BigInteger number)
     {
         var handrecord = new BridgeHandrecord();
+        handrecord.ClearToVoids();
         var free = new[] { 13, 13, 13, 13 };
         foreach (var suit in new[] { Suit.Spades, Suit.Hearts, Suit.Diamonds, Suit.Clubs })
         {

@@ -20,7 +20,6 @@ using BellaLin.Bridgemate3.Infrastructure.Services;
 using BellaLin.Bridgemate3.Infrastructure.Utilities;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.Framework.Net5.ApplicationInfrastructure.Logging;
 using BellaLin.Framework.Net5.Extensions;
 using static BellaLin.Bridgemate3.Infrastructure.Common.BridgemateServerCommunicator;
 
@@ -55,7 +54,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
         MovementListModel movements)
     {
         DebugLogger.Debug("Bridgemate2Communicator.UpdateParticipationsAsync()");
-        if (await GetServerAccessAsync(method: nameof(UpdateParticipationsAsync)) == false)
+        if (await GetServerAccessAsync(caller: nameof(UpdateParticipationsAsync)) == false)
             return TimeOutResponse(ServerType, nameof(UpdateParticipationsAsync));
 
         try
@@ -116,7 +115,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     /// </summary>
     public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UpdateSectionsAsync(SessionListModel events)
     {
-        if (await GetServerAccessAsync(method: nameof(UpdateSectionsAsync)) == false)
+        if (await GetServerAccessAsync(caller: nameof(UpdateSectionsAsync)) == false)
             return TimeOutResponse(ServerType, nameof(UpdateSectionsAsync));
 
         try
@@ -169,7 +168,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
             return InternalErrorResponse(ServerType, "For an external player update the server must be initialized.",
                 ResultCode.GeneralError, nameof(UploadExternalPlayerData));
 
-        if (await GetServerAccessAsync(method: nameof(UploadExternalPlayerData)) == false)
+        if (await GetServerAccessAsync(caller: nameof(UploadExternalPlayerData)) == false)
             return TimeOutResponse(ServerType, nameof(UploadExternalPlayerData));
 
         try

@@ -19,7 +19,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
     public async Task<ServerInitializationResult> InitializeHandrecordDomainDataAsync(HandRecordListModel handrecords) {
         // Every public operation first claims exclusive access. The finally block releases it on
         // every path after a successful claim, including early returns.
-        bool hasAccess = await GetServerAccessAsync(operation: nameof(InitializeHandrecordDomainDataAsync));
+        bool hasAccess = await GetServerAccessAsync(caller: nameof(InitializeHandrecordDomainDataAsync));
         if (!hasAccess) {
             // no further attempts if timeout
             return TimeOutResult(ServerType, nameof(InitializeHandrecordDomainDataAsync));
@@ -129,7 +129,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
 
 #pragma warning disable CA2012 // Use ValueTasks correctly
         var sectionInfos = new List<SectionInfo>();
-        bool hasAccess = await GetServerAccessAsync(operation: nameof(InitializeTableDomainDataAsync));
+        bool hasAccess = await GetServerAccessAsync(caller: nameof(InitializeTableDomainDataAsync));
         if (!hasAccess) {
             // no further attempts if timeout
             return TimeOutResult(ServerType, nameof(InitializeTableDomainDataAsync));
@@ -271,7 +271,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
 
 
     public async Task<List<EventQueueItem>> PollNewEventDataAsync(int? fromId = null) {
-        bool hasAccess = await GetServerAccessAsync(operation: nameof(PollNewEventDataAsync));
+        bool hasAccess = await GetServerAccessAsync(caller: nameof(PollNewEventDataAsync));
         // A timeout returns an empty list rather than an error, so the caller simply polls again
         // later.
         if (!hasAccess) {

@@ -26,7 +26,7 @@ public partial class Bridgemate2Communicator
         const string methodName = nameof(InitializePlayersAsync);
         // All server calls share one access lock; on timeout nothing is sent and no release is
         // needed, which is why the check sits outside the try.
-        if (!await GetServerAccessAsync(callerId: methodName))
+        if (!await GetServerAccessAsync(caller: methodName))
         {
             return TimeOutResponse(ServerType, methodName);
         }
@@ -91,7 +91,7 @@ public partial class Bridgemate2Communicator
     public async Task<(BridgemateServerType serverType, ResultCode result, string message)> InitializePlayerDomainDataAsync(ParticipationsListModel participations, bool deleteExistingParticipations, PlayerListModel players)
     {
         const string methodName = nameof(InitializePlayerDomainDataAsync);
-        if (!await GetServerAccessAsync(callerId: methodName))
+        if (!await GetServerAccessAsync(caller: methodName))
         {
             return TimeOutResponse(ServerType, methodName);
         }
@@ -168,7 +168,7 @@ public partial class Bridgemate2Communicator
         const string methodName = nameof(RebootServerAsync);
         DebugLogger.Debug($"{nameof(Bridgemate2Communicator)}.{methodName}({nameof(enableMTP)}:{enableMTP}, {nameof(permanentMtpState)}:{permanentMtpState})");
 
-        if (!await GetServerAccessAsync(callerId: methodName))
+        if (!await GetServerAccessAsync(caller: methodName))
         {
             return TimeOutResponse(ServerType, methodName);
         }

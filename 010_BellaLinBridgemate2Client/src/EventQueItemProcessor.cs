@@ -2,7 +2,7 @@ using BellaLin.Bridge;
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridgemate2.Client.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Models.BridgemateModel;
+using static BellaLin.Bridgemate3.Infrastructure.Models.BridgemateModel;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Framework.Net5.Logging;
 using BM3Infrastructure.Enums;

@@ -9,7 +9,6 @@ using BellaLin.Bridgemate3.Infrastructure.ServerInformation;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes.Devices;
 
-using BellaLin.Framework.Logging;
 
 using BM3Infrastructure.Enums;
 using System.Diagnostics;
@@ -34,7 +33,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 			{
 			// Every call to the server is serialized through this access gate; when it cannot be
 			// obtained the request is never sent and a timeout result is returned instead.
-			if(!await GetServerAccessAsync(callerMethod:"SetEndpoint"))
+			if(!await GetServerAccessAsync(caller: "SetEndpoint"))
 				{
 				return TimeOutResponse(ServerType,method:"SetEndpoint");
 				}
@@ -73,7 +72,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 		public async Task<(BridgemateServerType serverType,ResultCode rc, string msg)> SetRegionChannelAsync(Regions region,int channel)
 			{
 			DebugLogger.Debug($"{nameof(Bridgemate3Communicator)}.{nameof(SetRegionChannelAsync)}({nameof(region)}:{region}, {nameof(channel)}: {channel})");
-			if(!await GetServerAccessAsync(callerMethod:nameof(SetRegionChannelAsync)))
+			if(!await GetServerAccessAsync(caller: nameof(SetRegionChannelAsync)))
 				{
 				return TimeOutResponse(ServerType,method:nameof(SetRegionChannelAsync));
 				}
@@ -122,7 +121,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 		/// </returns>
 		public async Task<(BridgemateServerType serverType,ResultCode rc, string msg)> SoftResetAsync(byte resetOptions)
 			{
-			if(!await GetServerAccessAsync(callerMethod:nameof(SoftResetAsync)))
+			if(!await GetServerAccessAsync(caller: nameof(SoftResetAsync)))
 				{
 				return TimeOutResponse(ServerType,method:nameof(SoftResetAsync));
 				}
@@ -163,7 +162,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 		/// </returns>
 		public async Task<(BridgemateServerType serverType,ResultCode rc,string msg)> SetWaitForNewRoundInfoAsync(string sectionLetterId,bool waitForNewRoundInfo=false,int? tableNumberId=null)
 			{
-			if(!await GetServerAccessAsync(callerMethod:nameof(SetWaitForNewRoundInfoAsync)))
+			if(!await GetServerAccessAsync(caller: nameof(SetWaitForNewRoundInfoAsync)))
 				{
 				return TimeOutResponse(ServerType,method:nameof(SetWaitForNewRoundInfoAsync));
 				}

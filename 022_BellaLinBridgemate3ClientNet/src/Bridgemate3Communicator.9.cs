@@ -17,7 +17,7 @@ public partial class Bridgemate3Communicator :
     {
         // Only one server call may run at a time. If access is not granted, nothing is sent and a
         // time-out result is returned instead.
-        if (!await GetServerAccessAsync(methodName: nameof(AckAsync)))
+        if (!await GetServerAccessAsync(caller: nameof(AckAsync)))
         {
             return TimeOutResponse(ServerType, nameof(AckAsync));
         }
@@ -42,7 +42,7 @@ public partial class Bridgemate3Communicator :
     
     public async Task<(BridgemateServerType, ResultCode, string)> AckNewEventDataAsync(int lastAckedId)
     {
-        if (!await GetServerAccessAsync(methodName: nameof(AckNewEventDataAsync)))
+        if (!await GetServerAccessAsync(caller: nameof(AckNewEventDataAsync)))
         {
             return TimeOutResponse(ServerType, nameof(AckNewEventDataAsync));
         }

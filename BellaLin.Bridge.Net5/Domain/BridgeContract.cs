@@ -1,4 +1,6 @@
+using BellaLin.Bridge.Net5.EnumDescriptions;
 using BellaLin.Bridge.Net5.Interfaces;
+using BellaLin.Bridge.Net5.ScoreCalculation;
 
 namespace BellaLin.Bridge.Net5.Domain;
 
@@ -35,6 +37,8 @@ public class BridgeContract
     public bool IsSwitched { get; set; }
     public Suit LeadSuit { get; set; }
     public CardFlags LeadCard { get; set; }
+    /// <summary>Whether the declaring side was vulnerable, for the point score.</summary>
+    public bool IsVulnerable { get; set; }
     public ArtificialScoreType ArtificialResultLevel { get; private set; }
     public ArtificialScoreType? OpponentArtificialResultLevel { get; private set; }
 
@@ -57,6 +61,17 @@ public class BridgeContract
 
     /// <summary>Tricks over (positive, 0 when just made) or under (negative) the contract; null without a played result.</summary>
     public int? Result => IsContract && TricksMade != ContractTricksMade.UnKnown ? (int)TricksMade - 6 - (int)Level : null;
+
+    /// <summary>The point score from North-South's view: 0 for a pass, null without a played result.</summary>
+    public int? NorthSouthPointScore => Level == ContractLevel.Pass ? 0
+        : Result == null ? null
+        : new PointScoreCalculator().CalculateScore(this, IsVulnerable)
+          * (DeclarerOrDeclaringSide is PairOrPlayerDirection.East or PairOrPlayerDirection.West or PairOrPlayerDirection.EastWest ? -1 : 1);
+
+    /// <summary>The lead as suit symbol and rank, e.g. "♥K"; empty without a lead.</summary>
+    public string LeadCardDescription => HasLeadCard()
+        ? SuitDescriptor.Instance.GetDescription(LeadSuit) + CardFlagsDescriptor.Instance.GetDescription(LeadCard)
+        : string.Empty;
 
     public static BridgeContract CancelledBoard() => new() { Level = ContractLevel.NoPlay };
 
@@ -108,3 +123,6 @@ public class BridgeContract
         _ => ""
     };
 }
+
+/// <summary>The card led: its suit and rank.</summary>
+public record Lead(Suit Suit, CardFlags Card);

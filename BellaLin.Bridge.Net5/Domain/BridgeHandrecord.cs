@@ -18,6 +18,7 @@ public class BridgeHandrecord
     private readonly Dictionary<(PlayerDirection, Denomination), int?> _optimalTricks = new();
 
     public int? BoardNumber { get; set; }
+    public int? HandrecordNumber { get; set; }
     public PlayerDirection Dealer { get; set; }
     public VulnerabilityFlags Vulnerability { get; set; }
 

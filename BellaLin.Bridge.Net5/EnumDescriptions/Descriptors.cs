@@ -61,7 +61,10 @@ public class BcsPlayerDirectionDescriptor() : FixedTextDescriptor<BcsPlayerDirec
 
 public class CompactPairOrPlayerDescriptor() : FixedTextDescriptor<CompactPairOrPlayerDescriptor, PairOrPlayerDirection>(
     (PairOrPlayerDirection.North, "N"), (PairOrPlayerDirection.East, "E"), (PairOrPlayerDirection.South, "S"), (PairOrPlayerDirection.West, "W"),
-    (PairOrPlayerDirection.NorthSouth, "NS"), (PairOrPlayerDirection.EastWest, "EW"));
+    (PairOrPlayerDirection.NorthSouth, "NS"), (PairOrPlayerDirection.EastWest, "EW"))
+{
+    public static new CompactPairOrPlayerDescriptor Instance() => FixedTextDescriptor<CompactPairOrPlayerDescriptor, PairOrPlayerDirection>.Instance;
+}
 
 public class EnglishCompactVulnerabilityDescriptor() : FixedTextDescriptor<EnglishCompactVulnerabilityDescriptor, VulnerabilityFlags>(Texts.Vulnerabilities("None", "NS", "EW", "All"));
 public class PbnVulnerabilityDescriptor() : FixedTextDescriptor<PbnVulnerabilityDescriptor, VulnerabilityFlags>(Texts.Vulnerabilities("None", "NS", "EW", "All"));

@@ -28,6 +28,7 @@ public enum ContractStake
 {
     Undoubled = 0,
     None = Undoubled,
+    Passed = Undoubled,
     Doubled = 1,
     Redoubled = 2
 }
@@ -47,7 +48,10 @@ public enum ArtificialScoreType
     Artificial60 = 3,
     One = Artificial40,
     Two = Artificial50,
-    Three = Artificial60
+    Three = Artificial60,
+    NormalScoring = 4,
+    AvgScoring = 5,
+    FixedScoring = 6
 }
 
 public enum PairDirection

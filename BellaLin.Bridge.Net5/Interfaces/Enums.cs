@@ -9,7 +9,17 @@ public enum Suit
     Clubs = 1,
     Diamonds = 2,
     Hearts = 3,
-    Spades = 4
+    Spades = 4,
+    NOTRUMP = 5,
+    NoSuit = None,
+    Club = Clubs,
+    Diamond = Diamonds,
+    Heart = Hearts,
+    Spade = Spades,
+    CLUBS = Clubs,
+    DIAMONDS = Diamonds,
+    HEARTS = Hearts,
+    SPADES = Spades
 }
 
 /// <summary>The suits in their order, then NoTrump = 5.</summary>
@@ -20,17 +30,27 @@ public enum Denomination
     Diamonds = 2,
     Hearts = 3,
     Spades = 4,
-    NoTrump = 5
+    NoTrump = 5,
+    NT = NoTrump,
+    CLUBS = Clubs,
+    DIAMONDS = Diamonds,
+    HEARTS = Hearts,
+    SPADES = Spades
 }
 
-/// <summary>North = 1 clockwise to West = 4.</summary>
+/// <summary>North = 1 clockwise to West = 4; the play roles name the seats as seen with declarer North.</summary>
 public enum PlayerDirection
 {
     None = 0,
     North = 1,
     East = 2,
     South = 3,
-    West = 4
+    West = 4,
+    NotDefined = None,
+    Declarer = North,
+    LeftHandDefender = East,
+    Dummy = South,
+    RightHandDefender = West
 }
 
 [Flags]
@@ -38,5 +58,8 @@ public enum VulnerabilityFlags
 {
     None = 0,
     VulnerableNorthSouth = 1,
-    VulnerableEastWest = 2
+    VulnerableEastWest = 2,
+    NorthSouth = VulnerableNorthSouth,
+    EastWest = VulnerableEastWest,
+    Both = VulnerableNorthSouth | VulnerableEastWest
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
+using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
 using BellaLin.Framework.Net5.Threading;
@@ -19,13 +20,13 @@ namespace BellaLin.Bridgemate3.Infrastructure.Common;
 /// Base of the server clients (Bridgemate 3, Bridgemate II, cloud app, mock): the scoring file, the loggers, the server state,
 /// the gate that lets one call at a time work on the server, and the builders of the results the calls return.
 /// </summary>
-public abstract partial class BridgemateServerCommunicator
+public abstract class BridgemateServerCommunicator
 {
     private readonly Func<IBwsWriter> _getWriter;
     private readonly Func<IBwsReader> _getReader;
     private readonly ServerAccessGate _gate;
 
-    protected BridgemateServerCommunicator(Func<IBwsWriter> getWriter, Func<IBwsReader> getReader, CancellationToken cancellationToken)
+    protected BridgemateServerCommunicator(Func<IBwsWriter> getWriter = null, Func<IBwsReader> getReader = null, CancellationToken cancellationToken = default)
     {
         _getWriter = getWriter;
         _getReader = getReader;
@@ -39,8 +40,9 @@ public abstract partial class BridgemateServerCommunicator
     public static ILoggingService ErrorLogger { get; set; } = LoggingProvider.GetLogger("ErrorLogger");
     public static ILoggingService NameLogger { get; set; } = LoggingProvider.GetLogger("NameLogger");
     public static ILoggingService PerformanceLogger { get; set; } = LoggingProvider.GetLogger("PerformanceLogger");
-    /// <summary>Writes to the debug and the error log at once (whichever loggers are set now).</summary>
-    public static ILoggingService CompositeErrorLogger => new CompositeLogger(DebugLogger, ErrorLogger);
+    private static ILoggingService _compositeErrorLogger;
+    /// <summary>Writes to the debug and the error log at once (the ones set now, unless a composite was set).</summary>
+    public static ILoggingService CompositeErrorLogger { get => _compositeErrorLogger ?? new CompositeLogger(DebugLogger, ErrorLogger); set => _compositeErrorLogger = value; }
 
     protected IBwsReader DataReader => _getReader();
     protected IBwsWriter DataWriter => _getWriter();
@@ -236,21 +238,21 @@ public abstract partial class BridgemateServerCommunicator
     #region Section helpers
 
     /// <summary>The letters of the event's sections that are to be initialized: all when none are named.</summary>
-    protected static List<string> GetIncludedSections(ModelBasedEventData data, IEnumerable<string> sectionsToInitialize)
+    protected List<string> GetIncludedSections(ModelBasedEventData data, IEnumerable<string> sectionsToInitialize)
         => data.GetSections().Select(s => s.SectionLetterId).Where(l => sectionsToInitialize == null || sectionsToInitialize.Contains(l)).ToList();
 
-    protected static SectionInfo ExtractSectionInfo(SectionModel section) => new()
+    protected SectionInfo ExtractSectionInfo(SectionModel section) => new()
     {
         SectionLetters = section.SectionLetterId,
         Tables = section.Tables.Select(t => NewTableInfo(t, TableInfo.TableUpdateResult.Added)).ToList()
     };
 
     /// <summary>The log data of a table that was added to the server.</summary>
-    protected static SectionInfo CreateNewTableLogData(BridgeTableModel table)
+    protected SectionInfo CreateNewTableLogData(BridgeTableModel table)
         => new() { SectionLetters = table.SectionLetterId, Tables = { NewTableInfo(table, TableInfo.TableUpdateResult.Added) } };
 
     /// <summary>The log data of a table whose movement was sent again from its update round on.</summary>
-    protected static SectionInfo CreateLogDataForUpdatedTable(BridgeTableModel table)
+    protected SectionInfo CreateLogDataForUpdatedTable(BridgeTableModel table)
     {
         var info = NewTableInfo(table, TableInfo.TableUpdateResult.SuccessfullyUpdated);
         info.UpdatedRounds = table.Rounds.Select(r => r.RoundId).Where(r => r >= table.UpdateFromRound).ToList();
@@ -267,15 +269,15 @@ public abstract partial class BridgemateServerCommunicator
         HasUpdatedRounds = result
     };
 
-    /// <summary>Whether the server holds the same tables as the scoring file.</summary>
-    protected static ServerSyncStatus CompareTables(IEnumerable<BridgeTableModel> tables, List<BridgeTableModel> serverTables)
+    /// <summary>Whether every table of the scoring file is on the server (Ok), some are (Partial) or none are.</summary>
+    protected ServerSyncStatus CompareTables(IEnumerable<BridgeTableModel> tables, List<BridgeTableModel> serverTables)
     {
         var local = tables.Select(t => (t.SectionLetterId, t.TableNumberId)).ToHashSet();
         var server = serverTables.Select(t => (t.SectionLetterId, t.TableNumberId)).ToHashSet();
-        if (!server.Any())
-            return local.Any() ? ServerSyncStatus.NoTablesReadYet : ServerSyncStatus.NoEvents;
-        if (local.SetEquals(server))
+        if (local.IsSubsetOf(server))
             return ServerSyncStatus.Ok;
+        if (!server.Any())
+            return ServerSyncStatus.NoTablesReadYet;
         return local.Overlaps(server) ? ServerSyncStatus.Partial : ServerSyncStatus.SessionMismatch;
     }
 
@@ -287,6 +289,8 @@ public abstract partial class BridgemateServerCommunicator
     public virtual Task<ServerResult> ConnectToServiceAsync() => NotImplementedAsync(nameof(ConnectToServiceAsync));
     public virtual Task<ServerResult> RegisterServer() => NotImplementedAsync(nameof(RegisterServer));
     public virtual Task<ServerResult> UnregisterServer() => NotImplementedAsync(nameof(UnregisterServer));
+    public virtual Task<ServerResult> RegisterServer(string clubId, string verificationCode) => NotImplementedAsync(nameof(RegisterServer));
+    public virtual Task<ServerResult> UnregisterServer(string clubId, string verificationCode) => NotImplementedAsync(nameof(UnregisterServer));
     public virtual Task<ServerResult> RebootServerAsync(bool enableMTP, bool permanentMtpState) => NotImplementedAsync(nameof(RebootServerAsync));
     public virtual Task<ServerResult> ResetAndRebootAsync() => NotImplementedAsync(nameof(ResetAndRebootAsync));
     public virtual Task<ServerResult> SoftResetAsync() => NotImplementedAsync(nameof(SoftResetAsync));
@@ -328,6 +332,8 @@ public abstract partial class BridgemateServerCommunicator
     public virtual Task<ServerResult> InitializeBoardResultsAsync(List<TwinnedBoardResult> boardResults) => NotImplementedAsync(nameof(InitializeBoardResultsAsync));
     public virtual Task<ServerResult> UpdateBoardResultsAsync(List<TwinnedBoardResult> boardResults) => NotImplementedAsync(nameof(UpdateBoardResultsAsync));
     public virtual Task<ServerResult> UpdateBoardMatchscores() => NotImplementedAsync(nameof(UpdateBoardMatchscores));
+    public virtual Task<ServerResult> UpdateBoardMatchscores(IEnumerable<DomainCalculatableBoardResult> boardMatchScores, Dictionary<string, (int, WinnersType)> highestTopAndWinnersPerSection)
+        => NotImplementedAsync(nameof(UpdateBoardMatchscores));
     public virtual Task<ServerResult> UpdateRankings() => NotImplementedAsync(nameof(UpdateRankings));
     public virtual Task<ServerResult> UpdateRankings(ParticipantListModel participants = null) => NotImplementedAsync(nameof(UpdateRankings));
     public virtual Task<ServerResult> UpdateTDCall(TDCallModel tdCall) => NotImplementedAsync(nameof(UpdateTDCall));

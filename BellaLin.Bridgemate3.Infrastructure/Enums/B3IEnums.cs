@@ -53,8 +53,8 @@ public enum B3I_ContractLevel
 {
     Pass = 0, ContractPass = Pass, Passed = Pass,
     Level1 = 1, Contract1 = Level1, Level2 = 2, Level3 = 3, Level4 = 4, Level5 = 5, Level6 = 6, Level7 = 7, Contract7 = Level7,
-    NotPlayed = 8, ContractNoPlay = NotPlayed,
+    NotPlayed = 8, ContractNoPlay = NotPlayed, CancelledBoard = NotPlayed,
     Artificial40 = 9, ContractAverageMinus = Artificial40,
-    Artificial50 = 10, ContractAverage = Artificial50,
+    Artificial50 = 10, ContractAverage = Artificial50, AvgScoring = Artificial50,
     Artificial60 = 11, ContractAveragePlus = Artificial60
 }

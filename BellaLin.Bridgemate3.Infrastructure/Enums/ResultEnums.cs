@@ -57,22 +57,24 @@ public enum WinnersType
 {
     NotSet = 0, Undefined = NotSet,
     One = 1, OneWinner = One, Overall = One, Top = One,
-    TwoWinners = 2, Both = TwoWinners, NorthSouthAndEastWest = TwoWinners,
+    TwoWinners = 2, Two = TwoWinners, Both = TwoWinners, NorthSouthAndEastWest = TwoWinners,
     NorthSouth, EastWest, MatchPoint, WinnersAreBothPlayers, IMPsSeparate, IndividualStrict, PairNumbers, TableNumbers
 }
 
-public enum CommandSet { BM2, Bm3Command, OfficialApiAz }
 
 public enum DeviceRegistrationResult { None = 0, Success = 1, Invalid = 2, StatusUnknown = 4 }
 
 public enum Endpoint { Unknown = 0, NotApplicable }
 
-public enum SettingsSource { None = 0, Automatic, Auto = Automatic, ApplicationSettings, FromAppSettings = ApplicationSettings, Profile, ScoringFile, LocalSettings, BridgemateType, PreferredSettings }
 
 
+
+public enum CommandSet { BM2, Bm3Command, OfficialApiAz, V3 }
 
 public enum RefreshOrLiveType { Refresh, Live }
 
 public enum ProcessState { Idle = 0, Active }
 
 public enum TDCallType { }
+
+public enum ResyncMethod { }

@@ -25,6 +25,7 @@ public interface IBridgemateServer
     bool IsInitialized { get; }
     bool IsPaused { get; set; }
     bool HasError { get; set; }
+    bool IsRegistered { get; set; }
     Task<List<EventQueueItem>> GetNewServerDataAsync();
 }
 
@@ -85,6 +86,10 @@ public interface IServerCommunication : IBridgemateServer, ITableManagement, IEq
     Task<ServerResult> InitializePlayersAsync(PlayerListModel players);
     Task<ServerResult> InitializePlayerDomainDataAsync(PlayerListModel players, ParticipationsListModel participations, bool deleteExistingParticipations, IEnumerable<string> sectionIds = null);
     Task<ServerResult> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst);
+    Task<ServerResult> UploadPlayersAsync(PlayerListModel players);
+    Task<List<PlayerModel>> GetPlayersAsync(int? singlePageNumber = null, int? customNumberOfPlayers = null);
+    Task<int> GetTotalNumberOfPlayersAsync();
+    Task<ServerResult> DeletePlayerAsync(string playerNumberId);
     Task<ServerResult> DeleteAllPlayersAsync();
     Task<ServerResult> UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping);
     Task<ServerResult> SwapPlayersAsync(string sectionLetters, int tableNumber, int roundNumber, B3I_ScoringSide scoringSide, SectionModelMapping sectionMapping);

@@ -25,6 +25,9 @@ public enum DateScoreCalculationOption { DoNotChange = 0, ShowResultsAs88_100Per
 public enum Bm3KeepAliveOption { None = 0, Continue = None, KeepAlive, StopAtEndOfRound, OnMovement }
 /// <summary>Bar ordering off (standard, alphabetical) or on (numerical).</summary>
 public enum Bm3BarOrderingOption { StandardOrder = 0, Alphabetical = StandardOrder, BarOrder = 1, Numerical = BarOrder }
+/// <summary>Where device settings come from.</summary>
+public enum SettingsSource { None = 0, Automatic, Auto = Automatic, ApplicationSettings, FromAppSettings = ApplicationSettings, Profile, ScoringFile, LocalSettings, BridgemateType, PreferredSettings }
+
 public enum Bm3HaltPlayOption { Disabled = 0, Enabled = 1 }
 
 public interface IScoreSettings
@@ -36,7 +39,10 @@ public interface IScoreSettings
     bool ShowTotalCrossImps { get; set; }
 }
 
-public interface IBridgemate2Settings
+/// <summary>Settings for the devices at the tables (either generation).</summary>
+public interface IBridgemateSettings { }
+
+public interface IBridgemate2Settings : IBridgemateSettings
 {
     bool? ShowResults { get; set; }
     bool? ShowOwnResult { get; set; }
@@ -86,9 +92,11 @@ public interface IBridgemate2Settings
     Bm2EnterHandrecordWhenOption? BM2EnterHandRecordWhen { get; set; }
     bool? BM2TextBasedNumber { get; set; }
     bool? BM2TDCall { get; set; }
+    bool? AutoShutDownBPC { get; set; }
+    Bm2ScoreRecapOption? ScoreRecapOption { get; set; }
 }
 
-public interface IBridgemate3Settings
+public interface IBridgemate3Settings : IBridgemateSettings
 {
     bool IsDefault { get; }
     byte? DimMode { get; set; }
@@ -118,4 +126,5 @@ public interface IBridgemate3Settings
     BM3StartingPositionsOption? StartingPositions { get; set; }
     BM3PlayerViewOption? PlayerView { get; set; }
     Bm3KeepAliveOption? WaitingForMovement { get; set; }
+    Dictionary<string, string> GetBM3SettingsDictionary();
 }

@@ -4,7 +4,12 @@ using System.Linq;
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
 public class SessionListModel : List<SessionModel> { public SessionListModel() { } public SessionListModel(IEnumerable<SessionModel> items) : base(items) { } }
-public class SectionListModel : List<SectionModel> { public SectionListModel() { } public SectionListModel(IEnumerable<SectionModel> items) : base(items) { } }
+public class SectionListModel : List<SectionModel>
+{
+    public SectionListModel() { }
+    public SectionListModel(IEnumerable<SectionModel> items) : base(items) { }
+    public Dictionary<int, List<string>> GetScoringGroupMapping() => new SectionModelMapping(this).GetScoringGroupMapping();
+}
 public class ScoringGroupListModel : List<ScoringGroupModel> { public ScoringGroupListModel() { } public ScoringGroupListModel(IEnumerable<ScoringGroupModel> items) : base(items) { } }
 public class BridgeTableListModel : List<BridgeTableModel> { public BridgeTableListModel() { } public BridgeTableListModel(IEnumerable<BridgeTableModel> items) : base(items) { } }
 public class RoundListModel : List<RoundModel> { public RoundListModel() { } public RoundListModel(IEnumerable<RoundModel> items) : base(items) { } }

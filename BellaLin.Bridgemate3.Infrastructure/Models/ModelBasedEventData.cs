@@ -26,7 +26,8 @@ public partial class ModelBasedEventData
         => GetMovements().SelectMany(m => m.Participations).Where(predicate ?? (_ => true)).ToList();
     public List<BoardModel> GetBoards(Func<BoardModel, bool> predicate = null)
         => GetRounds().Select(r => r.BoardModel).Where(b => b != null).Where(predicate ?? (_ => true)).ToList();
-    public List<TwinnedBoardResult> GetBoardResults() => GetBoards().SelectMany(b => b.BoardResults).ToList();
+    public List<TwinnedBoardResult> GetBoardResults(Func<TwinnedBoardResult, bool> predicate = null)
+        => GetBoards().SelectMany(b => b.BoardResults).Where(predicate ?? (_ => true)).ToList();
     public HandRecordListModel GetHandrecords() => new HandRecordListModel(ScoringGroups.SelectMany(g => g.HandRecords));
 
     /// <summary>The sessions that hold at least one of the given sections.</summary>

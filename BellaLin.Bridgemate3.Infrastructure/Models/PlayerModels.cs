@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using BellaLin.Bridge.Net5.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Framework.Ranking;
 using BM3Infrastructure.Enums;
 
@@ -55,6 +57,12 @@ public class ParticipationModel
         PlayerCountryCode = countryCode;
     }
 
+    public ParticipationModel(SetPlayerDataBaseEventQueueItem item)
+        : this(item.PlayerNumber, item.SectionLetters, item.TableNumber, item.RoundNumber, item.Position, item.Source, item.Moment)
+    {
+        if (item is SetPlayerDataEventQueueItem data) (PlayerFirstName, PlayerLastName) = (data.FirstName ?? "", data.LastName ?? "");
+    }
+
     public string PlayerNumberId { get; set; }
     public string SectionLetterId { get; set; }
     public int TableNumberId { get; set; }
@@ -66,6 +74,9 @@ public class ParticipationModel
     public string PlayerLastName { get; set; } = string.Empty;
     public string PlayerCountryCode { get; set; } = string.Empty;
     public PlayerModel Player { get; set; }
+    /// <summary>Which of the two players of the pair this is; InSwitchedPair when the pair sits the other way round.</summary>
+    public PlayerInPairDirection PlayerInPairDirection { get; set; }
+    public bool HasGeneratedNumber => PlayerNumberRules.IsSeatGenerated(PlayerNumberId);
 
     public string CompositeName => Player?.CompositeName() is { Length: > 0 } name ? name : $"{PlayerFirstName} {PlayerLastName}".Trim();
     public bool IsEmpty => string.IsNullOrWhiteSpace(GetPlayerNumber()) && string.IsNullOrWhiteSpace(CompositeName);
@@ -76,7 +87,17 @@ public class ParticipationModel
 
     public void AssignFirstAndLastNames(string fullName) => (PlayerFirstName, PlayerLastName) = SplitName(fullName);
 
-    public ParticipationModel Clone() => (ParticipationModel)MemberwiseClone();
+    /// <summary>The number a seat gets when its player has none.</summary>
+    public static string GeneratedNumber(string sectionLetters, int tableNumber, int roundNumber, B3I_Direction position)
+        => PlayerNumberRules.GenerateForSeat(sectionLetters, tableNumber, roundNumber, position);
+
+    /// <summary>A copy; with a player given, the copy is of that player.</summary>
+    public ParticipationModel Clone(PlayerModel player = null)
+    {
+        var clone = (ParticipationModel)MemberwiseClone();
+        if (player != null) clone.Player = player;
+        return clone;
+    }
 
     internal static (string First, string Last) SplitName(string fullName)
     {
@@ -89,6 +110,43 @@ public class ParticipationsListModel : List<ParticipationModel>
 {
     public ParticipationsListModel() { }
     public ParticipationsListModel(IEnumerable<ParticipationModel> items) : base(items) { }
+
+    /// <summary>
+    /// Follows each seated player through the movement: from the round of the participation on, the player sits wherever the pair
+    /// plays, the first player of the pair (North/East) in the first seat of the pair's line and the second in the second.
+    /// With two winners a pair is its number on its own line; otherwise the number alone (the pair may change lines).
+    /// A participation without a movement for its table and round is kept as it is.
+    /// </summary>
+    public static List<ParticipationModel> ExpandParticipations(WinnersType winners, List<MovementModel> movements, List<ParticipationModel> participations)
+    {
+        var result = new List<ParticipationModel>();
+        foreach (var participation in participations)
+        {
+            var start = movements.FirstOrDefault(m => m.TableNumberId == participation.TableNumberId && m.RoundId == participation.RoundId);
+            var side = participation.ScoringSide;
+            if (start == null || side == B3I_ScoringSide.Unknown)
+            {
+                result.Add(participation);
+                continue;
+            }
+            var pair = side == B3I_ScoringSide.NS ? start.PairNorthSouth : start.PairEastWest;
+            var isFirstPlayer = participation.Position is B3I_Direction.North or B3I_Direction.East;
+            foreach (var movement in movements.Where(m => m.RoundId >= participation.RoundId).OrderBy(m => m.RoundId).ThenBy(m => m.TableNumberId))
+            {
+                B3I_ScoringSide? line = movement.PairNorthSouth == pair && (winners != WinnersType.TwoWinners || side == B3I_ScoringSide.NS) ? B3I_ScoringSide.NS
+                    : movement.PairEastWest == pair && (winners != WinnersType.TwoWinners || side == B3I_ScoringSide.EW) ? B3I_ScoringSide.EW : null;
+                if (line == null) continue;
+                var seat = participation.Clone();
+                seat.TableNumberId = movement.TableNumberId;
+                seat.RoundId = movement.RoundId;
+                seat.Position = line == B3I_ScoringSide.NS
+                    ? (isFirstPlayer ? B3I_Direction.North : B3I_Direction.South)
+                    : (isFirstPlayer ? B3I_Direction.East : B3I_Direction.West);
+                result.Add(seat);
+            }
+        }
+        return result;
+    }
 }
 
 /// <summary>A pair (or player) that is ranked: its match score and rank within the section.</summary>
@@ -114,6 +172,8 @@ public class ParticipantModel : IRankable<decimal>
     public int RankInSubGroup { get; set; }
     public bool HasSharedRankInSubGroup { get; set; }
     public string CustomSort { get; set; }
+    public Dictionary<PlayerInPairDirection, PlayerModel> Players { get; set; } = new Dictionary<PlayerInPairDirection, PlayerModel>();
+    public PlayerModel GetPlayerByDirection(PlayerInPairDirection direction) => Players.TryGetValue(direction, out var player) ? player : null;
     decimal IRankable<decimal>.RankableProperty { get => MatchScore; set => MatchScore = value; }
     public string Identifier => $"{SectionLetterId}{ParticipantNumber}{ScoringSide}";
 }

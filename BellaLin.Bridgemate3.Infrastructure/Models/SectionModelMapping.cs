@@ -65,3 +65,9 @@ public class SectionModelMapping
             ?? combiSectionLetters;
     }
 }
+
+public static class SectionNumberExtensions
+{
+    public static int ConvertToSectionNumber(this string sectionLetters) => SectionModelMapping.ConvertToSectionNumber(sectionLetters);
+    public static string ConvertToSectionLetters(this int sectionNumber) => SectionModelMapping.ConvertToSectionLetters(sectionNumber);
+}

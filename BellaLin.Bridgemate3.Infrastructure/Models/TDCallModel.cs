@@ -1,4 +1,5 @@
 using System;
+using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BM3Infrastructure.Enums;
 
@@ -19,6 +20,12 @@ public class TDCallModel
     {
         Status = item.TDCallStatus;
         TimeStamp = item.TimeStamp;
+    }
+
+    public TDCallModel(TdCallDTO dto) : this(dto.SectionLetters, dto.TableNumber, dto.RoundNumber)
+    {
+        Status = (TDCallStatus)dto.Status;
+        TimeStamp = DateTime.Today.AddHours(dto.Hour).AddMinutes(dto.Minute);
     }
 
     public int Id { get; set; }

@@ -26,6 +26,26 @@ namespace BellaLin.Framework.Net5.Extensions
         /// <summary>Each text with <paramref name="before"/> in front and <paramref name="after"/> behind it.</summary>
         public static IEnumerable<string> Surround(this IEnumerable<string> texts, string before, string after) => texts.Select(t => before + t + after);
 
+        /// <summary>True when each number is one more than the one before it.</summary>
+        public static bool AreIncremental(this IEnumerable<int> numbers)
+        {
+            var list = numbers.ToList();
+            return list.Zip(list.Skip(1)).All(pair => pair.Second == pair.First + 1);
+        }
+
+        /// <summary>The numbers as ranges, e.g. 1, 2, 3, 5, 7, 8 gives "1-3, 5, 7-8"; with <paramref name="sort"/> they are sorted first.</summary>
+        public static string ConstructRangeDescription(this IEnumerable<int> numbers, bool sort)
+        {
+            var list = sort ? numbers.OrderBy(n => n).ToList() : numbers.ToList();
+            var ranges = new List<string>();
+            for (int start = 0, end; start < list.Count; start = end + 1)
+            {
+                for (end = start; end + 1 < list.Count && list[end + 1] == list[end] + 1; end++) { }
+                ranges.Add(end == start ? list[start].ToString() : $"{list[start]}-{list[end]}");
+            }
+            return string.Join(", ", ranges);
+        }
+
         public static IEnumerable<T> NotNull<T>(this IEnumerable<T> items) => items.Where(item => item != null);
 
         /// <summary>The element at the index, or <paramref name="defaultValue"/> when the index is out of range.</summary>

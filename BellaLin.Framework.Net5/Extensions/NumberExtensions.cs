@@ -13,6 +13,12 @@ namespace BellaLin.Framework.Net5.Extensions
         /// <summary>The quotient, or 0 when the divisor is 0.</summary>
         public static double SafeDivideBy(this double value, double divisor) => divisor == 0 ? 0 : value / divisor;
 
+        /// <summary>The matchpoint top for a number of scores on a board: two points for each score beaten, so 4 scores give a top of 6.</summary>
+        public static int ToTop(this int numberOfScores) => Math.Max(0, 2 * (numberOfScores - 1));
+
+        /// <summary>The number of scores that gives this top (the reverse of <see cref="ToTop"/>).</summary>
+        public static int ToNumberOfScores(this int top) => top / 2 + 1;
+
         /// <summary>"+3", "-2", and <paramref name="zeroText"/> for 0.</summary>
         public static string ToSignedString(this int value, string zeroText = "0") => value > 0 ? "+" + value : value < 0 ? value.ToString() : zeroText;
 

@@ -28,6 +28,12 @@ namespace BellaLin.Framework.Net5.Extensions
                 yield return text.Substring(i, Math.Min(length, text.Length - i));
         }
 
+        /// <summary>True when the path names an existing file (and so its folder exists too).</summary>
+        public static bool FolderAndFilenameExists(this string path) => !string.IsNullOrEmpty(path) && System.IO.File.Exists(path);
+
+        /// <summary>The text padded with leading zeros to <paramref name="length"/> characters.</summary>
+        public static string AddLeadingZeros(this string text, int length) => (text ?? "").PadLeft(length, '0');
+
         public static string EmbedInDoubleQuotes(this string text) => "\"" + text + "\"";
 
         /// <summary>The text with each single quote doubled, as SQL text literals need.</summary>

@@ -10,8 +10,6 @@ namespace BellaLin.Framework.Net5.Logging
 
         public NLogLoggingService(NLog.Logger logger) => _logger = logger;
 
-        public string Name => _logger.Name;
-
         private void Write(NLog.LogLevel level, string format, object[] args, Exception exception = null)
         {
             if (!_logger.IsEnabled(level))

@@ -83,6 +83,8 @@ public class HandrecordTests : IDisposable
     public async Task ExportThenImport_GivesTheSameDeal(string extension)
     {
         var known = Deal(KnownDeal);
+        foreach (var (declarer, denomination) in known.GetOptimalTricksDictionary().Keys)
+            known.SetOptimalTricks(declarer, denomination, (int)declarer + (int)denomination);
         var (reader, writer) = Bws(new HandRecordModel(1, 1, B3I_Source.Unknown, known));
         var file = Path.Combine(_folder, "deals" + extension);
 
@@ -93,11 +95,13 @@ public class HandrecordTests : IDisposable
         var imported = Assert.Single(result.ImportedHandrecords);
         Assert.Equal(1, imported.BoardNumber);
         AssertSameCards(known, imported);
+        // Only PBN carries the double-dummy table (its OptimumResultTable).
+        Assert.Equal(extension == ".pbn", known.GetOptimalTricksDictionary().SequenceEqual(imported.GetOptimalTricksDictionary()));
     }
 
     [Theory]
     [InlineData(typeof(InvalidOperationException), "deals.csv", "\"AKQJ\",\"T98\",\"765\",\"432\",\"T98\",\"765\",\"432\",\"AKQJ\",\"765\",\"432\",\"AKQJ\",\"T98\",\"432\",\"AKQJ\",\"T98\",\"765\",\"1\",\"X-None\"")]
-    [InlineData(typeof(FormatException), "deals.pbn", "[Board \"1\"]\n[Vulnerable \"None\"]\n[Deal \"N:AKQJ.T98.765 T98.765.432.AKQJ 765.432.AKQJ.T98 432.AKQJ.T98.765\"]\n\n")]
+    [InlineData(typeof(FormatException), "deals.pbn", "[Board \"1\"]\n[Dealer \"N\"]\n[Vulnerable \"None\"]\n[Deal \"N:AKQJ.T98.765 T98.765.432.AKQJ 765.432.AKQJ.T98 432.AKQJ.T98.765\"]\n\n")]
     public async Task MalformedFile_IsReported(Type error, string name, string content)
     {
         var (reader, writer) = Bws();

@@ -10,6 +10,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;

@@ -14,7 +14,6 @@ namespace BellaLin.BCS.UI.Viewmodels
     using Framework.WinUI.Helpers;
     using Framework.WinUI.ValueConverters;
     using Framework.WinUI.Viewmodels;
-    using Text_Resources = Framework.Net5.ResourceHandling.DynamicResources;
     using Enums = BellaLin.Bridgemate3.Infrastructure.Enums;
     using Framework.Net5.Extensions;
     

@@ -9,7 +9,6 @@ namespace BellaLin.BCS.UI.Viewmodels
     using Framework.WinUI.Helpers;
     using Framework.WinUI.Interfaces;
     using Framework.WinUI.Viewmodels;
-    using Text_Resources = Framework.Net5.ResourceHandling.DynamicResources;
     using Framework.Net5.Extensions;
     using Framework.WinUI.Commands;
     using BellaLin.BCS.UI.Controls.LED;

@@ -54,7 +54,6 @@ using Point = System.Drawing.Point;
 using WinRT;
 using IServerProgress = BellaLin.BCS.UI.Interfaces.IServerProgress;
 using OperationStatus = BellaLin.BCS.UI.Interfaces.OperationStatus;
-using StringEncryption = BellaLin.Framework.Net5.Helpers.StringEncryption;
 using BellaLin.BCS.Net.Application.Common.Dialogs;
 using BellaLin.BCS.UI.Views.ContentDialogs.MainUI;
 using BellaLin.BCS.UI.Views.ContentDialogs.Options;

@@ -25,6 +25,7 @@ public class TableInfo
     public List<int> DeletedRounds { get; set; } = new List<int>();
     public List<int> UpdatedBoardResults { get; set; } = new List<int>();
     public TableUpdateResult HasUpdatedRounds { get; set; }
+    public TableUpdateResult HasDeletedRounds { get; set; }
     public TableUpdateResult HasSettingsUpdate { get; set; }
     public TableUpdateResult WasReset { get; set; }
     public TableUpdateResult WasDeleted { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BM3Infrastructure.Enums;
@@ -13,6 +14,7 @@ public abstract record CompositeCommunicationResult(BridgemateServerType ServerT
 {
     public ResultCode ResultCode { get; set; } = ResultCode.Success;
     public Exception Exception { get; set; }
+    public bool HasException => Exception != null;
 
     public void SetException(ResultCode resultCode, Exception exception)
     {
@@ -39,6 +41,7 @@ public record ServerInitializationResult : CompositeCommunicationResult
     }
 
     public bool IsInitialized { get; set; }
+    public bool Success => IsInitialized;
     public List<SectionInfo> SectionInfos { get; set; } = new List<SectionInfo>();
 
     public static implicit operator (BridgemateServerType, ResultCode, string)(ServerInitializationResult r)
@@ -47,10 +50,11 @@ public record ServerInitializationResult : CompositeCommunicationResult
 
 public record ServerUpdatedResult : CompositeCommunicationResult
 {
-    public ServerUpdatedResult(BridgemateServerType serverType, bool isUpdated, ResultCode resultCode) : base(serverType)
+    public ServerUpdatedResult(BridgemateServerType serverType, bool success, ResultCode code, bool isLastUpdateCall = false) : base(serverType)
     {
-        IsUpdated = isUpdated;
-        ResultCode = resultCode;
+        IsUpdated = success;
+        ResultCode = code;
+        IsLastUpdateCall = isLastUpdateCall;
     }
 
     /// <summary>Takes over an initialization's outcome, e.g. where an update is done as an initialization.</summary>
@@ -62,14 +66,29 @@ public record ServerUpdatedResult : CompositeCommunicationResult
 
     public bool IsUpdated { get; set; }
     public bool Success => IsUpdated;
+    /// <summary>The update was the last of a series (e.g. the last table of a section).</summary>
+    public bool IsLastUpdateCall { get; }
     public List<SectionInfo> UpdatedSections { get; set; } = new List<SectionInfo>();
+
+    /// <summary>The sections with tables whose movement, settings, reset or deletion this update reports.</summary>
+    public IEnumerable<SectionInfo> MovementUpdatedTables() => SectionsWith(t => t.HasUpdatedRounds);
+    public IEnumerable<SectionInfo> SettingsUpdatedTables() => SectionsWith(t => t.HasSettingsUpdate);
+    public IEnumerable<SectionInfo> ResettedTables() => SectionsWith(t => t.WasReset);
+    public IEnumerable<SectionInfo> RemovedTables() => SectionsWith(t => t.WasDeleted);
+
+    private IEnumerable<SectionInfo> SectionsWith(Func<TableInfo, TableInfo.TableUpdateResult> result)
+        => UpdatedSections.Where(s => s.Tables.Any(t => result(t) != TableInfo.TableUpdateResult.None));
 }
 
-public record ServerRebootedResult(BridgemateServerType ServerType) : CompositeCommunicationResult(ServerType);
+public record ServerRebootedResult(BridgemateServerType ServerType) : CompositeCommunicationResult(ServerType)
+{
+    public bool Success => !ResultCode.HasError();
+}
 
 public record ServerConnectedResult : CompositeCommunicationResult
 {
     public ServerConnectedResult(BridgemateServerType serverType, ResultCode resultCode) : base(serverType) => ResultCode = resultCode;
+    public bool IsConnected => !ResultCode.HasError();
 }
 
 public record BatteryLevelResult(BridgemateServerType ServerType) : CompositeCommunicationResult(ServerType)

@@ -49,10 +49,10 @@ public partial class PbnToHandrecordConverter
         // Captures the text between the first pair of double quotes, allowing backslash-escaped
         // characters inside.
         var rgx2 = new Regex("(?<=\")(?:\\\\.|[^\"\\\\])*(?=\")");
+        var firstRow = new string[0];
+        var secondRow = new string[0];
         for (var i = 0; i <= pbnHandList.Count - 1; i++)
         {
-            var firstRow = new string[0];
-            var secondRow = new string[0];
             var line = pbnHandList[i];
             var match = rgx.Match(line);
             var match2 = rgx2.Match(line);

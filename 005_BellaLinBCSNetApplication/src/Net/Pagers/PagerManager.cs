@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Framework.Net4.Extensions;
+using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
 

@@ -20,7 +20,6 @@ using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridge;
 using BellaLin.Bridge.Utils;
 using BellaLin.Framework;
-using BellaLin.Framework.Interfaces;
 using BellaLin.Models;
 using BellaLin.Models.DTO;
 using BellaLin.BCS.App.DTO;
@@ -94,7 +93,7 @@ namespace BellaLin.BCS.App
         {
             // Every path that obtains server access releases it in finally. If access is not
             // obtained, the method reports a timeout instead.
-            if (await GetServerAccessAsync(functionName:  nameof(InitializeHandrecordDomainDataAsync)))
+            if (await GetServerAccessAsync(caller:  nameof(InitializeHandrecordDomainDataAsync)))
             {
                 try
                 {
@@ -266,7 +265,7 @@ namespace BellaLin.BCS.App
             ModelBasedEventData bm3Model,
             IEnumerable<string> sectionsToInitialize = null)
         {
-            if (await GetServerAccessAsync(functionName:  nameof(InitializeTableDomainDataAsync)))
+            if (await GetServerAccessAsync(caller:  nameof(InitializeTableDomainDataAsync)))
             {
                 try
                 {
@@ -382,7 +381,7 @@ namespace BellaLin.BCS.App
                     // If server access cannot be obtained, the poll returns without touching the
                     // queue. The finally block is skipped, so the stopwatch is not restarted and
                     // the next call retries straight away.
-                    if (!await GetServerAccessAsync(functionName: nameof(PollNewEventDataAsync)).ConfigureAwait(false))
+                    if (!await GetServerAccessAsync(caller: nameof(PollNewEventDataAsync)).ConfigureAwait(false))
                     {
                         return;
                     }
@@ -514,7 +513,7 @@ namespace BellaLin.BCS.App
 
             // A timeout of 0 is passed for access here, unlike the other methods. Whether this
             // fails at once when the server is busy depends on GetServerAccessAsync.
-            if (await GetServerAccessAsync(0, functionName:  nameof(SoftResetAsync)))
+            if (await GetServerAccessAsync(0, caller:  nameof(SoftResetAsync)))
             {
                 try
                 {
@@ -546,7 +545,7 @@ namespace BellaLin.BCS.App
         {
             DebugLogger.Trace($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(ResetAndRebootAsync)}");
 
-            if (await GetServerAccessAsync(functionName: nameof(ResetAndRebootAsync)))
+            if (await GetServerAccessAsync(caller: nameof(ResetAndRebootAsync)))
             {
                 try
                 {
@@ -586,7 +585,7 @@ namespace BellaLin.BCS.App
             SectionModelMapping sectionMapping)
         {
             {
-                if (await GetServerAccessAsync(functionName:  nameof(UpdateParticipationsAsync)))
+                if (await GetServerAccessAsync(caller:  nameof(UpdateParticipationsAsync)))
                 {
                     try
                     {

@@ -275,7 +275,7 @@ namespace BellaLin.BCS.App
         {
             // Every cloud call must first get server access. When that fails the caller gets an
             // empty list, the same result as an event with no online events.
-            if(!await GetServerAccessAsync(context: nameof(GetOnlineEvents)))
+            if(!await GetServerAccessAsync(caller: nameof(GetOnlineEvents)))
             {
                 return new List<OnlineEvent>();
             }
@@ -330,7 +330,7 @@ namespace BellaLin.BCS.App
         {
             // The same exclusive access guards registration. Without it the user gets an error
             // result, not an exception.
-            if (!await GetServerAccessAsync(context: "RegisterOnlineEvent"))
+            if (!await GetServerAccessAsync(caller: "RegisterOnlineEvent"))
             {
                 return (SessionInitializeOnlineEventResult.OnlineEventInitResult.Error, "Could not get exclusive access to the Cloud server.");
             }
@@ -379,7 +379,7 @@ namespace BellaLin.BCS.App
         {
             // False here means either "not uploaded" or "could not get access". Callers cannot
             // tell these apart.
-            if(!await GetServerAccessAsync(context: nameof(HasLocalEventBeenUploaded)))
+            if(!await GetServerAccessAsync(caller: nameof(HasLocalEventBeenUploaded)))
             {
                 return false;
             }

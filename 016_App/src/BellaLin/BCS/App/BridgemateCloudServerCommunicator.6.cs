@@ -22,7 +22,6 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Logging;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.Framework.Messaging;
 using Newtonsoft.Json;
 
 namespace BellaLin.BCS.App

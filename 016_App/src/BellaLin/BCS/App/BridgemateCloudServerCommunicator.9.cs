@@ -78,7 +78,7 @@ namespace BellaLin.BCS.App
                 // The server-access gate is taken inside the try, so the finally releases it even
                 // when waiting timed out; in UpdateTDCall and UploadExternalPlayerData it is taken
                 // before the try, so a timeout returns without a release.
-                if (!await GetServerAccessAsync(Caller: nameof(UpdateRankings))) { return TimeOutResponse(ServerType, nameof(UpdateRankings)); }
+                if (!await GetServerAccessAsync(caller: nameof(UpdateRankings))) { return TimeOutResponse(ServerType, nameof(UpdateRankings)); }
                 // A null list still walks every session, but the empty list yields no rankings, so
                 // nothing is uploaded and the call reports success.
                 participants ??= new ParticipantListModel();
@@ -123,7 +123,7 @@ namespace BellaLin.BCS.App
         /// <returns></returns>
         public async override Task<(BridgemateServerType ServerType, ResultCode ResultCode, string ResultMessage)> UpdateTDCall(TDCallModel tdCall)
         {
-            if (!await GetServerAccessAsync(Caller: nameof(UpdateTDCall))) { return TimeOutResponse(ServerType, nameof(UpdateTDCall)); }
+            if (!await GetServerAccessAsync(caller: nameof(UpdateTDCall))) { return TimeOutResponse(ServerType, nameof(UpdateTDCall)); }
             try
             {
                 // Only open TD-calls are forwarded; any other status is answered as not supported
@@ -156,7 +156,7 @@ namespace BellaLin.BCS.App
             // Clearing first is checked before the access gate, so this refusal never waits on or
             // holds server access.
             if (clearFirst) return NotImplementedResponse(ServerType, nameof(UploadExternalPlayerData));
-            if (!await GetServerAccessAsync(Caller: nameof(UploadExternalPlayerData))) return TimeOutResponse(ServerType, nameof(UploadExternalPlayerData));
+            if (!await GetServerAccessAsync(caller: nameof(UploadExternalPlayerData))) return TimeOutResponse(ServerType, nameof(UploadExternalPlayerData));
             try
             {
                 // An empty movement list is passed, so only participations are uploaded; the

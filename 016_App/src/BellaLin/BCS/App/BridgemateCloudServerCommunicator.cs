@@ -9,6 +9,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models.Application.Responses.Events;
 using BellaLin.Bridgemate3.Infrastructure.Models.BridgeScore;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.Events;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
