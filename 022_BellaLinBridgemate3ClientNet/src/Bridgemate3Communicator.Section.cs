@@ -60,7 +60,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                     // are sent; a participation in a section not listed is skipped without being
                     // reported.
                     participationsResult = await InitializeParticipationsLockedAsync(
-                        new(participations.Where(p => includedSections.Contains(p.SectionIdentifier))),
+                        new(participations.Where(p => includedSections.Contains(p.SectionLetterId))),
                         deleteExistingParticipations).ConfigureAwait(false);
                     
                 }

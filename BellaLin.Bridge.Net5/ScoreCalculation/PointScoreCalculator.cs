@@ -5,7 +5,7 @@ using BellaLin.Bridge.Net5.Interfaces;
 namespace BellaLin.Bridge.Net5.ScoreCalculation;
 
 /// <summary>IMP calculation settings a scoring program supplies.</summary>
-public interface IIMPScoreCalculationSettings
+public partial interface IIMPScoreCalculationSettings
 {
 }
 
@@ -40,7 +40,7 @@ public class PointScoreCalculator
     {
         if (multiplier == 1)
         {
-            return down * (vulnerable ? 50 : 100);
+            return down * (vulnerable ? 100 : 50);
         }
 
         var doubled = vulnerable

@@ -48,6 +48,19 @@ public class ResultDTO
     public int TableNumber { get; set; }
     public int RoundNumber { get; set; }
     public int BoardNumber { get; set; }
+    public int PairNS { get; set; }
+    public int PairEW { get; set; }
+    public int Level { get; set; }
+    public int? OpponentArtificialResult { get; set; }
+    public int Denomination { get; set; }
+    public int Stake { get; set; }
+    public int Tricks { get; set; }
+    public int Declarer { get; set; }
+    public int LeadSuit { get; set; }
+    public int LeadRank { get; set; }
+    public bool IsDeleted { get; set; }
+    public bool IsSwitched { get; set; }
+    public DateTime TimeStamp { get; set; }
     public int ScoringDirection { get; set; }
 }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -69,4 +70,37 @@ public static class DtoExtensions
             Enumerable.Range(r.LowBoardNumber, System.Math.Max(0, r.HighBoardNumber - r.LowBoardNumber + 1)),
             new[] { new MovementModel(table.SectionLetters, table.TableNumber, r.RoundNumber, B3I_Moment.Changed) { PairNorthSouth = r.PairNS, PairEastWest = r.PairEW } })))
     };
+
+    /// <summary>
+    /// The result as the data connector takes it. Scoring direction 3 means the one DTO stands for both sides; otherwise it is
+    /// this side's own (1 north-south, 2 east-west).
+    /// </summary>
+    public static ResultDTO ToDto(this BoardResultModel result, string sessionGuid, bool forBothSides = true)
+    {
+        var ns = result.ScoringSide != B3I_ScoringSide.EW;
+        return new ResultDTO
+        {
+            SessionGuid = sessionGuid, SectionLetters = result.SectionLetterId, TableNumber = result.TableNumberId, RoundNumber = result.RoundId,
+            BoardNumber = result.BoardId, PairNS = ns ? result.PairPlayer : result.Opponent, PairEW = ns ? result.Opponent : result.PairPlayer,
+            Level = (int)result.Level, OpponentArtificialResult = (int?)result.OpponentArtificialResult, Denomination = (int)result.Denomination,
+            Stake = (int)result.Stake, Tricks = result.Tricks, Declarer = (int)result.DeclarerDirection, LeadSuit = (int)result.LeadCardSuit,
+            LeadRank = (int)result.LeadCardRank, IsDeleted = result.IsDeleted, IsSwitched = result.PairSwitch, TimeStamp = result.TimeStamp,
+            ScoringDirection = forBothSides ? 3 : ns ? 1 : 2
+        };
+    }
+
+    /// <summary>Results from the data connector; the two sides of one board sent separately are joined.</summary>
+    public static IEnumerable<TwinnedBoardResult> ToTwinnedBoardResults(this IEnumerable<ResultDTO> results)
+        => TwinnedBoardResult.CreateFromLinkedPairs(results.Select(dto =>
+        {
+            var ns = dto.ScoringDirection != 2;
+            return new BoardResultModel(dto.TimeStamp.Ticks, 0, dto.SectionLetters, dto.TableNumber, dto.RoundNumber, dto.BoardNumber,
+                ns ? B3I_ScoringSide.NS : B3I_ScoringSide.EW, B3I_Source.ScoringProgram, dto.IsSwitched)
+            {
+                PairPlayer = ns ? dto.PairNS : dto.PairEW, Opponent = ns ? dto.PairEW : dto.PairNS, Level = (B3I_ContractLevel)dto.Level,
+                OpponentArtificialResult = (B3I_ContractLevel?)dto.OpponentArtificialResult, Denomination = (B3I_Denomination)dto.Denomination,
+                Stake = (B3I_Stake)dto.Stake, Tricks = dto.Tricks, DeclarerDirection = (B3I_Direction)dto.Declarer, LeadCardSuit = (B3I_Suit)dto.LeadSuit,
+                LeadCardRank = (B3I_CardRank)dto.LeadRank, IsDeleted = dto.IsDeleted, TimeStamp = dto.TimeStamp
+            };
+        }));
 }

@@ -29,7 +29,7 @@ public interface IBwsReader
     RoundModel GetMovementForRound(string sectionLetters, int tableId, int roundNumber);
     (int TableNumber, B3I_ScoringSide Side) GetTableForPair(string sectionLetters, int roundNumber, int pairNumber, B3I_ScoringSide scoringSide = B3I_ScoringSide.Unknown);
     List<(string Section, int Table, int Round, B3I_ScoringSide Side)> GetTablesForPair(string section, (int Number, B3I_ScoringSide Side) pair);
-    List<TwinnedBoardResult> GetBoardResults(string eventGuid, bool includeComparableResults);
+    List<TwinnedBoardResult> GetBoardResults(string eventGuid, bool includeComparableResults = false);
     List<TwinnedBoardResult> GetBoardResults(string section, bool includeComparableResults, IEnumerable<int> boardNumbers = null);
     List<TwinnedBoardResult> GetBoardResults(int scoringGroupNumber, bool includeComparableResults, IEnumerable<int> boardNumbers = null);
     List<TwinnedBoardResult> GetUpdatedBoardResults(bool includeComparableResults);
@@ -46,4 +46,8 @@ public interface IBwsReader
     List<PlayerModel> GetExternalPlayers();
     Dictionary<string, Dictionary<(int tableNumber, B3I_Direction direction), PlayerModel>> GetPlayersPerSection(string? sessionGuid = null);
     (List<PlayerModel> updatedPlayers, List<ParticipationModel> raceInformation) GetUpdatedPlayers();
+    /// <summary>Sections with participations stored for rounds after the first (explicit placements), not only the starting seats.</summary>
+    IReadOnlySet<string> GetSectionLettersWithExplicitParticipations();
+    /// <summary>Per section letters, the settings its table servers may use.</summary>
+    Dictionary<string, Dictionary<string, string>> GetAllTableServerSettingsMapping();
 }

@@ -12,7 +12,7 @@ public partial class BoardResultModel
     public BoardResultModel() { }
 
     public BoardResultModel(long tickId, long id, string sectionLetterId, int tableNumberId, int roundId, int boardId,
-        B3I_ScoringSide scoringSide, B3I_Source source, bool isSwitched)
+        B3I_ScoringSide scoringSide, B3I_Source source, bool isSwitched = false)
     {
         TickId = tickId;
         Id = id;
@@ -48,6 +48,8 @@ public partial class BoardResultModel
     public int Opponent { get; set; }
     public DateTime TimeStamp { get; set; }
     public bool IsDeleted { get; set; }
+    public bool IsBackupScore { get; set; }
+    public bool IsAwaitingResult { get; set; }
     public B3I_ContractLevel Level { get; set; } = B3I_ContractLevel.NotPlayed;
     public B3I_ContractLevel? OpponentArtificialResult { get; set; }
     public B3I_Denomination Denomination { get; set; }
@@ -62,11 +64,28 @@ public partial class BoardResultModel
     public bool HasSuspiciousResult => SuspicionLevel == SuspicionLevel.Suspicion;
     public bool HasSuspicionBeenAllayed => SuspicionLevel == SuspicionLevel.Allayed;
     public bool IsArtificial => Level is B3I_ContractLevel.Artificial40 or B3I_ContractLevel.Artificial50 or B3I_ContractLevel.Artificial60;
+    public bool HasNaturalContract() => Level is >= B3I_ContractLevel.Level1 and <= B3I_ContractLevel.Level7;
     public bool HasCalculatableResult => !IsDeleted && Level != B3I_ContractLevel.NotPlayed;
 
     public void SetToSuspicious() => SuspicionLevel = SuspicionLevel.Suspicion;
     public void AllaySuspicion() => SuspicionLevel = SuspicionLevel.Allayed;
     public void SetToUnsuspicious() => SuspicionLevel = SuspicionLevel.None;
+
+    /// <summary>Sets the two pairs, seen from this result's scoring side.</summary>
+    public void SetContestants(int pairNorthSouth, int pairEastWest)
+        => (PairPlayer, Opponent) = ScoringSide == B3I_ScoringSide.EW ? (pairEastWest, pairNorthSouth) : (pairNorthSouth, pairEastWest);
+
+    /// <summary>A not-played result of a board, from both sides.</summary>
+    public static List<BoardResultModel> CreateNotPlayedResults(string sectionLetterId, int tableNumberId, int roundId, int boardId,
+        int pairNorthSouth, int pairEastWest, B3I_Source source)
+    {
+        var northSouth = new BoardResultModel(DateTime.Now.Ticks, 0, sectionLetterId, tableNumberId, roundId, boardId, B3I_ScoringSide.NS, source, false)
+        {
+            Level = B3I_ContractLevel.NotPlayed
+        };
+        northSouth.SetContestants(pairNorthSouth, pairEastWest);
+        return new List<BoardResultModel> { northSouth, northSouth.GetInvertedClone(pairEastWest) };
+    }
 
     public void CoupleWithComparableResult(BoardResultModel comparable) => ComparableResults.Add(comparable);
 
@@ -86,6 +105,9 @@ public partial class BoardResultModel
     }
 
     /// <summary>Same section, table, round, board and scoring side.</summary>
+    /// <summary>A stable identity of the result: the same board, table, round and side always give the same value.</summary>
+    public Guid ScoreGuid => new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes($"{SectionLetterId}|{TableNumberId}|{RoundId}|{BoardId}|{ScoringSide}")));
+
     public bool IsSameResultSlot(BoardResultModel other)
         => other != null && SectionLetterId == other.SectionLetterId && TableNumberId == other.TableNumberId && RoundId == other.RoundId
            && BoardId == other.BoardId && ScoringSide == other.ScoringSide;
@@ -111,9 +133,24 @@ public class TwinnedBoardResult
     public int BoardNumber => NorthSouthResult.BoardId;
     public B3I_Source Source => NorthSouthResult.Source;
     public bool IsDeleted => NorthSouthResult.IsDeleted;
+    public bool IsBackupScore => NorthSouthResult.IsBackupScore;
+    /// <summary>Set when a suspicion check changed the level of this result.</summary>
+    public bool SuspicionLevelHasChanged { get; set; }
     public bool HasArtificialResult => NorthSouthResult.IsArtificial;
     public bool HasSuspiciousResult => NorthSouthResult.HasSuspiciousResult || EastWestResult.HasSuspiciousResult;
     public bool HasSuspicionBeenAllayed => NorthSouthResult.HasSuspicionBeenAllayed || EastWestResult.HasSuspicionBeenAllayed;
+
+    public static IEnumerable<string> GetSectionLetters(IEnumerable<TwinnedBoardResult> results) => results.Select(r => r.SectionLetters).Distinct();
+
+    /// <summary>
+    /// The two pairs of the result. With two winners a pair is ranked within its line; otherwise pairs change lines and have no side.
+    /// </summary>
+    public IEnumerable<ParticipantModel> GetParticipants(WinnersType winners)
+    {
+        var twoWinners = winners == WinnersType.TwoWinners;
+        yield return new ParticipantModel(SectionLetters, NorthSouthResult.PairPlayer, twoWinners ? B3I_ScoringSide.NS : B3I_ScoringSide.Unknown);
+        yield return new ParticipantModel(SectionLetters, EastWestResult.PairPlayer, twoWinners ? B3I_ScoringSide.EW : B3I_ScoringSide.Unknown);
+    }
 
     /// <summary>Twins a one-sided result with its inverted clone.</summary>
     public static TwinnedBoardResult Create(BoardResultModel result)

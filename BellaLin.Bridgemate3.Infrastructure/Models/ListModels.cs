@@ -18,6 +18,13 @@ public class MovementListModel : List<MovementModel>
     public MovementListModel() { }
     public MovementListModel(IEnumerable<MovementModel> items) : base(items) { }
     public List<MovementModel> Movements => this;
+
+    /// <summary>The movement of a table in a round, preferably that of the given moment.</summary>
+    public MovementModel GetById((string SectionLetters, int TableNumber, int RoundNumber, BM3Infrastructure.Enums.B3I_Moment Moment) id)
+    {
+        var candidates = this.Where(m => m.SectionLetterId == id.SectionLetters && m.TableNumberId == id.TableNumber && m.RoundId == id.RoundNumber).ToList();
+        return candidates.FirstOrDefault(m => m.Moment == id.Moment) ?? candidates.LastOrDefault();
+    }
 }
 public class BoardListModel : List<BoardModel> { public BoardListModel() { } public BoardListModel(IEnumerable<BoardModel> items) : base(items) { } }
 public class BridgemateListModel : List<BridgemateModel> { public BridgemateListModel() { } public BridgemateListModel(IEnumerable<BridgemateModel> items) : base(items) { } }

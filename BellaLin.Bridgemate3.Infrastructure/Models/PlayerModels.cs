@@ -28,7 +28,7 @@ public class PlayerModel
     public string SessionGuid { get; set; }
     public B3I_Source Source { get; set; }
     public (string SectionLetter, int TableNumber, B3I_Direction Direction, int Round) GeneratedKey { get; set; }
-    public bool HasGeneratedKey => GeneratedKey != EmptyGeneratedKey && GeneratedKey != default;
+    public bool HasGeneratedKey => (GeneratedKey != EmptyGeneratedKey && GeneratedKey != default) || PlayerNumberRules.IsSeatGenerated(PlayerNumberId);
     public bool IsEmpty => string.IsNullOrWhiteSpace(FirstName) && string.IsNullOrWhiteSpace(LastName);
 
     public string CompositeName() => $"{FirstName} {LastName}".Trim();
@@ -166,6 +166,8 @@ public class ParticipantModel : IRankable<decimal>
     public string Pairname { get; set; }
     public ScoringTypes ScoringType { get; set; }
     public decimal MatchScore { get; set; }
+    public decimal TotalMatchScore { get => MatchScore; set => MatchScore = value; }
+    public List<ScoreCalculation.DomainCalculatableBoardResult> CalculatedResults { get; set; } = new List<ScoreCalculation.DomainCalculatableBoardResult>();
     public int Rank { get; set; }
     public bool HasSharedRank { get; set; }
     public int SubGroupNumber { get; set; }
@@ -176,4 +178,16 @@ public class ParticipantModel : IRankable<decimal>
     public PlayerModel GetPlayerByDirection(PlayerInPairDirection direction) => Players.TryGetValue(direction, out var player) ? player : null;
     decimal IRankable<decimal>.RankableProperty { get => MatchScore; set => MatchScore = value; }
     public string Identifier => $"{SectionLetterId}{ParticipantNumber}{ScoringSide}";
+}
+
+public static class ParticipantExtensions
+{
+    /// <summary>One participant per pair of a section, holding the players of the pair.</summary>
+    public static ParticipantListModel ConvertToParticipants(
+        this Dictionary<string, Dictionary<(int pairNumber, B3I_ScoringSide direction), Dictionary<PlayerInPairDirection, PlayerModel>>> pairs)
+        => new ParticipantListModel(pairs.SelectMany(section => section.Value.Select(pair => new ParticipantModel(section.Key, pair.Key.pairNumber, pair.Key.direction)
+        {
+            Players = pair.Value,
+            Pairname = string.Join(" - ", pair.Value.OrderBy(p => p.Key).Select(p => p.Value.CompositeName()).Where(n => n.Length > 0))
+        })));
 }

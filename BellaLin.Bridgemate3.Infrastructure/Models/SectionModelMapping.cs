@@ -39,9 +39,14 @@ public class SectionModelMapping
     public bool IsCombiSection(string sectionLetters) => GetSection(sectionLetters)?.IsCombiSection == true;
     public IEnumerable<SectionModel> GetCombiSections() => _sections.Where(s => s.IsCombiSection);
     public string GetSessionGuid(string sectionLetters) => GetSection(sectionLetters)?.SessionGuid;
-    public IEnumerable<string> GetSessionGuids() => _sections.Select(s => s.SessionGuid).Distinct();
+    public HashSet<string> GetSessionGuids() => _sections.Select(s => s.SessionGuid).ToHashSet();
+    public List<string> GetSessionGuids(IEnumerable<string> sectionLetters) => sectionLetters.Select(GetSessionGuid).Where(g => g != null).Distinct().ToList();
     public int GetScoringGroupId(string sectionLetters) => GetSection(sectionLetters)?.ScoringGroupId ?? 0;
-    public IEnumerable<int> GetScoringGroupIds() => _sections.Select(s => s.ScoringGroupId).Distinct();
+    public ISet<int> GetScoringGroupIds(IEnumerable<string> sectionLetters = null)
+        => (sectionLetters == null ? _sections : sectionLetters.Select(GetSection).Where(s => s != null)).Select(s => s.ScoringGroupId).ToHashSet();
+    public static ISet<int> GetScoringGroupIds(IEnumerable<string> sectionLetters, SectionModelMapping mapping) => mapping.GetScoringGroupIds(sectionLetters);
+    /// <summary>The scoring type of a scoring group: that of its sections.</summary>
+    public ScoringTypes GetScoringType(int scoringGroupId) => GetSectionsForScoringGroup(scoringGroupId).FirstOrDefault()?.IntendedScoringType ?? ScoringTypes.None;
     public ScoringTypes GetScoringType(string sectionLetters) => GetSection(sectionLetters)?.IntendedScoringType ?? default;
     public GameTypes GetGameType(string sectionLetters) => GetSection(sectionLetters)?.GameType ?? default;
     public WinnersType GetWinners(string sectionLetters) => GetSection(sectionLetters)?.Winners ?? default;

@@ -34,4 +34,6 @@ public class TDCallModel
     public int RoundId { get; set; }
     public TDCallStatus Status { get; set; }
     public DateTime TimeStamp { get; set; }
+    /// <summary>TimeStamp in unix seconds.</summary>
+    public long Timestamp => new DateTimeOffset(TimeStamp).ToUnixTimeSeconds();
 }

@@ -26,6 +26,21 @@ public class BridgeTableModel
     public Dictionary<string, string> SettingsForAllBridgemates { get; set; } = new Dictionary<string, string>();
     public RoundListModel Rounds { get; set; } = new RoundListModel();
     public BridgemateListModel Bridgemates { get; set; } = new BridgemateListModel();
+    public (string SectionLetterId, int TableNumberId) Key => (SectionLetterId, TableNumberId);
+    public bool MovementDeletionRequested => DeleteMovementFromRound > 0;
+
+    /// <summary>A table where nobody plays: all its rounds are without pairs.</summary>
+    public bool IsGhostTable() => Rounds.Any() && Rounds.All(r => r.IsGhostRound);
+
+    public void SetMovements(RoundListModel rounds) => Rounds = rounds;
+
+    /// <summary>Adds the device of this table at the given seat, with the given settings.</summary>
+    public void AddBridgemate(Dictionary<string, string> settings, B3I_Direction direction)
+        => Bridgemates.Add(new BridgemateModel(BridgemateModel.ConnectionMode.Normal, KeepBridgematesAlive)
+        {
+            SectionLetterId = SectionLetterId, TableNumberId = TableNumberId, Direction = direction,
+            Settings = new BridgemateSettingsModel(SectionLetterId, TableNumberId, direction, settings)
+        });
 }
 
 public class RoundModel
@@ -60,6 +75,8 @@ public class RoundModel
     public List<int> GetBoardIds() => BoardModel?.BoardIds.ToList() ?? new List<int>();
 
     public bool IsEmpty => !GetBoardIds().Any() && !Movements.Any();
+    public bool HasBoards => GetBoardIds().Any();
+    public bool IsGhostRound => Movements.Any() && Movements.All(m => m.IsGhostMovement);
 }
 
 public class MovementModel
@@ -92,6 +109,10 @@ public class MovementModel
 
     /// <summary>A movement without pairs: the table is not played this round.</summary>
     public bool IsGhostMovement => PairNorthSouth == 0 && PairEastWest == 0;
+    /// <summary>One of the two pairs sits out this round.</summary>
+    public bool IsSitOut => (PairNorthSouth == 0) != (PairEastWest == 0);
+    /// <summary>The seats hold single players instead of pairs.</summary>
+    public bool IsIndividual() => North.HasValue || East.HasValue || South.HasValue || West.HasValue;
 }
 
 public class BoardModel
@@ -110,6 +131,11 @@ public class BoardModel
     public int RoundId { get; set; }
     public List<int> BoardIds { get; set; } = new List<int>();
     public List<TwinnedBoardResult> BoardResults { get; set; } = new List<TwinnedBoardResult>();
+
+    /// <summary>The result of every board of the round; a board still without one gives an empty result awaiting entry.</summary>
+    public IEnumerable<TwinnedBoardResult> GetAllExpectedBoardResults()
+        => BoardIds.Select(board => BoardResults.FirstOrDefault(r => r.BoardNumber == board)
+            ?? TwinnedBoardResult.Create(new BoardResultModel(0, 0, SectionLetterId, TableNumberId, RoundId, board, B3I_ScoringSide.NS, B3I_Source.Unknown, false) { IsAwaitingResult = true }));
 }
 
 public class BridgemateModel

@@ -15,8 +15,14 @@ public class DomainCalculatableBoardResult
     public ParticipantModel Participant { get; set; }
     public string SectionLetters => BoardResultModel.SectionLetterId;
     public int RoundNumber => BoardResultModel.RoundId;
+    public int BoardNumber => BoardResultModel.BoardId;
+    /// <summary>What CalculatedMatchScore is: matchpoints (percentage) or imps.</summary>
+    public ScoreMethodFlags ScoreMethod { get; set; }
     public bool HasCalculatableResult => BoardResultModel.HasCalculatableResult;
     public decimal CalculatedMatchScore { get; set; }
 
     public DomainCalculatableBoardResult Clone() => (DomainCalculatableBoardResult)MemberwiseClone();
 }
+
+[System.Flags]
+public enum ScoreMethodFlags { None = 0, Percentage = 1, IMP = 2 }

@@ -11,7 +11,7 @@ namespace BellaLin.Framework.Net5.Extensions
         public static int ToInteger(this int? value) => value ?? 0;
 
         /// <summary>The quotient, or 0 when the divisor is 0.</summary>
-        public static double SafeDivideBy(this double value, double divisor) => divisor == 0 ? 0 : value / divisor;
+        public static decimal SafeDivideBy(this decimal value, decimal divisor) => divisor == 0 ? 0 : value / divisor;
 
         /// <summary>The matchpoint top for a number of scores on a board: two points for each score beaten, so 4 scores give a top of 6.</summary>
         public static int ToTop(this int numberOfScores) => Math.Max(0, 2 * (numberOfScores - 1));

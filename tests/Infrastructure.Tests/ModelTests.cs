@@ -1,4 +1,5 @@
 using BellaLin.Bridge.Net5.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BM3Infrastructure.Enums;
@@ -67,6 +68,22 @@ public class ModelTests
         Assert.Equal((ArtificialScoreType.Artificial60, (ArtificialScoreType?)ArtificialScoreType.Artificial40),
             (artificial.ToContract().ArtificialResultLevel, artificial.ToContract().OpponentArtificialResultLevel));
         Assert.Equal(B3I_ContractLevel.Artificial40, TwinnedBoardResult.Create(artificial).EastWestResult.Level);
+    }
+
+    [Fact]
+    public void ResultsTravelThroughTheDataConnectorAndBack()
+    {
+        var ns = new BoardResultModel(1, 1, "B", 2, 3, 4, B3I_ScoringSide.NS, B3I_Source.Bwsdb, false)
+        {
+            Level = B3I_ContractLevel.Artificial60, OpponentArtificialResult = B3I_ContractLevel.Artificial40, PairPlayer = 5, Opponent = 6
+        };
+        var twinned = TwinnedBoardResult.Create(ns);
+        var dtos = new[] { twinned.NorthSouthResult.ToDto("g", false), twinned.EastWestResult.ToDto("g", false) };
+        Assert.Equal((1, 2, 5, 6), (dtos[0].ScoringDirection, dtos[1].ScoringDirection, dtos[1].PairNS, dtos[1].PairEW));
+
+        var back = Assert.Single(dtos.ToTwinnedBoardResults());
+        Assert.Equal((B3I_ContractLevel.Artificial60, B3I_ContractLevel.Artificial40, 5, 6),
+            (back.NorthSouthResult.Level, back.EastWestResult.Level, back.NorthSouthResult.PairPlayer, back.EastWestResult.PairPlayer));
     }
 
     [Fact]

@@ -188,7 +188,7 @@ public class BoardResultCalculator
                         // Only a single match is merged; more than one match goes straight to
                         // re-ranking without merging, and a second Single call here would throw on
                         // more than one match.
-                        if (affectedRankings.Count != 2)
+                        if (affectedRankings.Count == 1)
                         {
                             var affected = affectedRankings.Single();
                             if (affectedScoringType == ScoringTypes.MP)

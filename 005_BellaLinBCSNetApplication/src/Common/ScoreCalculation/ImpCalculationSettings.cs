@@ -35,14 +35,12 @@ public class ImpCalculationSettings : RegistryBasedSettingsService, IIMPScoreCal
 
     public override void Load()
     {
-        // Calls Load on the same singleton, which is this very override, so it recurses until the
-        // stack overflows.
-        _instance.Load();
+        throw new NotSupportedException();
     }
 
     public override void Persist()
     {
-        _instance.Persist();
+        throw new NotSupportedException();
     }
 
     private ImpCalculationSettings() : base("Example Vendor", "BCS.Net", SettingsSection) { }

@@ -739,7 +739,7 @@ public static class AppConvert {
             var bm3Direction = winners;
             // Only percentage scoring is rounded to one decimal; everything else is rounded to a
             // whole number, with halves rounded away from zero.
-            var decimals = (ScoreMethodFlags)result.Scoremethod == ScoreMethodFlags.Percentage ? 1 : 0;
+            var decimals = result.ScoreMethod == ScoreMethodFlags.Percentage ? 1 : 0;
             BoardPercentage boardPercentage = new() {
                 board = boardnumber,
                 sectionNumber = sectionNumber.ToString(),
