@@ -205,7 +205,7 @@ internal static class BasSession
     /// The section is sent zero-based. The table number is split into a high byte and the remainder
     /// mod 256; for example, table 300 gives 1 and 44.
     /// </summary>
-    internal static (byte Section, byte LowTable, byte HighTable) ConvertLijnTafelToServerEntryBits(
+    internal static (byte Section, byte HighTable, byte LowTable) ConvertLijnTafelToServerEntryBits(
         int sectionNumber, int tableNumber)
     {
         byte section = (byte)(sectionNumber - 1);

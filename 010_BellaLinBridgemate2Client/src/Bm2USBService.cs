@@ -14,7 +14,7 @@ using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Logging;
 using BellaLin.Framework.Net5.Threading;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
+using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
@@ -30,7 +30,7 @@ namespace BellaLin.Bridgemate2.Client
     /// "Frame" is the complete sequence of commands and replies that define a stream of bytes needed to senda a message <br />
     /// "TRANSPORT" is the lowest level. It may be either the RF or USB port<br />
     /// </summary>
-    public class Bm2USBService : IDisposable
+    public partial class Bm2USBService : IDisposable
     {
         //Server USB Vendor ID and Product ID
 
@@ -45,9 +45,9 @@ namespace BellaLin.Bridgemate2.Client
 		readonly CancellationToken _cancellationToken;
 
         internal DeviceProperties ServerProperties { get; private set; }
-        private SerialPort _port;
+        private IBm2Port _port;
 
-        internal SerialPort Port => _port;
+        internal IBm2Port Port => _port;
         private readonly ServerAccessGate _gate;
 
         #region Commands
@@ -229,7 +229,7 @@ namespace BellaLin.Bridgemate2.Client
 
             // 9600 baud, 8 data bits, no parity, one stop bit. Reads and writes time out after 600
             // ms, which ends TransportData's single-byte reads.
-            var newPort = new SerialPort(ServerProperties.COMPort)
+            var newPort = OpenPort?.Invoke(ServerProperties.COMPort) ?? new Bm2SerialPort(ServerProperties.COMPort)
             {
                 BaudRate = 9600,
                 Parity = Parity.None,
@@ -473,7 +473,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <returns>The firmware version and, when returned by the server, the command set version</returns>
         public async SysThr.Task<ServerFirmwareReponse> GetServerFirmwareAsync()
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.GETSERVERSOFTWAREVERSION);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.FIRMWARE);
             var response = await SendCommandAndRetrieveResultAsync(cmds).ConfigureAwait(false);
             var res = response.Result;
             var serverFirmware = new ServerFirmwareReponse();
@@ -493,11 +493,11 @@ namespace BellaLin.Bridgemate2.Client
 
             if (!response.ResultArrayAvailable)
             {
-                throw new Exception($"No reponse data for command {RfCommand.RfCommands.GETSERVERSOFTWAREVERSION}");
+                throw new Exception($"No reponse data for command {RfCommand.RfCommands.FIRMWARE}");
             }
             if (response.ResultArray.Length > 3)
             {
-                throw new Exception($"Response data for command {RfCommand.RfCommands.GETSERVERSOFTWAREVERSION} too long ({response.ResultArray.Length})");
+                throw new Exception($"Response data for command {RfCommand.RfCommands.FIRMWARE} too long ({response.ResultArray.Length})");
             }
 
             //By default set major.minor, in later versions also set the .build and bit more info in firmware and set the  and commandset
@@ -553,7 +553,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <returns><see cref="ServerResponse"/></returns>
         internal async SysThr.Task<ServerResponse> ResetServer2Async([CallerMemberName] string caller = "")
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.RESETSERVER);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.RESET);
 
             var response = await SendCommandAndRetrieveResultAsync(cmds);
 
@@ -566,7 +566,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <remarks>This calculated "Score ID" is used to determine is the scores that are in memory are still valid for the current entered board and table !!??</remarks>
         internal async SysThr.Task<(ServerResponse response, int scoreId)> GetNewDataAsync()
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.NEWDATA);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.GETNEWDATA);
 
             var response = await SendCommandAndRetrieveResultAsync(cmds);
 
@@ -589,7 +589,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <remarks></remarks>
         internal async SysThr.Task<ServerResponse> AddBridgemateEntryToServerAsync(int sectionNumber, int tableNumber)
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ADDBRIDGEMATEENTRY, sectionNumber, tableNumber);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ADDBRIDGEMATE, sectionNumber, tableNumber);
             return await SendCommandAndRetrieveResultAsync(cmds);
         }
 
@@ -602,7 +602,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <remarks></remarks>
         internal async SysThr.Task<ServerResponse> RemoveBridgemateEntryFromSerServer(int sectionNumber, int tableNumber)
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.REMOVEBRIDGEMATEENTRY, sectionNumber, tableNumber);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.REMOVEFROMSERVER, sectionNumber, tableNumber);
             return await SendCommandAndRetrieveResultAsync(cmds);
         }
         #region Rem blok
@@ -638,7 +638,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <param name="checkForExistenceOfMinimumOneTabelOnly"></param>
         /// <returns>List of SessionDataBridgemateServer</returns>
         /// <remarks>List of SessionDataBridgemateServer. DataItemCount will be zero if there is no Bridgemate were found or If there is an error ( I don't think you can tell them apart ).</remarks>
-        internal async SysThr.Task<List<BridgemateInServerDetails>> GetServerBridgemateList(bool checkForExistenceOfMinimumOneTabelOnly, string preparingLabel=null)
+        internal async SysThr.Task<List<BridgemateInServerDetails>> GetServerBridgemateList(bool checkForExistenceOfMinimumOneTabelOnly = false, string preparingLabel=null)
         {
 			if (preparingLabel!=null)
 			{
@@ -652,7 +652,7 @@ namespace BellaLin.Bridgemate2.Client
             // stopping at the first empty one. Any other unexpected code throws.
             while (idx <= (checkForExistenceOfMinimumOneTabelOnly ? 0 : 255))
             {
-                byte[] cmds = RfCommand.BytesFor(RfCommand.RfCommands.GETSERVERINDEX, (byte)idx);
+                byte[] cmds = RfCommand.BytesFor(RfCommand.RfCommands.GETBRIDGEMATELIST, (byte)idx);
                 var response = await SendCommandAndRetrieveResultAsync(cmds);
 
                 if (response.Result == ServerResponse.ServerReply.ERROR_EMPTYBRIDGEMATEINDEX)
@@ -746,7 +746,7 @@ namespace BellaLin.Bridgemate2.Client
         /// <remarks></remarks>
         internal async SysThr.Task<ServerResponse> LogOffTableFromServerAsync(int sectioNumber, int tableNumber)
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.LOGOFFTABLEFROMSERVER, sectioNumber, tableNumber);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.LOGOFFBRIDGEMATE, sectioNumber, tableNumber);
             return await SendCommandAndRetrieveResultAsync(cmds);
         }
 
@@ -977,17 +977,17 @@ namespace BellaLin.Bridgemate2.Client
 			var boardData = new List<byte>() { (byte)roundNumber, serverPairNumbers.NS1, serverPairNumbers.NS2, serverPairNumbers.EW, 0x00 };
 			boardData.AddRange(boardNumbers.Select(nr => (byte)nr));
 
-			var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ADDROUNDTOTABLE, sectionNumber,tableNumber, boardData);
+			var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ADDROUNDTOBRIDGEMATEINSERVER, sectionNumber,tableNumber, boardData);
 			return await SendCommandAndRetrieveResultAsync(cmds);
 		}
 
 		internal async SysThr.Task<ServerResponse> DeleteRoundsFromServerAsync(int sectionNumber, int tableNumber, int startRoundNumber)
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.DELETEROUNDSFROMSERVER, sectionNumber, tableNumber, (byte)startRoundNumber);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.DELETEROUNDSFROMBRIDGEMATE, sectionNumber, tableNumber, (byte)startRoundNumber);
             return await SendCommandAndRetrieveResultAsync(cmds);
         }
 
-        internal async SysThr.Task<(bool invalidTable,bool isTableMemoryEmptyAfterThis,List<ServerScoreData>)> ReadScoreDataFromServerAsync(int sectionNumber, int tableNumber, int roundNumber)
+        internal async SysThr.Task<(bool error,bool sitOut,List<ServerScoreData> data)> ReadScoreDataFromServerAsync(int sectionNumber, int tableNumber, int roundNumber)
         {
 			byte i = 0x00;
 
@@ -1088,7 +1088,7 @@ namespace BellaLin.Bridgemate2.Client
         internal async SysThr.Task<ServerResponse> EraseResultFromServerAsync(int sectionNumber, int tableNumber, int roundNumber, int boardNumber)
         {
             var cmdData = new byte[] {(byte) roundNumber, (byte) boardNumber };
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ERASERESULT, sectionNumber, tableNumber, cmdData);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ADDORERASEBOARDRESULT, sectionNumber, tableNumber, cmdData);
             return await SendCommandAndRetrieveResultAsync(cmds);
         }
 
@@ -1097,7 +1097,7 @@ namespace BellaLin.Bridgemate2.Client
 			(byte NS1NS2, byte EW1, byte conractGetal) = BasServer.ConvertContractResultInServerBytes(contract, declaredByNortSouth, isSwitched);
 			var scoreData = new byte[] { (byte)roundNumber, (byte)boardNumber, NS1NS2, EW1, conractGetal };
 
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ENTERRESULT, sectionNumber, tableNumber, scoreData);
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.ADDORERASEBOARDRESULT, sectionNumber, tableNumber, scoreData);
             return await SendCommandAndRetrieveResultAsync(cmds);
 		}
 
@@ -1105,7 +1105,7 @@ namespace BellaLin.Bridgemate2.Client
         {
             try
             {
-                var cmds = RfCommand.BytesFor(RfCommand.RfCommands.GETTABLEBATTERYSTATUS);
+                var cmds = RfCommand.BytesFor(RfCommand.RfCommands.BATTERYSTATUS);
                 var result = await SendCommandAndRetrieveResultAsync(cmds);
 
                 if (result.Result == ServerResponse.ServerReply.COMMANDEXECUTED_RESULTBYTE + 1)
@@ -1310,14 +1310,14 @@ namespace BellaLin.Bridgemate2.Client
             // The server numbers sections from 0. The second byte is 0 for unique pair numbers and
             // 1 otherwise.
             var cmdData = new byte[] { (byte)(sectionNumber - 1), (byte)(pairNumbersAreUnique ? 0x00 : 0x01) };
-			var cmds = RfCommand.BytesFor(RfCommand.RfCommands.PAIRNUMBERINGFORSECTION, cmdData);
+			var cmds = RfCommand.BytesFor(RfCommand.RfCommands.PAIRNUMBERINGINSECTION, cmdData);
 
 			return await SendCommandAndRetrieveResultAsync(cmds);
 		}
 
         internal async SysThr.Task<ServerResponse> GetPairNumberingForSectionAsync(int sectionNumber)
         {
-            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.PAIRNUMBERINGFORSECTION, (byte)(sectionNumber - 1));
+            var cmds = RfCommand.BytesFor(RfCommand.RfCommands.PAIRNUMBERINGINSECTION, (byte)(sectionNumber - 1));
 
             var result = await SendCommandAndRetrieveResultAsync(cmds);
 
@@ -1470,7 +1470,7 @@ namespace BellaLin.Bridgemate2.Client
             {
                 //North/South and East/West numbers
                 var paar = BasSession.ConvertServerPaarBitsToPaarNZOW(response.ResultArray[0], response.ResultArray[1], response.ResultArray[2]);
-                return (response, paar.NorthSouth, paar.EastWest, null, null);
+                return (response, paar.NS, paar.EW, null, null);
             }
             else if (response.NumberOfResponseBytes == 4)
             {

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 using BM3Infrastructure.Enums;
 
-using Bm2USBService;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
@@ -69,16 +69,17 @@ public partial class Bridgemate2Communicator
         }
     }
     
-    public override async Task<(BridgemateServerType Server,ResultCode ResultCode, string Message)> UnregisterServer () {
+    public override async Task<(BridgemateServerType, ResultCode, string)> UnregisterServer () {
         await Task.CompletedTask;
         return NotImplementedResponse(ServerType, nameof(UnregisterServer));
     }
 
-    public override async Task<(BridgemateServerType Server, ResultCode ResultCode, string Message)> UpdateBoardMatchscores () {
+    public override async Task<(BridgemateServerType, ResultCode, string)> UpdateBoardMatchscores () {
         return NotImplementedResponse(ServerType, nameof(UpdateBoardMatchscores));
     }
 
-    public override async Task<(BridgemateServerType Server, ResultCode ResultCode, string Message)> InitializeBoardResultsAsync (
+#if false // repeats InitializeBoardResultsAsync of Bridgemate2Communicator.8.cs (the upload; this one only reaches the base's NotImplemented)
+    public override async Task<(BridgemateServerType, ResultCode, string)> InitializeBoardResultsAsync (
         List<TwinnedBoardResult> boardResults) {
         // An empty list is rejected before reaching the base upload, reported as coming from the
         // internal server rather than this one.
@@ -88,6 +89,7 @@ public partial class Bridgemate2Communicator
 
         return await base.InitializeBoardResultsAsync(boardResults);
     }
+#endif
 
     public async Task<(BridgemateServerType Server, ResultCode ResultCode, string Message)> UpdateOrResetBridgemateLockedAsync (
             string? sectionLetterId,
@@ -128,13 +130,13 @@ public partial class Bridgemate2Communicator
             // Settings are requested with the caller's original section and table arguments, not
             // the current loop values, and Single() throws unless exactly one settings entry comes
             // back.
-            var b2sett = await BridgemateSettingsProvider.GetBridgemateSettingsAsync(string.Empty, sectionLetterId: sectionLetterId, tableNumberId: tableNumberId);
+            var b2sett = await BridgemateSettingsProvider.GetBridgemateSettingsAsync(string.Empty, sectionLetters: sectionLetterId, tableNumber: tableNumberId);
             var bridgemate2Settings = b2sett.Single().Value;
             serverRequests.Add((sectionLetter.ConvertToSectionNumber(), tableNumberIds, reset, bridgemate2Settings));
         }
 
         var responses = await _service.SetSpecificSettingAsync(serverRequests);
-        (int SectionNumber, int TableNumber, ServerResponse? serverResponse) serverResponseTupel = responses.FirstOrDefault(r => r.serverResponse.Result != ServerResponse.ServerReply.COMMANDEXECUTED);
+        (int SectionNumber, int TableNumber, ServerResponse? serverResponse) serverResponseTupel = responses.FirstOrDefault(r => r.result.Result != ServerResponse.ServerReply.COMMANDEXECUTED);
 
         // The lookup returns the first response whose reply is not COMMANDEXECUTED; when every
         // reply succeeded, the default tuple comes back and its response is null, which is read as

@@ -4,20 +4,15 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using BasSession;
-using Bm2USBClient;
-using Bm2USBService;
+using static BellaLin.Bridgemate2.Client.BasSession;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridgemate2.BasicScore;
 using BellaLin.Bridgemate2.Client.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Common.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Services;
-using BellaLin.Bridgemate3.Infrastructure.Utilities;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
@@ -50,7 +45,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     /// access for the whole run. Stops at the first participation that cannot be found, returning a
     /// warning, so entries after it are not written.
     /// </summary>
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UpdateParticipationsAsync(
+    public override async Task<(BridgemateServerType, ResultCode, string)> UpdateParticipationsAsync(
         MovementListModel movements)
     {
         DebugLogger.Debug("Bridgemate2Communicator.UpdateParticipationsAsync()");
@@ -104,7 +99,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
         }
     }
 
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UpdateRankings()
+    public override async Task<(BridgemateServerType, ResultCode, string)> UpdateRankings()
     {
         return NotImplementedResponse(ServerType, nameof(UpdateRankings));
     }
@@ -113,7 +108,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     /// Sets pair or individual numbering per section. Only IndividualStrict selects individual
     /// numbering; every other winners type is sent as pair numbering.
     /// </summary>
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UpdateSectionsAsync(SessionListModel events)
+    public override async Task<(BridgemateServerType, ResultCode, string)> UpdateSectionsAsync(SessionListModel events)
     {
         if (await GetServerAccessAsync(caller: nameof(UpdateSectionsAsync)) == false)
             return TimeOutResponse(ServerType, nameof(UpdateSectionsAsync));
@@ -129,7 +124,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
                 // Sections before a failing one keep their new numbering, because nothing is
                 // rolled back.
                 var executionResult = HandleExecutionResult(ServerType, response.Result);
-                if (executionResult.result != ResultCode.Success)
+                if (executionResult.resultCode != ResultCode.Success)
                     return executionResult;
             }
 
@@ -141,14 +136,14 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
         }
     }
 
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UpdateServerAsync(
+    public override async Task<(BridgemateServerType, ResultCode, string)> UpdateServerAsync(
         string sectionLetter, int tableNumber, int round, DateTime requestTimeUtc)
     {
         await Task.CompletedTask;
         return NotImplementedResponse(ServerType, nameof(UpdateServerAsync));
     }
 
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UpdateTDCall(string sectionLetter, int tableNumber, int round, TDCallType callType)
+    public override async Task<(BridgemateServerType, ResultCode, string)> UpdateTDCall(string sectionLetter, int tableNumber, int round, TDCallType callType)
     {
         await Task.CompletedTask;
         return NotImplementedResponse(ServerType, nameof(UpdateTDCall));
@@ -158,7 +153,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     /// Sends number and name for players who already sit in a participation. Clearing first is
     /// reported as unsupported, and the server must be initialized before access is requested.
     /// </summary>
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string status)> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
+    public override async Task<(BridgemateServerType, ResultCode, string)> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
     {
         DebugLogger.Trace("Enter UploadExternalPlayerData");
         if (clearFirst)
@@ -207,7 +202,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
                 var executionResult = HandleExecutionResult (ServerType, response.Result);
                 // A failed write ends the upload, and players sent before it remain updated on the
                 // server.
-                if (executionResult.result != ResultCode.Success)
+                if (executionResult.resultCode != ResultCode.Success)
                     return executionResult;
 
                 updatedPlayers++;

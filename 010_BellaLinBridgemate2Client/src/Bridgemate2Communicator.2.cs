@@ -8,12 +8,10 @@ using System.Threading.Tasks;
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridge.Net5.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Communication;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Service;
 
 #endregion
 
@@ -259,7 +257,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     /// </summary>
     public async Task<BridgeTableListModel> GetBridgeTablesAsync(string sectionLetterId = "", int? tableNumberId = null)
     {
-        BridgemateInServerDetailsListModel selectedTables = await GetFilteredBridgematesAsync(sectionLetterId, tableNumberId);
+        var selectedTables = await GetFilteredBridgematesAsync(sectionLetterId, tableNumberId);
 
         return new(selectedTables);
     }
@@ -290,7 +288,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
                 int sectionNumber = SectionModelMapping.ConvertToSectionNumber(sectionLetters);
                 List<ServerScoreData> scoreDatas =
                     (await _service.ReadScoreDataFromServerAsync(sectionNumber, tableNumber.Value,
-                                                                 roundNumber.Value)).scoreData;
+                                                                 roundNumber.Value)).data;
 
                 // If the server has no score data for that table and round, the result is an empty
                 // list, not an error.

@@ -11,7 +11,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.Framework.Net5.Extensions;
-using static BasSession;
+using static BellaLin.Bridgemate2.Client.BasSession;
 using B3I_Moment = BM3Infrastructure.Enums.B3I_Moment;
 using B3I_Source = BM3Infrastructure.Enums.B3I_Source;
 using ResultCode = BM3Infrastructure.Enums.ResultCode;
@@ -41,15 +41,15 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
                 var r = await _service.GetPlayerNumberNamesAsync(
                     SectionModelMapping.ConvertToSectionNumber(round.SectionLetterId),
                     round.TableNumberId, direction);
-                if (r.ret.Result < Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED ||
-                    r.pairName.IsNullOrEmpty()) continue;
-                participations.Add(new ParticipationModel(r.bm3PlayerNumber,
+                if (r.response.Result < Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED ||
+                    r.playername.IsNullOrEmpty()) continue;
+                participations.Add(new ParticipationModel(r.playernumber,
                     round.SectionLetterId,
                     round.TableNumberId,
                     round.RoundId,
                     direction.ToBridgemate3Direction(),
                     B3I_Source.ReceivedFromDevice,
-                    B3I_Moment.POST_UNKNOWN, string.Empty, r.pairName, string.Empty));
+                    B3I_Moment.POST_UNKNOWN, string.Empty, r.playername, string.Empty));
             }
 
             return participations;
@@ -153,8 +153,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
                 // board of the round.
                 BoardModel = new BoardModel(sectionLetters, tableNumber, roundNumber, element.Select(el => el.BoardNumber))
                 {
-                    BoardResults = new List<TwinnedBoardResult>(element.Where(el => el.HasBeenPlayed).Select(el =>
-                        new TwinnedBoardResult(el.PairNs, el.PairEw, 0, el.Score, (int)el.Contract, el.Declarer, el.Leader, el.TricksTaken)))
+                    BoardResults = new List<TwinnedBoardResult>(GetScoreDataFromBridgeManagementAsync(element.Where(el => el.HasBeenPlayed)).Result)
                 }
             }).ToList();
         var dataSitOut = sitOuts.Select(so => new RoundModel(so.sectionLetterId, so.tableNumber, so.roundNumber, new List<int>(), new[]

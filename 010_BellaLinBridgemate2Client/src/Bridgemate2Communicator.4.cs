@@ -280,7 +280,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
         }
 
         try {
-            var getter = new EventQItemProcessor(_service);
+            var getter = new EventQueItemProcessor(_service);
             var eventQueueItems = await getter.GetEventQueueItemsAsync(SectionModelMapping.ConvertToSectionLetters);
             // An empty poll returns right away, so nothing is logged for it.
             if (!eventQueueItems.Any()) {
@@ -323,7 +323,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
         return await PollNewEventDataAsync();
     }
 
-    public async Task<(DeviceRegistrationResult DeviceRegistrationResult, string OwnerName, string ProductName, string Licensee)> GetServerRegistrationStatus() {
+    public async Task<(DeviceRegistrationResult, string, string, string)> GetServerRegistrationStatus() {
         await Task.CompletedTask;
         // This always reports an invalid registration with empty owner, product and licensee.
         return (DeviceRegistrationResult.Invalid, "", "", "");

@@ -6,7 +6,7 @@ using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using System.Linq;
 using System.Threading.Tasks;
-using static Bm2USBService;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 using System.Collections.Generic;
 using System;
 using BellaLin.Bridgemate3.Infrastructure.Helpers;
@@ -43,17 +43,17 @@ public async Task<BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResult
             // The required bridgemate entry is empty, nothing to do but add the new bridgemate
             // Get the desired bridgemate settings by reading the settings file
             IBridgemate2Settings settings = (await BridgemateSettingsProvider
-                .GetBridgemateSettingsAsync(settingsSource: SettingsSource.LocalSettings,
-                                            sectionLettersId: table.SectionLetterId,
-                                            tableNumberId: tableNumber)).Single().Value;
+                .GetBridgemateSettingsAsync(source: SettingsSource.LocalSettings,
+                                            sectionLetters: table.SectionLetterId,
+                                            tableNumber: tableNumber)).Single().Value;
             // section can be null if no session holds this section letter. It is passed on with
             // the null-forgiving operator, so the add call receives null in that case.
             var section = base.DataReader.GetSessionsWithSections()
                 .SelectMany(e => e.Sections)
                 .FirstOrDefault(s => s.SectionLetterId == table.SectionLetterId);
-            var bridgemate = BasSession.MaakByteArrayVoorSpecificSettings(disableKeys: false,
-                disableTable: false,
-                disableBlackOut: false,
+            var bridgemate = BasSession.MaakByteArrayVoorSpecificSettings(resetBM2: false,
+                waitForNewRoundInfo: false,
+                hasTeamImpScoring: false,
                 settings: settings);
             var addResult = await AddBridgemateToServer(section!, table, bridgemate);
             return new ServerUpdatedResult(serverType: ServerType,

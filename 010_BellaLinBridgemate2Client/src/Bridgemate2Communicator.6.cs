@@ -1,4 +1,3 @@
-using BellaLin.Bridgemate2.Client.Model;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -6,12 +5,11 @@ using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
 
-using static BasSession;
+using static BellaLin.Bridgemate2.Client.BasSession;
 
 using BM3Infrastructure.Enums;
-using static Bm2USBService;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
-using OperationResult = BellaLin.Bridgemate2.Client.Model.OperationResult;
 
 namespace BellaLin.Bridgemate2.Client;
 
@@ -148,12 +146,12 @@ public partial class Bridgemate2Communicator :
 				// Only replies numbered 64 or higher carry player data; lower codes are skipped.
 				if ((byte)response.response.Result >= 64)
 				{
-					var isFound = (playerModel: new PlayerModel(response.playerNumber, B3I_Source.Ui) { LastName = response.lastname },
+					var isFound = (playerModel: new PlayerModel(response.playernumber, B3I_Source.Ui) { LastName = response.playername },
 						sectionLetters: bridgemate.SectionLetterId, tableNumber: bridgemate.TableNumberId, direction);
 
 					if (searchById)
 					{
-						if (response.playerNumber != playerNumber) continue;
+						if (response.playernumber != playerNumber) continue;
 						players.Add(isFound);
 						return players;
 					}
@@ -206,6 +204,8 @@ public partial class Bridgemate2Communicator :
 	ServerSyncStatus IServerCommunication.SyncStatus { get => base.SyncStatus; set => base.SyncStatus = value; }
 	bool IServerCommunication.IsPaused { get => base.IsPaused; set => base.IsPaused = value; }
 	bool IServerCommunication.HasError { get => base.HasError; set => base.HasError = value; }
+	Task<(BridgemateServerType, ResultCode, string)> IServerCommunication.SoftResetAsync(byte resetOptions) => SoftResetAsync(resetOptions);
+	Task<(BridgemateServerType, ResultCode, string)> IServerCommunication.UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping) => UpdateParticipationsAsync(movements);
 
 	#endregion
 

@@ -1,5 +1,5 @@
 using System.Collections.Immutable;
-using Bm2USBService;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 using BM3Infrastructure.Enums;
 using BM3Infrastructure.Extensions;
 using BellaLin.Bridgemate2.Client.Extensions;
@@ -7,7 +7,6 @@ using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using Bridge = BellaLin.Bridge.Net5;
 using ResultCode = BM3Infrastructure.Enums.ResultCode;
 
 namespace BellaLin.Bridgemate2.Client;
@@ -36,14 +35,14 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
                     BM3Infrastructure.Enums.B3I_Source.Bridgemate2,
                     el.IsSwitched)
                 {
-                    PairPlayer = el.Contract.DeclaringSide == Bridge.Interfaces.PairDirection.NorthSouth ? el.PairNs : el.PairEw,
-                    Opponent = el.Contract.DeclaringSide == Bridge.Interfaces.PairDirection.NorthSouth ? el.PairEw : el.PairNs
+                    PairPlayer = el.Contract.DeclaringSide == Bridge.Net5.Interfaces.PairDirection.NorthSouth ? el.PairNs : el.PairEw,
+                    Opponent = el.Contract.DeclaringSide == Bridge.Net5.Interfaces.PairDirection.NorthSouth ? el.PairEw : el.PairNs
                 })))
             .ToImmutableList();
     }
 
     /// <inheritdoc />
-    public override async Task<(BridgemateServerType BmType, ResultCode Result, string ErrorText)> AckNewEventDataAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string)> AckNewEventDataAsync()
     {
         // Every server call runs only after GetServerAccessAsync succeeds. Failing to get access
         // returns a timeout response, and the finally block always releases access once it has
@@ -71,7 +70,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     }
 
     /// <inheritdoc />
-    public override async Task<(BridgemateServerType BmType, ResultCode Result, string ErrorText)> ConnectToServiceAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string)> ConnectToServiceAsync()
     {
         if (!await GetServerAccessAsync(null, "ConnectToServiceAsync").ConfigureAwait(false))
             return TimeOutResponse(ServerType, "ConnectToServiceAsync");
@@ -105,7 +104,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     /// <remarks>
     /// If tableNumberId is null delete all bridgematess in the section having the given sectionLetterId, othervice delete the single one having sectionLetterId and tableNumberId.
     /// </remarks>
-    public override async Task<(BridgemateServerType BmType, ResultCode Result, string ErrorText)> DeleteBridgeTableAsync(string sectionLetterId, int? tableNumberId)
+    public override async Task<(BridgemateServerType, ResultCode, string)> DeleteBridgeTableAsync(string sectionLetterId, int? tableNumberId)
     {
         if (!await GetServerAccessAsync(null, "DeleteBridgeTableAsync").ConfigureAwait(false))
             return TimeOutResponse(ServerType, "DeleteBridgeTableAsync");
@@ -134,10 +133,10 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
                 // removed one at a time.
                 var listOfBridgematesToDelete =
                     await GetFilteredBridgematesAsync(sectionLetterId, null).ConfigureAwait(false);
-                // An empty section is reported with the NOROUND reply rather than as success.
+                // An empty section is reported as a missing round rather than as success.
                 if (!listOfBridgematesToDelete.Any())
                 {
-                    return HandleExecutionResult(ServerType, Bm2USBService.ServerResponse.ServerReply.NOROUND);
+                    return HandleExecutionResult(ServerType, Bm2USBService.ServerResponse.ServerReply.ERROR_ROUNDDOESNOTEXIST);
                 }
                 foreach (var bmInfo in listOfBridgematesToDelete)
                 {
@@ -171,7 +170,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
     }
 
     /// <inheritdoc />
-    public override async Task<(BridgemateServerType BmType, ResultCode Result, string ErrorText)> DeleteParticipationsAsync(
+    public override async Task<(BridgemateServerType, ResultCode, string)> DeleteParticipationsAsync(
         string sectionId, int? tableNumber, B3I_Direction? position, bool deleteSubsequent, int? roundNumber)
     {
         // Only one fully specified seat can be cleared. A blank section, a missing table or

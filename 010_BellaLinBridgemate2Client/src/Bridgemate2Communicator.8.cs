@@ -1,7 +1,4 @@
-using Bm2DummyServer;
-using Bm2USBService;
-using Bm2USBService.Models;
-using BellaLin.Bridge.Infrastructure.Enums;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -56,7 +53,7 @@ namespace BellaLin.Bridgemate2.Client
         }
 
         /// <inheritdoc />
-        public async Task<(BridgemateServerType, bool Success)> HeartbeatAsync()
+        public async Task<(BridgemateServerType, bool)> HeartbeatAsync()
         {
             if (!await GetServerAccessAsync())
             {
@@ -158,7 +155,7 @@ namespace BellaLin.Bridgemate2.Client
             }
         }
 
-        public async Task<(BridgemateServerType, ResultCode, string ResultMessage)> InitializeBoardResultsAsync(System.Collections.Generic.List<TwinnedBoardResult> twinnedResults)
+        public override async Task<(BridgemateServerType, ResultCode, string)> InitializeBoardResultsAsync(System.Collections.Generic.List<TwinnedBoardResult> twinnedResults)
         {
             if (!await GetServerAccessAsync())
             {

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Bm2USBService;
-using Bridge;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
@@ -20,7 +19,7 @@ namespace BellaLin.Bridgemate2.Client
     /// Every public operation takes the server lock first and releases it in finally, so only one
     /// command reaches the base station at a time.
     /// </summary>
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string message)> ResetBridgemateAsync(string sectionLetterId, int? tableNumberId = null)
+    public override async Task<(BridgemateServerType, ResultCode, string)> ResetBridgemateAsync(string sectionLetterId, int? tableNumberId = null)
     {
       bool lockedBlone = await GetServerAccessAsync(null, "ResetBridgemateAsync");
       // If the lock cannot be obtained, a timeout result is returned and the base station is not
@@ -41,7 +40,7 @@ namespace BellaLin.Bridgemate2.Client
       }
     }
 
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string message)> ResetSettingsOnBridgemateAsync(string sectionLetterId, int? tableNumberId = null)
+    public override async Task<(BridgemateServerType, ResultCode, string)> ResetSettingsOnBridgemateAsync(string sectionLetterId, int? tableNumberId = null)
     {
       bool lockedBlone = await GetServerAccessAsync(null, "ResetSettingsOnBridgemateAsync");
       if (!lockedBlone)
@@ -82,7 +81,7 @@ namespace BellaLin.Bridgemate2.Client
       }
     }
 
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string message)> SetWaitForNewRoundInfoAsync(string sectionLetterId, int? tableNumberId, bool waitForNewRoundInfo)
+    public override async Task<(BridgemateServerType, ResultCode, string)> SetWaitForNewRoundInfoAsync(string sectionLetterId, int? tableNumberId, bool waitForNewRoundInfo)
     {
       bool lockedBlone = await GetServerAccessAsync(null, "SetWaitForNewRoundInfoAsync");
       if (!lockedBlone)
@@ -131,7 +130,7 @@ namespace BellaLin.Bridgemate2.Client
     /// <summary>
     /// The section number is not used; the whole base station is soft-reset.
     /// </summary>
-    public override async Task<(BridgemateServerType serverType, ResultCode result, string message)> SoftResetAsync(int sectionNumber)
+    public override async Task<(BridgemateServerType, ResultCode, string)> SoftResetAsync(int sectionNumber)
     {
       bool lockedBlone = await GetServerAccessAsync(null, "SoftResetAsync");
       if (!lockedBlone)

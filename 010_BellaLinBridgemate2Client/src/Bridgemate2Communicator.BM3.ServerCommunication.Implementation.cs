@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using BasSession;
+using static BellaLin.Bridgemate2.Client.BasSession;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate2.Client.Extensions;
@@ -12,14 +12,14 @@ using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
-using Bm2USBService;
+using static BellaLin.Bridgemate2.Client.Bm2USBService;
 
 namespace BellaLin.Bridgemate2.Client;
 
 public partial class Bridgemate2Communicator
 {
     /// <inheritdoc/>
-    public async Task<(BridgemateServerType serverType, ResultCode result, string message)> InitializePlayersAsync(PlayerListModel players)
+    public async Task<(BridgemateServerType, ResultCode, string)> InitializePlayersAsync(PlayerListModel players)
     {
         DebugLogger.Debug($"Enter {nameof(InitializePlayersAsync)}");
         var localWatch = new Stopwatch();
@@ -47,7 +47,7 @@ public partial class Bridgemate2Communicator
                     continue;
                 }
 
-                var t = filteredPlayers.FirstOrDefault(t => t.player.PlayerNumberId == player.PlayerNumberId);
+                var t = filteredPlayers.FirstOrDefault(t => t.playerModel.PlayerNumberId == player.PlayerNumberId);
                 // Item2 is the section of the match; a default tuple from FirstOrDefault leaves it
                 // empty, so players with no seat in the session are skipped.
                 if (t.Item2.IsNullOrWhiteSpace())
@@ -58,7 +58,7 @@ public partial class Bridgemate2Communicator
                 // Players with a generated key have no real number, so an empty number is sent and
                 // only the name is set.
                 var playerNumberId = player.HasGeneratedKey ? string.Empty : player.PlayerNumberId;
-                var result = await _service.SetPlayerNumbersNamesAsync(t.Item2.ConvertToSectionNumber(), t.tableNumber, t.playerDirection, playerNumberId, player.CompositeName());
+                var result = await _service.SetPlayerNumbersNamesAsync(t.Item2.ConvertToSectionNumber(), t.tableNumber, t.direction, playerNumberId, player.CompositeName());
                 var executionResult = HandleExecutionResult(ServerType, result.Result);
                 if (executionResult.Item2 != ResultCode.OK)
                 {
@@ -88,7 +88,7 @@ public partial class Bridgemate2Communicator
         }
     }
 
-    public async Task<(BridgemateServerType serverType, ResultCode result, string message)> InitializePlayerDomainDataAsync(ParticipationsListModel participations, bool deleteExistingParticipations, PlayerListModel players)
+    public async Task<(BridgemateServerType, ResultCode, string)> InitializePlayerDomainDataAsync(PlayerListModel players, ParticipationsListModel participations, bool deleteExistingParticipations, IEnumerable<string> sectionIds = null)
     {
         const string methodName = nameof(InitializePlayerDomainDataAsync);
         if (!await GetServerAccessAsync(caller: methodName))
@@ -163,7 +163,7 @@ public partial class Bridgemate2Communicator
     }
 
     /// <inheritdoc/>
-    public async Task<(BridgemateServerType serverType, ResultCode result, string message)> RebootServerAsync(bool enableMTP = false, bool permanentMtpState = false)
+    public async Task<(BridgemateServerType, ResultCode, string)> RebootServerAsync(bool enableMTP = false, bool permanentMtpState = false)
     {
         const string methodName = nameof(RebootServerAsync);
         DebugLogger.Debug($"{nameof(Bridgemate2Communicator)}.{methodName}({nameof(enableMTP)}:{enableMTP}, {nameof(permanentMtpState)}:{permanentMtpState})");

@@ -88,18 +88,20 @@ public partial class Bridgemate2Communicator :
         await Service.ForceRestartServerAsync();
     }
 
+#if false // repeats GetBatteryLevelAsync of Bridgemate2Communicator.8.cs (which reads the battery status)
     // GetBatteryLevelAsync
     public async Task<(BridgemateServerType eServerType, int batteryState)> GetBatteryLevelAsync()
     {
         // The value 255 is returned for every call; no battery reading is taken from the device.
         return await Task.FromResult((BridgemateServerType.BridgemateII, 255));
     }
+#endif
 
     #endregion
     #region Endpoint
 
     // SetEndpoint : set endpoint
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)> SetEndpoint(Endpoint endpoint)
+    public async Task<(BridgemateServerType, ResultCode, string)> SetEndpoint(Endpoint endpoint)
     {
         // Endpoint, region and channel calls all answer InvalidData, so callers can tell the
         // operation did not happen; the delete and connect calls below answer Successful without
@@ -108,7 +110,7 @@ public partial class Bridgemate2Communicator :
     }
 
     // GetEndpoint : get endpoint
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, Endpoint endpoint)> GetEndpoint()
+    public async Task<(BridgemateServerType, ResultCode, Endpoint)> GetEndpoint()
     {
         return await Task.FromResult((BridgemateServerType.BridgemateII, ResultCode.InvalidData, Endpoint.NotApplicable)); // Not implemented for Bridgemates II
     }
@@ -116,14 +118,16 @@ public partial class Bridgemate2Communicator :
     #endregion
     #region Channel and region
 
+#if false // repeats GetRegionChannelAsync of Bridgemate2Communicator.8.cs (which asks the server)
     // GetRegionChannelAsync : get region and channel
     public async Task<(BridgemateServerType eServerType, Regions region, int channel)> GetRegionChannelAsync()
     {
         return await Task.FromResult((BridgemateServerType.BridgemateII, Regions.NotApplicable, 0));  // Not implemented for Bridgemates II
     }
+#endif
 
     // SetRegionChannelAsync : set channel and region
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)> SetRegionChannelAsync(Regions region, int channel)
+    public async Task<(BridgemateServerType, ResultCode, string)> SetRegionChannelAsync(Regions region, int channel)
     {
         return await Task.FromResult((BridgemateServerType.BridgemateII, ResultCode.InvalidData, "NotImplementedForBm2"));  // Not implemented for Bridgemates II
     }
@@ -202,7 +206,7 @@ public partial class Bridgemate2Communicator :
         return SyncStatus;
     }
 
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
+    public async Task<(BridgemateServerType, ResultCode, string)>
         AckNewEventDataAsync(int firstEventQueueItemId)
     {
         // Reports success so the caller's event queue moves on, even though nothing is
@@ -213,13 +217,15 @@ public partial class Bridgemate2Communicator :
         return await Task.FromResult((ServerType, resultCode, responseText));
     }
 
+#if false // repeats ConnectToServiceAsync of Bridgemate2Communicator.7.cs (which really connects)
     public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
         ConnectToServiceAsync()
     {
         return await Task.FromResult((ServerType, ResultCode.Successful, ""));
     }
+#endif
 
-    public override async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
+    public override async Task<(BridgemateServerType, ResultCode, string)>
         ResetBridgemateAsync(
             string?               sectionLetterId = null,
             int?                  tableNumberId   = null,
@@ -238,7 +244,7 @@ public partial class Bridgemate2Communicator :
         }
     }
 
-    public override async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
+    public override async Task<(BridgemateServerType, ResultCode, string)>
         ResetSettingsOnBridgemateAsync(
             string?               sectionLetterId = null,
             int?                  tableNumberId   = null,
@@ -274,9 +280,9 @@ public partial class Bridgemate2Communicator :
     /// through WriteAccess. The response text is always empty; the result code carries the outcome.
     /// </summary>
     public override async Task<(
-            BridgemateServerType eServerType,
-            ResultCode            resultCode,
-            string                responseText)>
+            BridgemateServerType,
+            ResultCode,
+            string)>
         SetWaitForNewRoundInfoAsync(
             bool    waitForNewRoundInfo,
             string  sectionLetterId,
@@ -374,6 +380,7 @@ public partial class Bridgemate2Communicator :
         return resultCode != ResultCode.ValuePresent ? resultCode : resultCode1;
     }
 
+#if false // repeats DeleteBridgeTableAsync of Bridgemate2Communicator.7.cs (which deletes the table)
     public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
         DeleteBridgeTableAsync(
             string sectionLetterId,
@@ -381,8 +388,9 @@ public partial class Bridgemate2Communicator :
     {
         return await Task.FromResult((ServerType, ResultCode.Successful, ""));
     }
+#endif
 
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)> DeleteMovementAsync(
+    public async Task<(BridgemateServerType, ResultCode, string)> DeleteMovementAsync(
         int    startingFromRound,
         string sectionLetterId   = "",
         int?    tableNumberId    = null,
@@ -391,7 +399,7 @@ public partial class Bridgemate2Communicator :
         return await Task.FromResult((ServerType, ResultCode.Successful, ""));
     }
 
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)> DeleteRoundAsync(
+    public async Task<(BridgemateServerType, ResultCode, string)> DeleteRoundAsync(
         int    startingFromRound,
         string sectionLetterId   = "",
         int?    tableNumberId    = null,
@@ -400,7 +408,7 @@ public partial class Bridgemate2Communicator :
         return await Task.FromResult((ServerType, ResultCode.Successful, ""));
     }
 
-    public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
+    public async Task<(BridgemateServerType, ResultCode, string)>
         DeleteParticipationsAsync(
             string                sectionId                   = "",
             int?                   tableNumber                 = null,

@@ -1,4 +1,3 @@
-using BellaLin.Bridge;
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridgemate2.Client.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -53,7 +52,7 @@ namespace BellaLin.Bridgemate2.Client
 						continue;
 
 					//is this a failure to connect?
-					if (eventQueuItemRetrievalResult < Bm2USBService.ServerResponse.ServerReply.ERROR_BMIDNOMATCH || serverResponse.ResultError || eventQueuItemRetrievalResult == Bm2USBService.ServerResponse.ServerReply.NEWBUFFERCORRUPT)
+					if (eventQueuItemRetrievalResult < Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED || serverResponse.ResultError || eventQueuItemRetrievalResult == Bm2USBService.ServerResponse.ServerReply.NEWBUFFERCORRUPT)
 					{
 						// Throwing leaves the loop without confirming, so the items collected so
 						// far are still returned by the catch below and the packet stays on the

@@ -37,7 +37,7 @@ namespace BellaLin.Bridgemate2.Client {
         internal static byte[] BytesFor(RfCommands command, int sectionNumber, int tableNumber, int northSouth, int eastWest, IEnumerable<byte>? payload = null) {
             // Pair numbers are converted to three server bytes that come before any payload.
             var ns_ew = BasSession.ConvertPaarNZOWToServerPaarBits(northSouth, eastWest);
-            var ns_ew_bytes = new [] { ns_ew.Paarnummer1min1, ns_ew.Paarnummer2min1, ns_ew.Paarnummer2NibbleHiEnDirectionLoBits };
+            var ns_ew_bytes = new [] { ns_ew.North_South, ns_ew.West_East, ns_ew.NSWE };
 
             if(payload != null)
                 ns_ew_bytes = Enumerable.Concat(ns_ew_bytes, payload).ToArray();
@@ -61,11 +61,11 @@ namespace BellaLin.Bridgemate2.Client {
         }
 
         /// <summary>
-        /// A leading zero byte is inserted before the settings block. Dealer number and the
-        /// heldenwacht flag are always passed as false here.
+        /// A leading zero byte is inserted before the settings block. The wait-for-new-round and
+        /// team-IMP flags are always passed as false here.
         /// </summary>
         internal static byte[] BytesFor(RfCommands command, int sectionNumber, int tableNumber, IBridgemate2Settings settings, bool reset) {
-            var otherSettings = BasSession.MaakByteArrayVoorSpecificSettings(reset: reset, dealernr: false, heldenwacht: false, settings);
+            var otherSettings = BasSession.MaakByteArrayVoorSpecificSettings(resetBM2: reset, waitForNewRoundInfo: false, hasTeamImpScoring: false, settings);
             otherSettings.Insert(0, 0);
             return BytesFor(command, sectionNumber, tableNumber, otherSettings.ToArray());
         }
@@ -86,9 +86,9 @@ namespace BellaLin.Bridgemate2.Client {
                 // The direction goes into the high nibble of the combined table byte, ORed with
                 // the value from ConvertLijnTafelToServerEntryBits. For example, direction 2 adds
                 // 0x20.
-                c.Tafelnummer2NibbleHiEnDirectionLoBits |= (byte)((int)direction.Value << 4);
+                c.HighTable |= (byte)((int)direction.Value << 4);
             }
-            return new byte[] { (byte)command, c.Sectienummer, c.Tafelnummer2NibbleHiEnDirectionLoBits, c.Tafelnummer1 };
+            return new byte[] { (byte)command, c.Section, c.HighTable, c.LowTable };
         }
 
         /// <summary>

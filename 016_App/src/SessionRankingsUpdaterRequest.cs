@@ -1,5 +1,4 @@
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Containers.HardwareAssistant;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.IO.Compression;

@@ -6,7 +6,6 @@ using BM3Infrastructure.Enums;
 using BM3Infrastructure.Extensions;
 using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 using BwsScoringTypes = BellaLin.Bridgemate3.DapperBwsProvider.Entities.Section.BwsScoringTypes;
-using BellaLin.Bridgemate3.Infrastructure.Extensions.SectionModel;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;

@@ -7,15 +7,8 @@ using BellaLin.Bridge;
 using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.ScorringData;
-using BellaLin.Bridgemate3.Infrastructure.ScorringData.MatchPhysical;
-using BellaLin.Bridgemate3.Infrastructure.Support;
-using BellaLin.Bridgemate3.Infrastructure.Support.Convertors;
-using BellaLin.Bridgemate3.Infrastructure.Support.Extensions;
-using BellaLin.Bridgemate3.Infrastructure.UserControlHelpMessages;
 using BellaLin.Framework.Net5.Extensions;
 using Dapper;
-using Bm3Guid = BellaLin.Bridgemate3.Infrastructure.Bm3Guid;
 
 namespace BellaLin.Bridgemate3.DapperBwsProvider
 {

@@ -5,36 +5,21 @@ using Dapper;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using BellaLin.Bridgemate.DataConnector.All.Enums;
-using BellaLin.Bridgemate3.BMDAO.Hasher;
 using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 using BellaLin.Bridgemate3.Infrastructure.Helpers;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Models.Bwsits;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Models.Configuration;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.Models.ScoringProgram;
-using BellaLin.Bridgemate3.Infrastructure.Models.TransferProvider;
-using BellaLin.Bridgemate3.Infrastructure.Models.Winscore;
-using BellaLin.Bridgemate3.Infrastructure.Services;
-using BellaLin.Bridgemate3.DapperGeneralSupportProvider;
-using BellaLin.Bridgemate3.IODataProvider.Entities;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
-using BellaLin.Bridgemate.DataConnector.WinscoreClient;
 using System.Data;
 using System.Data.Common;
-using DapperTableName = BellaLin.Bridgemate3.DapperBwsProvider.Entities.DapperTableName;
 
-using BellaLin.Bridgemate.DataConnector.Data.MpaQualification.InputModels;
 using BellaLin.Framework.Net5.Extensions;
 using System.Data.Common;
 using System.Data;
 using BellaLin.Framework.Net5.Logging;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Services;
-using BellaLin.Bridgemate3.DAOCommunicator.Communicator;
 
 namespace BellaLin.Bridgemate3.DapperBwsProvider;
 

@@ -10,7 +10,6 @@ using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BM3Support;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using Dapper;

@@ -1,7 +1,6 @@
 using BM3Infrastructure.Enums;
 using BellaLin.Bridge.Net5.Extensions;
 using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
-using BellaLin.Bridgemate3.Infrastructure.Application.Bws;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;

@@ -1,10 +1,8 @@
-using BM3Client.Internals;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using static BM3Client.Bm3Client;
 
 namespace BellaLin.Bridgemate3.Client.Net
 {
@@ -20,7 +18,7 @@ namespace BellaLin.Bridgemate3.Client.Net
         /// movement, participation, player and round removals, and with no local catch, so an
         /// exception from the server client reaches the caller.
         /// </summary>
-        public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultMessage)> DeleteBridgeTableAsync(string? sectionLetterId, int? tableNumberId)
+        public async Task<(BridgemateServerType, ResultCode, string)> DeleteBridgeTableAsync(string? sectionLetterId, int? tableNumberId)
         {
             DebugLogger.Debug("Entering DeleteBridgeTable in Bm3Adapter");
             var response = await _bm3ServerClient.DeleteBridgeTableAsync(sectionLetterId, tableNumberId).ConfigureAwait(false);
@@ -55,17 +53,15 @@ namespace BellaLin.Bridgemate3.Client.Net
             }
         }
 
-        public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultMessage)> DeleteMovementAsync(int startingFromRound, string? sectionLetterId, int? tableNumberId, bool subsequentDelete = false)
+        public async Task<(BridgemateServerType, ResultCode, string)> DeleteMovementAsync(int startingFromRound, string? sectionLetterId, int? tableNumberId, bool subsequentDelete = false)
         {
             var keepLocked = await GetServerAccessAsync().ConfigureAwait(false);
             if (!keepLocked)
                 return TimeOutResponse(ServerType, nameof(DeleteMovementAsync));
             try
             {
-                // The Locked variant assumes the caller already holds server access; it reports
-                // its own server type, which is discarded and replaced with this communicator's
-                // ServerType.
-                var (_, resultCode, resultMessage) = await DeleteMovementLockedAsync(startingFromRound, sectionLetterId, tableNumberId, subsequentDelete);
+                // The Locked variant assumes the caller already holds server access.
+                var (resultCode, resultMessage) = await DeleteMovementLockedAsync(startingFromRound, sectionLetterId, tableNumberId, subsequentDelete);
                 return PrependServerTypeTo((resultCode, resultMessage));
             }
             catch (Exception ex)
@@ -82,14 +78,14 @@ namespace BellaLin.Bridgemate3.Client.Net
         /// Null section, table, round or position arguments are passed through unchanged to the
         /// locked removal.
         /// </summary>
-        public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultMessage)> DeleteParticipationsAsync(string? sectionId, int? tableNumber, int? roundNumber, B3I_Direction? position, bool deleteSubsequent)
+        public async Task<(BridgemateServerType, ResultCode, string)> DeleteParticipationsAsync(string? sectionId, int? tableNumber, int? roundNumber, B3I_Direction? position, bool deleteSubsequent)
         {
             var keepLocked = await GetServerAccessAsync().ConfigureAwait(false);
             if (!keepLocked)
                 return TimeOutResponse(ServerType, nameof(DeleteParticipationsAsync));
             try
             {
-                var (_, resultCode, resultMessage) = await DeleteParticipationsLockedAsync(sectionId, tableNumber, roundNumber, position, deleteSubsequent);
+                var (resultCode, resultMessage) = await DeleteParticipationsLockedAsync(sectionId, tableNumber, roundNumber, position, deleteSubsequent);
                 return PrependServerTypeTo((resultCode, resultMessage));
             }
             catch (Exception ex)
@@ -102,7 +98,7 @@ namespace BellaLin.Bridgemate3.Client.Net
             }
         }
 
-        public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultMessage)> DeletePlayerAsync(string playerNumberId)
+        public async Task<(BridgemateServerType, ResultCode, string)> DeletePlayerAsync(string playerNumberId)
         {
             var keepLocked = await GetServerAccessAsync().ConfigureAwait(false);
             if (!keepLocked)
@@ -130,7 +126,7 @@ namespace BellaLin.Bridgemate3.Client.Net
             }
         }
 
-        public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultMessage)> DeleteRoundAsync(int fromRoundNumber, string? sectionLetterId, int? tableNumberId, bool deleteConsecutiveRounds)
+        public async Task<(BridgemateServerType, ResultCode, string)> DeleteRoundAsync(int fromRoundNumber, string? sectionLetterId, int? tableNumberId, bool deleteConsecutiveRounds)
         {
             var keepLocked = await GetServerAccessAsync().ConfigureAwait(false);
             if (!keepLocked)
@@ -139,7 +135,7 @@ namespace BellaLin.Bridgemate3.Client.Net
             {
                 // With deleteConsecutiveRounds set, rounds after fromRoundNumber are removed along
                 // with it.
-                var (_, resultCode, resultMessage) = await DeleteRoundLockedAsync(fromRoundNumber, sectionLetterId, tableNumberId, deleteConsecutiveRounds);
+                var (resultCode, resultMessage) = await DeleteRoundLockedAsync(fromRoundNumber, sectionLetterId, tableNumberId, deleteConsecutiveRounds);
                 return PrependServerTypeTo((resultCode, resultMessage));
             }
             catch (Exception ex)

@@ -139,7 +139,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     /// <summary>
     /// Returns -1 for the level when access, the read or parsing fails; otherwise the parsed value.
     /// </summary>
-    public async Task<(BridgemateServerType serverType, int)> GetBatteryLevelAsync()
+    public async Task<(BridgemateServerType, int)> GetBatteryLevelAsync()
     {
         DebugLogger.Debug("Bridgemate3Communicator.GetBatteryLevelAsync()");
         if (!await GetServerAccessAsync())
@@ -177,7 +177,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         }
     }
 
-    public async Task<(BridgemateServerType serverType, ResultCode resultCode, Endpoint endpoint)> GetEndpoint()
+    public async Task<(BridgemateServerType, ResultCode, Endpoint)> GetEndpoint()
     {
         if (!await GetServerAccessAsync())
         {

@@ -12,24 +12,24 @@ public partial class Bridgemate3Communicator
 	/// Reads the station's RF channel and region in one request. Returns region None and channel -1
 	/// when the request fails or does not return exactly two values.
 	/// </summary>
-	public async Task<(BridgemateServerType serverType, Regions region, int channel)> GetRegionChannelAsync()
+	public async Task<(BridgemateServerType, Regions, int)> GetRegionChannelAsync()
 	{
 		DebugLogger.Debug("Bridgemate3Communicator.GetRegionChannelAsync()");
 		// The order of the names fixes the order of the values: index 0 is the channel and index 1
 		// is the region.
-		var result = await GetServerVariables("RfChannel", "RfRegion");
-		if (!result.success || result.result.Count != 2) return (this.ServerType, Regions.None, -1);
+		var result = await GetServerVariables(new[] { "RfChannel", "RfRegion" });
+		if (!result.success || result.values.Count != 2) return (this.ServerType, Regions.None, -1);
 
-		if (!int.TryParse(result.result[0], out var channel))
+		if (!int.TryParse(result.values[0], out var channel))
 		{
-			CompositeErrorLogger.Warn($"The supposed value for the server channel '{result.result[0]}' could not be parsed.");
+			CompositeErrorLogger.Warn($"The supposed value for the server channel '{result.values[0]}' could not be parsed.");
 		}
 
 		// If a value cannot be parsed, TryParse leaves it at 0, so the result carries channel 0 or
 		// (Regions)0 rather than the -1/None failure pair.
-		if (!int.TryParse(result.result[1], out var region))
+		if (!int.TryParse(result.values[1], out var region))
 		{
-			CompositeErrorLogger.Warn($"The supposed value for the server channel '{result.result[1]}' could not be parsed.");
+			CompositeErrorLogger.Warn($"The supposed value for the server channel '{result.values[1]}' could not be parsed.");
 		}
 
 		return (this.ServerType, (Regions)region, channel);
@@ -136,7 +136,7 @@ public partial class Bridgemate3Communicator
 	/// Sends a Heartbeat telegram to a Bridgemate server.
 	/// </summary>
 	/// <returns>A task returning true, if the server acknowledges; otherwise false.</returns>
-	public async Task<(BridgemateServerType serverType, bool acknowledged)> HeartbeatAsync()
+	public async Task<(BridgemateServerType, bool)> HeartbeatAsync()
 	{
 		if (!await GetServerAccessAsync()) return (ServerType, false);
 		try

@@ -1,5 +1,4 @@
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Types;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
@@ -131,7 +130,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     /// Does not take the server access lock itself; callers must already hold it, as SetDateTime
     /// does.
     /// </summary>
-    public async Task<(BridgemateServerType, ResultCode, string)> SetDateTimeLocked(DateTime? dateTime, string timeZone)
+    public async Task<(BridgemateServerType, ResultCode, string)> SetDateTimeLocked(DateTime? dateTime = default, string timeZone = default)
     {
         var result = await _bm3ServerClient.SetDateTime(dateTime, timeZone);
 

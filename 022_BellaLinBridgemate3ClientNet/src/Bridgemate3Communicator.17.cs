@@ -5,15 +5,12 @@ using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.ServerInformation;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.Devices;
 
 
 using BM3Infrastructure.Enums;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using BellaLin.Bridgemate3.Client.Execution;
 
 namespace BellaLin.Bridgemate3.Client.Net
 	{
@@ -29,7 +26,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 		/// The new endpoint information for the Bridgemate3 server.
 		/// </param>
 		/// <returns></returns>
-		public async Task<(BridgemateServerType serverType, ResultCode rc, string msg)> SetEndpoint(Endpoint endpoint)
+		public async Task<(BridgemateServerType, ResultCode, string)> SetEndpoint(Endpoint endpoint)
 			{
 			// Every call to the server is serialized through this access gate; when it cannot be
 			// obtained the request is never sent and a timeout result is returned instead.
@@ -69,7 +66,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 		/// The new RF channel to which the bridgemate3 server should be set.
 		/// </param>
 		/// <returns></returns>
-		public async Task<(BridgemateServerType serverType,ResultCode rc, string msg)> SetRegionChannelAsync(Regions region,int channel)
+		public async Task<(BridgemateServerType,ResultCode, string)> SetRegionChannelAsync(Regions region,int channel)
 			{
 			DebugLogger.Debug($"{nameof(Bridgemate3Communicator)}.{nameof(SetRegionChannelAsync)}({nameof(region)}:{region}, {nameof(channel)}: {channel})");
 			if(!await GetServerAccessAsync(caller: nameof(SetRegionChannelAsync)))
@@ -119,7 +116,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 		///		<item>ResultCode.ExternalError when any other problem occured.</item>
 		///	</list>
 		/// </returns>
-		public async Task<(BridgemateServerType serverType,ResultCode rc, string msg)> SoftResetAsync(byte resetOptions)
+		public async Task<(BridgemateServerType,ResultCode, string)> SoftResetAsync(byte resetOptions)
 			{
 			if(!await GetServerAccessAsync(caller: nameof(SoftResetAsync)))
 				{
@@ -131,9 +128,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 				// The byte is cast straight to the reset enum with no range check, so any value,
 				// including unnamed flag combinations, is passed on to the server unchanged.
 				var (rc,msg) = await _bm3ServerClient.SoftResetAsync((SoftResetRequest.ResetType)resetOptions).ConfigureAwait(continueOnCapturedContext:false);
-				// entityBusy is false because a busy reply here means the server is restarting,
-				// which is reported as ServerBusy instead of a busy table device.
-				return ConvertCommunicationResult(ServerType,(rc,msg),entityBusy:false);
+				return ConvertCommunicationResult(ServerType,(rc,msg),isScalar:false);
 				}
 			catch(Exception e)
 				{

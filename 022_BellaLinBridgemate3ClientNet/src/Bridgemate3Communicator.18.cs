@@ -45,84 +45,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 
             try
             {
-                //determine the directions that are affected depending on the scoringSide
-                var directions = (scoringSide == B3I_ScoringSide.NS)
-                    ? new List<B3I_Direction> { B3I_Direction.N, B3I_Direction.S, }
-                    : new List<B3I_Direction> { B3I_Direction.E, B3I_Direction.W, };
-
-                //get relevant participation data
-                var currentParticipations =
-                    await _bm3ServerClient.GetParticipationsAsync(sectionLetters, tableNumber, roundNumber);
-
-                //take the assigned players currently seated in the given directions
-                var swappedPlayers =
-                    directions
-                    .Select(direction => GetParticipation(currentParticipations, tableNumber, direction))
-                    .Where(participation => participation is not null && !(participation.PlayerNumberId.IsNullOrWhiteSpace()))
-                    .Select(participation => participation.PlayerNumberId)
-                    .ToList();
-
-                //quit right away when no players in scoring pair seats were found
-                if (!swappedPlayers.Any())
-                {
-                    // An empty pair seat is not an error: with no players assigned in the two
-                    // directions there is nothing to swap, so success is returned.
-                    return SuccessResponse(ServerType, nameof(SwapPlayersAsync));
-
-                }
-
-                // Starts as success with an empty message; each HandleIntermediateOutcome call
-                // receives the outcome so far and returns the one carried forward.
-                var outcome = (ResultCode.Success, "");
-
-                //remove each player fully from section
-                const string Remove = "removing player ";
-                // The doubled braces leave a literal {0} in the text, which string.Format then
-                // fills with the player id, e.g. "removing player {0} from the section".
-                var removalFromSection = $"{Remove}{{0}} from the section";
-                foreach (var player in swappedPlayers)
-                {
-                    // Each player is deleted from the whole section, not only from this table and
-                    // round, so the delete passes no table or round.
-                    var disHistory =
-                        await _bm3ServerClient
-                            .DeleteParticipationAsync(sectionLetters, playerNumberId: player)
-                            .ConfigureAwait(false);
-                    // The outcome is threaded through every call, so one failed delete does not
-                    // stop the loop; the remaining players are still removed and re-seated.
-                    outcome = HandleIntermediateOutcome(string.Format($"{removalFromSection}", player), disHistory, outcome, sectionLetters, tableNumber, roundNumber);
-                }
-
-                //re-seat each players in their new direction
-                var swappedParticipations = DataReader
-                    .GetParticipationsForSection(sectionLetters: sectionLetters)
-                    .Where(participation => swappedPlayers.Contains(participation.PlayerNumberId))
-                    .ToList();
-
-                // The re-seat data is read again from DataReader after the deletes, so each seat
-                // posted back is whatever that reader now holds for the swapped players, not the
-                // seats taken from the server's participation list.
-                foreach (var participation in swappedParticipations)
-                {
-                    var reseatingPlayer =
-                        $"re-seating player {participation.PlayerNumberId} on " +
-                        $"{participation.SectionLetterId}{participation.TableNumberId}-{participation.Position} " +
-                        $"in round {participation.RoundId}";
-
-                    // Participations are put back one at a time, so a failed put leaves only part
-                    // of the pair re-seated, while both players were already removed.
-                    var reSeated = (await _bm3ServerClient
-                        .PutParticipationByModelAsync(participation)
-                        .ConfigureAwait(false));
-
-                    outcome = HandleIntermediateOutcome(reseatingPlayer, reSeated, outcome, sectionLetters,  tableNumber, roundNumber);
-                }
-
-                // On success the standard success response is returned; otherwise the
-                // carried-forward code and message are returned with this server's type.
-                return (outcome.Item1 == ResultCode.Success)
-                    ? SuccessResponse(ServerType, nameof(SwapPlayersAsync))
-                    : (ServerType, outcome.Item1, outcome.Item2);
+                return PrependServerTypeTo(await SwapPlayersLocked(sectionLetters, tableNumber, roundNumber, scoringSide));
             }
             catch (Exception exception)
             {
@@ -136,6 +59,89 @@ namespace BellaLin.Bridgemate3.Client.Net
                 // and any exception.
                 ReleaseServerAccess();
             }
+        }
+
+        /// <summary>The swap itself; the caller holds server access.</summary>
+        private async Task<(ResultCode, string)> SwapPlayersLocked(string sectionLetters, int tableNumber, int roundNumber, B3I_ScoringSide scoringSide)
+        {
+            //determine the directions that are affected depending on the scoringSide
+            var directions = (scoringSide == B3I_ScoringSide.NS)
+                ? new List<B3I_Direction> { B3I_Direction.N, B3I_Direction.S, }
+                : new List<B3I_Direction> { B3I_Direction.E, B3I_Direction.W, };
+
+            //get relevant participation data
+            var currentParticipations =
+                await _bm3ServerClient.GetParticipationsAsync(sectionLetters, tableNumber, roundNumber);
+
+            //take the assigned players currently seated in the given directions
+            var swappedPlayers =
+                directions
+                .Select(direction => GetParticipation(currentParticipations, tableNumber, direction))
+                .Where(participation => participation is not null && !(participation.PlayerNumberId.IsNullOrWhiteSpace()))
+                .Select(participation => participation.PlayerNumberId)
+                .ToList();
+
+            //quit right away when no players in scoring pair seats were found
+            if (!swappedPlayers.Any())
+            {
+                // An empty pair seat is not an error: with no players assigned in the two
+                // directions there is nothing to swap, so success is returned.
+                return SuccessResponse(nameof(SwapPlayersAsync));
+
+            }
+
+            // Starts as success with an empty message; each HandleIntermediateOutcome call
+            // receives the outcome so far and returns the one carried forward.
+            var outcome = (ResultCode.Success, "");
+
+            //remove each player fully from section
+            const string Remove = "removing player ";
+            // The doubled braces leave a literal {0} in the text, which string.Format then
+            // fills with the player id, e.g. "removing player {0} from the section".
+            var removalFromSection = $"{Remove}{{0}} from the section";
+            foreach (var player in swappedPlayers)
+            {
+                // Each player is deleted from the whole section, not only from this table and
+                // round, so the delete passes no table or round.
+                var disHistory =
+                    await _bm3ServerClient
+                        .DeleteParticipationAsync(sectionLetters, playerNumberId: player)
+                        .ConfigureAwait(false);
+                // The outcome is threaded through every call, so one failed delete does not
+                // stop the loop; the remaining players are still removed and re-seated.
+                outcome = HandleIntermediateOutcome(string.Format($"{removalFromSection}", player), disHistory, outcome, sectionLetters, tableNumber, roundNumber);
+            }
+
+            //re-seat each players in their new direction
+            var swappedParticipations = DataReader
+                .GetParticipationsForSection(sectionLetters: sectionLetters)
+                .Where(participation => swappedPlayers.Contains(participation.PlayerNumberId))
+                .ToList();
+
+            // The re-seat data is read again from DataReader after the deletes, so each seat
+            // posted back is whatever that reader now holds for the swapped players, not the
+            // seats taken from the server's participation list.
+            foreach (var participation in swappedParticipations)
+            {
+                var reseatingPlayer =
+                    $"re-seating player {participation.PlayerNumberId} on " +
+                    $"{participation.SectionLetterId}{participation.TableNumberId}-{participation.Position} " +
+                    $"in round {participation.RoundId}";
+
+                // Participations are put back one at a time, so a failed put leaves only part
+                // of the pair re-seated, while both players were already removed.
+                var reSeated = (await _bm3ServerClient
+                    .PutParticipationByModelAsync(participation)
+                    .ConfigureAwait(false));
+
+                outcome = HandleIntermediateOutcome(reseatingPlayer, reSeated, outcome, sectionLetters,  tableNumber, roundNumber);
+            }
+
+            // On success the standard success response is returned; otherwise the
+            // carried-forward code and message are returned with this server's type.
+            return (outcome.Item1 == ResultCode.Success)
+                ? SuccessResponse(nameof(SwapPlayersAsync))
+                : outcome;
         }
         #endregion
 

@@ -1,7 +1,6 @@
 using BellaLin.Bridgemate3.Client.Requests;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BM3Infrastructure.Enums;
@@ -71,7 +70,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     /// Uploads all players of the movements, then replaces participations per section inside a
     /// begin/end update pair that is cancelled on any exception.
     /// </summary>
-    async Task<(BridgemateServerType ServerType, ResultCode ResultCode, string? Message)> UpdateParticipationsAsync (MovementListModel movements, SectionModelMapping sectionMapping)
+    public async Task<(BridgemateServerType, ResultCode, string?)> UpdateParticipationsAsync (MovementListModel movements, SectionModelMapping sectionMapping)
     {
         if (!await GetServerAccessAsync())
             return TimeOutResponse ( ServerType, nameof ( UpdateParticipationsAsync ) );

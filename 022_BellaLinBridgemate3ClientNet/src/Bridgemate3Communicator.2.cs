@@ -9,8 +9,8 @@ using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Misc;
 using System.Runtime.CompilerServices;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 
@@ -18,23 +18,6 @@ namespace BellaLin.Bridgemate3.Client.Net;
 
 public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 {
-    /// <summary>
-    /// Expects the caller to already hold server access, as the Locked suffix says; it takes no
-    /// lock itself.
-    /// </summary>
-    private async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)>
-        SetDateTimeLocked(DateTime? dateTime = default, string timeZone = default)
-    {
-        try
-        {
-            await _bm3ServerClient.SetDateTimeAsync(dateTime, timeZone);
-            return SuccessResponse(nameof(SetDateTimeLocked));
-        }
-        catch (Exception ex)
-        {
-            return ExternalErrorResponse(ex, nameof(SetDateTimeLocked));
-        }
-    }
     
     /// <summary>
     /// Polls the pending scan rather than awaiting it, so progress can be reported and the caller
@@ -265,7 +248,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         }
     }
 
-    public async Task<(DeviceRegistrationResult serverRegistrationStatus, string serverName, string club, string expiry)> GetServerRegistrationStatus()
+    public async Task<(DeviceRegistrationResult, string, string, string)> GetServerRegistrationStatus()
     {
         DebugLogger.Debug("Enter GetServerRegistrationStatus");
         var info = (DeviceRegistrationResult.None, "", "", "");
@@ -287,41 +270,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         // When the loop runs out, i is 101, one more than the number of tries made.
         DebugLogger.Debug($"After {i} times server registration info is: {info.Item1} '{info.Item2}', '{info.Item3}', '{info.Item4}'");
         return info;
-    }
-    
-    /// <summary>
-    /// Any exception is turned into an error result; the registration status is not re-read here.
-    /// </summary>
-    public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)> RegisterServer(
-        string clubId, string verificationCode)
-    {
-        try
-        {
-#pragma warning disable CS8602 // Dereference of a possibly null reference.
-            await _bm3ServerClient.SetServerRegistrationInformation(clubId, verificationCode);
-#pragma warning restore CS8602 // Dereference of a possibly null reference.
-            return SuccessResponse(nameof(RegisterServer));
-        }
-        catch (Exception ex)
-        {
-            return ExternalErrorResponse(ex, nameof(RegisterServer));
-        }
-    }
-    
-    public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)> UnregisterServer(
-        string clubId, string verificationCode)
-    {
-        try
-        {
-#pragma warning disable CS8602 // Dereference of a possibly null reference.
-            await _bm3ServerClient.ClearServerRegistrationInformation(clubId, verificationCode);
-#pragma warning restore CS8602 // Dereference of a possibly null reference.
-            return SuccessResponse(nameof(UnregisterServer));
-        }
-        catch (Exception ex)
-        {
-            return ExternalErrorResponse(ex, nameof(UnregisterServer));
-        }
     }
     
     /// <summary>
@@ -379,15 +327,15 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             {
                 // The first failing step stops the whole initialization; anything already sent to
                 // the server stays there and SyncStatus is left unchanged.
-                var result = await InitializeEventLockedAsync(ev).ConfigureAwait(false);
-                if (result.resultCode != ResultCode.Success)
-                    return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"event '{ev.Name}'");
+                var stepResult = await InitializeEventLockedAsync(ev).ConfigureAwait(false);
+                if (stepResult.Item1 != ResultCode.Success)
+                    return await CreateFailedInitializationResultAsync(stepResult.Item1, stepResult.Item2, $"event '{ev.Name}'");
             }
             foreach (var sg in data.ScoringGroups)
             {
-                var result = await InitializeScoringGroupLockedAsync(sg).ConfigureAwait(false);
-                if (result.resultCode != ResultCode.Success)
-                    return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"scoring group {sg.ScoringGroupId}");
+                var stepResult = await InitializeScoringGroupLockedAsync(sg).ConfigureAwait(false);
+                if (stepResult.resultCode != ResultCode.Success)
+                    return await CreateFailedInitializationResultAsync(stepResult.resultCode, stepResult.Item2, $"scoring group {sg.ScoringGroupId}");
             }
             
             // Keyed by section letter, so a section letter appearing twice in the included
@@ -399,9 +347,9 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             {
                 var sectionInfo = ExtractSectionInfo(section);
                 sectionInfos.Add(sectionInfo);
-                var result = await InitializeSectionLockedAsync(section).ConfigureAwait(false);
-                if (result.resultCode != ResultCode.Success)
-                    return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"section {section.SectionLetterId}");
+                var stepResult = await InitializeSectionLockedAsync(section).ConfigureAwait(false);
+                if (stepResult.resultCode != ResultCode.Success)
+                    return await CreateFailedInitializationResultAsync(stepResult.resultCode, stepResult.Item2, $"section {section.SectionLetterId}");
                 
                 // One table asking for keep-alive switches it on for its whole section; the flag
                 // is applied only after the terminals exist, in the loop further down.
@@ -419,7 +367,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             if (result.resultCode != ResultCode.Success)
             {
                 var tableText = string.Join(", ", tablesToInclude.Select(t=>$"{t.SectionLetterId}{t.TableNumberId}"));
-                return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"InitializeBridgematesLockedAsync failed for tables {tableText}");
+                return await CreateFailedInitializationResultAsync(result.resultCode, result.Item2, $"InitializeBridgematesLockedAsync failed for tables {tableText}");
             }
 
             var allBridgemates = data.GetBridgemates()
@@ -427,22 +375,22 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
                 
             result = await InitializeBridgematesLockedAsync(new BridgemateListModel(allBridgemates)).ConfigureAwait(false);
             if (result.resultCode != ResultCode.Success)
-                return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"bridgemates");
+                return await CreateFailedInitializationResultAsync(result.resultCode, result.Item2, $"bridgemates");
 
             // Only sections whose flag is true get a call; sections without keep-alive are left at
             // the server's existing setting rather than being switched off.
             foreach (var section in keepAliveDic.Where(kvp => kvp.Value))
             {
                 var result2 = await SetBridgemateKeepAliveStatusLockedAsync(section.Key, true).ConfigureAwait(false);
-                if (result2.resultCode != ResultCode.Success)
-                    return await CreateFailedInitializationResultAsync(result2.resultCode, result2.resultText, $"KeepBridgematesAlive for section {section.Key}");
+                if (result2.Item1 != ResultCode.Success)
+                    return await CreateFailedInitializationResultAsync(result2.Item1, result2.Item2, $"KeepBridgematesAlive for section {section.Key}");
             }
 
             var movements = new MovementListModel(data.GetMovements().Where(s => includedSections.Contains(s.SectionLetterId) 
                                                                                  && !s.IsGhostMovement).ToList());
             result = await InitializeMultipleMovementsLockedAsync(movements).ConfigureAwait(false);
             if (result.resultCode != ResultCode.Success)
-                return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"Put multiple movements, failed.");
+                return await CreateFailedInitializationResultAsync(result.resultCode, result.Item2, $"Put multiple movements, failed.");
 
             // Side-effect of uploading hand-records, if available; always a good idea to have board-data in the tablemodels
             var boards = (data.GetRounds()
@@ -453,7 +401,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             // than once in the list.
             result = await PutMultipleBoardsAsync(new BoardListModel(boards)).ConfigureAwait(false);
             if (result.resultCode != ResultCode.Success)
-                return await CreateFailedInitializationResultAsync(result.resultCode, result.resultText, $"Upload of boardmodels failed at initialization.");
+                return await CreateFailedInitializationResultAsync(result.resultCode, result.Item2, $"Upload of boardmodels failed at initialization.");
             
             await EndUpdateAsync();
             // Ready is set only after every step succeeded; the exception path sets

@@ -8,7 +8,6 @@ using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BM3Infrastructure.Utilities;
 using BM3Infrastructure.Enums;
 using static BellaLin.Bridgemate3.Client.Requests.SystemUpdateRequest;
 
@@ -16,7 +15,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 {
     public partial class Bridgemate3Communicator : BridgemateServerCommunicator, IServerCommunication
     {
-        public override async Task<(BridgemateServerType server, ResultCode code, string resultMessage)> UpdateServerAsync(
+        public async Task<(BridgemateServerType server, ResultCode code, string resultMessage)> UpdateServerAsync(
             string fileName,
             bool useMTP = false,
             IProgress<(SystemUpdateResponse response, string resultMessage)>? progress = null,
@@ -189,13 +188,13 @@ namespace BellaLin.Bridgemate3.Client.Net
         /// Always returns the not-implemented response; the completed task only keeps the method
         /// async.
         /// </summary>
-        public override async Task<(BridgemateServerType server, ResultCode code, string resultMessage)> UpdateTDCall(string message)
+        public override async Task<(BridgemateServerType, ResultCode, string)> UpdateTDCall(string message)
         {
             await Task.CompletedTask;
             return NotImplementedResponse(ServerType, nameof(UpdateTDCall));
         }
 
-        public override async Task<(BridgemateServerType server, ResultCode code, string resultMessage)>
+        public override async Task<(BridgemateServerType, ResultCode, string)>
             UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
         {
             if (!await GetServerAccessAsync(null, nameof(UploadExternalPlayerData)))

@@ -6,8 +6,6 @@ using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BridgemateDataAccess;
-using CommonServiceLocator;
 using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate3.Client.Net;
@@ -25,7 +23,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
     /// <param name="roundNumber">The round number for the upload.</param>
     /// <param name="players">A collection of players</param>
     /// <returns>The server type, the result code and a message.</returns>
-    public override async Task<(BridgemateServerType ServerType, ResultCode Result, string Message)> UploadPlayersAsync(short roundNumber, PlayerListModel players)
+    public override async Task<(BridgemateServerType, ResultCode, string)> UploadPlayersAsync(short roundNumber, PlayerListModel players)
     {
         // Server access must be acquired first; if it is not granted, the method returns a timeout
         // result at once and never reaches the finally block, so access is not released without

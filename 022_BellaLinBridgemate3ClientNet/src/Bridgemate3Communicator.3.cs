@@ -8,7 +8,6 @@ using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.Server;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BM3Infrastructure.Enums;
 using BellaLin.Framework.Net5;
@@ -18,27 +17,6 @@ using BridgemateServerType = BellaLin.Bridgemate3.Infrastructure.ValueTypes.Serv
 namespace BellaLin.Bridgemate3.Client.Net {
 	public partial class Bridgemate3Communicator : BridgemateServerCommunicator, IServerCommunication {
 		#region Methods
-		/// <summary>
-		/// Server access is taken before the try, so the finally releases it only when it was
-		/// granted. A timeout returns RequestTimeOut without beginning an update.
-		/// </summary>
-		public async Task<(BridgemateServerType, ResultCode, string)> UpdateSectionsAsync(SessionListModel events) {
-			if(!(await GetServerAccessAsync(-1, "UpdateSections", false)))
-				return (ServerType, ResultCode.RequestTimeOut, "");
-			try {
-				await BeginUpdateAsync("UpdateSections");
-				// The locked initializer runs inside the update opened above. Any exception
-				// cancels that update in the catch and is reported as FatalError.
-				return (await InitializeSessionsLockedAsync(events).ConfigureAwait(false)).WithServerType(ServerType);
-			} catch(Exception ex) {
-				DebugLogger.Error(ex);
-				ErrorLogger.Error(ex);
-				await CancelUpdateAsync("UpdateSections");
-				return (ServerType, ResultCode.FatalError, GetMessageFromInternalException(ex));
-			} finally {
-				ReleaseServerAccess();
-			}
-		}
 		public async Task<ServerUpdatedResult> UpdateSingleTableDomainDataAsync(BridgeTableModel updatedTable, bool isLastUpdate) {
 			if(updatedTable == null) {
 				var r = new ServerUpdatedResult(ServerType, false, ResultCode.WrongInterface, false);
@@ -67,11 +45,11 @@ namespace BellaLin.Bridgemate3.Client.Net {
 					// Table does not exist, so create new
 					var result = await InitializeBridgeTableLockedAsync(updatedTable).ConfigureAwait(false);
 					// A newly created table returns early once it is created, skipping the
-					// bridgemate, board and movement steps below. NoChanges is the success code,
+					// bridgemate, board and movement steps below. Success (or NoChanges) is success,
 					// so only then is the new table logged.
 					if(!(await CancelUpdateIfFailedAsync(result)).Item1) {
 						await EndUpdateAsync("UpdateSingleTableDomainDataAsync");
-						var r = new ServerUpdatedResult(ServerType, result.Item1 == ResultCode.NoChanges, result.Item1, false);
+						var r = new ServerUpdatedResult(ServerType, !result.Item1.HasError(), result.Item1, false);
 						if (r.IsUpdated)
 						{
 							r.UpdatedSections.Add(this.CreateNewTableLogData(updatedTable));
@@ -142,7 +120,7 @@ namespace BellaLin.Bridgemate3.Client.Net {
 					var rslt = await ReplaceParticipationsLocked(_updatedSections, sectionMapping, "UpdateSingleTableDomainDataAsync");
 					// A failed participation replace is only logged. This call still reports
 					// success.
-					if(rslt.Item1 != ResultCode.NoChanges)
+					if(rslt.Item1.HasError())
 						CompositeErrorLogger.Error($"Replacing the participations for section(s) " +
 												   $"'{string.Join(", ", _updatedSections)}' after a movement update failed: '{rslt.Item2}'.");
 					_updatedSections = new HashSet<string>();
@@ -205,32 +183,6 @@ namespace BellaLin.Bridgemate3.Client.Net {
 				ReleaseServerAccess();
 			}
 		}
-		public async Task<(BridgemateServerType, ResultCode, string)> UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping) {
-			// Only the first movement decides the section, table and round whose participations
-			// are replaced. Null input or no movements returns NoChanges.
-			var mov = movements?.Movements.FirstOrDefault();
-			if(mov == null)
-				return (ServerType, ResultCode.NoChanges, "");
-			var sectionLetters = mov.SectionLetterId;
-			var tableNumber = mov.TableNumberId;
-			var roundNumber = mov.RoundId;
-			// Access is requested with the round number, unlike the other calls here.
-			if(!(await GetServerAccessAsync(roundNumber, nameof(UpdateParticipationsAsync))))
-				return (ServerType, ResultCode.RequestTimeOut, "");
-			try {
-				await BeginUpdateAsync(nameof(UpdateParticipationsAsync));
-				var result = await ReplaceParticipationsLocked(sectionLetters, sectionMapping, tableNumber, roundNumber).ConfigureAwait(false);
-				await EndUpdateAsync(nameof(UpdateParticipationsAsync));
-				return result.WithServerType(ServerType);
-			} catch(Exception ex) {
-				DebugLogger.Error(ex);
-				ErrorLogger.Error(ex);
-				await CancelUpdateAsync(nameof(UpdateParticipationsAsync));
-				return (ServerType, ResultCode.FatalError, GetMessageFromInternalException(ex));
-			} finally {
-				ReleaseServerAccess();
-			}
-		}
 		public async Task<(BridgemateServerType, ResultCode, string)> SwapPlayersAsync(string sectionLetters, int tableNumber, int roundNumber, B3I_ScoringSide scoringSide, SectionModelMapping sectionMapping) {
 			if(!(await GetServerAccessAsync(null, "SwapPlayersAsync")))
 				return (ServerType, ResultCode.RequestTimeOut, "");
@@ -262,30 +214,13 @@ namespace BellaLin.Bridgemate3.Client.Net {
 				await BeginUpdateAsync("InitializeHandrecordDomainDataAsync").ConfigureAwait(false);
 				var result = await InitializeHandRecordsLockedAsync(handrecords).ConfigureAwait(false);
 				await EndUpdateAsync("InitializeHandrecordDomainDataAsync").ConfigureAwait(false);
-				// NoChanges from the locked call means success. Any other code is reported as
+				// Success or NoChanges from the locked call means success. Any other code is reported as
 				// SQLError with the returned message.
-				return result.Item1 == ResultCode.NoChanges ? 
+				return !result.Item1.HasError() ? 
 					SuccessInitResult(ServerType, "InitializeHandrecordDomainDataAsync") : InternalErrorInitResult(ServerType, result.Item2, ResultCode.SQLError, "InitializeHandrecordDomainDataAsync");
 			} catch(Exception ex) {
 				await CancelUpdateAsync("InitializeHandrecordDomainDataAsync").ConfigureAwait(false);
 				return ExternalErrorInitResult(ServerType, ex, "InitializeHandrecordDomainDataAsync");
-			} finally {
-				ReleaseServerAccess();
-			}
-		}
-		public async Task<(BridgemateServerType, ResultCode, string)> InitializeEventAsync(SessionModel ev) {
-			// Server access is keyed on the session id. The operation name used here differs from
-			// the method name.
-			if(!(await GetServerAccessAsync(ev.SessionId, "CreateEventAsync")))
-				return (ServerType, ResultCode.RequestTimeOut, "");
-			try {
-				await BeginUpdateAsync("CreateEventAsync").ConfigureAwait(false);
-				var result = await InitializeEventLockedAsync(ev).ConfigureAwait(false);
-				await EndUpdateAsync("CreateEventAsync").ConfigureAwait(false);
-				return result.WithServerType(ServerType);
-			} catch(Exception ex) {
-				await CancelUpdateAsync("CreateEventAsync").ConfigureAwait(false);
-				return (ServerType, ResultCode.FatalError, GetMessageFromInternalException(ex));
 			} finally {
 				ReleaseServerAccess();
 			}

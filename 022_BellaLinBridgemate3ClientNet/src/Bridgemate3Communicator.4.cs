@@ -1,10 +1,8 @@
 using BM3Infrastructure.Enums;
-using BellaLin.Bridgemate3.Client.Clients;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Utils;
+using ValueTypes = BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +15,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     /// <summary>
     /// Gets everything on the server
     /// </summary>
-    public async Task<(ResultCode resultCode, SessionListModel sessions, ScoringGroupListModel scoringGroups)> GetFullEventAsync()
+    public async Task<(ResultCode, SessionListModel, ScoringGroupListModel)> GetFullEventAsync()
     {
         // Waits up to 10000 (passed to GetServerAccessAsync) for exclusive access; the other
         // callers here use the default wait. On timeout, empty lists are returned with
@@ -124,72 +122,10 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region DeleteEvents
 
-    /// <summary>
-    /// Deletes the events (if a none-empty guid is provided: only those with the supplied guid(s)) asynchronous.
-    /// </summary>
-    /// <param name="guid">The guid of the event (if one needs to be removed), or one or more guids if you need to delete after transmitting multiple events.</param>
-    /// <returns></returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string details)> DeleteEventsAsync(string guid)
-    {
-        (var _, var resultCode, _) = await DeleteCurrentSessionAsync();
-        if (resultCode != ResultCode.Success && resultCode != ResultCode.NoContent)
-        {
-            return (ServerType, resultCode, string.Empty);
-        }
-
-        (_, resultCode, _) = await DeleteScoringGroupsAsync();
-        if (resultCode != ResultCode.Success)
-        {
-            return (ServerType, resultCode, string.Empty);
-        }
-
-        (_, resultCode, _) = await DeleteSectionsAsync();
-        if (resultCode != ResultCode.Success)
-        {
-            return (ServerType, resultCode, string.Empty);
-        }
-
-        // A null or whitespace guid skips the session delete. The code from that delete is not
-        // checked, so Success is returned even if it fails.
-        if (!string.IsNullOrWhiteSpace(guid))
-        {
-            (_, resultCode, _) = await DeleteSessionAsync(guid);
-        }
-
-        // Local state is reset only once the server deletes have got this far; an early return
-        // above leaves it untouched.
-        HardResetLocalOnlyState();
-
-        return (ServerType, ResultCode.Success, string.Empty);
-    }
-
     #endregion
 
     #region Bridgemate3 Server communication: ScoringGroup
 
-    /// <summary>
-    /// Initialize scoring group as an asynchronous operation.
-    /// </summary>
-    /// <param name="scoringGroup">The scoring group.</param>
-    /// <returns>A Task result containing server type, result code, and error message</returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> InitializeScoringGroupAsync(
-        ScoringGroupModel scoringGroup)
-    {
-        if (!await GetServerAccessAsync())
-        {
-            AccessFailResponse(nameof(InitializeScoringGroupAsync));
-            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
-        }
-        try
-        {
-            var result = await InitializeScoringGroupLockedAsync(scoringGroup);
-            return (ServerType, result.resultCode, result.error);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
     /// <summary>
     /// The Locked variants assume the caller already holds server access and must not take it
     /// again.
@@ -221,57 +157,9 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return await _bm3ServerClient.GetScoringGroupsAsync().ConfigureAwait(false);
     }
 
-    /// <summary>
-    /// Deletes the scoring group asynchronous.
-    /// </summary>
-    /// <param name="scoringGroupId"></param>
-    /// <returns></returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> DeleteScoringGroupAsync(int scoringGroupId)
-    {
-        // ServerType is captured before waiting for access and reported with the result; the busy
-        // path reads it again instead.
-        var serverType = ServerType;
-        if (!await GetServerAccessAsync())
-        {
-            AccessFailResponse(nameof(DeleteScoringGroupAsync));
-            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
-        }
-        try
-        {
-            var (rc, error) = await _bm3ServerClient.DeleteScoringGroupAsync(scoringGroupId);
-            return (serverType, rc, error);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
     #endregion
 
     #region Bridgemate3 Server communication: Section
-
-    /// <summary>
-    /// Initialize section as an asynchronous operation.
-    /// </summary>
-    /// <param name="section">The section.</param>
-    /// <returns>A Task result containing server type, result code, and error message</returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> InitializeSectionAsync(SectionModel section)
-    {
-        if (!await GetServerAccessAsync())
-        {
-            AccessFailResponse(nameof(InitializeSectionAsync));
-            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
-        }
-        try
-        {
-            var result = await InitializeSectionLockedAsync(section);
-            return (ServerType, result.resultCode, result.error);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
 
     protected async Task<(ResultCode resultCode, string error)> InitializeSectionLockedAsync(SectionModel section)
     {
@@ -315,28 +203,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region Bridgemate3 Server communication: Tables
 
-    /// <summary>
-    /// Initialize bridge table as an asynchronous operation.
-    /// </summary>
-    /// <param name="table">The table.</param>
-    /// <returns>A Task result containing server type, result code, and error message</returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> InitializeBridgeTableAsync(BridgeTableModel table)
-    {
-        if (!await GetServerAccessAsync())
-        {
-            AccessFailResponse(nameof(InitializeBridgeTableAsync));
-            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
-        }
-        try
-        {
-            var result = await InitializeBridgeTableLockedAsync(table);
-            return (ServerType, result.resultCode, result.error);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
     protected async Task<(ResultCode resultCode, string error)> InitializeBridgeTableLockedAsync(BridgeTableModel table)
     {
         var result = await _bm3ServerClient.PutBridgeTableAsync(table).ConfigureAwait(false);
@@ -435,7 +301,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     /// Null arguments widen the reset scope; they are handed to the client unchanged. The
     /// terminals' state is reset, but the event data on the server is kept.
     /// </summary>
-    public override async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string details)> ResetBridgemateAsync(
+    public override async Task<(ValueTypes.ServerInfo.BridgemateServerType, ResultCode, string)> ResetBridgemateAsync(
         string? sectionLetterId = null, int? tableNumberId = null, B3I_Direction? direction = null)
     {
         var serverType = ServerType;
@@ -457,7 +323,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         }
     }
 
-    public override async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string details)> ResetSettingsOnBridgemateAsync(
+    public override async Task<(ValueTypes.ServerInfo.BridgemateServerType, ResultCode, string)> ResetSettingsOnBridgemateAsync(
         string? sectionLetterId = null, int? tableNumberId = null, B3I_Direction? direction = null)
     {
         var serverType = ServerType;
@@ -481,58 +347,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         }
     }
 
-    /// <summary>
-    /// Deletes the bridge table(s) asynchronous.
-    /// </summary>
-    /// <param name="sectionLetterId">The section letter identifier.</param>
-    /// <param name="tableNumberId">The table number identifier.</param>
-    /// <returns></returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> DeleteBridgeTableAsync(string sectionLetterId, int? tableNumberId = null)
-    {
-        if (!await GetServerAccessAsync())
-        {
-            AccessFailResponse(nameof(DeleteBridgeTableAsync));
-            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
-        }
-
-        try
-        {
-            var (resultCode, error) = await _bm3ServerClient.DeleteBridgeTableAsync(sectionLetterId, tableNumberId).ConfigureAwait(false);
-            return (ServerType, resultCode, error);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
-
-    /// <summary>
-    /// Deletes one round of with specified number at a specified area, or specified section and table.
-    /// </summary>
-    /// <param name="fromRoundNumber"></param>
-    /// <param name="sectionLetterId"></param>
-    /// <param name="tableNumberId"></param>
-    /// <param name="deleteConsecutiveRounds"></param>
-    /// <returns></returns>
-    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> DeleteRoundAsync(int fromRoundNumber, string sectionLetterId, int? tableNumberId = null, bool deleteConsecutiveRounds = false)
-    {
-        // With deleteConsecutiveRounds set, the rounds after fromRoundNumber are included as well;
-        // a null tableNumberId widens the delete to the whole section.
-        if (!await GetServerAccessAsync())
-        {
-            AccessFailResponse(nameof(DeleteRoundAsync));
-            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
-        }
-        try
-        {
-            var (resultCode, error) = await _bm3ServerClient.DeleteRoundAsync(fromRoundNumber, sectionLetterId, tableNumberId, deleteConsecutiveRounds).ConfigureAwait(false);
-            return (ServerType, resultCode, error);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
     #endregion
 
     #region Bridgemate3 Server communication: Boards

@@ -1,13 +1,12 @@
 using BM3Infrastructure.Enums;
-using BellaLin.Bridgemate3.Client.Implementations;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
-using Bm3OptionName = BellaLin.Bridgemate3.Infrastructure.Interfaces.CompositeBridgemate3Options.Bm3OptionName;
 
 namespace BellaLin.Bridgemate3.Client.Net;
 
@@ -22,7 +21,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     protected async Task<(ResultCode, string)> InitializeParticipationsLockedAsync(
         ParticipationsListModel participations, bool deleteExisting)
     {
-        var sectionMapping = DataReader.GetSectionMapping(combiTableCheck: true);
+        var sectionMapping = DataReader.GetSectionMapping(includeCombiSections: true);
         var outcome = (ResultCode.OK, "success");
 
         // Participations are grouped by section, and each group is tagged as combi or not. OrderBy
@@ -35,7 +34,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
         // Every failure is passed here, and writing carries on with the next section or
         // participation, so one failing seat does not stop the others from being sent.
-        void RecordFailure((ResultCode, string) failure) => outcome.WithError(failure);
+        void RecordFailure((ResultCode, string) failure) => outcome = outcome.WithError(failure);
 
         // Write all participations; if any combi-sections are involved, write those participations one by one
         foreach (var (sectionGroup, isCombiSection) in networkSortedSections)
@@ -142,37 +141,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return participations;
     }
 
-    public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> DeleteParticipationsAsync(string sectionId = "", int? tableNumber = null, int? roundNumber = null, B3I_Direction? position = null, bool deleteSubsequent = false)
-    {
-        var delSectionsMessage =
-            $"'{tableNumber}{roundNumber}{position}' of section '{sectionId}'";
-        DebugLogger.Debug($"Entering {nameof(DeleteParticipationsAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")}  {delSectionsMessage}.");
-
-        // Every public write follows this pattern: wait for exclusive server access, and on
-        // timeout return a timeout result without releasing. The finally block releases only after
-        // access was actually gained.
-        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs, nameof(DeleteParticipationsAsync)))
-        {
-            var timeOut = TimeOutResponse(nameof(DeleteParticipationsAsync));
-            return (ServerType, timeOut.Item1, timeOut.Item2);
-        }
-
-        try
-        {
-            var result = await DeleteParticipationsLockedAsync(sectionId, tableNumber, roundNumber, position, deleteSubsequent);
-            return (ServerType, result.Item1, result.Item2);
-        }
-        catch (Exception e)
-        {
-            var error = ExternalErrorResponse(e, nameof(DeleteParticipationsAsync));
-            return (ServerType, error.Item1, error.Item2);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
-
     /// <summary>
     /// Takes no server access itself. Callers must hold it while this runs.
     /// </summary>
@@ -190,36 +158,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region HandRecords
     // Initialize
-
-    public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> InitializeHandRecordsAsync(HandRecordListModel handrecords)
-    {
-        // Lists every board as name [scoring group-board number] for the debug log. The string
-        // grows with the number of hand records.
-        var handrecordsStr = $"({string.Join(", ", handrecords.Select(h => $"{h.BoardName} [{h.ScoringGroupId}-{h.BoardNumberId}]"))})";
-        DebugLogger.Debug($"Entering {nameof(InitializeHandRecordsAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")} with " +
-                          $"{handrecordsStr}.");
-
-        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs, nameof(InitializeHandRecordsAsync)))
-        {
-            var timeOut = TimeOutResponse(nameof(InitializeHandRecordsAsync));
-            return (ServerType, timeOut.Item1, timeOut.Item2);
-        }
-
-        try
-        {
-            var result = await InitializeHandRecordsLockedAsync(handrecords);
-            return (ServerType, result.Item1, result.Item2);
-        }
-        catch (Exception e)
-        {
-            var error = ExternalErrorResponse(e, nameof(InitializeHandRecordsAsync));
-            return (ServerType, error.Item1, error.Item2);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
 
     /// <summary>
     /// The caller must hold server access. All hand records go to the server in one bulk call.
@@ -272,32 +210,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region Bridgemates
 
-    public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> InitializeBridgematesAsync(BridgemateListModel bridgemates)
-    {
-        DebugLogger.Debug($"Entering {nameof(InitializeBridgematesAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")}");
-
-        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs, nameof(InitializeBridgematesAsync)))
-        {
-            var timeOut = TimeOutResponse(nameof(InitializeBridgematesAsync));
-            return (ServerType, timeOut.Item1, timeOut.Item2);
-        }
-
-        try
-        {
-            var result = await InitializeBridgematesLockedAsync(bridgemates);
-            return (ServerType, result.Item1, result.Item2);
-        }
-        catch (Exception e)
-        {
-            var error = ExternalErrorResponse(e, nameof(InitializeBridgematesAsync));
-            return (ServerType, error.Item1, error.Item2);
-        }
-        finally
-        {
-            ReleaseServerAccess();
-        }
-    }
-
     /// <summary>
     /// The caller must hold server access. The whole list is sent in one call.
     /// </summary>
@@ -318,7 +230,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return ConvertCommunicationResult(response);
     }
 
-    public override async Task<(BridgemateServerType bm3ServerType, ResultCode, string)> SetWaitForNewRoundInfoAsync(
+    public override async Task<(BridgemateServerType, ResultCode, string)> SetWaitForNewRoundInfoAsync(
         bool waitForNewRoundInfo, string sectionLetterId, int? tableNumberId = null)
     {
         // Waits for access with the base class's default arguments, not ClientOperationWaitTimeMs.

@@ -3,7 +3,6 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.Models.VisualDisplay;
 using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
@@ -449,35 +448,9 @@ namespace BellaLin.Bridgemate3.Client.Net
     #region server communication
 
         public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)>
-            UpdateBoardResultsAsync(List<TwinnedBoardResult> boardResults)
-        {
-            if (!await GetServerAccessAsync(null, nameof(UpdateBoardResultsAsync)))
-            {
-                return TimeOutErrorResult(ServerType, nameof(UpdateBoardResultsAsync));
-            }
-
-            try
-            {
-                var (rc, msg) = await _bm3ServerClient.UpdateBoardResultsAsync(boardResults)
-                    .ConfigureAwait(false);
-
-                return ClientServerCallResult(ServerType, rc, msg);
-            }
-            catch (Exception exception)
-            {
-                CompositeErrorLogger.Error(exception);
-                return ExternalErrorResult(ServerType, exception, nameof(UpdateBoardResultsAsync));
-            }
-            finally
-            {
-                ReleaseServerAccess();
-            }
-        }
-
-        public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)>
             UpdateBoardMatchscores(
                 IEnumerable<DomainCalculatableBoardResult> boardMatchScores,
-                Dictionary<string, (int highestScore, BM3Infrastructure.Enums.WinnersType winnersType)> highestTopAnWinnersPerSection)
+                Dictionary<string, (int, BM3Infrastructure.Enums.WinnersType)> highestTopAnWinnersPerSection)
         {
             if (!await GetServerAccessAsync(null, nameof(UpdateBoardMatchscores)))
             {
@@ -580,11 +553,11 @@ namespace BellaLin.Bridgemate3.Client.Net
                             swappedItem.NewSouthOrWestPlayerId = GetSwappedPlayerNumber(B3I_Direction.West);
                         }
 
-                        int? GetSwappedPlayerNumber(B3I_Direction direction)
+                        string GetSwappedPlayerNumber(B3I_Direction direction)
                         {
                             return swappedParticipations
-                                .FirstOrDefault(participation => participation.Direction == direction)?
-                                .PlayerId;
+                                .FirstOrDefault(participation => participation.Position == direction)?
+                                .PlayerNumberId;
                         }
                     }
                 }
@@ -610,31 +583,6 @@ namespace BellaLin.Bridgemate3.Client.Net
             return await PollNewEventDataAsync();
         }
 
-
-        public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)> AckNewEventDataAsync(int lastAckedId)
-        {
-            if (!await GetServerAccessAsync(null, nameof(AckNewEventDataAsync)))
-            {
-                return TimeOutErrorResult(ServerType, nameof(UpdateBoardResultsAsync));
-            }
-
-            try
-            {
-                var (rc, msg) = await _bm3ServerClient.AckNewEventDataAsync(lastAckedId)
-                    .ConfigureAwait(false);
-
-                return ClientServerCallResult(ServerType, rc, msg);
-            }
-            catch (Exception exception)
-            {
-                CompositeErrorLogger.Error(exception);
-                return ExternalErrorResult(ServerType, exception, nameof(AckNewEventDataAsync));
-            }
-            finally
-            {
-                ReleaseServerAccess();
-            }
-        }
 
     #endregion
     }

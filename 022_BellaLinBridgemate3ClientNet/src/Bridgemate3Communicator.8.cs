@@ -1,12 +1,9 @@
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.Models.Extensions;
-using BellaLin.Bridgemate3.Infrastructure.Models.Factories;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Extensions;
 using System;
@@ -110,7 +107,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         {
             foreach (int tableNumber in tableNumbers)
             {
-                (_, ResultCode outcome) = await DeleteBridgeTableAsync(section, tableNumber);
+                (_, ResultCode outcome, _) = await DeleteBridgeTableAsync(section, tableNumber);
                 if (outcome != ResultCode.Success)
                 {
                     CompositeErrorLogger.Warn($"Deletion of table {section}{tableNumber} failed or server {ServerType}");
@@ -293,7 +290,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
     ///   <see cref="BM3Infrastructure.Enums.ResultCode.Success" /> if the call succeeded or an indication of the error,
     ///   string containing the error message associated with the result code or an empty string.
     /// </returns>
-    private (BridgemateServerType, ResultCode, string) ConvertCommunicationResult(BridgemateServerType serverType, (CommunicationResult, string) result, bool isScalar = false)
+    private (BridgemateServerType serverType, ResultCode resultCode, string resultText) ConvertCommunicationResult(BridgemateServerType serverType, (CommunicationResult, string) result, bool isScalar = false)
     {
         (ResultCode res, string textMessage) = ConvertCommunicationResult(result);
         return (serverType, res, textMessage);
@@ -314,7 +311,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
     ///   <see cref="BM3Infrastructure.Enums.ResultCode.Success" /> if the call succeeded or an indication of the error.
     ///   string containing the error message associated with the result code or an empty string.
     /// </returns>
-    protected (ResultCode, string) ConvertCommunicationResult((CommunicationResult, string) result)
+    protected (ResultCode resultCode, string resultText) ConvertCommunicationResult((CommunicationResult, string) result)
     {
         (ResultCode, string) converted;
         // NotSet and any unlisted value throw rather than map to a code, so the caller must always
@@ -355,24 +352,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
     protected (BridgemateServerType, ResultCode, string) PrependServerTypeTo((ResultCode, string) returnValue)
     {
         return (ServerType, returnValue.Item1, returnValue.Item2);
-    }
-
-    /// <summary>
-    /// Submit the given barOrderingOption to the server.
-    /// </summary>
-    /// <param name="option"></param>
-    /// <returns>
-    ///    A task returning a tuple with
-    ///      the success indicator <see cref="ResultCode"/> and,
-    ///      the error message on failure (as <see cref="string" />)
-    ///    where the result is
-    ///      <see cref="ResultCode.Success" /> if the request was successfully serviced
-    ///      or an indication of the error:
-    /// </returns>
-    public override async Task<(BridgemateServerType ServerType, ResultCode ResultCode, string Message)> SetBarOrdering(Bm3BarOrderingOption option)
-    {
-        (CommunicationResult result, string message) = await _bm3ServerClient.PutBarOrderingAsync(option);
-        return ConvertCommunicationResult(ServerType, (result, message));
     }
 
     /// <summary>

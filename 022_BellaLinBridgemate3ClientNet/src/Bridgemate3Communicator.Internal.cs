@@ -2,7 +2,6 @@ using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Client.Requests;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using System;
@@ -235,9 +234,9 @@ namespace BellaLin.Bridgemate3.Client.Net
         /// <summary>
         /// Connects to the service on the server.
         /// </summary>
-        public async Task<(BridgemateServerType bridgemateServerType,
-            ResultCode resultCode,
-            string resultDetail)> ConnectToServiceAsync()
+        public async Task<(BridgemateServerType,
+            ResultCode,
+            string)> ConnectToServiceAsync()
         {
             // Passed to ConvertCommunicationResult so that a successful connection sets the client
             // type.
@@ -284,9 +283,9 @@ namespace BellaLin.Bridgemate3.Client.Net
         /// <summary>
         /// Deletes all players.
         /// </summary>
-        public async Task<(BridgemateServerType bridgemateServerType,
-            ResultCode resultCode,
-            string resultDetail)> DeleteAllPlayersAsync()
+        public async Task<(BridgemateServerType,
+            ResultCode,
+            string)> DeleteAllPlayersAsync()
         {
             if (!await GetServerAccessAsync(null, nameof(DeleteAllPlayersAsync)))
                 return TimeOutResponse(ServerType, nameof(DeleteAllPlayersAsync));

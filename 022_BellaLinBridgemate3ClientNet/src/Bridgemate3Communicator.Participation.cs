@@ -1,10 +1,6 @@
 using BM3Infrastructure.Enums;
-using BellaLin.Bridgemate3.Client.Net.Extensions;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Net.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.BoardInfo;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.Bridgemate3.Client.Net

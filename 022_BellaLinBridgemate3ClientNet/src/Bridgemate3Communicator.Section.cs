@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BM3Infrastructure.Enums;
-using BellaLin.Bridgemate3.Client.Net.Extensions;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Net.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.BoardInfo;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.Bridgemate3.Client.Net

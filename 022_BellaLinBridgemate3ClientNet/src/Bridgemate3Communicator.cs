@@ -8,16 +8,12 @@ using System.Threading.Tasks;
 using BellaLin.Bridgemate3.Client.Requests;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.ExceptionHandling;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.Framework.Net5.Extensions;
 
-using BM3Infrastructure.CommandResponses;
-using BM3Infrastructure.Commands;
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Interfaces;
 
 public partial class Bridgemate3Communicator: BridgemateServerCommunicator, IServerCommunication, IBridgemateServer, ITableManagement
 {
@@ -166,71 +162,6 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         return SyncStatus;
     }
 
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> AckAsync()
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.Success,
-                 ""));
-
-    public override async Task<(ServerInfo.BridgemateServerType, bool)> HeartbeatAsync()
-        => trya_((ServerType,
-                  await IsServerAlive()));
-
-    /// <summary>
-    /// Battery level is never read from the server and always reports the unknown value.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, int value)> GetBatteryLevelAsync()
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ServerInfo.BatteryLevelUnknown));
-
-    /// <summary>
-    /// Region and channel are fixed defaults. GetServerInfoAsync takes its Region and Channel from
-    /// here.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ServerInfo.Regions region, int)> GetRegionChannelAsync()
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ServerInfo.DefaultRegion,
-                 ServerInfo.DefaultChannel));
-
-    /// <summary>
-    /// Reports success without sending the region or channel anywhere.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SetRegionChannelAsync(ServerInfo.Regions region, int channel)
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.Success,
-                 ""));
-
-    /// <summary>
-    /// Always reports SystemError, so a connection to the service is never established through this
-    /// class.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> ConnectToServiceAsync()
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.SystemError,
-                 ""));
-
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)>SetEndpoint(Endpoint endpoint)
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.SystemError,
-                 "Not implemented"));
-
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, Endpoint endpoint)> GetEndpoint()
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.SystemError,
-                 Endpoint.Unknown));
-
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SoftResetAsync(byte resetOptions = 0)
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.Success,
-                 ""));
-    /// <summary>
-    /// Unlike SoftResetAsync and RebootServerAsync, which report success without doing anything,
-    /// this reports SystemError.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> ResetAndRebootAsync()
-        => trya_((ServerInfo.BridgemateServerType.Bm3,
-                  ResultCode.SystemError,
-                  "Capability not implemented"));
-
     public async Task<ServerInfo?> GetServerInfoAsync()
     {
         // When access cannot be acquired, this reports a timeout instead of an error, so callers
@@ -293,11 +224,6 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         return serverInfo;
     }
 
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)>RebootServerAsync(bool enableMTP = false, bool permanentMtpState = false)
-        => try_((ServerInfo.BridgemateServerType.Bm3,
-                 ResultCode.Success,
-                 ""));
-
     public async Task<SystemUpdateResponse> GetServerUpdateInformationAsync(bool useMTP = true)
     {
         DebugLogger.Debug($"Enter GetServerUpdateInformationAsync");
@@ -337,44 +263,4 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         }
     }
 
-    /// <summary>
-    /// This always reports that no update is needed, with a file name of "NONE", today's date and a
-    /// single firmware entry of version 0, revision 0. The file name, MTP flag and progress
-    /// arguments are not used.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, bool updateNeeded, string updateFileName, string updateFileDate, List<(string Type, string Version, string Revision)> updates)> CheckForServerUpdateAsync(CancellationToken cancellationToken, string fileName = "", bool useMTP = true, IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
-
-        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
-                           ResultCode.OK,
-                           false,
-                           "NONE",
-                           DateTime.Today.ToDateV2Bridge(),
-                           new List<(string, string, string)> {
-                               ("Firmware", "0", "0")
-                           }));
-
-    /// <summary>
-    /// Reports OK with success false and no file, so callers must check the success flag rather
-    /// than the result code.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, bool success, string file, string message)> DownloadServerUpdateAsync(CancellationToken cancellationToken, string fileName = "", IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
-        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
-                           ResultCode.OK,
-                           false,
-                           "NONE",
-                           ""));
-
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string info)> UpdateServerAsync(CancellationToken cancellationToken, string fileName = "", bool useMTP = true, IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
-        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
-                           ResultCode.OK,
-                           ""));
-
-    /// <summary>
-    /// Setting the time always fails with SystemError, and the date and time zone arguments are
-    /// ignored.
-    /// </summary>
-    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SetDateTime(DateTime? dateTime = default, string? timeZone = null)
-        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
-                           ResultCode.SystemError,
-                           $"This Bridgemate Type does not support setting the time. "));
 }

@@ -1,40 +1,71 @@
 // Owned by the "infrastructure" helper: the Bridgemate II/3 option enums (namespace of the infrastructure interfaces),
-// kept in this assembly because the settings DTOs here are typed with them.
+// kept in this assembly because the settings DTOs here are typed with them. Names spelled two ways share one value.
 namespace BellaLin.Bridgemate3.Infrastructure.Interfaces;
 
 public enum Bm2PointScorePerspectiveOption { NorthSouth = 0, North_South = NorthSouth, Declarer = 1 }
-public enum BM2ResultEntryMethod { TricksWon = 0, UpAndDownTricks = 1, AmericanStyle = 2 }
-public enum Bm2ContractRepresentationOption { Symbols = 0, Text = 1 }
+public enum BM2ResultEntryMethod { TricksWon = 0, NumberOfTricks = TricksWon, UpAndDownTricks = 1, UpDownTricks = UpAndDownTricks, AmericanStyle = 2 }
+public enum Bm2ContractRepresentationOption { Symbols = 0, Text = 1, Letters = Text }
 public enum Bm2ResultsOverviewOption
 {
-    Traveler4Lines1Column = 0, Traveler6Lines1Column, Traveler6Lines2Columns, Frequency4Lines1Column, Frequency6Lines2Columns, Frequency6Lines2ColumnsNoOwnScore
+    Traveler4Lines1Column = 0, Traveler6Lines1Column, Traveler6Lines2Columns, Frequency4Lines1Column, Frequency6Lines2Columns, Frequency6Lines2ColumnsNoOwnScore,
+    ByContractLevel, ByContractLevelAndResult, ByContractStake, ByContractStakeAndValue, ByContractStakeResult, ByContractStakeValueResult,
+    DirectionIp, DirectionMp, IpPercentageIp, IpPercentageMp, PointsIp, TableResultAndTrendMp
 }
-public enum Bm2ShowPlayerNamesOption { Default = 0, NoNames, FirstHand, EveryHand }
-public enum Bm2ShowRankingOption { NoRanking = 0, Continuously, EndOfSession }
-public enum Bm2SummaryPointOption { MatchPoints = 0, ImpPoints = 1 }
-public enum Bm2PairNumberEntryOption { NotNeeded = 0, Optional, ObligatoryToStart }
+public enum Bm2ShowPlayerNamesOption { Default = 0, NoNames, DontShowNames = NoNames, FirstHand, EveryHand, EachRound, FirstRoundOnly }
+public enum Bm2ShowRankingOption
+{
+    NoRanking = 0, DoNotShow = NoRanking, Continuously, ShowAfterEachRound = Continuously, EndOfSession, ShowAfterLastRoundOnly = EndOfSession, Ranking, RankingSimple
+}
+public enum Bm2SummaryPointOption { MatchPoints = 0, Matchpoints = MatchPoints, ImpPoints = 1, NoSummary, NorthSouth, Percentage, TableResult }
+public enum Bm2PairNumberEntryOption { NotNeeded = 0, NoEntry = NotNeeded, Optional, ObligatoryToStart, EntryRequired = ObligatoryToStart }
 public enum Bm2NumberValidationOption { Disabled = 0, Enabled = 1 }
 public enum Bm2NameSource { Disabled = 0, Enabled = 1 }
-public enum Bm2EnterHandrecordWhenOption { EveryRound = 0, EveryBoard = 1 }
-public enum Bm2ScoreRecapOption { Disabled = 0, Enabled, AutoScoreRecap }
+public enum Bm2EnterHandrecordWhenOption { EveryRound = 0, EndOfRound = EveryRound, EveryBoard = 1, EndOfBoard = EveryBoard, DoNotEnter }
+public enum Bm2ScoreRecapOption { Disabled = 0, NoScoreRecap = Disabled, Enabled, ScoreRecap = Enabled, AutoScoreRecap, Automatic = AutoScoreRecap }
 
-public enum BM3ResultEntryMethod { Disabled = 0, Enabled = 1 }
-public enum Bm3LeadCardEntryOption { Disabled = 0, Enabled = 1 }
-public enum Bm3PlayerRegistrationOption { Disabled = 0, Enabled = 1 }
-public enum Bm3PlayerRegistrationOptionDuringPlay { Disabled = 0, Enabled = 1 }
-public enum Bm3PlayerNumberMandatoryOption { Disabled = 0, Enabled = 1 }
-public enum BM3ConfirmNPOption { Disabled = 0, Enabled = 1 }
-public enum BM3TdCallOption { Disabled = 0, Enabled = 1 }
-public enum Bm3RankingDisplayOption { Disabled = 0, Enabled = 1 }
-public enum Bm3ResultReentryOption { Disabled = 0, Enabled = 1 }
-public enum Bm3NextRoundSeatingOption { Disabled = 0, Enabled = 1 }
-public enum Bm3ScoreRecapOption { Disabled = 0, Enabled = 1 }
-public enum Bm3ViewPercentagesOption { Disabled = 0, Enabled = 1 }
-public enum Bm3ViewResultsOption { Disabled = 0, Enabled = 1 }
-public enum Bm3SessionSummaryOption { Disabled = 0, Enabled = 1 }
-public enum Bm3ScoreColumnOption { Disabled = 0, Enabled = 1 }
-public enum Bm3LanguageOption { English = 0, Dutch, French, German, Italian, Spanish, NorwegianBokm }
-public enum Bm3ViewHandrecordOption { Disabled = 0, Enabled = 1 }
-public enum Bm3EnterHandrecordOption { Disabled = 0, Enabled = 1 }
-public enum BM3StartingPositionsOption { Disabled = 0, Enabled = 1 }
-public enum BM3PlayerViewOption { Disabled = 0, Enabled = 1 }
+public enum BM3ResultEntryMethod { UpDownTricks = 0, TotalTricks, American, ManualEntry, ManualEntryWithCalculation, GenerateResults }
+public enum Bm3LeadCardEntryOption
+{
+    Bm3LeadCardEntryOption_Disabled = 0, Bm3LeadCardEntryOption_NoValidation, Bm3LeadCardEntryOption_ValidateMustComply, Bm3LeadCardEntryOption_ValidateNoCompliance,
+    Optional, OnlyResult, LeadResult, Mandatory
+}
+public enum Bm3PlayerRegistrationOption
+{
+    Bm3PlayerRegistrationOption_Disabled = 0, RegistrationDisabled = Bm3PlayerRegistrationOption_Disabled, Bm3PlayerRegistrationOption_FirstRoundOnly,
+    Bm3PlayerRegistrationOption_AllRounds, EnterBeforeXchg, EnterAfterXchg
+}
+public enum Bm3PlayerRegistrationOptionDuringPlay { Disabled = 0, RegistrationDisabled = Disabled, Enabled = 1, RegistrationEnabled = Enabled }
+public enum Bm3PlayerNumberMandatoryOption { Disabled = 0, RegistrationNotMandatory = Disabled, Enabled = 1, RegistrationMandatory = Enabled }
+public enum BM3ConfirmNPOption { Disabled = 0, ConfirmNPDisabled = Disabled, Enabled = 1, ConfirmNPEnabled = Enabled }
+public enum BM3TdCallOption { Disabled = 0, DisableTdCall = Disabled, Enabled = 1, AllowTdCall = Enabled }
+public enum Bm3RankingDisplayOption
+{
+    Bm3_RankingDisplay_Off = 0, Hide = Bm3_RankingDisplay_Off, Bm3_RankingDisplay_EachRound, Bm3_RankingDisplay_LastRoundOnly, Bm3_RankingDisplay_Always,
+    SectionRanking, Overall, MitchellType
+}
+public enum Bm3ResultReentryOption { Disabled = 0, NoReentry = Disabled, Enabled = 1, Reentry = Enabled }
+public enum Bm3NextRoundSeatingOption { Disabled = 0, Hide = Disabled, Enabled = 1, Show = Enabled }
+public enum Bm3ScoreRecapOption
+{
+    Bm3ScoreRecapOption_Disabled = 0, Hide = Bm3ScoreRecapOption_Disabled, Bm3ScoreRecapOption_EnabledAtEndOfRoundOnly, Bm3ScoreRecapOption_Always,
+    ShowBIT, ShowPlayerUI
+}
+public enum Bm3ViewPercentagesOption { Disabled = 0, HidePercentages = Disabled, Enabled = 1, ShowPercentages = Enabled }
+public enum Bm3ViewResultsOption
+{
+    Bm3ViewResultsOption_Disabled = 0, Hide = Bm3ViewResultsOption_Disabled, Bm3ViewResultsOption_OwnResultOnly, Bm3ViewResultsOption_OwnResultAndOtherResults,
+    Bm3ViewResultsOption_AtEndOfRound, NoComplementaryScores, ComplementaryScores, ShowResultToPlayer
+}
+public enum Bm3SessionSummaryOption { Disabled = 0, Hide = Disabled, Enabled = 1, Show = Enabled }
+public enum Bm3ScoreColumnOption { Bm3ScoreColumnOption_NSOnly = 0, Bm3ScoreColumnOption_NSAndEW, NorthSouthColumn, EastWestColumn }
+public enum Bm3LanguageOption { English = 0, Dutch, French, German, Italian, Spanish, NorwegianBokmål }
+public enum Bm3ViewHandrecordOption
+{
+    Disabled = 0, Bm3ViewHandrecordOption_Disabled = Disabled, Enabled = 1, Bm3ViewHandrecordOption_Enabled = Enabled, AllowViewing = Enabled, RequireTdConfirmation
+}
+public enum Bm3EnterHandrecordOption
+{
+    Bm3EnterHandrecordOption_Disabled = 0, Bm3HandrecordOption_AtEndOfRound, Bm3HandrecordOption_AtEndOfBoard, AllowEnter, WithOkButtonTap, TDConfirmationRequested
+}
+public enum BM3StartingPositionsOption { AllowChangesStartingPositions = 0, DisableStartingPositions = 1 }
+public enum BM3PlayerViewOption { NorthOnTop = 0, NorthOnTheBottom, Show, Hide }

@@ -19,7 +19,10 @@ public enum ResultCode
     ServerNotAvailable, ServerNotFound, NoServerMatch, ServerError, ServerAccessError, AccessRefused, Disabled,
     CommandFailed, SettingFailed, FunctionalError, SQLError, FileWriteErrorOccurred, ConversionFailed, RoundProhibited,
     Cached, Successful_NoRepeat, OKInServerMode, Started, Verified, ValuePresent, ResultSetComplete, GeneralWarning,
-    NotInitialized, NoConnection, Enqueued, ServerNotReady
+    NotInitialized, NoConnection, Enqueued, ServerNotReady, OperationSucceeded = Success, SuccessfullyConfigured = Success, Timeout = TIMEOUT,
+    NoResponse = ServerDidNotRespond, UnexpectedError = Error, CommunicationFailed, InvalidParameter, NoResultFound, NoResultFound_StartTimeKnown,
+    StartTimeUnknown, OperationSkipped, SourceNotFound, UsingAlternativeServer, AppServerError, InternalServerError, ServiceProblem, InvalidCommand,
+    InvalidServer, EventOnServer
 }
 
 public static class ResultCodeExtensions
@@ -33,38 +36,47 @@ public static class ResultCodeExtensions
 public enum CommunicationResult
 {
     NotSet = 0, Unkonwn = NotSet,
-    Success, Succeeded = Success, OK = Success, Ok = Success, SUCCESS = Success, Successful = Success, Completed = Success,
+    Success, Succeeded = Success, Succes = Success, OK = Success, Ok = Success, SUCCESS = Success, Successful = Success, Completed = Success,
     Valid = Success, SuccessAlternative = Success,
-    Error, GeneralError = Error, Failure = Error, NotSucceeded = Error,
+    Error, GeneralError = Error, Failure = Error, Failure_Any = Error, NotSucceeded = Error,
     Exception, EXCEPTION = Exception, SystemError, InternalError, InvalidModelError, NO_VALID_INPUT, NotConnected, TCPConnectionError,
     NotImplemented, Busy, Skipped, ServerWritingFailed, BwsFailedToSave, CouldNotClearMessageFlag, CouldNotSetMessageFlag,
-    DatabaseConnectionError, DatabaseQueryError, DatabaseWriteError, RemovePlayerOnlyInFirstRound, UnknownEventQueueItemType
+    DatabaseConnectionError, DatabaseQueryError, DatabaseWriteError, RemovePlayerOnlyInFirstRound, UnknownEventQueueItemType,
+    IllegalClientRequest, RefreshRequired
 }
 
 public enum ServerSyncStatus
 {
     NotSynchronized = 0, NoEvents, NoEventeAndNoTablesRead, NoTablesReadYet, EventButNoTables, HasIncomplete, Partial = HasIncomplete,
-    Unavailable, NoServerAccess = Unavailable, SessionMismatch, NeedsSync, Ok, Ready = Ok, IsSynchronized = Ok
+    Unavailable, NoServerAccess = Unavailable, SessionMismatch, NeedsSync, Ok, Ready = Ok, IsSynchronized = Ok, Synchronized = Ok, InSync = Ok, Synched = Ok,
+    Unsynchronized = NotSynchronized, Unknown, Checking, Initialized, Offline, Error, NotInitialized, Interrupted, Synching
 }
 
-public enum SuspicionLevel { None = 0, Suspicion = 1, Allayed = 2 }
+public enum SuspicionLevel { None = 0, Suspicion = 1, Suspicious = Suspicion, Allayed = 2, SuspicionAllayed = Allayed, Accepted, Calculated }
 
-public enum TDCallStatus { None = 0, New, Open, Handled }
+public enum TDCallStatus
+{
+    None = 0, NoCall = None, New, Open, Handled, Requested, Calling, Acknowledged, Attended, Completed, Deferred, Launched, Posted, Resolved,
+    TdCallDownloadPending, TdCallDownloadSent, TdCallMasterReceived, TdCallMasterUnserved
+}
 
-public enum GameTypes { Matchpoints = 0, IMP, Individual }
+public enum GameTypes { Matchpoints = 0, IMP, Individual, Team }
 
 public enum WinnersType
 {
     NotSet = 0, Undefined = NotSet,
     One = 1, OneWinner = One, Overall = One, Top = One,
-    TwoWinners = 2, Two = TwoWinners, Both = TwoWinners, NorthSouthAndEastWest = TwoWinners,
+    TwoWinners = 2, Two = TwoWinners, Both = TwoWinners, BothScores = TwoWinners, NorthSouthAndEastWest = TwoWinners,
     NorthSouth, EastWest, MatchPoint, WinnersAreBothPlayers, IMPsSeparate, IndividualStrict, PairNumbers, TableNumbers
 }
 
 
-public enum DeviceRegistrationResult { None = 0, Success = 1, Invalid = 2, StatusUnknown = 4 }
+public enum DeviceRegistrationResult
+{
+    None = 0, Success = 1, RegistrationSucceeded = Success, Registered = Success, ServerRegistered = Success, Invalid = 2, StatusUnknown = 4, Error = 8
+}
 
-public enum Endpoint { Unknown = 0, NotApplicable }
+public enum Endpoint { Unknown = 0, NotApplicable, BridgemateCloud, JsonRpcMulti, Production, Test, Develop, Webserver }
 
 
 

@@ -2,8 +2,8 @@ namespace BM3Infrastructure.Enums;
 
 public enum ScoringTypes
 {
-    None = 0, NotSet = None,
-    Matchpoints, MP = Matchpoints, Standard = Matchpoints, Percentage, Percentage12, Percentage15, Percentage20, DutchIMPs_12, DutchIMPs_14, NeubergMoody, NeubergMoodyPlus, BoardMatch, SWISS,
+    None = 0, NotSet = None, NoScoring = None, Unscored = None,
+    Matchpoints, MP = Matchpoints, Standard = Matchpoints, BridgeScoringMp = Matchpoints, MatchPoint = Matchpoints, Matchpoint = Matchpoints, MATCH_POINT_POOLS, Percentage, Percentage12, Percentage15, Percentage20, DutchIMPs_12, DutchIMPs_14, NeubergMoody, NeubergMoodyPlus, BoardMatch, SWISS,
     Butler, ButlerPlus, ButlerPercentage, IMP_TB, Teams, TeamsImps,
     CrossImp, CrossImpNotTotalled, CrossImp_BB, CrossImp_BM3CrossImpMethod_BM2Result, ValueImp, ValueImpNotTotalled,
     Imp_DateScoreMethod_NoExclusion, Imp_DateScoreMethod_NBB, Imp_DateScoreMethod_TenPercent,
@@ -29,6 +29,14 @@ public static class ScoringTypesExtensions
                 or ScoringTypes.TeamsImps or ScoringTypes.TeamsIMPPlus or ScoringTypes.TeamsIMPMinus or ScoringTypes.TeamsTransferImpPlus
                 or ScoringTypes.TeamsTransferImpMinus ? ScoringTypes.Butler
             : ScoringTypes.Matchpoints;
+
+    /// <summary>Butler types scored with the average plus/minus 3 imps rule.</summary>
+    public static bool Has3ImpAveragePlusMinus(this ScoringTypes scoringType) => scoringType is ScoringTypes.Imp_DateScoreMethod_NoExclusion_AveragePlus_3
+        or ScoringTypes.Imp_DateScoreMethod_NBB_AveragePlus_3 or ScoringTypes.Imp_DateScoreMethod_TenPercent_AveragePlus_3;
+
+    /// <summary>Team scoring types.</summary>
+    public static bool IsTeamsScoringType(this ScoringTypes scoringType) => scoringType is ScoringTypes.Teams or ScoringTypes.TeamsImps or ScoringTypes.TeamsIMPPlus
+        or ScoringTypes.TeamsIMPMinus or ScoringTypes.TeamsMatchPointsPlus or ScoringTypes.TeamsMatchPointsMinus or ScoringTypes.TeamsTransferImpPlus or ScoringTypes.TeamsTransferImpMinus;
 
     /// <summary>Cross-imp scoring: imps against every other result.</summary>
     public static bool IsCrossImpScoringMethod(this ScoringTypes scoringType) => scoringType is ScoringTypes.CrossImp

@@ -104,6 +104,8 @@ public class Bridgemate2Settings : IBridgemate2Settings
     public bool? BM2TextBasedNumber { get; set; }
     public bool? BM2TDCall { get; set; }
 
+    public Bridgemate2Settings Clone() => (Bridgemate2Settings)MemberwiseClone();
+
     /// <summary>A pin code is four digits.</summary>
     public static bool IsValidPincode(string pincode) => pincode is { Length: 4 } && pincode.All(char.IsDigit);
 

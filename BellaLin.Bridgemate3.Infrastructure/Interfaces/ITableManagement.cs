@@ -30,4 +30,4 @@ public interface IManageLocalEvents
 }
 
 /// <summary>Imported deals: no double-dummy calculation, calculate every deal, or only deals without results yet.</summary>
-public enum OptimalContractCalculationOptions { DoNotCalculate, OverwriteImported, CalculateAlways = OverwriteImported, OverwriteImportedAndLocal, CalculateIfEmpty = OverwriteImportedAndLocal }
+public enum OptimalContractCalculationOptions { DoNotCalculate, OverwriteImported, CalculateAlways = OverwriteImported, OverwriteImportedAndLocal, CalculateIfEmpty = OverwriteImportedAndLocal, CurrentScoreAndNotJeff }

@@ -20,13 +20,13 @@ public enum UpdateRequest
     BarometerOutOfSequence, BarometerSend
 }
 
-public enum DateScoreCalculationOption { DoNotChange = 0, ShowResultsAs88_100Percent, ShowResultsAs49_95Percent, ShowResultsAs60_156Percent }
+public enum DateScoreCalculationOption { DoNotChange = 0, NoDateCorrection = DoNotChange, ShowResultsAs88_100Percent, ShowResultsAs49_95Percent, ShowResultsAs60_156Percent, DateScore10, Weko }
 
 public enum Bm3KeepAliveOption { None = 0, Continue = None, KeepAlive, StopAtEndOfRound, OnMovement }
 /// <summary>Bar ordering off (standard, alphabetical) or on (numerical).</summary>
 public enum Bm3BarOrderingOption { StandardOrder = 0, Alphabetical = StandardOrder, BarOrder = 1, Numerical = BarOrder }
 /// <summary>Where device settings come from.</summary>
-public enum SettingsSource { None = 0, Automatic, Auto = Automatic, ApplicationSettings, FromAppSettings = ApplicationSettings, Profile, ScoringFile, LocalSettings, BridgemateType, PreferredSettings }
+public enum SettingsSource { None = 0, Automatic, Auto = Automatic, ApplicationSettings, FromAppSettings = ApplicationSettings, Profile, ScoringFile, LocalSettings, BridgemateType, PreferredSettings, Restart }
 
 public enum Bm3HaltPlayOption { Disabled = 0, Enabled = 1 }
 
@@ -37,10 +37,22 @@ public interface IScoreSettings
     int AveragePlusButlerImps { get; set; }
     int AveragePlusCrossImps { get; set; }
     bool ShowTotalCrossImps { get; set; }
+    IScoreSettings DefaultSettings { get; }
 }
 
 /// <summary>Settings for the devices at the tables (either generation).</summary>
 public interface IBridgemateSettings { }
+
+/// <summary>Score settings when none are stored: the defaults.</summary>
+public class EmptyScoreSettings : IScoreSettings
+{
+    public bool GiveAverageIfNoComparableScores { get; set; } = true;
+    public DateScoreCalculationOption DateScoreCalculationOption { get; set; }
+    public int AveragePlusButlerImps { get; set; } = 2;
+    public int AveragePlusCrossImps { get; set; } = 2;
+    public bool ShowTotalCrossImps { get; set; }
+    public IScoreSettings DefaultSettings => this;
+}
 
 public interface IBridgemate2Settings : IBridgemateSettings
 {

@@ -70,6 +70,8 @@ public partial class BoardResultModel
     public void SetToSuspicious() => SuspicionLevel = SuspicionLevel.Suspicion;
     public void AllaySuspicion() => SuspicionLevel = SuspicionLevel.Allayed;
     public void SetToUnsuspicious() => SuspicionLevel = SuspicionLevel.None;
+    public void SetToSuspicionAllayed() => AllaySuspicion();
+    public int DatabaseId => (int)Id;
 
     /// <summary>Sets the two pairs, seen from this result's scoring side.</summary>
     public void SetContestants(int pairNorthSouth, int pairEastWest)
@@ -78,10 +80,19 @@ public partial class BoardResultModel
     /// <summary>A not-played result of a board, from both sides.</summary>
     public static List<BoardResultModel> CreateNotPlayedResults(string sectionLetterId, int tableNumberId, int roundId, int boardId,
         int pairNorthSouth, int pairEastWest, B3I_Source source)
+        => CreateResults(B3I_ContractLevel.NotPlayed, sectionLetterId, tableNumberId, roundId, boardId, pairNorthSouth, pairEastWest, source);
+
+    /// <summary>A passed-out board, from both sides.</summary>
+    public static List<BoardResultModel> CreatePassedResults(string sectionLetterId, int tableNumberId, int roundId, int boardId,
+        int pairNorthSouth, int pairEastWest, B3I_Source source)
+        => CreateResults(B3I_ContractLevel.Pass, sectionLetterId, tableNumberId, roundId, boardId, pairNorthSouth, pairEastWest, source);
+
+    private static List<BoardResultModel> CreateResults(B3I_ContractLevel level, string sectionLetterId, int tableNumberId, int roundId, int boardId,
+        int pairNorthSouth, int pairEastWest, B3I_Source source)
     {
         var northSouth = new BoardResultModel(DateTime.Now.Ticks, 0, sectionLetterId, tableNumberId, roundId, boardId, B3I_ScoringSide.NS, source, false)
         {
-            Level = B3I_ContractLevel.NotPlayed
+            Level = level
         };
         northSouth.SetContestants(pairNorthSouth, pairEastWest);
         return new List<BoardResultModel> { northSouth, northSouth.GetInvertedClone(pairEastWest) };

@@ -76,6 +76,13 @@ public class HandRecordModel
 
     public bool IsEmpty => GetHandrecord().IsEmpty;
 
+    /// <summary>The same deal for another scoring group.</summary>
+    public HandRecordModel Clone(int scoringGroupId)
+    {
+        var clone = new HandRecordModel(scoringGroupId, BoardNumberId, Source, GetHandrecord());
+        return clone;
+    }
+
     public void SetOptimalTricks(Dictionary<(PlayerDirection Declarer, Denomination Denomination), int?> optimalTricks)
     {
         foreach (var ((declarer, denomination), tricks) in optimalTricks)

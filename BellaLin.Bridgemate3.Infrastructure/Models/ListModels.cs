@@ -10,7 +10,12 @@ public class SectionListModel : List<SectionModel>
     public SectionListModel(IEnumerable<SectionModel> items) : base(items) { }
     public Dictionary<int, List<string>> GetScoringGroupMapping() => new SectionModelMapping(this).GetScoringGroupMapping();
 }
-public class ScoringGroupListModel : List<ScoringGroupModel> { public ScoringGroupListModel() { } public ScoringGroupListModel(IEnumerable<ScoringGroupModel> items) : base(items) { } }
+public class ScoringGroupListModel : List<ScoringGroupModel>
+{
+    public ScoringGroupListModel() { }
+    public ScoringGroupListModel(IEnumerable<ScoringGroupModel> items) : base(items) { }
+    public ScoringGroupModel GetById(int scoringGroupId) => this.FirstOrDefault(g => g.ScoringGroupId == scoringGroupId);
+}
 public class BridgeTableListModel : List<BridgeTableModel> { public BridgeTableListModel() { } public BridgeTableListModel(IEnumerable<BridgeTableModel> items) : base(items) { } }
 public class RoundListModel : List<RoundModel> { public RoundListModel() { } public RoundListModel(IEnumerable<RoundModel> items) : base(items) { } }
 public class MovementListModel : List<MovementModel>
@@ -27,7 +32,12 @@ public class MovementListModel : List<MovementModel>
     }
 }
 public class BoardListModel : List<BoardModel> { public BoardListModel() { } public BoardListModel(IEnumerable<BoardModel> items) : base(items) { } }
-public class BridgemateListModel : List<BridgemateModel> { public BridgemateListModel() { } public BridgemateListModel(IEnumerable<BridgemateModel> items) : base(items) { } }
+public class BridgemateListModel : List<BridgemateModel>
+{
+    public BridgemateListModel() { }
+    public BridgemateListModel(IEnumerable<BridgemateModel> items) : base(items) { }
+    public IEnumerable<BridgemateModel> GetOrdered() => this.OrderBy(b => b.SectionLetterId).ThenBy(b => b.TableNumberId).ThenBy(b => b.Direction);
+}
 public class BridgemateSettingsListModel : List<BridgemateSettingsModel> { public BridgemateSettingsListModel() { } public BridgemateSettingsListModel(IEnumerable<BridgemateSettingsModel> items) : base(items) { } }
 public class TimerStateListModel : List<TimerStateModel> { public TimerStateListModel() { } public TimerStateListModel(IEnumerable<TimerStateModel> items) : base(items) { } }
 public class HandRecordListModel : List<HandRecordModel> { public HandRecordListModel() { } public HandRecordListModel(IEnumerable<HandRecordModel> items) : base(items) { } }

@@ -80,6 +80,7 @@ public class ParticipationModel
 
     public string CompositeName => Player?.CompositeName() is { Length: > 0 } name ? name : $"{PlayerFirstName} {PlayerLastName}".Trim();
     public bool IsEmpty => string.IsNullOrWhiteSpace(GetPlayerNumber()) && string.IsNullOrWhiteSpace(CompositeName);
+    public B3I_ScoringSide ParticipantsSide => ScoringSide;
     public B3I_ScoringSide ScoringSide => Position is B3I_Direction.North or B3I_Direction.South ? B3I_ScoringSide.NS
         : Position is B3I_Direction.East or B3I_Direction.West ? B3I_ScoringSide.EW : B3I_ScoringSide.Unknown;
 
@@ -162,6 +163,9 @@ public class ParticipantModel : IRankable<decimal>
 
     public string SectionLetterId { get; set; }
     public int ParticipantNumber { get; set; }
+    public string SectionLetters => SectionLetterId;
+    /// <summary>The pair number the pair plays under at the tables.</summary>
+    public int PairTableNumber => ParticipantNumber;
     public B3I_ScoringSide ScoringSide { get; set; }
     public string Pairname { get; set; }
     public ScoringTypes ScoringType { get; set; }
@@ -176,6 +180,8 @@ public class ParticipantModel : IRankable<decimal>
     public string CustomSort { get; set; }
     public Dictionary<PlayerInPairDirection, PlayerModel> Players { get; set; } = new Dictionary<PlayerInPairDirection, PlayerModel>();
     public PlayerModel GetPlayerByDirection(PlayerInPairDirection direction) => Players.TryGetValue(direction, out var player) ? player : null;
+    public PlayerModel NorthOrEastPlayer => GetPlayerByDirection(PlayerInPairDirection.Player1);
+    public PlayerModel SouthOrWestPlayer => GetPlayerByDirection(PlayerInPairDirection.Player2);
     decimal IRankable<decimal>.RankableProperty { get => MatchScore; set => MatchScore = value; }
     public string Identifier => $"{SectionLetterId}{ParticipantNumber}{ScoringSide}";
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
@@ -15,6 +16,7 @@ public class SessionModel
     public DateTime EventDate { get; set; }
     public bool ShowInApp { get; set; }
     public SectionListModel Sections { get; set; } = new SectionListModel();
+    public List<string> GetSectionLetters() => Sections.Select(s => s.SectionLetterId).ToList();
 }
 
 public class SectionModel

@@ -11,10 +11,12 @@ public class ServerInfo
         None = 0, Empty = None, Unknown, Invalid,
         Bridgemate3, Bm3 = Bridgemate3, BestBM3Server,
         Bridgemate2, BmTwo = Bridgemate2, BridgemateII = Bridgemate2,
-        MockServer, BcsApp, Internal, ServerCommunicator, Event, Fullsize, Viewer
+        MockServer, Mock = MockServer, BcsApp, AppServer = BcsApp, BridgemateApp = BcsApp, BridgemateAppServer = BcsApp, Cloud = BcsApp, Internal, ServerCommunicator,
+        Event, Fullsize, Viewer, Bm2 = Bridgemate2, Bridgemate2Server = Bridgemate2, Bridgemate3Server = Bridgemate3, AdminForUser, BmO, BridgematePro,
+        DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB
     }
 
-    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, NotApplicable, Europe, NorthAmerica, USA = NorthAmerica, Japan, Oceania, AuNZ = Oceania, Israel, B }
+    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, Null = NotSet, USB1, LOLIN2, NordicLan, NetworkLOLIN2, NetworkLOLIN, Network, NotApplicable, Europe, NorthAmerica, USA = NorthAmerica, Japan, Oceania, AuNZ = Oceania, Israel, B }
 
     public const int BatteryLevelUnknown = -1;
     public const Regions DefaultRegion = Regions.Europe;

@@ -10,6 +10,9 @@ namespace BellaLin.Framework.Net5.Extensions
         /// <summary>The value, or 0 when there is none.</summary>
         public static int ToInteger(this int? value) => value ?? 0;
 
+        /// <summary>The enum value's number, or 0 when there is none.</summary>
+        public static int ToInteger<T>(this T? value) where T : struct, Enum => value is null ? 0 : Convert.ToInt32(value.Value);
+
         /// <summary>The quotient, or 0 when the divisor is 0.</summary>
         public static decimal SafeDivideBy(this decimal value, decimal divisor) => divisor == 0 ? 0 : value / divisor;
 

@@ -114,6 +114,45 @@ public class ModelTests
     }
 
     [Fact]
+    public void PlayedTricksFarFromDoubleDummyMakeAResultSuspiciousUntilAllayed()
+    {
+        var deal = new BellaLin.Bridge.Net5.Domain.BridgeHandrecord();
+        deal.SetOptimalTricks(PlayerDirection.North, Denomination.Spades, 10);
+        var settings = new Settings { UseDeviationFromDoubleDummyAnalysis = true, DoubleDummyDeviationTrumpThreshold = 3 };
+        TwinnedBoardResult Result(int tricks) => TwinnedBoardResult.Create(new BoardResultModel(1, 1, "A", 1, 1, 1, B3I_ScoringSide.NS, B3I_Source.Bwsdb)
+        {
+            Level = B3I_ContractLevel.Level4, Denomination = B3I_Denomination.Spades, Tricks = tricks, DeclarerDirection = B3I_Direction.North
+        });
+        var (far, near, allayed) = (Result(6), Result(8), Result(6));
+        allayed.NorthSouthResult.AllaySuspicion();
+
+        Assert.Equal(new[] { far }, new[] { far, near, allayed }.SetSuspiciousResults(settings, deal));
+        Assert.True(far.SuspicionLevelHasChanged && far.EastWestResult.HasSuspiciousResult);
+        Assert.False(near.SuspicionLevelHasChanged || allayed.SuspicionLevelHasChanged);
+    }
+
+    [Fact]
+    public void GeneratedSeatNumbersAreNoRankingIdentity()
+    {
+        var generated = PlayerNumberRules.GenerateForSeat("A", 3, 1, B3I_Direction.South);
+        Assert.True(new PlayerModel(generated).HasGeneratedKey);
+        Assert.Equal("name:Ann Lee", PlayerNumberRules.GetRankingIdentity(generated, "Ann Lee"));
+        Assert.Null(PlayerNumberRules.GetRankingIdentity(generated, " "));
+        var numbers = PlayerNumberRules.AssignRankingNumbers(new[] { "#12", null, "name:Ann Lee", "#12" });
+        Assert.Equal((1, 2, 2), (numbers["#12"], numbers["name:Ann Lee"], numbers.Count));
+    }
+
+    private class Settings : ISuspiciousContractSettings
+    {
+        public bool UseDeviationFromDoubleDummyAnalysis { get; set; }
+        public int DoubleDummyDeviationTrumpThreshold { get; set; }
+        public int DoubleDummyDeviationNoTrumpThreshold { get; set; }
+        public bool UseTotalNortSouthAndEastWestTricks { get; set; }
+        public int TotalNsEwTrumpContractThreshold { get; set; }
+        public int TotalNsEwNoTrumpContractThreshold { get; set; }
+    }
+
+    [Fact]
     public void ResultCodeSynonymsOfSuccessAreNoError()
     {
         Assert.False(ResultCode.OK.HasError());

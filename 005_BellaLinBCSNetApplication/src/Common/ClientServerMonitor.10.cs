@@ -5,7 +5,6 @@ using BellaLin.Bridgemate3.DataConnectorClasses;
 using BellaLin.Bridgemate3.DataConnectorClasses.Events;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Constants;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;

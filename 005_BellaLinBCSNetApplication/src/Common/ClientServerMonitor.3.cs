@@ -22,7 +22,6 @@ using BellaLin.Bridgemate2.Client;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Helpers;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;

@@ -17,7 +17,6 @@ using BellaLin.BCS.Net.Application.Net.HandrecordImport;
 using BellaLin.BCS.UI.Pickers;
 using BellaLin.BCS.UI.Reporting;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Interfaces.Responses;
 
 namespace BellaLin.BCS.UI.Viewmodels;
 

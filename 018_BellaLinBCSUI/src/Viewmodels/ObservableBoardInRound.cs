@@ -12,7 +12,6 @@ using BellaLin.Bridge.Net5.EnumDescriptions;
 using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate.Net5.Domain;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Domain;
 using BellaLin.Bridgemate3.Infrastructure.Helpers;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemates.Application;

@@ -24,7 +24,6 @@ using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.Net5.Extensions;
 using ExtensionMethods.System.Collections;
-using BellaLin.Bridgemate3.Infrastructure.Database.Interface;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Services;
 using BellaLin.Framework.WinUI.Viewmodels;

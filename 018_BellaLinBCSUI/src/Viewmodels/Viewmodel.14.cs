@@ -75,10 +75,8 @@ using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Models.BcsSettings;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.Handrecords;
 using BellaLin.Framework.Exceptions;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
@@ -118,7 +116,6 @@ using WinUIEx;
 using static BellaLin.Bridgemate.DataConnectorClasses.Migrator.Migrator;
 using static BellaLin.Bridgemate.DataConnectorClasses.Migrator.MigrationResult;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using Log = BellaLin.Bridgemate3.Infrastructure.Log;
 using Task = System.Threading.Tasks.Task;
 using Timer = System.Threading.Timer;
 

@@ -16,8 +16,6 @@ using BellaLin.Bridgemate3.Infrastructure.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.MovementTools;
-using BellaLin.Bridgemate3.Infrastructure.ScoringGroupTools;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Viewmodels;
 using Microsoft.EntityFrameworkCore;

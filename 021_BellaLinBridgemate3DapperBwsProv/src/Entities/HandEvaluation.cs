@@ -4,7 +4,7 @@ using System.Linq;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Framework.Net5.Extensions;
 using Dapper;
-using Handrecord;
+using static BellaLin.Bridgemate3.DapperBwsProvider.Entities.Handrecord;
 
 namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 

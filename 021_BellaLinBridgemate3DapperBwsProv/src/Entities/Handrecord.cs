@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.BWSApi;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Framework.Net5.Extensions;

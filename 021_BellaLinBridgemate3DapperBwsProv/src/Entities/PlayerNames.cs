@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.BWSApi;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Framework.Net5.Extensions;
@@ -105,7 +104,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
             }
         }
 
-        private static string TableName => nameof(Entities.PlayerNames);
+        internal static string TableName => nameof(Entities.PlayerNames);
 
         private static string ClassName() {
             return nameof(Entities.PlayerNames);

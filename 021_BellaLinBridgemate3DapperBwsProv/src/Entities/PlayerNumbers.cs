@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.BWSApi;
+using System.ComponentModel.DataAnnotations;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -85,7 +85,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
             return $"Insert into [{TableName}] ({Ast_AllFields()}) Values({Ast_AllParameters()})";
         }
 
-        private static string TableName => nameof(Entities.PlayerNumbers);
+        internal static string TableName => nameof(Entities.PlayerNumbers);
+        internal const string Ast_TableName = nameof(PlayerNumbers), Ast_Section_ColumnName = nameof(Section), Ast_Table_ColumnName = nameof(Table),
+            Ast_Round_ColumnName = nameof(Round), Ast_Direction_ColumnName = nameof(Direction), Ast_ProcessedColumnName = nameof(Processed),
+            Ast_UpdatedColumnName = nameof(Updated), PropertyName_Section = nameof(Section), PropertyName_Table = nameof(Table),
+            PropertyName_Direction = nameof(Direction), PropertyName_Round = nameof(Round), PropertyName_Name = nameof(Name), PropertyName_Updated = nameof(Updated);
 
         private static string Ast_AllFields() {
             return Ast_FieldsString("[", "]");

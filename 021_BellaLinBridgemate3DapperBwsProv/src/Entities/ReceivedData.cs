@@ -4,7 +4,6 @@ using BellaLin.Bridgemate3.Infrastructure.Properties;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridgemate3.DapperBwsProvider.EnumDescriptions;
 using BellaLin.Framework.Net5.Extensions;
 
 namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities;
@@ -234,6 +233,7 @@ public class ReceivedData : IEquatable<ReceivedData>
 
         return result;
     }
+    internal const string TableName = nameof(ReceivedData);
     #region Table Fields in DB
     public int ID { get; set; }
     public int Section { get; set; }

@@ -5,6 +5,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 
 public class RoundData : BwsEntity
 {
+    internal const string TableName = nameof(RoundData), Ast_TableName = TableName, Ast_Section_ColumnName = nameof(Section), Ast_Table_ColumnName = nameof(Table),
+        Ast_Round_ColumnName = nameof(Round), Ast_NSPair_ColumnName = nameof(NSPair), Ast_EWPair_ColumnName = nameof(EWPair);
     public int Section { get; set; }
     public int Table { get; set; }
     public int Round { get; set; }

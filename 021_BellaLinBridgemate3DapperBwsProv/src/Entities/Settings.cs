@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel.DataAnnotations.Schema;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -12,8 +13,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
 {
     internal class Settings : IBridgemate2Settings, IBridgemate3Settings // while it's not bad DDD they do cause quite a bit of trouble for dapper, .Insert generates insert statements for all of the separate properties
     {
-        private const string TableName = "Settings";
+        internal const string TableName = "Settings";
         private const string SectionColumnName = "Section";
+        internal const string ConstTables = TableName, ConstSection = SectionColumnName, SectionFieldName = SectionColumnName;
 
         /// <summary>
         /// Builds one insert covering both device models' columns. Bind it with

@@ -6,6 +6,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
 {
     public class Tables : BwsEntity
     {
+        internal const string TableName = nameof(Tables), ConstTables = TableName, SectionFieldName = "Section", TableFieldName = "Table",
+            TableNumberFieldName = TableFieldName, UpdateFromRoundFieldName = "UpdateFromRound", ConstUpdateFromRound = UpdateFromRoundFieldName,
+            OfflineModeFieldName = "OfflineMode", LogOnOffFieldName = "LogOnOff";
         public const int VariableUpdate = -1;
         public const int NoUpdates = 0;
         public const int WaitForNewRoundInfo = 256;

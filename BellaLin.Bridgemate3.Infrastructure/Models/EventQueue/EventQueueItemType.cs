@@ -8,4 +8,7 @@ public enum EventQueueItemType
 }
 
 /// <summary>How far a player correction reaches: this round only, later rounds, the section or the whole event.</summary>
-public enum PlayerCorrectionScope { Auto, Round, LaterRounds, Section, Event, Registration }
+public enum PlayerCorrectionScope
+{
+    Auto, Round, OnlyThisRound = Round, LaterRounds, ThisRoundAndFutureRounds = LaterRounds, Section, Event, Registration, None, AllRounds, ThisRowOnly
+}

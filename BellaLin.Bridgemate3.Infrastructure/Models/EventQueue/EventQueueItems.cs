@@ -75,6 +75,7 @@ public abstract class BoardEventQueueItem : EventQueueItem
 
     public int RoundNumber { get; set; }
     public int BoardNumber { get; set; }
+    public string Remarks { get; set; }
 }
 
 public class DeleteBoardResultEventQueueItem : BoardEventQueueItem
@@ -185,9 +186,10 @@ public class SetPlayerDataEventQueueItem : SetPlayerDataBaseEventQueueItem
         TimeStamp = item.TimeStamp;
     }
 
-    /// <summary>Names of a player without a seat (a player-store update).</summary>
-    public SetPlayerDataEventQueueItem(string sessionGuid, int id, B3I_Source source, PlayerModel player)
-        : this(sessionGuid, id, source, string.Empty, 0, B3I_Direction.None, 0, B3I_Moment.Unknown, player.PlayerNumberId, B3I_Direction.None, player.FirstName, player.LastName) { }
+    /// <summary>The player of a seat as a participation gives it.</summary>
+    public SetPlayerDataEventQueueItem(string sessionGuid, int id, B3I_Source source, ParticipationModel participation)
+        : this(sessionGuid, id, source, participation.SectionLetterId, participation.TableNumberId, participation.Position, participation.RoundId,
+            participation.Moment, participation.PlayerNumberId, participation.Position, participation.PlayerFirstName, participation.PlayerLastName) { }
 
     public override EventQueueItemType Type => EventQueueItemType.SetPlayerData;
     public string FirstName { get; set; }
@@ -246,8 +248,33 @@ public class SaveBoardResultEventQueueItem : BoardEventQueueItem
         TimeStamp = result.TimeStamp;
     }
 
+    /// <summary>A result as a table device reports it.</summary>
+    public SaveBoardResultEventQueueItem(string sessionGuid, int id, B3I_Source source, string sectionLetters, int tableNumber, B3I_Direction direction,
+        int roundNumber, int boardNumber, BridgeContract contract, bool isSwitched, bool isTurnedScore, int? pairNS, int? pairEW,
+        int? north = null, int? east = null, int? south = null, int? west = null, string remarks = null, bool abortRound = false,
+        SuspicionLevel suspicionLevel = SuspicionLevel.None)
+        : base(sessionGuid, id, source, sectionLetters, tableNumber, direction, roundNumber, boardNumber)
+    {
+        Contract = contract;
+        IsSwitched = isSwitched;
+        IsTurnedScore = isTurnedScore;
+        PairNS = pairNS?.ToString();
+        PairEW = pairEW?.ToString();
+        (North, East, South, West) = (north, east, south, west);
+        Remarks = remarks;
+        AbortRound = abortRound;
+        SuspicionLevel = suspicionLevel;
+        DeclarerDirection = contract?.Declarer is { } declarer && declarer != BellaLin.Bridge.Net5.Interfaces.PlayerDirection.None ? (B3I_Direction)(int)declarer : B3I_Direction.None;
+    }
+
     public override EventQueueItemType Type => EventQueueItemType.SaveBoardResult;
     public BridgeContract Contract { get; set; }
+    public bool IsTurnedScore { get; set; }
+    public bool AbortRound { get; set; }
+    public int? North { get; set; }
+    public int? East { get; set; }
+    public int? South { get; set; }
+    public int? West { get; set; }
     public string PairNS { get; set; }
     public string PairEW { get; set; }
     public B3I_Direction DeclarerDirection { get; set; }

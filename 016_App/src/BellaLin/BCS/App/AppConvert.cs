@@ -16,7 +16,6 @@ using BM3Infrastructure.Enums;
 using BM3Infrastructure.Extensions;
 
 using static BellaLin.Bridge.Net5.Extensions.HandRecordExtensions;
-using static BellaLin.Bridgemate3.Infrastructure.Extensions.EnumExtensions;
 using static BellaLin.Bridgemate3.Infrastructure.Models.SectionModelMapping;
 
 namespace BellaLin.BCS.App;

@@ -146,6 +146,14 @@ namespace BellaLin.BCS.App
 
       public string Endpoint { get; }
 
+      public BCSApiClient(string endpoint, CancellationToken cancellationToken)
+      {
+         Endpoint = endpoint;
+         _externalCancellationToken = cancellationToken;
+         _gate = new ServerAccessGate(_semaphoreTimeOut);
+         InitializeChannel();
+      }
+
       public int TimeOutInSeconds
       {
          // An unset or zero value falls back to 2 seconds, so PostAsync never sets an HttpClient

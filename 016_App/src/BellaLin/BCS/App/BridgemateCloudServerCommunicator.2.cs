@@ -13,25 +13,19 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.Models.Settings;
-using BellaLin.Bridgemate3.Infrastructure.Models.Uploads;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 using BellaLin.Bridge;
-using BellaLin.Bridge.Utils;
 using BellaLin.Framework;
-using BellaLin.Models;
-using BellaLin.Models.DTO;
-using BellaLin.BCS.App.DTO;
 
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
+using BellaLin.Framework.Net5.Extensions;
 
 
 using BellaLin.BCS.App.Interfaces;
-using BellaLin.BCS.App.Models.Settings;
 using BellaLin.BCS.App.Results;
 
-using static BellaLin.BCS.App.DTO.AppConvert;
+using static BellaLin.BCS.App.AppConvert;
 
 using BM3Infrastructure.Extensions;
 using BM3Infrastructure.Enums;
@@ -165,7 +159,7 @@ namespace BellaLin.BCS.App
         /// <param name="deleteExistingParticipations">Whether to delete existing participations</param>
         /// <param name="sectionIds">Optional section IDs to filter participations</param>
         /// <returns>Tuple containing server type, result code, and message</returns>
-        public async Task<(BridgemateServerType server, ResultCode code, string message)> InitializePlayerDomainDataAsync(
+        public async Task<(BridgemateServerType, ResultCode, string)> InitializePlayerDomainDataAsync(
             PlayerListModel players,
             ParticipationsListModel participations,
             bool deleteExistingParticipations,
@@ -176,7 +170,7 @@ namespace BellaLin.BCS.App
                 // Provide player data and results to server
                 if (participations?.Any() == true)
                 {
-                    bool playerDataResult = UpdatePlayerDataCMS(this.DataWriter.DataReader, participations, deleteExistingParticipations);
+                    bool playerDataResult = UpdatePlayerDataCMS(this.DataReader, participations, deleteExistingParticipations);
                     if (!playerDataResult)
                     {
                         DebugLogger.Debug($"UpdatePlayerDataCMS");
@@ -198,7 +192,7 @@ namespace BellaLin.BCS.App
         /// </summary>
         /// <param name="players">Player list to initialize</param>
         /// <returns>Tuple containing server type, result code, and message</returns>
-        public async Task<(BridgemateServerType server, ResultCode code, string message)> InitializePlayersAsync(
+        public async Task<(BridgemateServerType, ResultCode, string)> InitializePlayersAsync(
             PlayerListModel players)
         {
             // No players are uploaded while processing is active or when the list is empty. Both
@@ -231,7 +225,7 @@ namespace BellaLin.BCS.App
         /// <param name="players">Player list to upload</param>
         /// <param name="clearFirst">Whether to clear existing players first</param>
         /// <returns>Tuple containing server type, result code, and message</returns>
-        public async Task<(BridgemateServerType server, ResultCode code, string message)> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
+        public async Task<(BridgemateServerType, ResultCode, string)> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
         {
             try
             {
@@ -391,7 +385,7 @@ namespace BellaLin.BCS.App
                         DebugLogger.Trace($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(PollNewEventDataAsync)} (look ahead)");
                         // The first poll after the queue was inactive moves it to GetAll. Later
                         // polls leave QueueStatus as it is.
-                        if (QueueStatus == EventQueuStatus.Inactive)
+                        if (QueueStatus == EventQueuStatus.NotSet)
                         {
                             QueueStatus = EventQueuStatus.GetAll;
                         }
@@ -481,6 +475,7 @@ namespace BellaLin.BCS.App
             return await PollNewEventDataAsync();
         }
 
+#if false // repeats RebootServerAsync of BridgemateCloudServerCommunicator.7.cs
         /// <summary>
         /// Reboot server asynchronously
         /// </summary>
@@ -500,13 +495,14 @@ namespace BellaLin.BCS.App
             DebugLogger.Trace($"No effect - {nameof(BridgemateCloudServerCommunicator)}.{nameof(RebootServerAsync)}");
             return SuccessInitResult(ServerType, $"{nameof(ServerType)}.{nameof(RebootServerAsync)}");
         }
+#endif
 
         /// <summary>
         /// Soft reset server asynchronously
         /// </summary>
         /// <param name="resetOptions">Reset options</param>
         /// <returns>Tuple containing server type, result code, and message</returns>
-        public async Task<(BridgemateServerType server, ResultCode code, string message)> SoftResetAsync(byte resetOptions = 0x00)
+        public async Task<(BridgemateServerType, ResultCode, string)> SoftResetAsync(byte resetOptions = 0x00)
         {
             DebugLogger.Trace($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(SoftResetAsync)}." +
                               $"({nameof(resetOptions)} status: 0x{resetOptions:X4})");
@@ -536,6 +532,7 @@ namespace BellaLin.BCS.App
 
             return TimeOutResult(ServerType, nameof(RebootServerAsync));
         }
+#if false // repeats ResetAndRebootAsync of BridgemateCloudServerCommunicator.7.cs
 
         /// <summary>
         /// Reset and reboot server asynchronously
@@ -568,12 +565,14 @@ namespace BellaLin.BCS.App
 
             return TimeOutResult(ServerType, nameof(RebootServerAsync));
         }
+#endif
 
         #endregion
         #endregion 
 
 
         #region Extra server operations
+#if false // repeats UpdateParticipationsAsync of BridgemateCloudServerCommunicator.8.cs (this one takes the server access its callers already hold)
         /// <summary>
         /// Update participations asynchronously
         /// </summary>
@@ -717,6 +716,7 @@ namespace BellaLin.BCS.App
                 return TimeOutResult(ServerType, nameof(UpdateParticipationsAsync));
             }
         }
+#endif
 
         #endregion
     }

@@ -5,9 +5,7 @@ using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.BCS.App.Interfaces;
 using BellaLin.BCS.App.Results;
-using BellaLin.BCS.App.Utils;
 using BellaLin.Bridge.Net5.Interfaces;
-using BellaLin.Bridge.Net5.ScoreCalculation.BoardTypes;
 using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
 using BellaLin.Framework.Net5.Extensions;
 using JetBrains.Annotations;
@@ -58,6 +56,7 @@ namespace BellaLin.BCS.App
             );
         }
 
+#if false // repeat UploadPairsAsync and SwapPlayersAsync of BridgemateCloudServerCommunicator.9.cs and BridgemateCloudServerCommunicator.7.cs
         /// <summary>
         /// Upload all (or all NS or all EW) pairs to the cloud
         /// </summary>
@@ -143,6 +142,7 @@ namespace BellaLin.BCS.App
                 return ResultCode.OK;
             }, "SwapPlayersAsync");
         }
+#endif
 
         /// <summary>
         /// Download the settings from the server and copy the section information to local.
@@ -152,7 +152,7 @@ namespace BellaLin.BCS.App
         /// </summary>
         /// <param name="events"></param>
         /// <returns></returns>
-        public async Task<(BridgemateServerType serverType, ResultCode, string message)> UpdateSectionsAsync(SessionListModel events)
+        public async Task<(BridgemateServerType, ResultCode, string)> UpdateSectionsAsync(SessionListModel events)
         {
             // Upload is only called first time for the cloud server. After this many sections will exist.
             CompositeErrorLogger.Error(new BCSAppException($"Error in {nameof(UpdateSectionsAsync)}. " +
@@ -164,6 +164,7 @@ namespace BellaLin.BCS.App
                                                                       "Please contact BellaLin support.");
         }
 
+#if false // repeats UpdateServerAsync of BridgemateCloudServerCommunicator.9.cs
         /// <summary>
         /// Directly read data from the mirrored server and create the serverupdatemodel.
         /// If the event has been initialized:
@@ -211,6 +212,7 @@ namespace BellaLin.BCS.App
                 return ResultCode.OK;
             }, "UpdateServerAsync");
         }
+#endif
 
         /// <inheritdoc />
         public async Task<ServerUpdatedResult> UpdateSingleTableDomainDataAsync(BridgeTableModel table, bool isLastUpdate)
@@ -232,6 +234,7 @@ namespace BellaLin.BCS.App
             return new ServerUpdatedResult(await InitializeBridgemateSettingsAsync(singleBridgemateSettings));
         }
 
+#if false // repeats UpdateRankings of BridgemateCloudServerCommunicator.9.cs (this one only answers a fake response)
         /// <summary>
         /// Copying public properties is not needed because of the anticorruption layer. 
         /// That is, PlusPointsCarriedOnline is already set properly in the (mirrored) local
@@ -264,6 +267,7 @@ namespace BellaLin.BCS.App
                 return Task.Run(() => (ServerType, ResultCode.OK, "Fake response"));
             }, "UpdateRankings");
         }
+#endif
 
         /// <summary>
         /// Fetches all OnlineEvents from the cloud server.
@@ -469,6 +473,7 @@ namespace BellaLin.BCS.App
             return BM3Infrastructure.Enums.ResultCode.NotImplemented;
         }
         
+#if false // repeats UpdateTDCall of BridgemateCloudServerCommunicator.9.cs (this one only answers a fake response)
         /// <inheritdoc />
         public async Task<(BridgemateServerType serverType, ResultCode, string message)> UpdateTDCall(TDCallModel tdCall)
         {
@@ -488,5 +493,6 @@ namespace BellaLin.BCS.App
                 return Task.Run(() => (ServerType, ResultCode.OK, "Fake response"));
             }, "UpdateTDCall");
         }
+#endif
     }
 }

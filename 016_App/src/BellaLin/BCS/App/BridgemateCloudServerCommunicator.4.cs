@@ -1,10 +1,5 @@
-using BellaLin.Bridge.Net5.Model.Estimation;
 using BellaLin.BCS.App.Interfaces;
-using BellaLin.BCS.App.Requests;
 using BellaLin.BCS.App.Results;
-using BellaLin.Bridge.App;
-using BellaLin.Bridgemate3.Domain.Entities;
-using BellaLin.Bridgemate3.Domain.Models;
 using BellaLin.Bridge.Net5.ScoreCalculation;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -81,9 +76,9 @@ namespace BellaLin.BCS.App
 
                         var (upload1Success, exists1, message1) = await _sessionCommunicator.CreateSession(
                             id: id,
-                            eventName: session.Name,
-                            eventDate: session.EventDate.Date,
-                            sessionVersion: AppUtil.Version3);
+                            name: session.Name,
+                            sessionDateTime: session.EventDate.Date,
+                            bcsVersion: AppUtil.Version3);
 
                         if (!upload1Success)
                         {
@@ -184,7 +179,7 @@ namespace BellaLin.BCS.App
             List<player> appPlayers = AppConvert.ConvertToAppPlayers(pairsWithPlayers,
                 sectionMapping).ToList();
 
-            return await _sessionCommunicator.InitializeSession(id: id, sections: appSections, competitors: appPlayers);
+            return await _sessionCommunicator.InitializeSession(id: id, sections: appSections, players: appPlayers);
         }
 
         internal async Task<(bool success, string errorMessage)> UploadHandRecordsToAppServer(
@@ -197,7 +192,7 @@ namespace BellaLin.BCS.App
 
                 progress.Report((CommunicationStatus.UploadingHandrecords, ""));
                 (bool success, string errorMessage) boardRecordsUploaded = await _sessionCommunicator.InitializeSession(
-                    id: id, handRecords: handrecords, boardAnalyses: boardanalyses);
+                    id: id, handrecords: handrecords, boardAnalyses: boardanalyses);
                 progress.Report((boardRecordsUploaded.success ? CommunicationStatus.UploadingHandrecordsSucceeded : CommunicationStatus.UploadingHandrecordsFailed,  
                     boardRecordsUploaded.success ? "Upload succeeded" : "Upload failed with error: " + boardRecordsUploaded.errorMessage));
 
@@ -270,8 +265,8 @@ namespace BellaLin.BCS.App
                 // is decided there.
                 percentages ??= new List<BoardPercentage>();
 
-                var result = _sessionCommunicator.UpdateBoardPercentages(id: id, percentages: percentages);
-                return (result.success, result.message);
+                var result = _sessionCommunicator.UpdateBoardPercentages(id: id, boardPercentages: percentages);
+                return (result.Success, result.ResultMessage);
             }
             catch (Exception ex)
             {
@@ -288,7 +283,7 @@ namespace BellaLin.BCS.App
             {
                 // Rankings are passed on unchanged, null included; any exception becomes a failed
                 // result with its message.
-                return _sessionCommunicator.UpdateSessionRankings(id: id, rankings: rankings);
+                return _sessionCommunicator.UpdateSessionRankings(id: id, sessionRankings: rankings);
             }
             catch (Exception ex)
             {

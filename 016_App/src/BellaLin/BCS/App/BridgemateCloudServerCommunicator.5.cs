@@ -4,21 +4,15 @@ using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.BCS.App.Interfaces;
-using BellaLin.BCS.ServerClient.Interfaces;
 using System.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 using BellaLin.Framework.Net5.Extensions;
 using System.Linq;
-using BM3Infrastructure.ValueTypes;
 using BM3Infrastructure.Enums;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.Bridgemate3.Infrastructure.Factories;
 using static BellaLin.Framework.Net5.Extensions.StringExtensions;
-using BM3Infrastructure.Interfaces;
-using Bm3C023Data;
 using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
-using BellaLin.BCS.App.AppServerClient;
 
 public partial class BridgemateCloudServerCommunicator : BridgemateServerCommunicator,
     BellaLin.Bridgemate3.Infrastructure.Interfaces.IServerCommunication,
@@ -44,7 +38,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
             QueueStatus switch
             {
                 EventQueuStatus.GetAll => CloudSessionCommunicator.DataRetrievalScope.All,
-                EventQueuStatus.GetNew => CloudSessionCommunicator.DataRetrievalScope.Incremental,
+                EventQueuStatus.GetNew => CloudSessionCommunicator.DataRetrievalScope.New,
                 _ => throw new ArgumentOutOfRangeException(nameof(QueueStatus))
             };
 
@@ -54,19 +48,19 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
             var _ = _appSettings.AppEndpointIndex;
             // The session is initialized on every call before data is requested.
             var initResult = await _sessionCommunicator.InitializeCommunication(id);
-            if (!initResult.success)
+            if (!initResult.Success)
             {
-                CompositeErrorLogger.Error(initResult.error?.Message);
+                CompositeErrorLogger.Error(initResult.Exception?.Message);
                 return (false, new BoardResultListModel(), new ParticipationsListModel(), currentBoards);
             }
 
             // Retrieve raw online data from the session communicator using the selected scope
             progress.Report((CommunicationStatus.DownloadingOnlineResults, ""));
             var dataRetrievalResult = await _sessionCommunicator.RetrieveOnlineData(id, scope, scope);
-            if (!dataRetrievalResult.success)
+            if (!dataRetrievalResult.Success)
             {
-                DebugLogger.Error(dataRetrievalResult.error);
-                ErrorLogger.Error(dataRetrievalResult.error);
+                DebugLogger.Error(dataRetrievalResult.ResultMessage);
+                ErrorLogger.Error(dataRetrievalResult.ResultMessage);
                 // A failed retrieval resets the queue so the next call asks for everything, since
                 // new items may have been missed.
                 QueueStatus = EventQueuStatus.GetAll;
@@ -76,9 +70,9 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
             else
                 QueueStatus = EventQueuStatus.GetNew;
 
-            var players = dataRetrievalResult.onlinePlayers!;
+            var players = dataRetrievalResult.Players!;
             var hasPlayers = players.Any();
-            var boardResults = dataRetrievalResult.boardresults!;
+            var boardResults = dataRetrievalResult.BoardResults!;
 
             // The key's middle element holds the round, though the tuple names it tableNumber; the
             // value is the table where that NS pair sat in that round.
@@ -98,7 +92,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
                 if (boardForPairLookup.ContainsKey(key))
                     continue;
                 var boardTable = DataReader.GetTableForPair(sectionLetters, round, pairNumber, B3I_ScoringSide.NS);
-                boardForPairLookup.Add(key, boardTable.tableNumber);
+                boardForPairLookup.Add(key, boardTable.TableNumber);
             }
 
             // Map them to BoardResultModel
@@ -144,10 +138,10 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
                     // Seating is looked up for round 1 only, and the returned side, not the
                     // reported direction, decides the seat.
                     var lookUp = DataReader.GetTableForPair(sectionLetters, 1, pairNumber, scoringSide);
-                    var tableNumber = lookUp.tableNumber;
+                    var tableNumber = lookUp.TableNumber;
                     // On the NS side player 1 sits North and player 2 South; on the EW side player
                     // 1 sits East and player 2 West.
-                    B3I_Direction direction = lookUp.scoringSide switch
+                    B3I_Direction direction = lookUp.Side switch
                     {
                         B3I_ScoringSide.NS => playerNumber switch { 1 => B3I_Direction.North, 2 => B3I_Direction.South, _ => B3I_Direction.NotSpecified },
                         B3I_ScoringSide.EW => playerNumber switch { 1 => B3I_Direction.East, 2 => B3I_Direction.West, _ => B3I_Direction.NotSpecified },
@@ -285,8 +279,8 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
         // Connecting uses the club credentials with no session id.
         var result = await _sessionCommunicator.InitializeCommunication(GetId());
         return (ServerType,
-            result.success ? ResultCode.Success : ResultCode.Failure,
-            result.error?.Message);
+            result.Success ? ResultCode.Success : ResultCode.Failure,
+            result.Exception?.Message);
     }
     #endregion
 

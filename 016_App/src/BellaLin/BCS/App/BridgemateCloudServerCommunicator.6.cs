@@ -7,19 +7,11 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using System.Web;
 using BM3Infrastructure;
-using BM3Infrastructure.Common;
-using BM3Infrastructure.Common.Extensions;
-using BM3Infrastructure.Databank;
-using BM3Infrastructure.Databank.Interfaces;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridge;
-using BellaLin.Bridge.BoardGeneration;
-using BellaLin.Bridge.Enums;
 using BellaLin.BCS.App.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Databank.Models;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Logging;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using Newtonsoft.Json;
@@ -31,7 +23,7 @@ namespace BellaLin.BCS.App
         /// <summary>
         /// Battery level is a fixed answer here: always 100, with no server call.
         /// </summary>
-        public new async Task<(BridgemateServerType Server, int bridgemate2BatteryLevel)> GetBatteryLevelAsync()
+        public new async Task<(BridgemateServerType, int)> GetBatteryLevelAsync()
         {
             DebugLogger.Trace("Enter GetBatteryLevelAsync");
 
@@ -54,7 +46,7 @@ namespace BellaLin.BCS.App
         /// <summary>
         /// Region is not queried: the default region and a latency of -1 are always returned.
         /// </summary>
-        public new async Task<(BridgemateServerType Server, Regions region, int latency)> GetRegionChannelAsync()
+        public new async Task<(BridgemateServerType, Regions, int)> GetRegionChannelAsync()
         {
             DebugLogger.Trace("Enter GetRegionChannelAsync");
 
@@ -157,7 +149,7 @@ namespace BellaLin.BCS.App
         /// Initial board results go through the same path as later updates, so a first upload and
         /// an update behave the same.
         /// </summary>
-        public async Task<(BridgemateServerType Server, ResultCode resultCode, string result)>
+        public async Task<(BridgemateServerType, ResultCode, string)>
             InitializeBoardResultsAsync(List<TwinnedBoardResult> twinnedResults)
         {
             // Reads twinnedResults.Count, so a null list throws here before any upload is

@@ -2,21 +2,14 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
-using BellaLin.Bridgemate3.Infrastructure.Services;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using static BellaLin.Bridgemate3.Infrastructure.Common.BridgemateServerCommunicator;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.Core.Compression;
-using BellaLin.Core.ValueTypes.Profile;
-using BellaLin.Core.CommonTypes.ValueTypes;
-using BellaLin.IO;
 using BM3Infrastructure;
 using BM3Infrastructure.Enums;
-using BellaLin.BCS.App.Services;
 using BellaLin.BCS.App.Interfaces;
 
 namespace BellaLin.BCS.App;
@@ -27,7 +20,7 @@ namespace BellaLin.BCS.App;
 public partial class BridgemateCloudServerCommunicator : BridgemateServerCommunicator, IServerCommunication, IEquatable<IServerCommunication>, IManageOnlineEvents
 {
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> InitializePlayersAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string?)> InitializePlayersAsync()
     {
         DebugLogger.Trace("Enter InitializePlayersAsync");
         // Completes at once; the await only keeps the method async to match the overridden
@@ -37,24 +30,24 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
         return this.NotImplementedResponse(this.ServerType, nameof(InitializePlayersAsync));
     }
 
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> InitializePlayerDomainDataAsync(ParticipationsListModel? participations, bool deleteExistingParticipations)
+    public override async Task<(BridgemateServerType, ResultCode, string?)> InitializePlayerDomainDataAsync(ParticipationsListModel? participations, bool deleteExistingParticipations)
     {
         // participations is dereferenced here and below, so a null list throws even though the
         // parameter is nullable.
         DebugLogger.Debug($"{nameof(InitializePlayerDomainDataAsync)}({nameof(participations)}.Count: {participations.Count}, {nameof(deleteExistingParticipations)}: {deleteExistingParticipations})");
         // Uploads the pairs of the given player numbers using only held sections;
         // deleteExistingParticipations is logged but not passed on.
-        return await this.UploadPairsHoldingAsync(participations.Select(p => p.PlayerNumberId), this.DataReader.GetSectionMapping(holdSectionsOnly: true));
+        return await this.UploadPairsHoldingAsync(participations.Select(p => p.PlayerNumberId), this.DataReader.GetSectionMapping(true));
     }
 
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> RegisterServer()
+    public override async Task<(BridgemateServerType, ResultCode, string?)> RegisterServer()
     {
         return this.NotImplementedResponse(this.ServerType, nameof(RegisterServer));
     }
 
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> ResetSettingsOnBridgemateAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string?)> ResetSettingsOnBridgemateAsync()
     {
         await Task.CompletedTask;
 
@@ -62,7 +55,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     }
 
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> ResetBridgemateAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string?)> ResetBridgemateAsync()
     {
         DebugLogger.Trace("Enter ResetBridgemateAsync");
         await Task.CompletedTask;
@@ -70,7 +63,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
         return this.NotImplementedResponse(this.ServerType, nameof(ResetBridgemateAsync));
     }
 
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> SetDisplayEnabledAsync(bool enableDisplay)
+    public override async Task<(BridgemateServerType, ResultCode, string?)> SetDisplayEnabledAsync(bool enableDisplay)
     {
         await Task.CompletedTask;
 
@@ -79,7 +72,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
         return (this.ServerType, ResultCode.NotImplemented, "not implemented");
     }
 
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> RebootServerAsync(bool enableMTP, bool permanentMtpState)
+    public override async Task<(BridgemateServerType, ResultCode, string?)> RebootServerAsync(bool enableMTP, bool permanentMtpState)
     {
         DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(RebootServerAsync)}({nameof(enableMTP)}: {enableMTP},{nameof(permanentMtpState)}: {permanentMtpState})");
         await Task.CompletedTask;
@@ -89,7 +82,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     }
 
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> ResetAndRebootAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string?)> ResetAndRebootAsync()
     {
         DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(ResetAndRebootAsync)}");
         await Task.CompletedTask;
@@ -98,7 +91,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     }
 
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> SoftResetAsync()
+    public override async Task<(BridgemateServerType, ResultCode, string?)> SoftResetAsync()
     {
         DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(SoftResetAsync)}");
         await Task.CompletedTask;
@@ -107,7 +100,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     }
 
     /// <inheritdoc/>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> SetRegionChannelAsync(string regionChannel)
+    public override async Task<(BridgemateServerType, ResultCode, string?)> SetRegionChannelAsync(string regionChannel)
     {
         DebugLogger.Trace("Enter SetRegionChannelAsync");
         await Task.CompletedTask;
@@ -122,7 +115,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     /// <remarks>
     /// Used in the ManageTeamMembershipService
     /// </remarks>
-    public override async Task<(BridgemateServerType Type, ResultCode ResultCode, string? ResultText)> SwapPlayersAsync(string sectionLetters, int tableNumber, int roundNumber, B3I_ScoringSide scoringSide, SectionModelMapping sectionMapping)
+    public override async Task<(BridgemateServerType, ResultCode, string?)> SwapPlayersAsync(string sectionLetters, int tableNumber, int roundNumber, B3I_ScoringSide scoringSide, SectionModelMapping sectionMapping)
     {
         DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(SwapPlayersAsync)}({nameof(sectionLetters)}: {sectionLetters}, {nameof(tableNumber)}: {tableNumber}, {nameof(roundNumber)}: {roundNumber}, {nameof(scoringSide)}: {scoringSide})");
 

@@ -26,7 +26,7 @@ namespace BellaLin.BCS.App
 		/// Unregister from Bridgemate Server Connector
 		/// </summary>
 		/// <returns></returns>
-		public async Task<ServerRequestResponse> UnregisterServer()
+		public override async Task<(BridgemateServerType, ResultCode, string)> UnregisterServer()
 		{
 			// Unregistering is not supported for this server type, so the call always returns a
 			// not-implemented response.
@@ -39,7 +39,7 @@ namespace BellaLin.BCS.App
 		/// <param name="newBoardMatchScores"></param>
 		/// <param name="highestTopAndWinnersPerSection"></param>
 		/// <returns></returns>
-		public async Task<ServerRequestResponse> UpdateBoardMatchscores(IEnumerable<DomainCalculatableBoardResult> newBoardMatchScores, Dictionary<string, (int, WinnersType)> highestTopAndWinnersPerSection)
+		public override async Task<(BridgemateServerType, ResultCode, string)> UpdateBoardMatchscores(IEnumerable<DomainCalculatableBoardResult> newBoardMatchScores, Dictionary<string, (int, WinnersType)> highestTopAndWinnersPerSection)
 		{
 			DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(UpdateBoardMatchscores)}; {newBoardMatchScores?.Count()} scores");
 
@@ -139,7 +139,7 @@ namespace BellaLin.BCS.App
 		/// </summary>
 		/// <param name="newBoardResults">The new board results.</param>
 		/// <returns></returns>
-		public async Task<ServerRequestResponse> UpdateBoardResultsAsync(List<TwinnedBoardResult> newBoardResults)
+		public override async Task<(BridgemateServerType, ResultCode, string)> UpdateBoardResultsAsync(List<TwinnedBoardResult> newBoardResults)
 		{
 			// Deleted results are dropped before the empty check, so a list holding only deleted
 			// results gets the "No results were passed." response.
@@ -216,7 +216,7 @@ namespace BellaLin.BCS.App
 		/// <param name="movements">The movements holding the participations.</param>
 		/// <param name="sectionMapping">The section mapping.</param>
 		/// <returns></returns>
-		public async Task<ServerRequestResponse> UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping)
+		public async Task<(BridgemateServerType, ResultCode, string)> UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping)
 		{
 			DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(UpdateParticipationsAsync)}");
 			// Only the player number ids of each participation are sent, taken from all movements

@@ -1,11 +1,8 @@
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Common;
-using BellaLin.Bridgemate3.Infrastructure.Message;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Result;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.BCS.App.ControllerConsumer;
 using BellaLin.BCS.App.Interfaces;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Interfaces;
@@ -41,10 +38,28 @@ namespace BellaLin.BCS.App
             UploadingMovements,
             /// <summary>Uploading board results</summary>
             UploadingBoardResults,
+            /// <summary>Creating a session failed</summary>
+            UploadingSessionFailed,
+            /// <summary>Uploading sections and players succeeded</summary>
+            UploadingSectionsAndPlayersSucceeded,
+            /// <summary>Uploading sections and players failed</summary>
+            UploadingSectionsAndPlayersFailed,
+            /// <summary>Uploading handrecords succeeded</summary>
+            UploadingHandrecordsSucceeded,
+            /// <summary>Uploading handrecords failed</summary>
+            UploadingHandrecordsFailed,
+            /// <summary>Uploading board results succeeded</summary>
+            UploadingBoardResultsSucceeded,
+            /// <summary>Uploading board results failed</summary>
+            UploadingBoardResultsFailed,
             /// <summary>Uploading board percentages</summary>
             UploadingBoardPercenetages,
             /// <summary>'Closing' a session</summary>
             FinishingSession,
+            /// <summary>'Closing' a session succeeded</summary>
+            FinishingSessionSucceeded,
+            /// <summary>'Closing' a session failed</summary>
+            FinishingSessionFailed,
             /// <summary>Downloads results</summary>
             DownloadingOnlineResults,
             /// <summary>All data uploaded and stored at the server</summary>
@@ -70,7 +85,7 @@ namespace BellaLin.BCS.App
         /// </summary>
         /// <param name="participants"></param>
         /// <returns></returns>
-        public async override Task<(BridgemateServerType ServerType, ResultCode ResultCode, string ResultMessage)> UpdateRankings(ParticipantListModel participants = null)
+        public async override Task<(BridgemateServerType, ResultCode, string)> UpdateRankings(ParticipantListModel participants = null)
         {
             DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(UpdateRankings)}; {participants?.Count} rankings.");
             try
@@ -105,7 +120,7 @@ namespace BellaLin.BCS.App
                         var result = UploadRankingsToAppServer(GetId(session.SessionGuid), rankings);
                         // The first failing session stops the loop; sessions already uploaded stay
                         // on the server and later sessions are not sent.
-                        if (!result.ok) { return InternalErrorResponse(ServerType, result.errormessage, ResultCode.AppServerError, nameof(UpdateRankings)); }
+                        if (!result.success) { return InternalErrorResponse(ServerType, result.errorMessage, ResultCode.AppServerError, nameof(UpdateRankings)); }
                     }
                 }
                 return SuccessResponse(ServerType, nameof(UpdateRankings));
@@ -121,7 +136,7 @@ namespace BellaLin.BCS.App
         /// <summary>Just adds a request to the data queue, does not assume to contact the App server</summary>
         /// <param name="tdCall">TDCall in App format</param>
         /// <returns></returns>
-        public async override Task<(BridgemateServerType ServerType, ResultCode ResultCode, string ResultMessage)> UpdateTDCall(TDCallModel tdCall)
+        public async override Task<(BridgemateServerType, ResultCode, string)> UpdateTDCall(TDCallModel tdCall)
         {
             if (!await GetServerAccessAsync(caller: nameof(UpdateTDCall))) { return TimeOutResponse(ServerType, nameof(UpdateTDCall)); }
             try
@@ -149,7 +164,7 @@ namespace BellaLin.BCS.App
         /// <param name="sectionMapping">Not used; the mapping is read from the data reader</param>
         /// <param name="clearFirst">Not supported yet</param>
         /// <returns>A result message from <seealso cref="ResultCode"/></returns>
-        public async override Task<(BridgemateServerType ServerType, ResultCode ResultCode, string ResultMessage)> UploadExternalPlayerData(SectionModelMapping sectionMapping = null, bool clearFirst = false)
+        public async override Task<(BridgemateServerType, ResultCode, string)> UploadExternalPlayerData(SectionModelMapping sectionMapping = null, bool clearFirst = false)
         {
             // The trace names InitializePlayersAsync rather than this method.
             DebugLogger.Trace($"Enter {nameof(InitializePlayersAsync)}");
@@ -171,7 +186,7 @@ namespace BellaLin.BCS.App
             finally { ReleaseServerAccess(); }
         }
 
-        public async override Task<(BridgemateServerType ServerType, ResultCode ResultCode, string ResultMessage)> UpdateSectionsAsync(SectionModelMapping mapping = null)
+        public async override Task<(BridgemateServerType, ResultCode, string)> UpdateSectionsAsync(SectionModelMapping mapping = null)
         {
             DebugLogger.Debug($"Enter {nameof(UpdateSectionsAsync)}");
             // Awaiting a completed task keeps the async signature while the method always answers
@@ -180,7 +195,7 @@ namespace BellaLin.BCS.App
             return NotImplementedResponse(ServerType, nameof(UpdateSectionsAsync));
         }
 
-        public async override Task<(BridgemateServerType ServerType, ResultCode ResultCode, string ResultMessage)> UpdateServerAsync()
+        public async override Task<(BridgemateServerType, ResultCode, string)> UpdateServerAsync()
         {
             DebugLogger.Debug($"Enter {nameof(UpdateServerAsync)}");
             await Task.CompletedTask;

@@ -1,14 +1,8 @@
-using BellaLin.Bridge.Net5.Scoring;
 using BellaLin.BCS.App.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Bws;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Models.Application.Requests;
-using BellaLin.Bridgemate3.Infrastructure.Models.Application.Responses.Events;
-using BellaLin.Bridgemate3.Infrastructure.Models.BridgeScore;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.Models.Events;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using Newtonsoft.Json;
@@ -24,7 +18,6 @@ using ScoringGroupListModel = BellaLin.Bridgemate3.Infrastructure.Models.Scoring
 using SectionListModel = BellaLin.Bridgemate3.Infrastructure.Models.SectionListModel;
 using SessionListModel = BellaLin.Bridgemate3.Infrastructure.Models.SessionListModel;
 using SessionModel = BellaLin.Bridgemate3.Infrastructure.Models.SessionModel;
-using TableModel = BellaLin.Bridgemate3.Infrastructure.Models.TableModel;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -229,8 +222,9 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
       // The refresh limit is copied before the send queue starts, so the queue runs with the
       // current setting.
       _sessionCommunicator.MaxLiveDataRefreshesInSeconds = _appSettings.MaxLiveDataRefreshesInSeconds;
-      _sessionCommunicator.StartSendQueue();
+      // Connecting first creates the client whose send queue is then started.
       var resultCode = await _sessionCommunicator.ConnectToServiceAsync();
+      _sessionCommunicator.StartSendQueue();
 
       // Only OK and EventOnServer count as connected; any other result code reports the Empty
       // server type.
@@ -303,6 +297,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     return ServerType == other!.ServerType;
   }
 
+#if false // repeats GetBatteryLevelAsync of BridgemateCloudServerCommunicator.6.cs
   /// <summary>
   /// The battery level is a fixed value of 1 for this server type.
   /// </summary>
@@ -310,6 +305,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
   {
     return (ServerType, 1);
   }
+#endif
   #endregion Online
 
   #region Event management
@@ -384,6 +380,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
 
   #region Bridgemate settings management
 
+#if false // repeats GetRegionChannelAsync of BridgemateCloudServerCommunicator.6.cs
   /// <summary>
   /// Region and channel do not apply here; None and 0 are returned as fixed values.
   /// </summary>
@@ -392,6 +389,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     // Not implemented
     return (ServerType, Regions.None, 0);
   }
+#endif
 
   /// <summary>
   /// Accepted with OK so callers do not treat the unused setting as a failure.
@@ -445,6 +443,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
       return await _sessionCommunicator.HeartbeatAsync(_appSettings.TimeoutMs);
   }
 
+#if false // repeats InitializeBoardResultsAsync of BridgemateCloudServerCommunicator.6.cs (which uploads the results)
   public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)> InitializeBoardResultsAsync(List<TwinnedBoardResult> twinnedResults)
   {
     DebugLogger.Trace("Enter InitializeBoardResultsAsync");
@@ -452,6 +451,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     // Reports OK so the caller continues, although no results are removed.
     return (ServerType, BM3Infrastructure.Enums.ResultCode.OK, "We do not delete results in the BCS2025 solution");
   }
+#endif
 
   public async Task<ServerInitializationResult> InitializeBridgemateSettingsAsync(BridgemateSettingsModel singleBridgemateSettings)
   {

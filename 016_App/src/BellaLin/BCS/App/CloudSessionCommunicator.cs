@@ -5,10 +5,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using BellaLin.BCS.App.Interfaces;
 using BellaLin.BCS.App.Results;
-using BellaLin.Bridgemate3.Infrastructure.Types;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
-using Bellalin.Bridge.Net5.ScoreCalculation;
+using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
+using ResultCode = BM3Infrastructure.Enums.ResultCode;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.BCS.App
 {
@@ -118,9 +119,16 @@ namespace BellaLin.BCS.App
 
         /// <summary>
         /// Worked out again on every read, so changing AppEndpointIndex takes effect on the next
-        /// InitializeCommunication. An invalid index makes this getter throw.
+        /// InitializeCommunication. An invalid index makes this getter throw. The environment
+        /// variable BCS_APP_ENDPOINT, when set, overrides the index (e.g. a local test server).
         /// </summary>
-        public string Endpoint => GetAppEndPointURL(_appSettings.AppEndpointIndex);
+        public string Endpoint => Environment.GetEnvironmentVariable("BCS_APP_ENDPOINT") ?? GetAppEndPointURL(_appSettings.AppEndpointIndex);
+
+        /// <summary>The endpoint of the last successful club registration; empty when not registered.</summary>
+        public string LastAddress { get; private set; } = "";
+
+        /// <summary>Taken over from the settings when the service is connected.</summary>
+        public int MaxLiveDataRefreshesInSeconds { get; set; }
 
         protected BCSApiClient ClientWrapper
         {
@@ -440,6 +448,41 @@ namespace BellaLin.BCS.App
                 return (false, exc.Message);
             }
         }
+
+        /// <summary>
+        /// Checks the club's credentials against the app server; on success the endpoint is kept as
+        /// LastAddress.
+        /// </summary>
+        public async Task<(BridgemateServerType, ResultCode, BridgemateInfrastructureResponse)> RegisterClub(string clubNumber, string verificationCode, string ipAddress, int timeoutMs)
+        {
+            var (success, _, _) = await InitializeCommunication(new IdentificationData(clubNumber, verificationCode));
+            LastAddress = success ? Endpoint : "";
+            return (BridgemateServerType.BcsApp, success ? ResultCode.OK : ResultCode.AppServerError, new BridgemateInfrastructureResponse());
+        }
+
+        /// <summary>The app server keeps no registration, so only the local address is cleared.</summary>
+        public Task<(BridgemateServerType, ResultCode, BridgemateInfrastructureResponse)> UnregisterClub(string clubNumber, string verificationCode)
+        {
+            LastAddress = "";
+            return Task.FromResult((BridgemateServerType.BcsApp, ResultCode.OK, new BridgemateInfrastructureResponse()));
+        }
+
+        public async Task<ResultCode> ConnectToServiceAsync()
+        {
+            var (success, _, _) = await InitializeCommunication(new IdentificationData(_appSettings.AppClubNumber, _appSettings.AppPassword));
+            return success ? ResultCode.OK : ResultCode.AppServerError;
+        }
+
+        /// <summary>Asks the app server whether it is alive, with the club's credentials.</summary>
+        public async Task<(BridgemateServerType, bool)> HeartbeatAsync(int timeoutMs)
+        {
+            var (success, _, _) = await InitializeCommunication(new IdentificationData(_appSettings.AppClubNumber, _appSettings.AppPassword));
+            return (BridgemateServerType.BcsApp, success);
+        }
+
+        /// <summary>The app server API has no call to delete rounds.</summary>
+        public Task<(BridgemateServerType, ResultCode, string)> DeleteRoundAsync(int startingFromRound, string sectionLetterId, int? tableNumberId, bool subsequentDelete, int timeoutMs)
+            => Task.FromResult((BridgemateServerType.BcsApp, ResultCode.NotImplemented, "The app server cannot delete rounds."));
 
         #endregion Session functions
 

@@ -11,6 +11,8 @@ namespace BellaLin.BCS.App
         string AppPassword { get; set; }
         int AppEndpointIndex { get; set; }
         int AppTimeout { get; set; }
+        int TimeoutMs { get; }
+        int MaxLiveDataRefreshesInSeconds { get; }
         string LoggingPath { get; set; }
     }
 }

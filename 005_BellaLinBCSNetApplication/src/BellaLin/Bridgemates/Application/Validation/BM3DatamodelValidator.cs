@@ -1,4 +1,3 @@
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.SpecialTypes;

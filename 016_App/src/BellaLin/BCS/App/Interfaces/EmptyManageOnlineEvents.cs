@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using BellaLin.BCS.App.Results;
+using BM3Infrastructure.Enums;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.BCS.App.Interfaces;
 
@@ -21,11 +23,17 @@ public class EmptyManageOnlineEvents : IManageOnlineEvents
         return false;
     }
 
-    public async Task<(SessionInitializeOnlineEventResult.OnlineEventInitResult InitResult, string ErrorMessage)> 
+    public async Task<(SessionInitializeOnlineEventResult.OnlineEventInitResult, string)> 
         RegisterOnlineEvent(string onlineEventGuid, string localEventGuid, string section, int roundDuration)
     {
         await Task.CompletedTask;
         return (SessionInitializeOnlineEventResult.OnlineEventInitResult.NotSet, "");
     }
+
+    public Task<(BridgemateServerType type, ResultCode result, string errorDescription)> AckNewEventDataAsync() =>
+        Task.FromResult((BridgemateServerType.Empty, ResultCode.NotImplemented, ""));
+
+    public Task<(BridgemateServerType type, ResultCode result, string errorDescription)> ConnectToServiceAsync() =>
+        Task.FromResult((BridgemateServerType.Empty, ResultCode.NotImplemented, ""));
 
 }

@@ -1,4 +1,6 @@
 using BellaLin.BCS.App.Results;
+using BM3Infrastructure.Enums;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.BCS.App.Interfaces
 {
@@ -29,5 +31,11 @@ namespace BellaLin.BCS.App.Interfaces
         /// </summary>
         /// <returns>Upload status.</returns>
         public Task<bool> HasLocalEventBeenUploaded(string localEventGuid);
+
+        /// <summary>Marks the online data as read, so the next fetch only brings new data.</summary>
+        public Task<(BridgemateServerType type, ResultCode result, string errorDescription)> AckNewEventDataAsync();
+
+        /// <summary>Connects to the online service with the club's credentials.</summary>
+        public Task<(BridgemateServerType type, ResultCode result, string errorDescription)> ConnectToServiceAsync();
     }
 }

@@ -26,7 +26,7 @@ namespace BellaLin.BCS.App.Results
 
         public OnlineEventInitResult InitResult { get; set; }
 
-        public override (bool, string) ConvertResult(ILoggingService? logger = null)
+        public override (bool Success, string ErrorMessage) ConvertResult(ILoggingService? logger = null)
         {
             var (b, msg) = base.ConvertResult(logger);
 

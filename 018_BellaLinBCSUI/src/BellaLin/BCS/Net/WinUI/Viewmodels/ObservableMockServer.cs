@@ -1,4 +1,3 @@
-using BellaLin.Bridgemate3.Infrastructure.Bridge;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.Framework.WinUI.Interfaces;

@@ -1,0 +1,154 @@
+// Stands in for the Bridgemate II base station on its USB serial port (010 Bm2USBService opens it through
+// Bm2USBService.OpenPort). It answers the byte protocol: single-byte requests (0x00 flush, 0x40/0x80 versions, 0x55 serial
+// number, which is read only before the first command packet), command packets [len+0x40][cmd, data][checksum][0xC1] with one
+// reply byte per byte sent, and result-byte fetches (0xC2 + i). The RF commands the client's jobs use are answered from the
+// station's own state: tables with rounds, pairs, boards and results, and the queue of new-data packets from the tables.
+using System.Text;
+using BellaLin.Bridgemate2.Client;
+
+namespace Bm2Server;
+
+public class Bm2StandIn(string portName) : IBm2Port
+{
+    private sealed class Round { public byte[] Pairs = []; public List<int> Boards = []; public Dictionary<int, byte[]> Results = []; }
+
+    private readonly Queue<byte> _replies = new();
+    private readonly Dictionary<(int Section, int Table), SortedDictionary<int, Round>> _tables = [];
+    private readonly List<byte[]> _newData = [];
+    private List<byte> _packet;
+    private int _length, _serialIndex;
+    private bool _packetSeen, _swallowNext;
+    private byte _lastCode;
+    private byte[] _result = [];
+
+    public string SerialNumber { get; set; } = "BM2-STANDIN-0001";
+    public byte HardwareVersion { get; set; } = 0x12;
+    public byte SoftwareVersion { get; set; } = 0x12;
+    public byte[] Firmware { get; set; } = [0x09, 7, 2];
+    public byte ChannelByte { get; set; } = 5;
+    public byte RegionByte { get; set; } = 11;
+
+    public string PortName { get; } = portName;
+    public bool IsOpen { get; private set; }
+    public bool DtrEnable { get; set; }
+    public bool RtsEnable { get; set; }
+    public int BytesToRead => _replies.Count;
+    public Stream BaseStream => new ReplyStream(_replies);
+
+    public void Open() { IsOpen = true; _packetSeen = false; }
+    public void Close() => IsOpen = false;
+    public void Dispose() => Close();
+    public void DiscardInBuffer() => _replies.Clear();
+    public void DiscardOutBuffer() { }
+    public int ReadByte() => _replies.Count > 0 ? _replies.Dequeue() : throw new TimeoutException();
+    public string ReadExisting() { var s = Encoding.Latin1.GetString(_replies.ToArray()); _replies.Clear(); return s; }
+
+    public void Write(byte[] buffer, int offset, int count)
+    {
+        foreach (var b in buffer.Skip(offset).Take(count))
+            if (Receive(b) is byte reply) _replies.Enqueue(reply);
+    }
+
+    /// <summary>Loads a round into a table's memory, as command ADDROUNDTOBRIDGEMATEINSERVER does.</summary>
+    public void AddRound(int section, int table, int round, int pairNS, int pairEW, params int[] boards)
+    {
+        var rounds = _tables.TryGetValue((section, table), out var r) ? r : _tables[(section, table)] = new();
+        rounds[round] = new Round { Pairs = [(byte)(pairNS % 256), (byte)(pairEW % 256), (byte)((pairNS / 256) << 4 | pairEW / 256)], Boards = [.. boards] };
+    }
+
+    /// <summary>A table enters a result (contract, result and lead byte): it is stored and a new-data packet is queued.</summary>
+    public void EnterResult(int section, int table, int round, int board, byte contract, byte result, byte lead)
+    {
+        var r = _tables[(section, table)][round];
+        r.Results[board] = [contract, result, lead];
+        _newData.Add([(byte)(table % 256), (byte)(0x30 | table >> 8), (byte)(section - 1), (byte)round, (byte)board, .. r.Pairs, 0, contract, result, lead]);
+    }
+
+    private byte? Receive(byte b)
+    {
+        if (_packet != null)
+        {
+            _packet.Add(b);
+            if (_packet.Count <= _length) return (byte)(_packet.Count < _length ? 0x02 : 0x03);
+            if (_packet.Count == _length + 1) return _lastCode = b == Checksum(_packet) ? Execute([.. _packet.Take(_length)]) : (byte)0x04;
+            _packet = null;
+            return _lastCode;
+        }
+        if (_swallowNext) { _swallowNext = false; return null; }
+        switch (b)
+        {
+            case 0x00: return 0x00;
+            case 0x40: return SoftwareVersion;
+            case 0x80: return HardwareVersion;
+            case 0x55 when !_packetSeen:
+                var c = (byte)SerialNumber[_serialIndex++];
+                if (_serialIndex == SerialNumber.Length) { _serialIndex = 0; _swallowNext = true; }
+                return c;
+            case > 0x40 and < 0x80:
+                (_packet, _length, _packetSeen) = ([], b - 0x40, true);
+                return 0x01;
+            case 0xC0 or 0xC1: return _lastCode;
+            case >= 0xC2: return b - 0xC2 < _result.Length ? _result[b - 0xC2] : (byte)0;
+            default: return null;
+        }
+    }
+
+    private byte Checksum(List<byte> packet)
+    {
+        var chk = (byte)(_length + 0x40);
+        foreach (var d in packet.Take(_length)) chk = (byte)(((0x7F & chk) * 2 + chk / 128 + d) % 256);
+        return (byte)(0x80 | (chk / 64 + chk) & 0x3F);
+    }
+
+    private byte Execute(byte[] p)
+    {
+        _result = [];
+        switch (p[0])
+        {
+            case 0: return Data(Firmware);
+            case 4: return _newData.Count == 0 ? (byte)0x07 : Data(_newData[0]);
+            case 22: if (_newData.Count == 0) return 0x14; _newData.RemoveAt(0); return 0x07;
+            case 20 when p.Length == 1: return Data([ChannelByte, RegionByte]);
+            case 16: return ReadScores(p[3] + 1, (p[2] & 0x0F) << 8 | p[1], p[4], p[2] >> 4);
+            case 17:
+                if (!_tables.TryGetValue((p[1] + 1, (p[2] & 0x0F) << 8 | p[3]), out var rounds)) return 0x0A;
+                if (!rounds.TryGetValue(p[4], out var round)) return 0x0D;
+                if (!round.Boards.Contains(p[5])) return 0x0E;
+                if (p.Length == 6) round.Results.Remove(p[5]); else round.Results[p[5]] = p[6..9];
+                return 0x07;
+            default: return 0x06;
+        }
+    }
+
+    private byte ReadScores(int section, int table, int roundNumber, int block)
+    {
+        if (!_tables.TryGetValue((section, table), out var rounds)) return 0x0A;
+        if (!rounds.TryGetValue(roundNumber, out var round)) return 0x0D;
+        if (round.Boards.Count == 0) return 0x07;
+        var data = new List<byte>([.. round.Pairs, (byte)roundNumber]);
+        foreach (var board in round.Boards.Skip(8 * block).Take(8))
+            data.AddRange(round.Results.TryGetValue(board, out var r) ? [(byte)(board | 0x80), .. r] : [(byte)board]);
+        return Data([.. data]);
+    }
+
+    private byte Data(byte[] data) { _result = data; return (byte)(0x40 + data.Length); }
+
+    private sealed class ReplyStream(Queue<byte> replies) : Stream
+    {
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            var n = 0;
+            while (n < count && replies.Count > 0) buffer[offset + n++] = replies.Dequeue();
+            return n;
+        }
+        public override bool CanRead => true;
+        public override bool CanSeek => false;
+        public override bool CanWrite => false;
+        public override long Length => throw new NotSupportedException();
+        public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public override void Flush() { }
+        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+        public override void SetLength(long value) => throw new NotSupportedException();
+        public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+    }
+}
