@@ -57,7 +57,7 @@ namespace BellaLin.Bridgemate2.Client
       }
     }
 
-    public async Task<(BridgemateServerType serverType, ResultCode result, string message)> SetRegionChannelAsync(int channel, Regions region)
+    public async Task<(BridgemateServerType, ResultCode, string)> SetRegionChannelAsync(Regions region, int channel)
     {
       bool lockedBlone = await GetServerAccessAsync(null, "SetRegionChannelAsync");
       if (!lockedBlone)

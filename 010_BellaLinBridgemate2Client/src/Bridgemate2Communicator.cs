@@ -103,9 +103,8 @@ public partial class Bridgemate2Communicator :
     // SetEndpoint : set endpoint
     public async Task<(BridgemateServerType, ResultCode, string)> SetEndpoint(Endpoint endpoint)
     {
-        // Endpoint, region and channel calls all answer InvalidData, so callers can tell the
-        // operation did not happen; the delete and connect calls below answer Successful without
-        // doing anything.
+        // Endpoint calls answer InvalidData, so callers can tell the operation did not happen;
+        // the delete calls below answer Successful without doing anything.
         return await Task.FromResult((BridgemateServerType.BridgemateII, ResultCode.InvalidData, "NotImplementedForBm2")); // Not implemented for Bridgemates II
     }
 
@@ -126,11 +125,13 @@ public partial class Bridgemate2Communicator :
     }
 #endif
 
+#if false // repeats SetRegionChannelAsync of Bridgemate2Communicator.9.cs (which sets the channel)
     // SetRegionChannelAsync : set channel and region
     public async Task<(BridgemateServerType, ResultCode, string)> SetRegionChannelAsync(Regions region, int channel)
     {
         return await Task.FromResult((BridgemateServerType.BridgemateII, ResultCode.InvalidData, "NotImplementedForBm2"));  // Not implemented for Bridgemates II
     }
+#endif
 
     #endregion
     #region Implementing the Interfaces - Server

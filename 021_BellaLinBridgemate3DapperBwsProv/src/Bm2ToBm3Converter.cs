@@ -189,7 +189,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 		public Dictionary<int, string> SectionMapping
 		{
 			// Section ids must be unique across all sessions, or ToDictionary throws.
-			get { return _bm2Model.Sessions.SelectMany(session => session.Sections).OrderBy(section => section.Letter).ToDictionary(s => s.ID, s => s.Letter); }
+			get { return _bm2Model.Sessions.SelectMany(session => session.Sections).OrderBy(section => section.Letter).ToDictionary(s => (int)s.ID, s => s.Letter); }
 		}
 
 		public static BridgeTableModel ConvertToTable(Tables table, Dictionary<int, string> sectionMapping, bool setClientUpdate = false, bool setServerUpdate = false)

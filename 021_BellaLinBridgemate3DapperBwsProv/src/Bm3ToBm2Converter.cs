@@ -102,9 +102,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     return BridgeContract.PassedBoard(PairDirection.None);
                 // These three levels mark an artificial score. The contract carries this side's
                 // and the opponent's adjusted result instead of a bid.
-                case B3I_ContractLevel.NormalScoring:
-                case B3I_ContractLevel.AvgScoring:
-                case B3I_ContractLevel.FixedScoring:
+                case B3I_ContractLevel.Artificial40:
+                case B3I_ContractLevel.Artificial50:
+                case B3I_ContractLevel.Artificial60:
                     var artificialResult = ConvertToArtificialScoreType(boardResult.Level);
                     // When the opponent result is null, GetValueOrDefault supplies the enum's
                     // default value. The mapper turns that into AvgScoring unless it is one of the
@@ -135,21 +135,21 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                             : ContractTricksMade.UnKnown;
                         var cardSuit = ConvertToSuit(boardResult.LeadCardSuit);
                         var cardRank = ConvertToCardFlags(boardResult.LeadCardRank);
-                        return new BridgeContract(level, denomination, stake, tricks, declarerSide, declarer, false, cardSuit, cardRank);
+                        return new BridgeContract((ContractLevel)level, denomination, stake, tricks, declarerSide, declarer, false, cardSuit, cardRank);
                     }
                     return new BridgeContract { Level = ContractLevel.Undefined };
             }
         }
 
         /// <summary>
-        /// Values other than the three artificial levels fall back to AvgScoring.
+        /// Values other than the three artificial levels fall back to the average (50%).
         /// </summary>
         private static ArtificialScoreType ConvertToArtificialScoreType(B3I_ContractLevel level) => level switch
         {
-            B3I_ContractLevel.NormalScoring => ArtificialScoreType.NormalScoring,
-            B3I_ContractLevel.AvgScoring => ArtificialScoreType.AvgScoring,
-            B3I_ContractLevel.FixedScoring => ArtificialScoreType.FixedScoring,
-            _ => ArtificialScoreType.AvgScoring
+            B3I_ContractLevel.Artificial40 => ArtificialScoreType.Artificial40,
+            B3I_ContractLevel.Artificial50 => ArtificialScoreType.Artificial50,
+            B3I_ContractLevel.Artificial60 => ArtificialScoreType.Artificial60,
+            _ => ArtificialScoreType.Artificial50
         };
 
         private static Denomination ConvertToDenomination(B3I_Denomination denomination) => denomination switch
@@ -200,19 +200,19 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
         private static CardFlags ConvertToCardFlags(B3I_CardRank rank) => rank switch
         {
-            B3I_CardRank.R2 => CardFlags.Ace,
-            B3I_CardRank.R3 => CardFlags.King,
-            B3I_CardRank.R4 => CardFlags.Queen,
-            B3I_CardRank.R5 => CardFlags.Jack,
-            B3I_CardRank.R6 => CardFlags.Ten,
-            B3I_CardRank.R7 => CardFlags.Nine,
+            B3I_CardRank.R2 => CardFlags.Two,
+            B3I_CardRank.R3 => CardFlags.Three,
+            B3I_CardRank.R4 => CardFlags.Four,
+            B3I_CardRank.R5 => CardFlags.Five,
+            B3I_CardRank.R6 => CardFlags.Six,
+            B3I_CardRank.R7 => CardFlags.Seven,
             B3I_CardRank.R8 => CardFlags.Eight,
-            B3I_CardRank.R9 => CardFlags.Seven,
-            B3I_CardRank.R10 => CardFlags.Six,
-            B3I_CardRank.R11 => CardFlags.Five,
-            B3I_CardRank.R12 => CardFlags.Four,
-            B3I_CardRank.R13 => CardFlags.Three,
-            B3I_CardRank.R14 => CardFlags.Two,
+            B3I_CardRank.R9 => CardFlags.Nine,
+            B3I_CardRank.R10 => CardFlags.Ten,
+            B3I_CardRank.R11 => CardFlags.Jack,
+            B3I_CardRank.R12 => CardFlags.Queen,
+            B3I_CardRank.R13 => CardFlags.King,
+            B3I_CardRank.R14 => CardFlags.Ace,
             _ => CardFlags.NoFlag
         };
 
@@ -585,7 +585,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                             // HCP totals come from a hand record built for this section. SafeGet
                             // is used for each direction, so a direction missing from the
                             // dictionary does not throw.
-                            var hcpPointsByDirection = handRecord.GetHandrecord(sectionId).GetHonourCountPointsDictionary();
+                            var hcpPointsByDirection = handRecord.GetHandrecord().GetHonourCountPointsDictionary();
                             var evaluation = new HandEvaluation
                             {
                                 Section = sectionId,

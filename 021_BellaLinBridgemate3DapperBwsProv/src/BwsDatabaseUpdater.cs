@@ -497,13 +497,13 @@ public static class BwsDatabaseUpdater
 				// The default's type follows the field type. Text takes a string, bit takes a
 				// bool, and every other type casts DefaultValue to int, which throws when it holds
 				// another type.
-				var stringField =  fieldDef.FieldType == dbText;
-				var boolField = fieldDef.FieldType == dbBit;
+				var stringField =  fieldDef.FlexType == dbText;
+				var boolField = fieldDef.FlexType == dbBit;
 
 				CheckAndAddFieldToTable(connection, 
 					SettingsFields.TableName, 
-					fieldDef.FieldName, 
-					fieldDef.FieldType, 
+					fieldDef.Bm3Name, 
+					fieldDef.FlexType, 
 					defaultintValue: (stringField||boolField) ? null : (int)fieldDef.DefaultValue, 
 					defaultStringValue: stringField? (string)fieldDef.DefaultValue : null, 
 					defaultBoolValue: !boolField ? null : (bool)fieldDef.DefaultValue);

@@ -91,7 +91,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             return compTables.ToDictionary(el => (el.Item1, el.Item2), el => el.Item3);
         }
 
-        protected List<(int, int, int)> DetermineCombiSections(DbConnection connection)
+        protected List<(int CombiSection, int NorthSouthSourceSection, int EastWestSourceSection)> DetermineCombiSections(DbConnection connection)
         {
             return DetermineCombiSectionsByPairs(connection);
         }
@@ -157,7 +157,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             var allSections = GetSessionEntities(connection)
                 .SelectMany(ses => ses.Sections)
                 .ToList();
-            var roundsBySection = allSections.ToDictionary( s => s.ID, s => s.Rounds);
+            var roundsBySection = allSections.ToDictionary( s => s.ID, s => GetSeatingsForSection(connection, s.ID));
             // Combined sections are put in ordinal letter order so that index 0 is the lower
             // combi, which the pickers use when two combis exist.
             var allSectionsOrdered = allSections

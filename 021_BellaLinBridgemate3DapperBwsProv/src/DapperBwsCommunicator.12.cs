@@ -143,13 +143,13 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             var sectionId = mapping.SafeGet(sectionLetters);
 
             var result = GetSeatingForPairInRound(connection, sectionId, roundNumber, pairNumber, scoringSide);
-            if (result.RoundData == null)
+            if (result.roundData == null)
             {
                 // When no seating is found the result is (-1, Unknown), so callers have to check
                 // for -1 instead of expecting an exception.
                 return (-1, B3I_ScoringSide.Unknown);
             }
-            return (result.RoundData.Table, result.Side);
+            return (result.roundData.Table, result.scoringSide);
         }
 
         /// <summary>

@@ -69,7 +69,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 
         using (var connection = GetConnection())
         {
-            var sectionMapping = GetSectionEntityMapping(connection, excludeNonscoringSections: false);
+            var sectionMapping = GetSectionEntityMapping(connection, false);
 
             var rawPairsWithPlayerQuery =
 @"Select Ro.[Section] As Section_Id, Ro.[Table] As Tablenumber, " +
@@ -78,7 +78,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
          @" PN.[Name] As PlayerName,  PN.[Round] As PlayerRound, " +
          @" PN.[Updated] As PlayerIsUpdated,  PN.[Processed] As PlayerIsProcessed " +
          @" From RoundData Ro, PlayerNumbers PN " +
-         @" Where Ro.[Section] = [PN.Section] " +
+         @" Where Ro.[Section] = PN.[Section] " +
          @" And Ro.[Table] = PN.[Table] " +
          @" And (Ro.NSPair <> 0 Or Ro.EWPair <> 0) " +
          @" Order By Ro.[Section], Ro.[Round]," +
@@ -333,7 +333,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                             $@"Set Processed=False " +
                             $@"Where [Section]={sectionNumber} " +
                             $@"And [Table] In ({string.Join(",", tableNumbers)})";
-                var result = ExecuteQuery<int>(connection, query);
+                var result = ExecuteScalar(connection, query);
                 DebugLogger.Debug($"{result} were marked as not having been processed.");
 
                 // Checksums are recomputed after the update so that they cover the changed

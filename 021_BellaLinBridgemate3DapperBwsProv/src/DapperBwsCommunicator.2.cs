@@ -129,7 +129,7 @@ public partial class DapperBwsCommunicator
                     {
                         SectionId = scoringGroupsCounter,
                         ScoringGroupNumber = (short)section.ScoringGroupNumber,
-                        EWMoveBeforePlay = section.EWMoveBeforePlay,
+                        EWMoveBeforePlay = section.EWMoveBeforePlay ? 1 : 0,
                         Letter = section.Letters,
                         MissingPair = section.MissingPair,
                         ScoringType = ConvertToBwsScoringType(section.GameType),

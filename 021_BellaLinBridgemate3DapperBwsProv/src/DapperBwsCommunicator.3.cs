@@ -107,7 +107,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                     Session = sessionId,
                     Letter = updatedSection.Letters,
                     Winners = updatedSection.Winners,
-                    EWMoveBeforePlay = updatedSection.EWMoveBeforePlay,
+                    EWMoveBeforePlay = updatedSection.EWMoveBeforePlay ? 1 : 0,
                     MissingPair = updatedSection.MissingPair,
                     ScoringType = Section.BwsScoringTypes.Pairs,
                     Tables = (updatedSection.Tables ?? []).Length
@@ -568,7 +568,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
         // This can be done way more efficient, but for testing purposes this is
         // the simplest solution.
         return GetSessionsWithSections()
-            .SingleOrDefault();
+            .SingleOrDefault(s => s.SessionGuid == sessionGuid);
     }
 
     #endregion ITableManagement Members

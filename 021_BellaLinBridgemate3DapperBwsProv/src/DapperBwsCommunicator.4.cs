@@ -26,7 +26,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             {
                 // Only sessions flagged for the app are listed; an empty eventGuid returns all of
                 // them.
-                var where = $"Where [Session].ShowInApp='True' ";
+                var where = $"Where [Session].ShowInApp=True ";
                 if (!eventGuid.IsNullOrWhiteSpace())
                 {
                     where += $"And  [{nameof(Session)}].{nameof(Session.GUID)}='{eventGuid.Replace("'", "''")}'";
@@ -325,7 +325,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             var sql = "Select ID As SectionId,Letter From [Section]";
             // ToDictionary throws on duplicate IDs.
             var letters = ExecuteQuery<Section>(connection,sql)
-                .ToDictionary(section => section.SectionId, section => section.Letter);
+                .ToDictionary(section => (int)section.SectionId, section => section.Letter);
             return letters;
         }
 
@@ -333,7 +333,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         {
             var sql = "Select ID As SectionId,Letter From [Section]";
             var letters = ExecuteQuery<Section>(connection,sql)
-                .ToDictionary(section => section.Letter, section => section.SectionId);
+                .ToDictionary(section => section.Letter, section => (int)section.SectionId);
             return letters;
         }
 

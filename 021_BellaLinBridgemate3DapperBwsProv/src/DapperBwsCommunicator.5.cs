@@ -73,9 +73,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 
             var bridgeTableList = listTableList.Select(table =>
                 {
-                    // setEval4Mp is false, so this path never asks the converter to set the eval
-                    // flag. Only the cached lookup is used.
-                    return Bm2ToBm3Converter.ConvertToTable(table, sectionDic, useCache: true, setEval4Mp: false);
+                    // Marked as a client update, so the table's UpdateFromRound is passed on.
+                    return Bm2ToBm3Converter.ConvertToTable(table, sectionDic, setClientUpdate: true, setServerUpdate: false);
                 })
                 .ToList()
                 ;
@@ -92,7 +91,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             // can appear twice in the returned list.
             var updatedTableList = listPlayerList.Select(un =>
                 {
-                    return Bm2ToBm3Converter.ConvertToTable(un, sectionDic, useCache: true, setEval4Mp: false);
+                    return Bm2ToBm3Converter.ConvertToTable(un, sectionDic, setClientUpdate: true, setServerUpdate: false);
                 })
                 .ToList()
                 ;
@@ -135,7 +134,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 
         var bridgeTableList = tableList.Select(table =>
         {
-            return Bm2ToBm3Converter.ConvertToTable(table, sectionDic, useCache: true, setEval4Mp: false);
+            return Bm2ToBm3Converter.ConvertToTable(table, sectionDic, setClientUpdate: true, setServerUpdate: false);
         })
         .ToList();
 

@@ -44,7 +44,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     // The Key of a missing entry is 0, which the next check treats as an unknown
                     // section. Two sections with the same letters make SingleOrDefault throw,
                     // which is logged and returns null.
-                    var sectionId = sectionData.SingleOrDefault(kvp => kvp.Value.SectionLetter == sectionLetters).Key;
+                    var sectionId = sectionData.SingleOrDefault(kvp => kvp.Value.Letter == sectionLetters).Key;
                     if (sectionId == 0)
                     {
                         CompositeErrorLogger.Warn($"No corresponding section id for '{sectionLetters}'");

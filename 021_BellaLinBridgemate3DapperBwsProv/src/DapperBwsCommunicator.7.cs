@@ -35,11 +35,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 .ToDictionary(el => el.Key, el => el.ToList());
             var participationsForSection = records
                 .Where(e => !e.Name.IsNullOrEmpty())
-                .Select(e => Bm2ToBm3Converter.ConvertToParticipation(e, sectionInfos.SafeGet(e.Section).sectionLetters)).OrderBy(p=>p.TableNumberId).ToList();
+                .Select(e => Bm2ToBm3Converter.ConvertToParticipation(e, sectionInfos.SafeGet(e.Section).Letter)).OrderBy(p=>p.TableNumberId).ToList();
             
             // A section without movement rows gets an empty list, so the expansion works from the
             // participations alone.
-            return ParticipationsListModel.ExpandParticipations(mapping.GetMappingBySectionLetters(sectionLetters).winnersType, sectionLettersMapping.SafeGet(sectionLetters, new List<MovementModel>()),participationsForSection);
+            return ParticipationsListModel.ExpandParticipations(mapping.GetMappingBySectionLetters(sectionLetters).Winners, sectionLettersMapping.SafeGet(sectionLetters, new List<MovementModel>()),participationsForSection);
         }
         protected List<ParticipationModel> GetParticipationsForRound(DbConnection connection, string sectionLetters, int tableNumber, int roundNumber)
         {
@@ -80,7 +80,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     CompositeErrorLogger.Warn($"No seating found for table {sectionLetters}{tableNumber} in round {roundNumber}.");
                     return participations;
                 }
-                var scoringSide = sectionLettersToSectionNumber.GetMappingBySectionId(sectionId).winnersType;                
+                var scoringSide = sectionLettersToSectionNumber.GetMappingBySectionId(sectionId).Winners;                
                 
                 var nsPair = tableSeating.NSPair;
                 var nsSide = scoringSide == WinnersType.OneWinner ? B3I_ScoringSide.None : B3I_ScoringSide.NorthSouth;
@@ -129,7 +129,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                             // table.
                             b3IDirection = b3IDirection.Previous();
                         }
-                        var participation = new ParticipationModel(player.NumberId, sectionLetters, tableNumber, roundNumber,  b3IDirection, source: B3I_Source.BWS, moment: B3I_Moment.EndSitout, typing: "", "", "");
+                        var participation = new ParticipationModel(player.NumberId, sectionLetters, tableNumber, roundNumber,  b3IDirection, source: B3I_Source.BWS, moment: B3I_Moment.EndSitout, firstName: "", "", "");
                         participation.AssignFirstAndLastNames(player.Name);
                         participations.Add(participation);
                     }
@@ -157,7 +157,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                             // table.
                             b3IDirection = b3IDirection.Next();
                         }
-                        var participation = new ParticipationModel(player.NumberId, sectionLetters, tableNumber, roundNumber, b3IDirection, source: B3I_Source.BWS, moment: B3I_Moment.EndSitout, typing: "", "", "");
+                        var participation = new ParticipationModel(player.NumberId, sectionLetters, tableNumber, roundNumber, b3IDirection, source: B3I_Source.BWS, moment: B3I_Moment.EndSitout, firstName: "", "", "");
                         participation.AssignFirstAndLastNames(player.Name);
                         participations.Add(participation);
                     }

@@ -386,7 +386,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 foreach (var entity in allInserts)
                 {
                     NameLogger.Debug($"Player {entity.GetRecordPlayerNumber()}({entity.Name}) added to {PlayerNumbers.TableName} " +
-                        $"for table {sectionDic.SafeGet(entity.Section).sectionLetterId}{entity.Table}{entity.Direction} round: {entity.Round}.");
+                        $"for table {sectionDic.SafeGet(entity.Section).Letter}{entity.Table}{entity.Direction} round: {entity.Round}.");
                 }
 
                 result.NumberOfInsertedRecords += insertedRows;

@@ -42,7 +42,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             // The connection is held only while the model is read.
             using (var con = GetConnection())
             {
-                return GetFullSessions(con, includeHandrecords: false);
+                return GetFullSessions(con, includeResults: false);
             }
         }
 
@@ -54,7 +54,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         {
             // Invisible sections are included so that combi sections can be resolved even when
             // their source sections are hidden.
-            var mapping = GetSectionMapping(includeInvisible: true);
+            var mapping = GetSectionMapping(includeCombiSections: true);
 
             // Get status for combi (mix-mode) sections names and the based on section
             foreach (var combiSection in mapping.GetCombiSections())
@@ -346,7 +346,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 {
                     var player = new PlayerDataDTO
                     {
-                        SessionGuid = sectionMapping.GetMappingBySectionId(playerNumber.Section).SessionGuid,
+                        SessionGuid = sectionMapping.GetMappingBySectionId(playerNumber.Section).GUID,
                         PlayerNumber = playerNumber.NumberId,
                         LastName = playerNumber.Name
                     };
@@ -377,9 +377,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     // member numbers are passed on.
                     var numberId = playerNumber.HasGeneratedNumberId ? string.Empty : playerNumber.NumberId;
 
-                    var sectionLetter = sectionMapping.GetMappingBySectionId(playerNumber.Section).SectionLetters;
+                    var sectionLetter = sectionMapping.GetMappingBySectionId(playerNumber.Section).Letter;
 
-                    var sessionGuid = sectionMapping.GetMappingBySectionId(playerNumber.Section).SessionGuid;
+                    var sessionGuid = sectionMapping.GetMappingBySectionId(playerNumber.Section).GUID;
 
                     var player = new ParticipationDTO
                     {
@@ -410,8 +410,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 foreach (var hr in GetRecords<Handrecord>(con).Where(hr => hr.HasCards))
                 {
                     var scoringGroupNumber = mapping.GetMappingBySectionId(hr.Section).ScoringGroupNumber;
-                    var sectionLetter = mapping.GetMappingBySectionId(hr.Section).SectionLetters;
-                    var sessionguid = mapping.GetMappingBySectionId(hr.Section).SessionGuid;
+                    var sectionLetter = mapping.GetMappingBySectionId(hr.Section).Letter;
+                    var sessionguid = mapping.GetMappingBySectionId(hr.Section).GUID;
 
                     // A scoring group of 0 or an empty session guid is only logged as a warning;
                     // the record is still built and can still be returned if it validates.
@@ -454,7 +454,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     if (!dto.Validate())
                     {
                         var messages = string.Join(", ", dto.ValidationMessages);
-                        CompositeErrorLogger.Warn($"Invalid handrecord {mapping.GetMappingBySectionId(hr.Section).SectionLetters}{hr.Board}: {messages}");
+                        CompositeErrorLogger.Warn($"Invalid handrecord {mapping.GetMappingBySectionId(hr.Section).Letter}{hr.Board}: {messages}");
                     }
                     else
                     {
@@ -600,19 +600,19 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             var sectionIds =
                 record.Section == null || record.Section == 0
                     ? sectionMapping.GetSectionIds()
-                    : new[] { record.Section.Value };
+                    : new List<int> { record.Section.Value };
 
             foreach (var sectionId in sectionIds)
             {
                 var mapping = sectionMapping.GetMappingBySectionId(sectionId);
 
-                if (mapping.SessionGuid.IsNullOrWhiteSpace())
+                if (mapping.GUID.IsNullOrWhiteSpace())
                 {
                     CompositeErrorLogger.Error($"Settings found for section {sectionId}, which does not exist in this scoring file.");
                     continue;
                 }
 
-                yield return (mapping.SessionGuid, sectionId, mapping.SectionLetters);
+                yield return (mapping.GUID, sectionId, mapping.Letter);
             }
         }
     }

@@ -28,7 +28,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 {
                     // Section id and group number are narrowed by explicit casts and are not
                     // range-checked.
-                    _mappings.Add((session.GUID, (int)section.ID, section.Letter, (short)section.GetGroupNumberFromTables(), (WinnersType)section.Winners, section.ScoringType, section.MissingPair));
+                    _mappings.Add((session.GUID, (int)section.ID, section.Letter, (short)section.GetGroupNumberFromTables(1), (WinnersType)section.Winners, section.ScoringType, section.MissingPair));
                 }
             }
         }

@@ -18,6 +18,25 @@ namespace BellaLin.Bridgemate3.Client.Net;
 
 public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 {
+#if false // repeats SetDateTimeLocked of Bridgemate3Communicator.16.cs
+    /// <summary>
+    /// Expects the caller to already hold server access, as the Locked suffix says; it takes no
+    /// lock itself.
+    /// </summary>
+    private async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)>
+        SetDateTimeLocked(DateTime? dateTime = default, string timeZone = default)
+    {
+        try
+        {
+            await _bm3ServerClient.SetDateTimeAsync(dateTime, timeZone);
+            return SuccessResponse(nameof(SetDateTimeLocked));
+        }
+        catch (Exception ex)
+        {
+            return ExternalErrorResponse(ex, nameof(SetDateTimeLocked));
+        }
+    }
+#endif
     
     /// <summary>
     /// Polls the pending scan rather than awaiting it, so progress can be reported and the caller
@@ -271,6 +290,45 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         DebugLogger.Debug($"After {i} times server registration info is: {info.Item1} '{info.Item2}', '{info.Item3}', '{info.Item4}'");
         return info;
     }
+    
+#if false // repeats RegisterServer of Bridgemate3Communicator.16.cs
+    /// <summary>
+    /// Any exception is turned into an error result; the registration status is not re-read here.
+    /// </summary>
+    public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)> RegisterServer(
+        string clubId, string verificationCode)
+    {
+        try
+        {
+#pragma warning disable CS8602 // Dereference of a possibly null reference.
+            await _bm3ServerClient.SetServerRegistrationInformation(clubId, verificationCode);
+#pragma warning restore CS8602 // Dereference of a possibly null reference.
+            return SuccessResponse(nameof(RegisterServer));
+        }
+        catch (Exception ex)
+        {
+            return ExternalErrorResponse(ex, nameof(RegisterServer));
+        }
+    }
+#endif
+    
+#if false // repeats UnregisterServer of Bridgemate3Communicator.18.cs
+    public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)> UnregisterServer(
+        string clubId, string verificationCode)
+    {
+        try
+        {
+#pragma warning disable CS8602 // Dereference of a possibly null reference.
+            await _bm3ServerClient.ClearServerRegistrationInformation(clubId, verificationCode);
+#pragma warning restore CS8602 // Dereference of a possibly null reference.
+            return SuccessResponse(nameof(UnregisterServer));
+        }
+        catch (Exception ex)
+        {
+            return ExternalErrorResponse(ex, nameof(UnregisterServer));
+        }
+    }
+#endif
     
     /// <summary>
     /// Logs the full stack trace to show which code path still calls it.

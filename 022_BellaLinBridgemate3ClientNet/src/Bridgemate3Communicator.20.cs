@@ -16,13 +16,13 @@ namespace BellaLin.Bridgemate3.Client.Net
     public partial class Bridgemate3Communicator : BridgemateServerCommunicator, IServerCommunication
     {
         public async Task<(BridgemateServerType server, ResultCode code, string resultMessage)> UpdateServerAsync(
+            CancellationToken cancellationToken,
             string fileName,
-            bool useMTP = false,
-            IProgress<(SystemUpdateResponse response, string resultMessage)>? progress = null,
-            CancellationToken cancellationToken = default
+            bool enableMTP = false,
+            IProgress<(SystemUpdateResponse response, string resultMessage)>? progress = null
         )
         {
-            DebugLogger.Debug($"{nameof(Bridgemate3Communicator)}.{nameof(UpdateServerAsync)}({nameof(fileName)}: {fileName}; {nameof(useMTP)}: {useMTP})");
+            DebugLogger.Debug($"{nameof(Bridgemate3Communicator)}.{nameof(UpdateServerAsync)}({nameof(fileName)}: {fileName}; {nameof(enableMTP)}: {enableMTP})");
             // Access to the server is exclusive; if it cannot be obtained the call returns a
             // time-out, and the finally block below releases it on every other path.
             if (!await GetServerAccessAsync(null, nameof(UpdateServerAsync)))
@@ -33,7 +33,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                 // the caller passes no progress handler.
                 if (progress is null)
                     progress = new Progress<(SystemUpdateResponse response, string resultMessage)>();
-                var method = useMTP ? SystemUpdateMethod.ReliableUdp : SystemUpdateMethod.Tcp;
+                var method = enableMTP ? SystemUpdateMethod.ReliableUdp : SystemUpdateMethod.Tcp;
                 var oldFileName = string.Empty;
                 SystemUpdateResponse result;
 

@@ -17,6 +17,29 @@ using BridgemateServerType = BellaLin.Bridgemate3.Infrastructure.ValueTypes.Serv
 namespace BellaLin.Bridgemate3.Client.Net {
 	public partial class Bridgemate3Communicator : BridgemateServerCommunicator, IServerCommunication {
 		#region Methods
+#if false // repeats UpdateSectionsAsync of Bridgemate3Communicator.19.cs
+		/// <summary>
+		/// Server access is taken before the try, so the finally releases it only when it was
+		/// granted. A timeout returns RequestTimeOut without beginning an update.
+		/// </summary>
+		public async Task<(BridgemateServerType, ResultCode, string)> UpdateSectionsAsync(SessionListModel events) {
+			if(!(await GetServerAccessAsync(-1, "UpdateSections", false)))
+				return (ServerType, ResultCode.RequestTimeOut, "");
+			try {
+				await BeginUpdateAsync("UpdateSections");
+				// The locked initializer runs inside the update opened above. Any exception
+				// cancels that update in the catch and is reported as FatalError.
+				return (await InitializeSessionsLockedAsync(events).ConfigureAwait(false)).WithServerType(ServerType);
+			} catch(Exception ex) {
+				DebugLogger.Error(ex);
+				ErrorLogger.Error(ex);
+				await CancelUpdateAsync("UpdateSections");
+				return (ServerType, ResultCode.FatalError, GetMessageFromInternalException(ex));
+			} finally {
+				ReleaseServerAccess();
+			}
+		}
+#endif
 		public async Task<ServerUpdatedResult> UpdateSingleTableDomainDataAsync(BridgeTableModel updatedTable, bool isLastUpdate) {
 			if(updatedTable == null) {
 				var r = new ServerUpdatedResult(ServerType, false, ResultCode.WrongInterface, false);
@@ -141,7 +164,7 @@ namespace BellaLin.Bridgemate3.Client.Net {
 			return ur;
 		}
 		private async Task<(ResultCode, string)> SetBridgemateSettings(BridgemateModel bm) {
-			BridgemateSettingsModel settingsModel = null;
+			BridgemateSettingsModel settingsModel = bm.Settings;
 			// When no settings are present, or the application settings take priority, settings
 			// are built from the application settings for this section and table.
 			if(settingsModel?.Settings == null
@@ -183,6 +206,34 @@ namespace BellaLin.Bridgemate3.Client.Net {
 				ReleaseServerAccess();
 			}
 		}
+#if false // repeats UpdateParticipationsAsync of Bridgemate3Communicator.19.cs
+		public async Task<(BridgemateServerType, ResultCode, string)> UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping) {
+			// Only the first movement decides the section, table and round whose participations
+			// are replaced. Null input or no movements returns NoChanges.
+			var mov = movements?.Movements.FirstOrDefault();
+			if(mov == null)
+				return (ServerType, ResultCode.NoChanges, "");
+			var sectionLetters = mov.SectionLetterId;
+			var tableNumber = mov.TableNumberId;
+			var roundNumber = mov.RoundId;
+			// Access is requested with the round number, unlike the other calls here.
+			if(!(await GetServerAccessAsync(roundNumber, nameof(UpdateParticipationsAsync))))
+				return (ServerType, ResultCode.RequestTimeOut, "");
+			try {
+				await BeginUpdateAsync(nameof(UpdateParticipationsAsync));
+				var result = await ReplaceParticipationsLocked(sectionLetters, sectionMapping, tableNumber, roundNumber).ConfigureAwait(false);
+				await EndUpdateAsync(nameof(UpdateParticipationsAsync));
+				return result.WithServerType(ServerType);
+			} catch(Exception ex) {
+				DebugLogger.Error(ex);
+				ErrorLogger.Error(ex);
+				await CancelUpdateAsync(nameof(UpdateParticipationsAsync));
+				return (ServerType, ResultCode.FatalError, GetMessageFromInternalException(ex));
+			} finally {
+				ReleaseServerAccess();
+			}
+		}
+#endif
 		public async Task<(BridgemateServerType, ResultCode, string)> SwapPlayersAsync(string sectionLetters, int tableNumber, int roundNumber, B3I_ScoringSide scoringSide, SectionModelMapping sectionMapping) {
 			if(!(await GetServerAccessAsync(null, "SwapPlayersAsync")))
 				return (ServerType, ResultCode.RequestTimeOut, "");
@@ -225,6 +276,25 @@ namespace BellaLin.Bridgemate3.Client.Net {
 				ReleaseServerAccess();
 			}
 		}
+#if false // repeats InitializeEventAsync of Bridgemate3Communicator.14.cs
+		public async Task<(BridgemateServerType, ResultCode, string)> InitializeEventAsync(SessionModel ev) {
+			// Server access is keyed on the session id. The operation name used here differs from
+			// the method name.
+			if(!(await GetServerAccessAsync(ev.SessionId, "CreateEventAsync")))
+				return (ServerType, ResultCode.RequestTimeOut, "");
+			try {
+				await BeginUpdateAsync("CreateEventAsync").ConfigureAwait(false);
+				var result = await InitializeEventLockedAsync(ev).ConfigureAwait(false);
+				await EndUpdateAsync("CreateEventAsync").ConfigureAwait(false);
+				return result.WithServerType(ServerType);
+			} catch(Exception ex) {
+				await CancelUpdateAsync("CreateEventAsync").ConfigureAwait(false);
+				return (ServerType, ResultCode.FatalError, GetMessageFromInternalException(ex));
+			} finally {
+				ReleaseServerAccess();
+			}
+		}
+#endif
 		// Non-interface functs
 		private async Task<(ResultCode, string)> InitializeEventLockedAsync(SessionModel ev) {
 			DebugLogger.Info($"Initialize event '{ev.Name}' ({ev.EventDate.ToLongDateString()})");

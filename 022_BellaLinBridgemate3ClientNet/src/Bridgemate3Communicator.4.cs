@@ -122,10 +122,76 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region DeleteEvents
 
+#if false // repeats DeleteEventsAsync of Bridgemate3Communicator.11.cs
+    /// <summary>
+    /// Deletes the events (if a none-empty guid is provided: only those with the supplied guid(s)) asynchronous.
+    /// </summary>
+    /// <param name="guid">The guid of the event (if one needs to be removed), or one or more guids if you need to delete after transmitting multiple events.</param>
+    /// <returns></returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string details)> DeleteEventsAsync(string guid)
+    {
+        (var _, var resultCode, _) = await DeleteCurrentSessionAsync();
+        if (resultCode != ResultCode.Success && resultCode != ResultCode.NoContent)
+        {
+            return (ServerType, resultCode, string.Empty);
+        }
+
+        (_, resultCode, _) = await DeleteScoringGroupsAsync();
+        if (resultCode != ResultCode.Success)
+        {
+            return (ServerType, resultCode, string.Empty);
+        }
+
+        (_, resultCode, _) = await DeleteSectionsAsync();
+        if (resultCode != ResultCode.Success)
+        {
+            return (ServerType, resultCode, string.Empty);
+        }
+
+        // A null or whitespace guid skips the session delete. The code from that delete is not
+        // checked, so Success is returned even if it fails.
+        if (!string.IsNullOrWhiteSpace(guid))
+        {
+            (_, resultCode, _) = await DeleteSessionAsync(guid);
+        }
+
+        // Local state is reset only once the server deletes have got this far; an early return
+        // above leaves it untouched.
+        HardResetLocalOnlyState();
+
+        return (ServerType, ResultCode.Success, string.Empty);
+    }
+#endif
+
     #endregion
 
     #region Bridgemate3 Server communication: ScoringGroup
 
+#if false // repeats InitializeScoringGroupAsync of Bridgemate3Communicator.Section.cs
+    /// <summary>
+    /// Initialize scoring group as an asynchronous operation.
+    /// </summary>
+    /// <param name="scoringGroup">The scoring group.</param>
+    /// <returns>A Task result containing server type, result code, and error message</returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> InitializeScoringGroupAsync(
+        ScoringGroupModel scoringGroup)
+    {
+        if (!await GetServerAccessAsync())
+        {
+            AccessFailResponse(nameof(InitializeScoringGroupAsync));
+            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
+        }
+        try
+        {
+            var result = await InitializeScoringGroupLockedAsync(scoringGroup);
+            return (ServerType, result.resultCode, result.error);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
     /// <summary>
     /// The Locked variants assume the caller already holds server access and must not take it
     /// again.
@@ -157,9 +223,61 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return await _bm3ServerClient.GetScoringGroupsAsync().ConfigureAwait(false);
     }
 
+#if false // repeats DeleteScoringGroupAsync of Bridgemate3Communicator.11.cs
+    /// <summary>
+    /// Deletes the scoring group asynchronous.
+    /// </summary>
+    /// <param name="scoringGroupId"></param>
+    /// <returns></returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> DeleteScoringGroupAsync(int scoringGroupId)
+    {
+        // ServerType is captured before waiting for access and reported with the result; the busy
+        // path reads it again instead.
+        var serverType = ServerType;
+        if (!await GetServerAccessAsync())
+        {
+            AccessFailResponse(nameof(DeleteScoringGroupAsync));
+            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
+        }
+        try
+        {
+            var (rc, error) = await _bm3ServerClient.DeleteScoringGroupAsync(scoringGroupId);
+            return (serverType, rc, error);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
     #endregion
 
     #region Bridgemate3 Server communication: Section
+
+#if false // repeats InitializeSectionAsync of Bridgemate3Communicator.Section.cs
+    /// <summary>
+    /// Initialize section as an asynchronous operation.
+    /// </summary>
+    /// <param name="section">The section.</param>
+    /// <returns>A Task result containing server type, result code, and error message</returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> InitializeSectionAsync(SectionModel section)
+    {
+        if (!await GetServerAccessAsync())
+        {
+            AccessFailResponse(nameof(InitializeSectionAsync));
+            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
+        }
+        try
+        {
+            var result = await InitializeSectionLockedAsync(section);
+            return (ServerType, result.resultCode, result.error);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
 
     protected async Task<(ResultCode resultCode, string error)> InitializeSectionLockedAsync(SectionModel section)
     {
@@ -203,6 +321,30 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region Bridgemate3 Server communication: Tables
 
+#if false // repeats InitializeBridgeTableAsync of Bridgemate3Communicator.14.cs
+    /// <summary>
+    /// Initialize bridge table as an asynchronous operation.
+    /// </summary>
+    /// <param name="table">The table.</param>
+    /// <returns>A Task result containing server type, result code, and error message</returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> InitializeBridgeTableAsync(BridgeTableModel table)
+    {
+        if (!await GetServerAccessAsync())
+        {
+            AccessFailResponse(nameof(InitializeBridgeTableAsync));
+            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
+        }
+        try
+        {
+            var result = await InitializeBridgeTableLockedAsync(table);
+            return (ServerType, result.resultCode, result.error);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
     protected async Task<(ResultCode resultCode, string error)> InitializeBridgeTableLockedAsync(BridgeTableModel table)
     {
         var result = await _bm3ServerClient.PutBridgeTableAsync(table).ConfigureAwait(false);
@@ -330,9 +472,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
         if (!await GetServerAccessAsync())
         {
-            // The access failure is logged under ResetBridgemateAsync's name, so log entries from
-            // the two reset methods look the same.
-            AccessFailResponse(nameof(ResetBridgemateAsync));
+            AccessFailResponse(nameof(ResetSettingsOnBridgemateAsync));
             return (serverType, ResultCode.ServerIsBusy, ErrorMessage());
         }
         try
@@ -347,6 +487,62 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         }
     }
 
+#if false // repeats DeleteBridgeTableAsync of Bridgemate3Communicator.11.cs
+    /// <summary>
+    /// Deletes the bridge table(s) asynchronous.
+    /// </summary>
+    /// <param name="sectionLetterId">The section letter identifier.</param>
+    /// <param name="tableNumberId">The table number identifier.</param>
+    /// <returns></returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> DeleteBridgeTableAsync(string sectionLetterId, int? tableNumberId = null)
+    {
+        if (!await GetServerAccessAsync())
+        {
+            AccessFailResponse(nameof(DeleteBridgeTableAsync));
+            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
+        }
+
+        try
+        {
+            var (resultCode, error) = await _bm3ServerClient.DeleteBridgeTableAsync(sectionLetterId, tableNumberId).ConfigureAwait(false);
+            return (ServerType, resultCode, error);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
+
+#if false // repeats DeleteRoundAsync of Bridgemate3Communicator.11.cs
+    /// <summary>
+    /// Deletes one round of with specified number at a specified area, or specified section and table.
+    /// </summary>
+    /// <param name="fromRoundNumber"></param>
+    /// <param name="sectionLetterId"></param>
+    /// <param name="tableNumberId"></param>
+    /// <param name="deleteConsecutiveRounds"></param>
+    /// <returns></returns>
+    public async Task<(ValueTypes.ServerInfo.BridgemateServerType serverType, ResultCode resultCode, string error)> DeleteRoundAsync(int fromRoundNumber, string sectionLetterId, int? tableNumberId = null, bool deleteConsecutiveRounds = false)
+    {
+        // With deleteConsecutiveRounds set, the rounds after fromRoundNumber are included as well;
+        // a null tableNumberId widens the delete to the whole section.
+        if (!await GetServerAccessAsync())
+        {
+            AccessFailResponse(nameof(DeleteRoundAsync));
+            return (ServerType, ResultCode.ServerIsBusy, ErrorMessage());
+        }
+        try
+        {
+            var (resultCode, error) = await _bm3ServerClient.DeleteRoundAsync(fromRoundNumber, sectionLetterId, tableNumberId, deleteConsecutiveRounds).ConfigureAwait(false);
+            return (ServerType, resultCode, error);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
     #endregion
 
     #region Bridgemate3 Server communication: Boards

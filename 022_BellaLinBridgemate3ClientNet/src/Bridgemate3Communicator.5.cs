@@ -39,6 +39,19 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         return ConvertCommunicationResult((code, msg));
     }
 
+#if false // repeats InitializeBoardResultsAsync of Bridgemate3Communicator.14.cs
+    public virtual async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> InitializeBoardResultsAsync(List<TwinnedBoardResult> twinnedResults)
+    {
+        // Twinned results are flattened into individual models before the bulk upload, the reverse
+        // of the grouping done when reading.
+        var results = TwinnedBoardResult.FlattenToModelList(twinnedResults);
+        var (code, msg) = await _bm3ServerClient.PutMultipleBoardResultAsync(results).ConfigureAwait(false);
+        // The raw server code is passed through here without ConvertCommunicationResult, unlike
+        // the other upload methods.
+        return (ServerType, code, msg);
+    }
+#endif
+
     public async Task<List<TwinnedBoardResult>> GetBoardResultsAsync(string sectionLetters = "", int? tableNumber = default,
         int? roundNumber = default, int? boardNumber = default)
     {
@@ -155,6 +168,37 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
 
     // --- Player methods ---
 
+#if false // repeats UploadExternalPlayerData of Bridgemate3Communicator.20.cs
+    public async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
+    {
+        const int batchSize = 100;
+
+        // Clearing happens before any upload, and a failed clear stops the upload, so a failed
+        // clear never leaves old and new player lists mixed.
+        if (clearFirst)
+        {
+            var (clearCode, clearMsg) = await DeleteAllPlayersAsync();
+            if (clearCode == ResultCode.Failed)
+            {
+                return (ServerType, clearCode, clearMsg);
+            }
+        }
+
+        int total = players.Count;
+        // Players are sent in chunks of at most batchSize; 250 players go out as 100, 100 and 50.
+        for (int offset = 0; offset < total; offset += batchSize)
+        {
+            int count = Math.Min(batchSize, total - offset);
+            var batch = players.GetRange(offset, count);
+            // The outcome of each batch is not checked, so the method reports NoChange whether or
+            // not any batch was stored.
+            await _bm3ServerClient.PutExternalPlayerDataAsync(batch, tryHarder: true).ConfigureAwait(false);
+        }
+
+        return (ServerType, ResultCode.NoChange, "");
+    }
+#endif
+
     public override async Task<List<PlayerModel>> GetPlayersAsync(int? singlePageNumber = null, int? customNumberOfPlayers = null)
     {
         // Reading players waits at most 3000 for server access, and a timeout gives an empty list,
@@ -180,6 +224,14 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
             ReleaseServerAccess();
         }
     }
+
+#if false // repeats InitializePlayersAsync of Bridgemate3Communicator.Section.cs
+    public async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> InitializePlayersAsync(PlayerListModel players)
+    {
+        var (code, msg) = await InitializePlayersLockedAsync(players);
+        return (ServerType, code, msg);
+    }
+#endif
 
     protected async Task<(ResultCode Code, string Message)> InitializePlayersLockedAsync(PlayerListModel players)
     {
@@ -267,6 +319,24 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         return participation is null ? null : (await GetPlayersAsync(participation.PlayerNumberId).ConfigureAwait(false))!.SingleOrDefault();
     }
 
+#if false // repeats DeleteAllPlayersAsync of Bridgemate3Communicator.Internal.cs
+    public override async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> DeleteAllPlayersAsync()
+    {
+        BridgemateServerCommunicator.NameLogger.Info("Bridgemate3.DeletePlayers");
+        var (code, msg) = await DeletePlayersLockedAsync();
+
+        return (ServerType, code, msg);
+    }
+#endif
+
+#if false // repeats DeletePlayerAsync of Bridgemate3Communicator.11.cs
+    public override async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> DeletePlayerAsync(string playerNumberId)
+    {
+        var (code, msg) = await DeletePlayersLockedAsync(playerNumberId: playerNumberId);
+        return (ServerType, code, msg);
+    }
+#endif
+
     protected async Task<(ResultCode Code, string Message)> DeletePlayersLockedAsync(string playerNumberId = "")
     {
         var (code, msg) = await _bm3ServerClient.DeletePlayersAsync(playerNumberId).ConfigureAwait(false);
@@ -313,6 +383,17 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
     {
         return await _bm3ServerClient.GetMovementsAsync(sectionLetterId, tableNumberId, roundId);
     }
+
+#if false // repeats DeleteMovementAsync of Bridgemate3Communicator.11.cs
+    public async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> DeleteMovementAsync(int startingFromRound,
+        string sectionLetterId = "", int? tableNumberId = default, bool subsequentDelete = true)
+    {
+        // This public method calls the Locked variant directly, without taking server access
+        // itself.
+        var (code, msg) = await DeleteMovementLockedAsync(startingFromRound, sectionLetterId, tableNumberId, subsequentDelete);
+        return (ServerType, code, msg);
+    }
+#endif
 
     protected async Task<(ResultCode Code, string Message)> DeleteRoundLockedAsync(int startingFromRound, string sectionLetterId = "",
         int? tableNumberId = default, bool subsequentDelete = true)

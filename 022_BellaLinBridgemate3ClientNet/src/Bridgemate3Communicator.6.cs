@@ -141,6 +141,39 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return participations;
     }
 
+#if false // repeats DeleteParticipationsAsync of Bridgemate3Communicator.11.cs
+    public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> DeleteParticipationsAsync(string sectionId = "", int? tableNumber = null, int? roundNumber = null, B3I_Direction? position = null, bool deleteSubsequent = false)
+    {
+        var delSectionsMessage =
+            $"'{tableNumber}{roundNumber}{position}' of section '{sectionId}'";
+        DebugLogger.Debug($"Entering {nameof(DeleteParticipationsAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")}  {delSectionsMessage}.");
+
+        // Every public write follows this pattern: wait for exclusive server access, and on
+        // timeout return a timeout result without releasing. The finally block releases only after
+        // access was actually gained.
+        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs, nameof(DeleteParticipationsAsync)))
+        {
+            var timeOut = TimeOutResponse(nameof(DeleteParticipationsAsync));
+            return (ServerType, timeOut.Item1, timeOut.Item2);
+        }
+
+        try
+        {
+            var result = await DeleteParticipationsLockedAsync(sectionId, tableNumber, roundNumber, position, deleteSubsequent);
+            return (ServerType, result.Item1, result.Item2);
+        }
+        catch (Exception e)
+        {
+            var error = ExternalErrorResponse(e, nameof(DeleteParticipationsAsync));
+            return (ServerType, error.Item1, error.Item2);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
+
     /// <summary>
     /// Takes no server access itself. Callers must hold it while this runs.
     /// </summary>
@@ -158,6 +191,38 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region HandRecords
     // Initialize
+
+#if false // repeats InitializeHandRecordsAsync of Bridgemate3Communicator.Section.cs
+    public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> InitializeHandRecordsAsync(HandRecordListModel handrecords)
+    {
+        // Lists every board as name [scoring group-board number] for the debug log. The string
+        // grows with the number of hand records.
+        var handrecordsStr = $"({string.Join(", ", handrecords.Select(h => $"{h.BoardName} [{h.ScoringGroupId}-{h.BoardNumberId}]"))})";
+        DebugLogger.Debug($"Entering {nameof(InitializeHandRecordsAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")} with " +
+                          $"{handrecordsStr}.");
+
+        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs, nameof(InitializeHandRecordsAsync)))
+        {
+            var timeOut = TimeOutResponse(nameof(InitializeHandRecordsAsync));
+            return (ServerType, timeOut.Item1, timeOut.Item2);
+        }
+
+        try
+        {
+            var result = await InitializeHandRecordsLockedAsync(handrecords);
+            return (ServerType, result.Item1, result.Item2);
+        }
+        catch (Exception e)
+        {
+            var error = ExternalErrorResponse(e, nameof(InitializeHandRecordsAsync));
+            return (ServerType, error.Item1, error.Item2);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
 
     /// <summary>
     /// The caller must hold server access. All hand records go to the server in one bulk call.
@@ -209,6 +274,34 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     #endregion
 
     #region Bridgemates
+
+#if false // repeats InitializeBridgematesAsync of Bridgemate3Communicator.14.cs
+    public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> InitializeBridgematesAsync(BridgemateListModel bridgemates)
+    {
+        DebugLogger.Debug($"Entering {nameof(InitializeBridgematesAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")}");
+
+        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs, nameof(InitializeBridgematesAsync)))
+        {
+            var timeOut = TimeOutResponse(nameof(InitializeBridgematesAsync));
+            return (ServerType, timeOut.Item1, timeOut.Item2);
+        }
+
+        try
+        {
+            var result = await InitializeBridgematesLockedAsync(bridgemates);
+            return (ServerType, result.Item1, result.Item2);
+        }
+        catch (Exception e)
+        {
+            var error = ExternalErrorResponse(e, nameof(InitializeBridgematesAsync));
+            return (ServerType, error.Item1, error.Item2);
+        }
+        finally
+        {
+            ReleaseServerAccess();
+        }
+    }
+#endif
 
     /// <summary>
     /// The caller must hold server access. The whole list is sent in one call.
@@ -361,7 +454,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             // result as an exception.
             if (result.Item1 != ResultCode.OK && result.Item1 != ResultCode.OKInServerMode)
             {
-                commResult.SetException(result.Item1, new Exception(commResult.Exception?.Message));
+                commResult.SetException(result.Item1, new Exception(result.Item2));
             }
 
             return commResult;

@@ -447,6 +447,34 @@ namespace BellaLin.Bridgemate3.Client.Net
 
     #region server communication
 
+#if false // repeats UpdateBoardResultsAsync of Bridgemate3Communicator.18.cs
+        public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)>
+            UpdateBoardResultsAsync(List<TwinnedBoardResult> boardResults)
+        {
+            if (!await GetServerAccessAsync(null, nameof(UpdateBoardResultsAsync)))
+            {
+                return TimeOutErrorResult(ServerType, nameof(UpdateBoardResultsAsync));
+            }
+
+            try
+            {
+                var (rc, msg) = await _bm3ServerClient.UpdateBoardResultsAsync(boardResults)
+                    .ConfigureAwait(false);
+
+                return ClientServerCallResult(ServerType, rc, msg);
+            }
+            catch (Exception exception)
+            {
+                CompositeErrorLogger.Error(exception);
+                return ExternalErrorResult(ServerType, exception, nameof(UpdateBoardResultsAsync));
+            }
+            finally
+            {
+                ReleaseServerAccess();
+            }
+        }
+#endif
+
         public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)>
             UpdateBoardMatchscores(
                 IEnumerable<DomainCalculatableBoardResult> boardMatchScores,
@@ -480,9 +508,9 @@ namespace BellaLin.Bridgemate3.Client.Net
 
         public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)> UpdateRankings(ParticipantListModel participantsInscoringGroup)
         {
-            if (!await GetServerAccessAsync(null, nameof(UpdateBoardResultsAsync)))
+            if (!await GetServerAccessAsync(null, nameof(UpdateRankings)))
             {
-                return TimeOutErrorResult(ServerType, nameof(UpdateBoardResultsAsync));
+                return TimeOutErrorResult(ServerType, nameof(UpdateRankings));
             }
 
             try
@@ -583,6 +611,33 @@ namespace BellaLin.Bridgemate3.Client.Net
             return await PollNewEventDataAsync();
         }
 
+
+#if false // repeats AckNewEventDataAsync of Bridgemate3Communicator.9.cs
+        public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)> AckNewEventDataAsync(int lastAckedId)
+        {
+            if (!await GetServerAccessAsync(null, nameof(AckNewEventDataAsync)))
+            {
+                return TimeOutErrorResult(ServerType, nameof(UpdateBoardResultsAsync));
+            }
+
+            try
+            {
+                var (rc, msg) = await _bm3ServerClient.AckNewEventDataAsync(lastAckedId)
+                    .ConfigureAwait(false);
+
+                return ClientServerCallResult(ServerType, rc, msg);
+            }
+            catch (Exception exception)
+            {
+                CompositeErrorLogger.Error(exception);
+                return ExternalErrorResult(ServerType, exception, nameof(AckNewEventDataAsync));
+            }
+            finally
+            {
+                ReleaseServerAccess();
+            }
+        }
+#endif
 
     #endregion
     }

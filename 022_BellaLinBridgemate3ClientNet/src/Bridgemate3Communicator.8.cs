@@ -354,6 +354,26 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         return (ServerType, returnValue.Item1, returnValue.Item2);
     }
 
+#if false // repeats SetBarOrdering of Bridgemate3Communicator.16.cs
+    /// <summary>
+    /// Submit the given barOrderingOption to the server.
+    /// </summary>
+    /// <param name="option"></param>
+    /// <returns>
+    ///    A task returning a tuple with
+    ///      the success indicator <see cref="ResultCode"/> and,
+    ///      the error message on failure (as <see cref="string" />)
+    ///    where the result is
+    ///      <see cref="ResultCode.Success" /> if the request was successfully serviced
+    ///      or an indication of the error:
+    /// </returns>
+    public override async Task<(BridgemateServerType ServerType, ResultCode ResultCode, string Message)> SetBarOrdering(Bm3BarOrderingOption option)
+    {
+        (CommunicationResult result, string message) = await _bm3ServerClient.PutBarOrderingAsync(option);
+        return ConvertCommunicationResult(ServerType, (result, message));
+    }
+#endif
+
     /// <summary>
     /// Keep only the entries with a non blank section that doesn't start with a backslash,
     /// one entry per section.

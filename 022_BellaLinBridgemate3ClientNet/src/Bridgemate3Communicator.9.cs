@@ -62,4 +62,16 @@ public partial class Bridgemate3Communicator :
         }
     }
     
+#if false // repeats BeginUpdateAsync of Bridgemate3Communicator.2.cs
+    /// <summary>
+    /// Does not touch the server or take server access. It always reports OK with the text
+    /// "disabled".
+    /// </summary>
+    public Task<(ResultCode, string)> BeginUpdateAsync(string caller)
+    {
+        DebugLogger.Trace($"BeginUpdateAsync called by '{caller}'");
+        return Task.FromResult<(ResultCode, string)>(
+            (ResultCode.OK, "disabled"));
+    }
+#endif
 }

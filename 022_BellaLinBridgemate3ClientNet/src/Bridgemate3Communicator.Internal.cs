@@ -24,15 +24,15 @@ namespace BellaLin.Bridgemate3.Client.Net
             string fileName,
             List<(string id, string shortMessage, string text)> messages)
             > CheckForServerUpdateAsync(
+            CancellationToken cancellationToken,
 #pragma warning disable IDE0060 // Remove unused parameter
             string fileName,
 #pragma warning restore IDE0060 // Remove unused parameter
-            bool useMTP,
-            IProgress<(SystemUpdateResponse, string)>? progress,
-            CancellationToken cancellationToken)
+            bool enableMTP,
+            IProgress<(SystemUpdateResponse, string)>? progress)
         {
             DebugLogger.Debug($"{nameof(Bridgemate3Communicator)}.{nameof(CheckForServerUpdateAsync)}" +
-                $"({nameof(fileName)}: {fileName}; {nameof(useMTP)}: {useMTP}");
+                $"({nameof(fileName)}: {fileName}; {nameof(enableMTP)}: {enableMTP}");
 
             // Server access is taken before the try block, so a failed acquire returns the
             // time-out tuple without reaching the finally block and without calling
@@ -58,10 +58,10 @@ namespace BellaLin.Bridgemate3.Client.Net
                 if (progress == null)
                 { progress = new Progress<(SystemUpdateResponse, string)>(); }
 
-                // useMTP picks the BM3Sync update method, otherwise Foreground; the same method is
+                // enableMTP picks the BM3Sync update method, otherwise Foreground; the same method is
                 // sent with the Inquiry and with every GetResult poll.
                 SystemUpdateRequest.SystemUpdateMethod systemUpdateMethod =
-                    useMTP
+                    enableMTP
                         ? SystemUpdateRequest.SystemUpdateMethod.BM3Sync
                         : SystemUpdateRequest.SystemUpdateMethod.Foreground;
 

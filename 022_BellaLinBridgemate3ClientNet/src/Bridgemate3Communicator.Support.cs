@@ -32,13 +32,3 @@ public partial class Bridgemate3Communicator
         return outcome.Item1 == ResultCode.Success ? (resultCode, message) : outcome;
     }
 }
-
-internal static class OutcomeExtensions
-{
-    public static (BridgemateServerType, ResultCode, string) WithServerType(this (ResultCode, string) outcome, BridgemateServerType serverType)
-        => (serverType, outcome.Item1, outcome.Item2);
-
-    /// <summary>The first failure of a sequence: the failure while the outcome is still a success, else the outcome.</summary>
-    public static (ResultCode, string) WithError(this (ResultCode, string) outcome, (ResultCode, string) failure)
-        => outcome.Item1 == ResultCode.Success ? failure : outcome;
-}

@@ -162,6 +162,91 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         return SyncStatus;
     }
 
+#if false // repeats AckAsync of Bridgemate3Communicator.9.cs
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> AckAsync()
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.Success,
+                 ""));
+#endif
+
+#if false // repeats HeartbeatAsync of Bridgemate3Communicator.13.cs
+    public override async Task<(ServerInfo.BridgemateServerType, bool)> HeartbeatAsync()
+        => trya_((ServerType,
+                  await IsServerAlive()));
+#endif
+
+#if false // repeats GetBatteryLevelAsync of Bridgemate3Communicator.12.cs
+    /// <summary>
+    /// Battery level is never read from the server and always reports the unknown value.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, int value)> GetBatteryLevelAsync()
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ServerInfo.BatteryLevelUnknown));
+#endif
+
+#if false // repeats GetRegionChannelAsync of Bridgemate3Communicator.13.cs
+    /// <summary>
+    /// Region and channel are fixed defaults. GetServerInfoAsync takes its Region and Channel from
+    /// here.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ServerInfo.Regions region, int)> GetRegionChannelAsync()
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ServerInfo.DefaultRegion,
+                 ServerInfo.DefaultChannel));
+#endif
+
+#if false // repeats SetRegionChannelAsync of Bridgemate3Communicator.17.cs
+    /// <summary>
+    /// Reports success without sending the region or channel anywhere.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SetRegionChannelAsync(ServerInfo.Regions region, int channel)
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.Success,
+                 ""));
+#endif
+
+#if false // repeats ConnectToServiceAsync of Bridgemate3Communicator.Internal.cs
+    /// <summary>
+    /// Always reports SystemError, so a connection to the service is never established through this
+    /// class.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> ConnectToServiceAsync()
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.SystemError,
+                 ""));
+#endif
+
+#if false // repeats SetEndpoint of Bridgemate3Communicator.17.cs
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)>SetEndpoint(Endpoint endpoint)
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.SystemError,
+                 "Not implemented"));
+#endif
+
+#if false // repeats GetEndpoint of Bridgemate3Communicator.12.cs
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, Endpoint endpoint)> GetEndpoint()
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.SystemError,
+                 Endpoint.Unknown));
+#endif
+
+#if false // repeats SoftResetAsync of Bridgemate3Communicator.17.cs
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SoftResetAsync(byte resetOptions = 0)
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.Success,
+                 ""));
+#endif
+#if false // repeats ResetAndRebootAsync of Bridgemate3Communicator.16.cs
+    /// <summary>
+    /// Unlike SoftResetAsync and RebootServerAsync, which report success without doing anything,
+    /// this reports SystemError.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> ResetAndRebootAsync()
+        => trya_((ServerInfo.BridgemateServerType.Bm3,
+                  ResultCode.SystemError,
+                  "Capability not implemented"));
+#endif
+
     public async Task<ServerInfo?> GetServerInfoAsync()
     {
         // When access cannot be acquired, this reports a timeout instead of an error, so callers
@@ -197,12 +282,11 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         }
         finally
         {
-            // Access is released before GetRegionChannelAsync is awaited, and that call does not
-            // take access itself.
+            // Access is released before GetRegionChannelAsync is awaited, since that call takes it
+            // itself.
             ReleaseServerAccess();
         }
 
-        // Region and channel come from fixed defaults, not from the server.
         var regionChannel = await GetRegionChannelAsync().ConfigureAwait(false);
 
         var response = info.ServerMessage;
@@ -223,6 +307,13 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
 
         return serverInfo;
     }
+
+#if false // repeats RebootServerAsync of Bridgemate3Communicator.16.cs
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)>RebootServerAsync(bool enableMTP = false, bool permanentMtpState = false)
+        => try_((ServerInfo.BridgemateServerType.Bm3,
+                 ResultCode.Success,
+                 ""));
+#endif
 
     public async Task<SystemUpdateResponse> GetServerUpdateInformationAsync(bool useMTP = true)
     {
@@ -263,4 +354,52 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         }
     }
 
+#if false // repeats CheckForServerUpdateAsync of Bridgemate3Communicator.Internal.cs
+    /// <summary>
+    /// This always reports that no update is needed, with a file name of "NONE", today's date and a
+    /// single firmware entry of version 0, revision 0. The file name, MTP flag and progress
+    /// arguments are not used.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, bool updateNeeded, string updateFileName, string updateFileDate, List<(string Type, string Version, string Revision)> updates)> CheckForServerUpdateAsync(CancellationToken cancellationToken, string fileName = "", bool useMTP = true, IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
+
+        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
+                           ResultCode.OK,
+                           false,
+                           "NONE",
+                           DateTime.Today.ToDateV2Bridge(),
+                           new List<(string, string, string)> {
+                               ("Firmware", "0", "0")
+                           }));
+#endif
+
+#if false // repeats DownloadServerUpdateAsync of Bridgemate3Communicator.12.cs
+    /// <summary>
+    /// Reports OK with success false and no file, so callers must check the success flag rather
+    /// than the result code.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, bool success, string file, string message)> DownloadServerUpdateAsync(CancellationToken cancellationToken, string fileName = "", IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
+        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
+                           ResultCode.OK,
+                           false,
+                           "NONE",
+                           ""));
+#endif
+
+#if false // repeats UpdateServerAsync of Bridgemate3Communicator.20.cs
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string info)> UpdateServerAsync(CancellationToken cancellationToken, string fileName = "", bool useMTP = true, IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
+        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
+                           ResultCode.OK,
+                           ""));
+#endif
+
+#if false // repeats SetDateTime of Bridgemate3Communicator.16.cs
+    /// <summary>
+    /// Setting the time always fails with SystemError, and the date and time zone arguments are
+    /// ignored.
+    /// </summary>
+    public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SetDateTime(DateTime? dateTime = default, string? timeZone = null)
+        => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
+                           ResultCode.SystemError,
+                           $"This Bridgemate Type does not support setting the time. "));
+#endif
 }

@@ -70,7 +70,7 @@ public class TableDTO
     public RoundDTO[] Rounds { get; set; } = [];
 }
 
-public class RoundDTO
+public partial class RoundDTO
 {
     public string SessionGuid { get; set; }
     public string SectionLetters { get; set; }

@@ -59,7 +59,7 @@ public class Bridgemate2SettingsDTO
 }
 
 /// <summary>The Bridgemate 3 settings of one section.</summary>
-public class Bridgemate3SettingsDTO
+public partial class Bridgemate3SettingsDTO
 {
     public string SessionGuid { get; set; }
     public string SectionLetters { get; set; }

@@ -1,5 +1,4 @@
 using BellaLin.Bridge.Net5.EnumDescriptions;
-using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using BM3Infrastructure.Enums;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;

@@ -21,7 +21,7 @@ public enum PlayerExportMode
 }
 
 /// <summary>A player registered on a seat: who, where and how.</summary>
-public class PlayerRegistrationRecord
+public partial class PlayerRegistrationRecord
 {
     public PlayerRegistrationRecord() { }
 

@@ -17,6 +17,8 @@ public interface IApplicationSettings
     int UsbPagerLaunchAfterConnect { get; set; }
     OptimalContractCalculationOptions OptimalContractCalculationOptions { get; set; }
     bool ImportHandrecordsForAllSections { get; set; }
+    /// <summary>Which settings these are (for the log).</summary>
+    string ApplicationType => GetType().Name;
 }
 
 /// <summary>Application settings when none are stored: the defaults.</summary>

@@ -101,13 +101,14 @@ public partial class BoardResultModel
     public void CoupleWithComparableResult(BoardResultModel comparable) => ComparableResults.Add(comparable);
 
     /// <summary>The same result seen from the other side: the pairs swap, and so do the two artificial scores.</summary>
-    public BoardResultModel GetInvertedClone(int opponent)
+    public BoardResultModel GetInvertedClone(int opponent, bool swapArtificialResults = true, bool? isDeleted = null)
     {
         var clone = (BoardResultModel)MemberwiseClone();
+        clone.IsDeleted = isDeleted ?? IsDeleted;
         clone.ScoringSide = ScoringSide == B3I_ScoringSide.NS ? B3I_ScoringSide.EW : B3I_ScoringSide.NS;
         clone.PairPlayer = opponent;
         clone.Opponent = PairPlayer;
-        if (IsArtificial && OpponentArtificialResult.HasValue)
+        if (swapArtificialResults && IsArtificial && OpponentArtificialResult.HasValue)
         {
             clone.Level = OpponentArtificialResult.Value;
             clone.OpponentArtificialResult = Level;

@@ -12,7 +12,7 @@ namespace BellaLin.Bridgemate3.Infrastructure.Models;
 /// One deal of a scoring group as stored in the scoring file: every suit as text in scoring-file card symbols,
 /// and the double-dummy tricks per declarer and denomination, 255 where none is known.
 /// </summary>
-public class HandRecordModel
+public partial class HandRecordModel
 {
     public const byte NoTricks = 255;
     private static readonly PlayerDirection[] Seats = { PlayerDirection.North, PlayerDirection.East, PlayerDirection.South, PlayerDirection.West };

@@ -17,7 +17,14 @@ public class ScoringGroupListModel : List<ScoringGroupModel>
     public ScoringGroupModel GetById(int scoringGroupId) => this.FirstOrDefault(g => g.ScoringGroupId == scoringGroupId);
 }
 public class BridgeTableListModel : List<BridgeTableModel> { public BridgeTableListModel() { } public BridgeTableListModel(IEnumerable<BridgeTableModel> items) : base(items) { } }
-public class RoundListModel : List<RoundModel> { public RoundListModel() { } public RoundListModel(IEnumerable<RoundModel> items) : base(items) { } }
+public class RoundListModel : List<RoundModel>
+{
+    public RoundListModel() { }
+    public RoundListModel(IEnumerable<RoundModel> items) : base(items) { }
+    /// <summary>One round per movement, holding that movement.</summary>
+    public RoundListModel(MovementListModel movements)
+        : base(movements.Select(m => new RoundModel(m.SectionLetterId, m.TableNumberId, m.RoundId, null, new[] { m }))) { }
+}
 public class MovementListModel : List<MovementModel>
 {
     public MovementListModel() { }

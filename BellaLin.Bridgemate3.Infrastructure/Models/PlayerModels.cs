@@ -38,7 +38,7 @@ public class PlayerModel
         => (FirstName, LastName) = ParticipationModel.SplitName(fullName);
 }
 
-public class ParticipationModel
+public partial class ParticipationModel
 {
     public ParticipationModel() { }
 
@@ -151,7 +151,7 @@ public class ParticipationsListModel : List<ParticipationModel>
 }
 
 /// <summary>A pair (or player) that is ranked: its match score and rank within the section.</summary>
-public class ParticipantModel : IRankable<decimal>
+public partial class ParticipantModel : IRankable<decimal>
 {
     public ParticipantModel() { }
     public ParticipantModel(string sectionLetterId, int participantNumber, B3I_ScoringSide scoringSide)

@@ -5,7 +5,7 @@ using BM3Infrastructure.Enums;
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
 /// <summary>Rules for player numbers, including the numbers generated for seats whose player gave none.</summary>
-public static class PlayerNumberRules
+public static partial class PlayerNumberRules
 {
     /// <summary>Generated numbers start with a star; a star never starts a real player number (the scoring file stores such numbers as empty).</summary>
     private const string GeneratedPrefix = "*";

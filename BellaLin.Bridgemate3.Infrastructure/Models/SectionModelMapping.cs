@@ -6,7 +6,7 @@ using BM3Infrastructure.Enums;
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
 /// <summary>Looks up the sections of an event by their letters, and converts section letters to the section numbers devices use.</summary>
-public class SectionModelMapping
+public partial class SectionModelMapping
 {
     private readonly List<SectionModel> _sections;
 

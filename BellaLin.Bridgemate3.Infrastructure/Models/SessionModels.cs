@@ -5,7 +5,7 @@ using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
-public class SessionModel
+public partial class SessionModel
 {
     public SessionModel() { }
     public SessionModel(string sessionGuid, string name) { SessionGuid = sessionGuid; Name = name; }
@@ -19,7 +19,7 @@ public class SessionModel
     public List<string> GetSectionLetters() => Sections.Select(s => s.SectionLetterId).ToList();
 }
 
-public class SectionModel
+public partial class SectionModel
 {
     public SectionModel() { }
     public SectionModel(string sessionGuid, string sectionLetterId, int scoringGroupId)
@@ -45,7 +45,7 @@ public class SectionModel
     public string OnlineEventGuid { get; set; }
     public int OnlineEventRoundDuration { get; set; }
     public int MissingPair { get; set; }
-    public Dictionary<string, string> SettingsForAllTables { get; set; }
+    public Dictionary<string, string> SettingsForAllTables { get; set; } = new Dictionary<string, string>();
     public BridgeTableListModel Tables { get; set; } = new BridgeTableListModel();
 }
 

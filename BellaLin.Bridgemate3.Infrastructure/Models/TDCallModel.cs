@@ -6,7 +6,7 @@ using BM3Infrastructure.Enums;
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
 /// <summary>A call for the tournament director from a table.</summary>
-public class TDCallModel
+public partial class TDCallModel
 {
     public TDCallModel(string sectionLetterId, int tableNumberId, int roundId)
     {

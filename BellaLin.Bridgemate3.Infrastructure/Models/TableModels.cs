@@ -79,7 +79,7 @@ public class RoundModel
     public bool IsGhostRound => Movements.Any() && Movements.All(m => m.IsGhostMovement);
 }
 
-public class MovementModel
+public partial class MovementModel
 {
     public MovementModel() { }
     public MovementModel(string sectionLetterId, int tableNumberId, int roundId, B3I_Moment moment)
@@ -138,7 +138,7 @@ public class BoardModel
             ?? TwinnedBoardResult.Create(new BoardResultModel(0, 0, SectionLetterId, TableNumberId, RoundId, board, B3I_ScoringSide.NS, B3I_Source.Unknown, false) { IsAwaitingResult = true }));
 }
 
-public class BridgemateModel
+public partial class BridgemateModel
 {
     public enum ConnectionMode { Normal, Online = Normal, Detect, PowerOff, Offline, ModeUnknown }
 
@@ -158,7 +158,7 @@ public class BridgemateModel
 public class BridgemateSettingsModel
 {
     public BridgemateSettingsModel() { }
-    public BridgemateSettingsModel(string sectionLetterId, int? tableNumberId, B3I_Direction direction, Dictionary<string, string> settings)
+    public BridgemateSettingsModel(string sectionLetterId, int tableNumberId, B3I_Direction direction, Dictionary<string, string> settings)
     {
         SectionLetterId = sectionLetterId;
         TableNumberId = tableNumberId;
@@ -167,7 +167,7 @@ public class BridgemateSettingsModel
     }
 
     public string SectionLetterId { get; set; }
-    public int? TableNumberId { get; set; }
+    public int TableNumberId { get; set; }
     public B3I_Direction Direction { get; set; }
     public Dictionary<string, string> Settings { get; set; } = new Dictionary<string, string>();
 }
@@ -178,5 +178,14 @@ public class TimerStateModel
     public int RoundId { get; set; }
     public bool Running { get; set; }
     public bool Break { get; set; }
-    public TimeSpan RemainingTime { get; set; }
+    /// <summary>Seconds left in the round.</summary>
+    public int RemainingTime { get; set; }
+}
+
+/// <summary>The round timer settings of a section, in minutes.</summary>
+public class TimerSettings
+{
+    public byte? TimerDuration { get; set; }
+    public byte? TimerAlarm { get; set; }
+    public byte? TimerBreak { get; set; }
 }

@@ -3,7 +3,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 namespace BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
 
 /// <summary>A board result as an input of the score calculation, with the participant it counts for.</summary>
-public class DomainCalculatableBoardResult
+public partial class DomainCalculatableBoardResult
 {
     public DomainCalculatableBoardResult(BoardResultModel boardResultModel, ParticipantModel participant = null)
     {

@@ -16,7 +16,8 @@ public class ServerInfo
         DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB
     }
 
-    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, Null = NotSet, USB1, LOLIN2, NordicLan, NetworkLOLIN2, NetworkLOLIN, Network, NotApplicable, Europe, NorthAmerica, USA = NorthAmerica, Japan, Oceania, AuNZ = Oceania, Israel, B }
+    // The Bridgemate II base station stores the region as 1 = Europe, 2 = North America, 3 = Oceania, 4 = Israel.
+    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, Null = NotSet, Europe = 1, NorthAmerica = 2, USA = NorthAmerica, Oceania = 3, AuNZ = Oceania, Israel = 4, Japan, USB1, LOLIN2, NordicLan, NetworkLOLIN2, NetworkLOLIN, Network, NotApplicable, B }
 
     public const int BatteryLevelUnknown = -1;
     public const Regions DefaultRegion = Regions.Europe;

@@ -5,28 +5,35 @@
 // station's own state: tables with rounds, pairs, boards and results, and the queue of new-data packets from the tables.
 using System.Text;
 using BellaLin.Bridgemate2.Client;
+using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 
 namespace Bm2Server;
 
 public class Bm2StandIn(string portName) : IBm2Port
 {
     private sealed class Round { public byte[] Pairs = []; public List<int> Boards = []; public Dictionary<int, byte[]> Results = []; }
+    private sealed class Table { public bool Locked; public byte Group; public byte[] Settings; public SortedDictionary<int, Round> Rounds = []; }
 
     private readonly Queue<byte> _replies = new();
-    private readonly Dictionary<(int Section, int Table), SortedDictionary<int, Round>> _tables = [];
+    private readonly SortedDictionary<(int Section, int Table), Table> _tables = [];
     private readonly List<byte[]> _newData = [];
+    private readonly Dictionary<(byte Group, byte Board), byte[]> _handRecords = [];
+    private readonly Dictionary<byte, byte[]> _scoreCalculation = [];
+    private readonly Dictionary<byte, byte> _pairNumbering = [];
+    private readonly Dictionary<((int, int), int Direction), byte[]> _players = [];
     private List<byte> _packet;
     private int _length, _serialIndex;
     private bool _packetSeen, _swallowNext;
     private byte _lastCode;
     private byte[] _result = [];
 
-    public string SerialNumber { get; set; } = "BM2-STANDIN-0001";
-    public byte HardwareVersion { get; set; } = 0x12;
-    public byte SoftwareVersion { get; set; } = 0x12;
-    public byte[] Firmware { get; set; } = [0x09, 7, 2];
-    public byte ChannelByte { get; set; } = 5;
-    public byte RegionByte { get; set; } = 11;
+    private string SerialNumber { get; set; } = "BM2-STANDIN-0001";
+    private byte HardwareVersion { get; set; } = 0x12;
+    private byte SoftwareVersion { get; set; } = 0x12;
+    private byte[] Firmware { get; set; } = [0x09, 7, 2];
+    private byte ChannelByte { get; set; } = 5;
+    private byte Battery { get; set; } = 5;
+    private byte RegionByte { get; set; } = (byte)ServerInfo.Regions.Europe;
 
     public string PortName { get; } = portName;
     public bool IsOpen { get; private set; }
@@ -49,17 +56,10 @@ public class Bm2StandIn(string portName) : IBm2Port
             if (Receive(b) is byte reply) _replies.Enqueue(reply);
     }
 
-    /// <summary>Loads a round into a table's memory, as command ADDROUNDTOBRIDGEMATEINSERVER does.</summary>
-    public void AddRound(int section, int table, int round, int pairNS, int pairEW, params int[] boards)
-    {
-        var rounds = _tables.TryGetValue((section, table), out var r) ? r : _tables[(section, table)] = new();
-        rounds[round] = new Round { Pairs = [(byte)(pairNS % 256), (byte)(pairEW % 256), (byte)((pairNS / 256) << 4 | pairEW / 256)], Boards = [.. boards] };
-    }
-
     /// <summary>A table enters a result (contract, result and lead byte): it is stored and a new-data packet is queued.</summary>
     public void EnterResult(int section, int table, int round, int board, byte contract, byte result, byte lead)
     {
-        var r = _tables[(section, table)][round];
+        var r = _tables[(section, table)].Rounds[round];
         r.Results[board] = [contract, result, lead];
         _newData.Add([(byte)(table % 256), (byte)(0x30 | table >> 8), (byte)(section - 1), (byte)round, (byte)board, .. r.Pairs, 0, contract, result, lead]);
     }
@@ -103,16 +103,46 @@ public class Bm2StandIn(string portName) : IBm2Port
     private byte Execute(byte[] p)
     {
         _result = [];
+        var key = p.Length >= 4 ? (p[1] + 1, (p[2] & 0x0F) << 8 | p[3]) : default;
+        _tables.TryGetValue(key, out var table);
         switch (p[0])
         {
+            case 5: if (table != null) return 0x09; _tables[key] = new(); return 0x07;
+            case 7: return p[1] < _tables.Count && _tables.ElementAt(p[1]).Key is var (s, t) ? Data([(byte)(t % 256), (byte)(t >> 8), (byte)(s - 1)]) : (byte)0x0A;
+            case >= 8 and <= 15 or 19 or 28 or 29 or 30 when table == null: return 0x0A;
+            case 8 or 9: table.Locked = p[0] == 9; return 0x07;
+            case 10: return Data([(byte)(table.Locked ? 0x40 : 0)]);
+            case 15: foreach (var r in table.Rounds.Keys.Where(r => r >= p[4]).ToList()) table.Rounds.Remove(r); return 0x07;
+            case 30: return 0x07;
+            case 12: table.Settings = p[5..]; return 0x07;
+            case 13: return table.Settings != null ? Data(table.Settings) : (byte)0x0A;
+            case 19: return 0x0F;
+            case 29 when p.Length == 4: return _players.TryGetValue((key, p[2] >> 4), out var player) ? Data(player) : (byte)0x07;
+            case 29: _players[(key, p[2] >> 4)] = p[4..]; return 0x07;
+            case 21: if (p.Length == 2) return _scoreCalculation.TryGetValue(p[1], out var calc) ? Data(calc) : (byte)0x0E;
+                _scoreCalculation[p[1]] = p[2..]; return 0x07;
+            case 27: if (p.Length == 2) return Data([_pairNumbering.GetValueOrDefault(p[1])]);
+                _pairNumbering[p[1]] = p[2]; return 0x07;
+            case 23: if (p.Length == 3) _handRecords.Remove((p[1], p[2])); else _handRecords[(p[1], p[2])] = p[3..]; return 0x07;
+            case 24 when p.Length == 3: return _handRecords.TryGetValue((p[1], p[2]), out var deal) ? Data(deal) : (byte)0x0E;
+            case 24:
+                var map = new byte[16];
+                foreach (var (group, board) in _handRecords.Keys.Where(k => k.Group == p[1])) map[board / 8] |= (byte)(1 << board % 8);
+                return Data(map);
+            case 28: if (p.Length == 5) table.Group = p[4]; return p.Length == 5 ? (byte)0x07 : Data([table.Group]);
+            case 14: if (table.Rounds.ContainsKey(p[4])) return 0x0B;
+                table.Rounds[p[4]] = new Round { Pairs = p[5..8], Boards = [.. p[9..].Select(b => (int)b)] };
+                return 0x07;
             case 0: return Data(Firmware);
+            case 18: return Data([Battery]);
             case 4: return _newData.Count == 0 ? (byte)0x07 : Data(_newData[0]);
             case 22: if (_newData.Count == 0) return 0x14; _newData.RemoveAt(0); return 0x07;
             case 20 when p.Length == 1: return Data([ChannelByte, RegionByte]);
+            case 20: (ChannelByte, RegionByte) = (p[1], p[2]); return 0x07;
             case 16: return ReadScores(p[3] + 1, (p[2] & 0x0F) << 8 | p[1], p[4], p[2] >> 4);
             case 17:
-                if (!_tables.TryGetValue((p[1] + 1, (p[2] & 0x0F) << 8 | p[3]), out var rounds)) return 0x0A;
-                if (!rounds.TryGetValue(p[4], out var round)) return 0x0D;
+                if (table == null) return 0x0A;
+                if (!table.Rounds.TryGetValue(p[4], out var round)) return 0x0D;
                 if (!round.Boards.Contains(p[5])) return 0x0E;
                 if (p.Length == 6) round.Results.Remove(p[5]); else round.Results[p[5]] = p[6..9];
                 return 0x07;
@@ -122,8 +152,8 @@ public class Bm2StandIn(string portName) : IBm2Port
 
     private byte ReadScores(int section, int table, int roundNumber, int block)
     {
-        if (!_tables.TryGetValue((section, table), out var rounds)) return 0x0A;
-        if (!rounds.TryGetValue(roundNumber, out var round)) return 0x0D;
+        if (!_tables.TryGetValue((section, table), out var t)) return 0x0A;
+        if (!t.Rounds.TryGetValue(roundNumber, out var round)) return 0x0D;
         if (round.Boards.Count == 0) return 0x07;
         var data = new List<byte>([.. round.Pairs, (byte)roundNumber]);
         foreach (var board in round.Boards.Skip(8 * block).Take(8))

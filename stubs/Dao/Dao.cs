@@ -1,6 +1,7 @@
 // Stand-in for the DAO database engine (COM, Windows only) behind the embedded DAO interop of 020:
 // the engine objects the DAOCommunicator calls, over the SQLite files that stand in for Access databases
 // (see stubs/OleDb). User-defined database properties live in the table MSysDaoProperties.
+// The _VtblGap methods are implemented implicitly: the runtime skips them in COM interfaces.
 using System.Runtime.InteropServices;
 using Microsoft.Data.Sqlite;
 
@@ -16,11 +17,10 @@ public interface DBEngine : _DBEngine { }
 
 public class DBEngineClass : DBEngine, Workspaces, Workspace
 {
-    void _DBEngine._VtblGap1_8() { }
-    void _DBEngine._VtblGap2_2() { }
-    void Workspaces._VtblGap1_5() { }
-    void Workspace._VtblGap1_8() { }
-    void Workspace._VtblGap2_6() { }
+    public void _VtblGap1_8() { }
+    public void _VtblGap2_2() { }
+    public void _VtblGap1_5() { }
+    public void _VtblGap2_6() { }
     public Workspaces Workspaces => this;
     Workspace Workspaces.this[object item] => (int)item == 0 ? this : throw new ArgumentOutOfRangeException(nameof(item));
     Databases Workspace.Databases => throw new NotSupportedException();
@@ -69,11 +69,11 @@ internal sealed class DaoDatabase : Database, Properties, IDisposable
         return names;
     }
 
-    void Database._VtblGap1_9() { }
-    void Database._VtblGap2_4() { }
-    void Database._VtblGap3_2() { }
-    void Properties._VtblGap1_2() { }
-    void Properties._VtblGap2_1() { }
+    public void _VtblGap1_9() { }
+    public void _VtblGap2_4() { }
+    public void _VtblGap3_2() { }
+    public void _VtblGap1_2() { }
+    public void _VtblGap2_1() { }
     public Properties Properties => this;
     public TableDefs TableDefs => throw new NotSupportedException();
     public void Close() => _connection.Dispose();
@@ -94,7 +94,7 @@ internal sealed class DaoDatabase : Database, Properties, IDisposable
 internal sealed class DaoProperty(DaoDatabase db, string name, object pending) : Property
 {
     internal object Pending => pending;
-    void Property._VtblGap1_1() { }
+    public void _VtblGap1_1() { }
     public string Name { get => name; set => throw new NotSupportedException(); }
     public object Value
     {

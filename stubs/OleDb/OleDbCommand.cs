@@ -1,8 +1,6 @@
 // Stand-in for System.Data.OleDb.OleDbCommand: runs Access SQL on the SQLite file behind OleDbConnection.
 // Like the Access engine it binds parameters by position (@name and ? markers in order), not by name.
-using System.Collections;
 using System.Data.Common;
-using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
@@ -38,7 +36,7 @@ public sealed class OleDbCommand(OleDbConnection connection) : DbCommand
             _inner.CommandText = AccessSql.Rewrite(CommandText, given, _inner.Parameters);
             return execute(_inner);
         }
-        catch (SqliteException e) { throw new OleDbException(e.Message, e); }
+        catch (SqliteException e) { throw new OleDbException($"{e.Message} ({_inner.CommandText})", e); }
         finally
         {
             _inner.Parameters.Clear();
@@ -50,7 +48,7 @@ public sealed class OleDbCommand(OleDbConnection connection) : DbCommand
 /// <summary>The Access SQL forms the .bws code uses, turned into SQLite forms.</summary>
 internal static class AccessSql
 {
-    private static readonly Regex Token = new(@"'(?:[^']|'')*'|\[[^\]]*\]|#[^#\r\n]+#|@\w+|\?|\bDELETE\s+\*\s+FROM\b|(?<=[\s,(.])Table\b(?!\s*\()|\bAUTOINCREMENT\s+PRIMARY\s+KEY\b|\bWITH\s+IGNORE\s+NULL\b",
+    private static readonly Regex Token = new(@"'(?:[^']|'')*'|\[[^\]]*\]|#[^#\r\n]+#|@\w+|\?|\bDELETE\s+\*\s+FROM\b|(?<=[\s,(.])(?<!(?:CREATE|ALTER|DROP)\s+)(?-i:Table)\b(?!\s*\()|\bAUTOINCREMENT\s+PRIMARY\s+KEY\b|\bWITH\s+IGNORE\s+NULL\b",
         RegexOptions.IgnoreCase);
     private static readonly Regex QualifiedSet = new(@"(?<=\bSET\s+|,\s*)\[?\w+\]?\.(?=\[?\w+\]?\s*=)", RegexOptions.IgnoreCase);
     private static readonly Regex UpdateAlias = new(@"^\s*UPDATE\s+(\[?\w+\]?)\s+(?!SET\b)(\w+)\s+SET\b", RegexOptions.IgnoreCase);
@@ -87,12 +85,23 @@ internal static class AccessSql
     }
 
     /// <summary>Values as the Access engine gives them: Yes/No as bool, Short as short, Long as int, Date as DateTime.</summary>
-    public static object? ToAccessValue(object? value, string? declaredType) => (value, declaredType?.ToLowerInvariant()) switch
+    public static object? ToAccessValue(object? value, string? declaredType) => (value, AccessType(declaredType)) switch
     {
-        (long l, "bit" or "yesno" or "boolean") => l != 0,
-        (long l, "smallint" or "short" or "byte") => (short)l,
+        (long l, Type t) when t == typeof(bool) => l != 0,
+        (long l, Type t) when t == typeof(short) => (short)l,
+        (string s, Type t) when t == typeof(DateTime) => DateTime.Parse(s),
         (long l, _) when l is >= int.MinValue and <= int.MaxValue => (int)l,
-        (string s, "datetime" or "date") => DateTime.Parse(s),
         _ => value
+    };
+
+    public static Type? AccessType(string? declaredType) => declaredType?.ToLowerInvariant() switch
+    {
+        "bit" or "yesno" or "boolean" => typeof(bool),
+        "smallint" or "short" or "byte" => typeof(short),
+        "integer" or "int" or "long" or "counter" => typeof(int),
+        "datetime" or "date" => typeof(DateTime),
+        "text" or "varchar" or "memo" or "char" => typeof(string),
+        "double" or "float" => typeof(double),
+        _ => null
     };
 }

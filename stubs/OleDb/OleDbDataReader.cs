@@ -8,16 +8,7 @@ namespace System.Data.OleDb;
 public sealed class OleDbDataReader(SqliteDataReader inner) : DbDataReader
 {
     public override object GetValue(int ordinal) => inner.IsDBNull(ordinal) ? DBNull.Value : AccessSql.ToAccessValue(inner.GetValue(ordinal), inner.GetDataTypeName(ordinal))!;
-    public override Type GetFieldType(int ordinal)
-    {
-        var value = inner.IsDBNull(ordinal) ? null : GetValue(ordinal);
-        return value?.GetType() ?? (inner.GetDataTypeName(ordinal).ToLowerInvariant() switch
-        {
-            "bit" or "yesno" or "boolean" => typeof(bool), "smallint" or "short" or "byte" => typeof(short),
-            "datetime" or "date" => typeof(DateTime), "text" or "varchar" or "memo" or "char" => typeof(string), "double" or "real" => typeof(double),
-            _ => typeof(int)
-        });
-    }
+    public override Type GetFieldType(int ordinal) => AccessSql.AccessType(inner.GetDataTypeName(ordinal)) ?? (inner.GetFieldType(ordinal) == typeof(long) ? typeof(int) : inner.GetFieldType(ordinal));
     public override int GetValues(object[] values) { var n = Math.Min(values.Length, FieldCount); for (var i = 0; i < n; i++) values[i] = GetValue(i); return n; }
     public override bool GetBoolean(int ordinal) => Convert.ToBoolean(GetValue(ordinal));
     public override byte GetByte(int ordinal) => Convert.ToByte(GetValue(ordinal));

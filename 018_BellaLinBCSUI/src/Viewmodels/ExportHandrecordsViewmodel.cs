@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;

@@ -26,7 +26,6 @@ using BellaLin.Bridgemate3.Client.Net.Query;
 using BellaLin.Bridgemate3.DapperBwsProvider;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;

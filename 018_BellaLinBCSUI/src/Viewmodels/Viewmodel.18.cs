@@ -1,6 +1,4 @@
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Interfaces;
-using BM3Infrastructure.ValueTypes;
 using BellaLin.BCS.AppInfo;
 using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Enums;
@@ -54,7 +52,6 @@ using BellaLin.Bridgemate3.DapperGeneralSupport.System;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Constants;
 using BellaLin.Bridgemate3.Infrastructure.EnumDescriptors;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;

@@ -36,7 +36,6 @@ using BellaLin.BCS.Net.WinUI.Viewmodels;
 using BM3Client.Net;
 using BM3DemultiplexingShared.Enums;
 using BM3Infrastructure.Enums;
-using Bridgemate.Infrastructure.Constants;
 using BellaLin.BCS.AppInfo;
 using BellaLin.BCS.Server;
 using BellaLin.BCS.Server.Commands;

@@ -11,7 +11,6 @@ using BellaLin.Bridgemate.EfSqLiteDataProvider;
 using BellaLin.Bridgemate3.Client;
 using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Enums;
 using BellaLin.Bridgemate3.Infrastructure.Exceptions;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -39,7 +38,6 @@ using BellaLin.BCS.UI.Images;
 using BellaLin.BCS.Net.Application.Common.Messages.Revote;
 using BellaLin.Framework.WinUI.Messaging;
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Models;
 using BellaLin.Bridge.Net5.Enums;
 
 

@@ -6,8 +6,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 public class Section : BwsEntity
 {
     internal const string TableName = nameof(Section), TablesFieldName = nameof(Tables);
-    /// <summary>The round data of the section's tables, as far as they are loaded.</summary>
-    public List<RoundData> Rounds => SectionTables.SelectMany(t => t.Seatings ?? []).ToList();
     public static string InsertQuery() => $"Insert into [Section] ({AllFields()}) Values({AllParameters()})";
 
     private static string AllFields() => FieldsString("[", "]");

@@ -366,7 +366,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                 BM3NextSeatings,
                 BM3PlayerNumberEntry,
                 BM3PlayerNumberEntryDuringPlay,
-                BM3PlayerNumberEntryMandatory,
                 BM3Ranking,
                 BM3ResultMethod,
                 BM3BoardResultReentry,
@@ -374,18 +373,19 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                 BM3ScreenBrightness,
                 BM3ScreenOffMode,
                 BM3SleepMode,
-                BM3TDCall,
                 BM3ConfirmNP,
+                BM3TDCall,
                 BM3PINcode,
                 BM3ViewPercentages,
                 BM3ViewResults,
-                BM3SessionSummary,
                 BM3ScoreColumn,
                 BM3ViewHandrecord,
                 BM3EnterHandrecord,
                 BM3ConnectionMode,
                 BM3StartingPositions,
-                BM3PlayerView
+                BM3PlayerView,
+                BM3PlayerNumberEntryMandatory,
+                BM3SessionSummary
             };
         }
         
@@ -463,7 +463,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                     BM3NextSeatings,
                     BM3PlayerNumberEntry,
                     BM3PlayerNumberEntryDuringPlay,
-                    BM3PlayerNumberEntryMandatory,
                     BM3Ranking,
                     BM3ResultMethod,
                     BM3BoardResultReentry,
@@ -476,13 +475,14 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                     BM3PINcode,
                     BM3ViewPercentages,
                     BM3ViewResults,
-                    BM3SessionSummary,
                     BM3ScoreColumn,
                     BM3ViewHandrecord,
                     BM3EnterHandrecord,
                     BM3ConnectionMode,
                     BM3StartingPositions,
-                    BM3PlayerView
+                    BM3PlayerView,
+                    BM3PlayerNumberEntryMandatory,
+                    BM3SessionSummary
                 }
                 ;
         }

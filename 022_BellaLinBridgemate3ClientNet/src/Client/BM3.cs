@@ -34,7 +34,6 @@ public class BM3
     public Task<(CommunicationResult status, string message)> HeartbeatAsync(long ticks) => Call<R>(nameof(HeartbeatAsync), ticks);
     public Task<R> AckAsync() => Call<R>(nameof(AckAsync));
     public Task<R> SetDateTime(DateTime? dateTime, string timeZone) => Call<R>(nameof(SetDateTime), dateTime, timeZone);
-    public Task<R> SetDateTimeAsync(DateTime? dateTime, string timeZone) => Call<R>(nameof(SetDateTime), dateTime, timeZone);
     public Task<R> RebootServerAsync(bool enableMTP, bool permanentMtpState) => Call<R>(nameof(RebootServerAsync), enableMTP, permanentMtpState);
     public Task<R> RebootServerWithFullDataWipeAsync() => Call<R>(nameof(RebootServerWithFullDataWipeAsync));
     public Task<R> SoftResetAsync(SoftResetRequest.ResetType resetType) => Call<R>(nameof(SoftResetAsync), resetType);
@@ -54,10 +53,8 @@ public class BM3
     // Registration
     public Task<(DeviceRegistrationResult, string, string, string)> GetServerRegistrationInformation()
         => Call<(DeviceRegistrationResult, string, string, string)>(nameof(GetServerRegistrationInformation));
-    public Task<R> SetServerRegistrationInformation(string clubId, string verificationCode) => Call<R>(nameof(SetServerRegistrationInformation), clubId, verificationCode);
-    public Task<R> ClearServerRegistrationInformation(string clubId, string verificationCode) => Call<R>(nameof(ClearServerRegistrationInformation), clubId, verificationCode);
-    public Task<R> RegisterServer(string clubId, string verificationCode) => Call<R>(nameof(SetServerRegistrationInformation), clubId, verificationCode);
-    public Task<R> UnregisterServer(string clubId, string verificationCode) => Call<R>(nameof(ClearServerRegistrationInformation), clubId, verificationCode);
+    public Task<R> RegisterServer(string clubId, string verificationCode) => Call<R>(nameof(RegisterServer), clubId, verificationCode);
+    public Task<R> UnregisterServer(string clubId, string verificationCode) => Call<R>(nameof(UnregisterServer), clubId, verificationCode);
 
     // Wi-Fi
     public Task<R> WifiPower(WifiPowerRequest.PowerMode mode) => Call<R>(nameof(WifiPower), mode);
@@ -124,8 +121,7 @@ public class BM3
         => Call<BridgemateSettingsListModel>(nameof(GetBridgemateSettingsListAsync), sectionLetterId, tableNumberId, direction, key);
     public Task<R> DeleteBridgemateSettingsAsync(string sectionLetterId, int? tableNumberId, B3I_Direction? direction)
         => Call<R>(nameof(DeleteBridgemateSettingsAsync), sectionLetterId, tableNumberId, direction);
-    public Task<R> PutBarOrderingAsync(Bm3BarOrderingOption option) => Call<R>(nameof(PutBarOrderingAsync), option);
-    public Task<R> SetBarOrderingAsync(Bm3BarOrderingOption option) => Call<R>(nameof(PutBarOrderingAsync), option);
+    public Task<R> SetBarOrderingAsync(Bm3BarOrderingOption option) => Call<R>(nameof(SetBarOrderingAsync), option);
 
     // Movements and boards
     public Task<R> PutMovementAsync(string sectionLetterId, int tableNumberId, int roundId, B3I_Moment moment, int pairNorthSouth, int pairEastWest,
@@ -145,7 +141,6 @@ public class BM3
     // Results
     public Task<(CommunicationResult Code, string Message)> PutBoardResultAsync(BoardResultModel result) => PutMultipleBoardResultsAsync(new BoardResultListModel(new[] { result }));
     public Task<R> PutMultipleBoardResultsAsync(BoardResultListModel results) => Call<R>(nameof(PutMultipleBoardResultsAsync), results);
-    public Task<R> PutMultipleBoardResultAsync(BoardResultListModel results) => PutMultipleBoardResultsAsync(results);
     public Task<R> UpdateBoardResultsAsync(List<TwinnedBoardResult> results) => PutMultipleBoardResultsAsync(new BoardResultListModel(TwinnedBoardResult.FlattenToModelList(results)));
     public Task<List<BoardResultModel>> GetBoardResultsAsync(string sectionLetters, int? tableNumber, int? roundNumber, int? boardNumber)
         => Call<List<BoardResultModel>>(nameof(GetBoardResultsAsync), sectionLetters, tableNumber, roundNumber, boardNumber);
@@ -159,7 +154,6 @@ public class BM3
     public Task<R> PutPlayerAsync(string playerNumberId, string firstName, string lastName, string countryCode)
         => PutMultiplePlayersAsync(new PlayerListModel { new PlayerModel(playerNumberId) { FirstName = firstName, LastName = lastName, CountryCode = countryCode } });
     public Task<R> PutMultiplePlayersAsync(PlayerListModel players, int chunkSize = 1024) => Chunked(nameof(PutMultiplePlayersAsync), players, chunkSize, c => new PlayerListModel(c));
-    public Task<R> PutExternalPlayerDataAsync(List<PlayerModel> players, bool tryHarder) => Call<R>(nameof(PutMultiplePlayersAsync), new PlayerListModel(players));
     public Task<PlayerListModel> GetPlayersAsync(string playerNumberId, int? singlePageNumber = null, int? customNumberOfPlayers = null)
         => Call<PlayerListModel>(nameof(GetPlayersAsync), playerNumberId, singlePageNumber, customNumberOfPlayers);
     public Task<int> GetTotalNumberOfPlayersAsync() => Call<int>(nameof(GetTotalNumberOfPlayersAsync));

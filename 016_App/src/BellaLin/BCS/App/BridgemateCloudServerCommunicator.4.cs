@@ -82,11 +82,11 @@ namespace BellaLin.BCS.App
 
                         if (!upload1Success)
                         {
-                            // On failure the three characters ending five characters before the
-                            // end of the message are read as the error number; a message shorter
-                            // than six characters makes Substring throw, which the outer catch
-                            // turns into a failed result. If parsing fails, the number stays 0.
-                            int.TryParse(message1.Substring(message1.Length - 6, 3), out communicationErrorNumber);
+                            // On failure the three digits inside the closing "(nnn)" before the
+                            // message's final line break are read as the error number; a shorter
+                            // message makes Substring throw, which the outer catch turns into a
+                            // failed result. If parsing fails, the number stays 0.
+                            int.TryParse(message1.Substring(message1.Length - 4 - Environment.NewLine.Length, 3), out communicationErrorNumber);
                         }
 
                         DebugLogger.Info(

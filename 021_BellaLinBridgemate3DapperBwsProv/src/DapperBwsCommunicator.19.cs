@@ -1,4 +1,7 @@
 using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
+using System.Data.Common;
+using BellaLin.Bridgemate3.Infrastructure.Models;
+using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using Dapper;
 
 namespace BellaLin.Bridgemate3.DapperBwsProvider;
@@ -16,4 +19,12 @@ public partial class DapperBwsCommunicator
 
     /// <summary>The table servers are the Bridgemate 3 servers: their settings per section letters.</summary>
     public Dictionary<string, Dictionary<string, string>> GetAllTableServerSettingsMapping() => GetBridgemate3SettingsDictionary();
+
+    /// <summary>The round data of the tables of the given sections; with useCache from the cached round table.</summary>
+    private IEnumerable<RoundData> GetSectionTablesRoundData(DbConnection connection, List<int> sectionIds, bool useCache) =>
+        useCache ? (_seatings ??= GetRecords<RoundData>(connection)).Where(s => sectionIds.Contains(s.Section))
+            : sectionIds.SelectMany(id => GetSeatingsForSection(connection, id));
+
+    private List<(SetPlayerDataEventQueueItem request, PlayerWriteResult result)> HandlePlayerEventQueueItemsOneByOne(IReadOnlyList<SetPlayerDataEventQueueItem> items) =>
+        items.Select(item => (item, HandlePlayerEventQueueItem(item))).ToList();
 }

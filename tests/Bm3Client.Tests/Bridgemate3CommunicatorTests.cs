@@ -1,0 +1,123 @@
+using BellaLin.Bridgemate3.Client;
+using BellaLin.Bridgemate3.Client.Net;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Models;
+using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
+using BM3Infrastructure.Enums;
+using Xunit;
+
+namespace Bm3Client.Tests;
+
+public class Bridgemate3CommunicatorTests
+{
+    private const string Guid = "0A1B2C3D";
+    private readonly Bm3USBDotNetService _server = new();
+    private readonly Bridgemate3Communicator _client;
+
+    public Bridgemate3CommunicatorTests()
+        => _client = new Bridgemate3Communicator(_server, () => null, () => null, new NoSettings(), new EmptyApplicationSettings(), CancellationToken.None);
+
+    private sealed class NoSettings : IBridgemateSettingsProvision<IBridgemate3Settings>
+    {
+        public SettingsSource Source => SettingsSource.None;
+        public Task<Dictionary<(string sectionLetters, int? tableNumber), IBridgemate3Settings>> GetBridgemateSettingsAsync(string profileName = "",
+            SettingsSource source = SettingsSource.None, string sectionLetters = "", int? tableNumber = default) => Task.FromResult(new Dictionary<(string, int?), IBridgemate3Settings>());
+    }
+
+    private static ModelBasedEventData OneTableEvent()
+    {
+        var table = new BridgeTableModel("A", 1);
+        table.Bridgemates.Add(new BridgemateModel { SectionLetterId = "A", TableNumberId = 1, Direction = B3I_Direction.North });
+        table.Rounds.Add(new RoundModel("A", 1, 1, new[] { 1, 2 }, new[] { new MovementModel("A", 1, 1, B3I_Moment.Scoreboard) { PairNorthSouth = 1, PairEastWest = 2 } }));
+        var section = new SectionModel(Guid, "A", 1) { Tables = { table } };
+        var session = new SessionModel(Guid, "Club night") { EventDate = new DateTime(2026, 12, 14), Sections = { section } };
+        return new ModelBasedEventData { Sessions = { session }, ScoringGroups = { new ScoringGroupModel(1, ScoringTypes.MP) } };
+    }
+
+    [Fact]
+    public async Task Connect_SetsUpTheServerAndIdentifiesIt()
+    {
+        Assert.False((await _client.HeartbeatAsync()).Item2);
+        Assert.Equal(ResultCode.Success, (await _client.ConnectToServiceAsync()).Item2);
+        Assert.True((await _client.HeartbeatAsync()).Item2);
+        Assert.Equal("True", (await _client.GetServerVariable("SystemDebug")).value);
+        Assert.Equal(_server.SerialNumber, (await _client.GetServerInfoAsync()).SerialNumber);
+    }
+
+    [Fact]
+    public async Task InitializeTableDomainData_LoadsTheMovementAndTheEventIsThenInSync()
+    {
+        var data = OneTableEvent();
+        Assert.Equal(ResultCode.Success, (await _client.InitializeTableDomainDataAsync(data)).ResultCode);
+        Assert.Equal(ServerSyncStatus.Ok, await _client.CheckInitialization(data.Sessions));
+        var movement = Assert.Single(await _client.GetMovementsAsync("A", 1));
+        Assert.Equal((1, 2), (movement.PairNorthSouth, movement.PairEastWest));
+        Assert.Equal(new[] { 1, 2 }, Assert.Single(await _client.GetBoardsAsync("A", 1)).BoardIds);
+    }
+
+    [Fact]
+    public async Task PollAndAck_ReturnNewItemsUntilAcknowledged()
+    {
+        _server.Enqueue(new CallTDEventQueueItem(Guid, 0, B3I_Source.ReceivedFromDevice, "A", 1, B3I_Direction.North, 1, true));
+        var item = Assert.Single(await _client.PollNewEventDataAsync());
+        Assert.Equal(ResultCode.Success, (await _client.AckNewEventDataAsync(item.Id)).Item2);
+        Assert.Empty(await _client.PollNewEventDataAsync());
+    }
+
+    [Fact]
+    public async Task InitializeBoardResults_AreReadBackAsTwinnedResults()
+    {
+        var ns = new BoardResultModel(1, 1, "A", 1, 1, 2, B3I_ScoringSide.NS, B3I_Source.Ui) { PairPlayer = 1, Opponent = 2 };
+        Assert.Equal(ResultCode.Success, (await _client.InitializeBoardResultsAsync(new List<TwinnedBoardResult> { TwinnedBoardResult.Create(ns) })).Item2);
+        var result = Assert.Single(await _client.GetBoardResultsAsync("A", 1, 1, 2));
+        Assert.Equal((1, 2), (result.NorthSouthResult.PairPlayer, result.EastWestResult.PairPlayer));
+    }
+
+    [Fact]
+    public async Task UploadPlayers_StoresThemAndDeleteAllRemovesThem()
+    {
+        var players = new PlayerListModel { new PlayerModel("1001") { FirstName = "Ann", LastName = "Lee" }, new PlayerModel("1002") { LastName = "Roe" } };
+        await _client.UploadPlayersAsync(players);
+        Assert.Equal("Ann Lee", (await _client.GetPlayerAsync("1001")).CompositeName());
+        Assert.Equal(2, await _client.GetTotalNumberOfPlayersAsync());
+        await _client.DeleteAllPlayersAsync();
+        Assert.Equal(0, await _client.GetTotalNumberOfPlayersAsync());
+    }
+
+    [Fact]
+    public async Task DeleteEvents_RemovesTheSessionWithItsTables()
+    {
+        await _client.InitializeTableDomainDataAsync(OneTableEvent());
+        Assert.Equal(ResultCode.Success, (await _client.DeleteEventsAsync(Guid)).Item2);
+        Assert.Empty(await _client.GetSessionsAsync());
+        Assert.Empty(await _client.GetBridgeTablesAsync("A"));
+    }
+
+    [Fact]
+    public async Task Timers_ResumeSetsTheStateOfEachSection()
+    {
+        await _client.InitializeTableDomainDataAsync(OneTableEvent());
+        await _client.ResumeTimers(3, 420, false, new[] { "A" });
+        var state = Assert.Single(await _client.GetTimerStatuses(new[] { "A" }));
+        Assert.Equal((3, 420, true), (state.RoundId, state.RemainingTime, state.Running));
+    }
+
+    [Fact]
+    public async Task RegisterServer_IsReportedByTheRegistrationStatus()
+    {
+        Assert.Equal(ResultCode.Verified, (await _client.RegisterServer("club7", "code")).Item2);
+        var (status, _, club, _) = await _client.GetServerRegistrationStatus();
+        Assert.Equal((DeviceRegistrationResult.Success, "club7"), (status, club));
+    }
+
+    [Fact]
+    public async Task SetWifiNetwork_ConnectsTheServerToTheNetwork()
+    {
+        await _client.SetWifiNetwork("clubnet", "secret");
+        Assert.Equal("clubnet", (await _client.GetCurrentWifiConnectionData()).info.SSID);
+    }
+
+    [Fact]
+    public async Task CheckForServerUpdate_WithoutAnUpdate_ReportsNoneAvailable()
+        => Assert.False((await _client.CheckForServerUpdateAsync(CancellationToken.None, "", false, null)).isUpdateAvailable);
+}
