@@ -9,6 +9,7 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
+using BellaLin.Framework.Net5.Services;
 using BM3Infrastructure.Enums;
 using Dapper;
 using BM3Infrastructure.Extensions;

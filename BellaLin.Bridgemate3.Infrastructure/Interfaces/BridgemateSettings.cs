@@ -202,7 +202,8 @@ public class DefaultBridgemate3Options : Bridgemate3Options
     public override bool IsDefault => true;
 
     private static readonly string[] Keys = typeof(IBridgemate3Settings).GetProperties()
-        .Where(p => p.CanWrite && p.Name != nameof(IBridgemate3Settings.WaitingForMovement)).Select(p => p.Name).ToArray();
+        .Where(p => p.CanWrite && p.Name is not (nameof(IBridgemate3Settings.WaitingForMovement) or nameof(IBridgemate3Settings.LastUpdated)))
+        .Select(p => p.Name).ToArray();
 
     /// <summary>Every set value under its lower-camel key, as the Bridgemate 3 server takes them.</summary>
     public static Dictionary<string, string> GetSettingsDictionary(IBridgemate3Settings settings)

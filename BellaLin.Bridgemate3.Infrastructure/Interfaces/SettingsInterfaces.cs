@@ -138,5 +138,6 @@ public interface IBridgemate3Settings : IBridgemateSettings
     BM3StartingPositionsOption? StartingPositions { get; set; }
     BM3PlayerViewOption? PlayerView { get; set; }
     Bm3KeepAliveOption? WaitingForMovement { get; set; }
+    DateTime LastUpdated { get; set; }
     Dictionary<string, string> GetBM3SettingsDictionary();
 }

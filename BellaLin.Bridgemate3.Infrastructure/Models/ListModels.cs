@@ -49,7 +49,20 @@ public class BridgemateSettingsListModel : List<BridgemateSettingsModel> { publi
 public class TimerStateListModel : List<TimerStateModel> { public TimerStateListModel() { } public TimerStateListModel(IEnumerable<TimerStateModel> items) : base(items) { } }
 public class HandRecordListModel : List<HandRecordModel> { public HandRecordListModel() { } public HandRecordListModel(IEnumerable<HandRecordModel> items) : base(items) { } }
 public class ParticipantListModel : List<ParticipantModel> { public ParticipantListModel() { } public ParticipantListModel(IEnumerable<ParticipantModel> items) : base(items) { } }
-public class TDCallsListModel : List<TDCallModel> { public TDCallsListModel() { } public TDCallsListModel(IEnumerable<TDCallModel> items) : base(items) { } }
+/// <summary>Open director calls; one per section, table and round.</summary>
+public class TDCallsListModel : List<TDCallModel>
+{
+    public TDCallsListModel() { }
+    public TDCallsListModel(IEnumerable<TDCallModel> items) : base(items) { }
+
+    /// <summary>Adds the call unless one for the same section, table and round is already open; false when not added.</summary>
+    public new bool Add(TDCallModel call)
+    {
+        if (this.Any(c => c.SectionLetterId == call.SectionLetterId && c.TableNumberId == call.TableNumberId && c.RoundId == call.RoundId)) return false;
+        base.Add(call);
+        return true;
+    }
+}
 
 public class PlayerListModel : List<PlayerModel>
 {

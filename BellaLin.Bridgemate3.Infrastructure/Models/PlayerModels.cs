@@ -21,6 +21,14 @@ public class PlayerModel
         GeneratedKey = generatedKey;
     }
 
+    /// <summary>The player an event-queue item names.</summary>
+    public PlayerModel(SetPlayerDataEventQueueItem item) : this(item.PlayerNumber, item.Source)
+    {
+        FirstName = item.FirstName ?? string.Empty;
+        LastName = item.LastName ?? string.Empty;
+        SessionGuid = item.SessionGuid;
+    }
+
     public string PlayerNumberId { get; set; }
     public string FirstName { get; set; } = string.Empty;
     public string LastName { get; set; } = string.Empty;

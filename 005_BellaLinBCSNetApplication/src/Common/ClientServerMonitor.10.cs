@@ -1,14 +1,10 @@
-using BellaLin.Bridgemate2.BackgroundUpdater.Messaging;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3.Client;
-using BellaLin.Bridgemate3.DataConnectorClasses;
-using BellaLin.Bridgemate3.DataConnectorClasses.Events;
 using BellaLin.Bridgemate3.Infrastructure;
-using BellaLin.Bridgemate3.Infrastructure.Constants;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
+using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.Models.Responses;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5.Interfaces;
@@ -137,7 +133,7 @@ namespace BellaLin.BCS.Net.Application.Common
 				if (expandedPlayers.Any())
 				{
 					var domainData = await _serverCommunicator.InitializePlayerDomainDataAsync(expandedPlayers, participants,
-						expandOtherCalculation: true, cancellationToken: null, serverFilter: serverFilter);
+						deleteExistingParticipations: true, sectionIds: null, serverFilter: serverFilter);
 					CheckFailure(domainData, $"{expandedPlayers.Count} player(s)");
 					var result = await _serverCommunicator.InitializePlayersAsync(expandedPlayers, serverFilter);
 					CheckFailure(result, $"the player database for {expandedPlayers.Count} player(s)");
@@ -147,7 +143,7 @@ namespace BellaLin.BCS.Net.Application.Common
 				{
 					var domainData = await _serverCommunicator.InitializePlayerDomainDataAsync(new PlayerListModel([player]),
 						new ParticipationsListModel([new ParticipationModel(item)]),
-						expandOtherCalculation: true, cancellationToken: null, serverFilter: serverFilter);
+						deleteExistingParticipations: true, sectionIds: null, serverFilter: serverFilter);
 					CheckFailure(domainData, $"{item}");
 					var result = await _serverCommunicator.InitializePlayersAsync(new PlayerListModel([player]), serverFilter);
 					CheckFailure(result, "the player database for " + player.PlayerNumberId);
@@ -184,9 +180,9 @@ namespace BellaLin.BCS.Net.Application.Common
 				return (CommunicationResult.Ok, "");
 
 				// A null response counts as a failed request.
-				void CheckFailure(BaseResponse? result, string description)
+				void CheckFailure(List<ServerInitializationResult>? result, string description)
 				{
-					if (result is null || result.CommunicationResult != CommunicationResult.Ok)
+					if (result is null || result.Any(r => !r.IsInitialized))
 					{
 						failureMessages.Add($"Request to the server failed - {description}.");
 					}
@@ -211,7 +207,7 @@ namespace BellaLin.BCS.Net.Application.Common
 			await Task.CompletedTask;
 			// When no registry setting is marked default, a built-in default named "Default" is
 			// used instead.
-			Bridgemate2Settings defaults = RegistryBridgemate2SettingsManager.Instance.GetSettings().Where(s => s.IsDefault).DefaultIfEmpty(("Default", true, Bridgemate2Settings.DefaultSettings(0, 0))).First().Settings;
+			Bridgemate2Settings defaults = RegistryBridgemate2SettingsManager.Instance.GetSettings().Where(s => s.IsDefault).DefaultIfEmpty(("Default", true, Bridgemate2Settings.DefaultSettings(0, 0))).First().Item3;
 			// Only the first entry of the database dictionary is used; an empty dictionary makes
 			// First throw.
 			Dictionary<string, string> settingsDictionary = BwsReader.GetBridgemate2SettingsDictionary().Values.First();

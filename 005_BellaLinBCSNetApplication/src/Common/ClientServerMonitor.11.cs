@@ -1,5 +1,4 @@
 using BM3Infrastructure.Enums;
-using BellaLin.Bridge.Net5.Services;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using BellaLin.Bridgemate.DataConnectorClasses.Communication;

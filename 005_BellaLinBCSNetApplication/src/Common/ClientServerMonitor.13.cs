@@ -1,7 +1,7 @@
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate.DataConnectorClasses.Communication;
-using BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
+using static BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;

@@ -19,7 +19,7 @@ public partial class ClientServerMonitor
     /// Returns the first failing result together with a message; an empty message goes with
     /// success.
     /// </summary>
-    private async Task<(CommunicationResult, string)> HandleLandingPlayDataChange(HandrecordBoardEventQueueItem item)
+    internal async Task<(CommunicationResult, string)> HandleLandingPlayDataChange(HandrecordBoardEventQueueItem item)
     {
         // Optimal tricks are only calculated when they are missing, so a record that already
         // carries them is passed on unchanged.
@@ -104,7 +104,7 @@ public partial class ClientServerMonitor
         try
         {
             // Only the full-size server type is addressed.
-            return await _serverCommunicator.SetBarOrderingAsync(option, BridgemateServerType.Fullsize);
+            return await _serverCommunicator.SetBarOrderingAsync(option, [BridgemateServerType.Fullsize]);
         }
         catch (Exception e)
         {

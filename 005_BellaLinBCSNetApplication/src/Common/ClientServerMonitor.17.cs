@@ -87,7 +87,7 @@ public partial class ClientServerMonitor
                 // tables. Otherwise the reset happens after the table updates further down.
                 if (sectionsUpdated && !tablesChanged && numberOfMovementUpdatesFailed == 0 && resetUpdateFromRound)
                 {
-                    await Bridgemate3Communicator.ResetTablesAfterUpdateByScoringProgramAsync(Communicator.PartialUpdateSupportingServers.ToList(), changedTables);
+                    await ResetTablesAfterUpdateByScoringProgramAsync(Communicator.PartialUpdateSupportingServers.ToList(), changedTables);
                 }
             }
             else
@@ -225,12 +225,12 @@ public partial class ClientServerMonitor
             var noError = true;
             // The steps run in a fixed order: deletions, resets, settings, movement deletions,
             // keep-alive, and finally names and hand records over all tables.
-            await DeleteSections(_bridgematePath, deletedTables, noError);
-            await ResetSections(_bridgematePath, resetRequestedTables, noError);
-            await UpdateSettings(_bridgematePath, settingsUpdateTables, noError);
-            await DeleteMovements(_bridgematePath, deleteMovementTables, noError);
-            await UpdateKeepAlive(_bridgematePath, keepAliveTables, noError, BwsWriter);
-            await UpdateNamesAndHandrecords(_bridgematePath, allTables, allSettingsMapping, noError);
+            noError = await DeleteSections(_bridgematePath, deletedTables, noError);
+            noError = await ResetSections(_bridgematePath, resetRequestedTables, noError);
+            noError = await UpdateSettings(_bridgematePath, settingsUpdateTables, noError);
+            noError = await DeleteMovements(_bridgematePath, deleteMovementTables, noError);
+            noError = await UpdateKeepAlive(_bridgematePath, keepAliveTables, noError, BwsWriter);
+            noError = await UpdateNamesAndHandrecords(_bridgematePath, allTables, allSettingsMapping, noError);
 
             // Sections are pushed to the partial-update servers a second time, after the
             // per-category steps have run.
@@ -263,7 +263,7 @@ public partial class ClientServerMonitor
                 }
                 else if (tablesChanged && numberOfMovementUpdatesFailed == 0)
                 {
-                    await Bridgemate3Communicator.ResetTablesAfterUpdateByScoringProgramAsync(partialUpdateSupportingServers, changedTables);
+                    await ResetTablesAfterUpdateByScoringProgramAsync(partialUpdateSupportingServers, changedTables);
                 }
             }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using BM3Infrastructure.Enums;
 using BellaLin.Bridgemate.DataConnectorClasses.Communication;
-using BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
+using static BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -102,7 +102,7 @@ namespace BellaLin.BCS.Net.Application.Common
         IEnumerable<string> sectionLetters = null,
         ModelBasedEventData completeEventData = null)
         {
-            // Same path as adding a session, but with clearsCaller true and the caller's choice of
+            // Same path as adding a session, but with clearServersFirst true and the caller's choice of
             // results, player clearing and sections.
             return InitializeOrAddAsync(
                 includeResults: includeResults,
@@ -110,8 +110,8 @@ namespace BellaLin.BCS.Net.Application.Common
                 clearPlayers: clearPlayers,
                 filter: filter,
                 sectionLetters: sectionLetters,
-                completeEventData: completeEventData,
-                clearsCaller: true);
+                modelbasedData: completeEventData,
+                clearServersFirst: true);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace BellaLin.BCS.Net.Application.Common
             }
 
             // Results and player clearing are fixed off here, and section letters are not passed,
-            // so the whole of sessionData is sent; clearsCaller false is what separates this from
+            // so the whole of sessionData is sent; clearServersFirst false is what separates this from
             // InitializeConnectedServersAsync.
             return InitializeOrAddAsync(
                 includeResults: false,
@@ -141,8 +141,8 @@ namespace BellaLin.BCS.Net.Application.Common
                 clearPlayers: false,
                 filter: filter,
                 sectionLetters: null,
-                completeEventData: sessionData,
-                clearsCaller: false);
+                modelbasedData: sessionData,
+                clearServersFirst: false);
         }
     }
 }

@@ -5,19 +5,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using BM3Infrastructure.Enums;
-using BellaLin.BCS.Net.Application.Common.UseCases;
-using BellaLin.BCS.Net.Application.Common.TourneyApps;
-using BellaLin.BCS.Net.Application.Common.Utils;
 using BellaLin.Bridge;
-using BellaLin.Bridge.Enums;
-using BellaLin.Bridge.Extensions;
 using BellaLin.Bridgemate.DataConnectorClasses;
-using BellaLin.Bridgemate.DataConnectorClasses.Converters;
-using BellaLin.Bridgemate.DataConnectorClasses.ScoringData;
-using BellaLin.Bridgemate.DataConnectorClasses.ScoringSystem60;
-using BellaLin.Bridgemate.DataConnectorClasses.Tools;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
-using BellaLin.Bridgemate.DataConnector.ScoringProgramClient.Settings;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Extensions;
@@ -26,17 +16,10 @@ using BellaLin.Bridgemate3.Infrastructure.Helpers;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.Models.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Models.Parent;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.Bridgemate;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Bridgemate3.Client.Net;
-using BellaLin.Bridgemate3.Client.Net.Models;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
-using BellaLin.BCS.Net.Application.Common.OldModels;
 using BellaLin.BCS.Net.Application.Net.HandrecordImport;
-using BellaLin.BwsReaderWriter;
-using BellaLin.BwsReaderWriter.Extensions;
 
 namespace BellaLin.BCS.Net.Application.Common
 {

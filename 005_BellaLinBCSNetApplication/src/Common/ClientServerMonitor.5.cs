@@ -1,15 +1,9 @@
-using BM2Infrastructure.Enums;
 using BM3Infrastructure.Enums;
-using BM3Infrastructure.Events;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
-using BellaLin.Bridgemate3.Infrastructure.Models.ProgramSettings;
-using BellaLin.Bridgemate3.Infrastructure.Models.TableLocations;
-using BellaLin.Bridgemate3.Infrastructure.Models.WinningTables;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.Bridgemate3.Net.Common.Models.BridgeServices;
 using BellaLin.Framework.Net5.Extensions;
 using Microsoft.Win32;
 using System;
@@ -290,7 +284,7 @@ namespace BellaLin.BCS.Net.Application.Common
                     // Reset the UpdateFromRound flags for the updated scoring tables
                     if (resetUpdateFromRound)
                     {
-                        ResetUpdateRequestsInScoringFile(UpdateRequest.UpdateFromRound);
+                        ResetUpdateRequestsInScoringFile([UpdateRequest.UpdateFromRound]);
                     }
 
                     // Reset the updatePlayerFlag for both player models and participations

@@ -4,7 +4,7 @@ using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using BellaLin.Bridgemate.DataConnectorClasses.Communication;
-using BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
+using static BellaLin.Bridgemate.DataConnectorClasses.DataConnectorCommunicator;
 using BellaLin.Bridgemate.DataConnectorClasses.Interfaces;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.Infrastructure;
@@ -243,7 +243,7 @@ public partial class ClientServerMonitor
                 if (scoringGroups.Any())
                 {
                     await UpdateSectionsAsync(Communicator.PartialUpdateSupportingServers);
-                    await InitializeConnectedServersAsync(partialUpdater: true, fullUpdater: false, false, Communicator.NoPartialUpdateSupportingServers);
+                    await InitializeConnectedServersAsync(includeResults: true, resetUpdateRequest: false, false, Communicator.NoPartialUpdateSupportingServers);
                 }
 
                 // Accepting after a failed write would silently drop the update, so the
@@ -413,7 +413,7 @@ public partial class ClientServerMonitor
                 }
                 if (Communicator.NoPartialUpdateSupportingServers.Any())
                 {
-                    await InitializeConnectedServersAsync(partialUpdater: true, fullUpdater: false, false, Communicator.NoPartialUpdateSupportingServers);
+                    await InitializeConnectedServersAsync(includeResults: true, resetUpdateRequest: false, false, Communicator.NoPartialUpdateSupportingServers);
                 }
 
                 await sessionPostRequest;

@@ -9,7 +9,6 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.BridgeScore.ScoreCalculation;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using System.Diagnostics;
@@ -27,7 +26,7 @@ public partial class ClientServerMonitor
     /// (success, message). Success is <see cref="CommunicationResult.Success"/> when every item in the
     /// group was processed. Otherwise the result is <see cref="CommunicationResult.Failure"/> and the message contains the details.
     /// </returns>
-    public async Task<(CommunicationResult result, string message)> HandlePlayerNumberEventQueueItemsAsync(IEnumerable<SetPlayerNumberEventQueueItem> items, IEnumerable<BridgemateServerType>? serverFilter = null)
+    public async Task<(CommunicationResult Result, string Message)> HandlePlayerNumberEventQueueItemsAsync(IEnumerable<SetPlayerNumberEventQueueItem> items, IEnumerable<BridgemateServerType>? serverFilter = null)
     {
         var allowedServers = serverFilter?.ToList();
         if (items == null)
@@ -113,7 +112,7 @@ public partial class ClientServerMonitor
                     // movement is built for them, so the table servers are not told about them.
                     if (player != null)
                     {
-                        AddMovement(playerList, movements, item, player);
+                        SetParticipationModel(playerList, movements, item, player);
                     }
                     resolvedDataItem = null;
                 }
@@ -142,7 +141,7 @@ public partial class ClientServerMonitor
                 {
 
                     var playerModels = movements.SelectMany(m => m.Participations)
-                        .Select(p => players.SafeGet((p.SectionLetterId ?? "?") + p.TableNumberId + p.Position))
+                        .Select(p => players.SafeGet(p.PlayerNumberId))
                         .ToList();
                     var communicator = _serverCommunicator;
                     var list = new PlayerListModel();
@@ -213,16 +212,16 @@ public partial class ClientServerMonitor
             // side value sends nothing.
             if (item.ScoringSide == B3I_ScoringSide.NS)
             {
-                var participation = CreateParticipation(item, B3I_Direction.PairHN);
+                var participation = ParticipationDTO(item, B3I_Direction.PairHN);
                 participationList.Add(participation);
-                participation = CreateParticipation(item, B3I_Direction.PairHS);
+                participation = ParticipationDTO(item, B3I_Direction.PairHS);
                 participationList.Add(participation);
             }
             if (item.ScoringSide == B3I_ScoringSide.EW)
             {
-                var participation = CreateParticipation(item, B3I_Direction.PairHE);
+                var participation = ParticipationDTO(item, B3I_Direction.PairHE);
                 participationList.Add(participation);
-                participation = CreateParticipation(item, B3I_Direction.PairHW);
+                participation = ParticipationDTO(item, B3I_Direction.PairHW);
                 participationList.Add(participation);
             }
             if (participationList.Any())

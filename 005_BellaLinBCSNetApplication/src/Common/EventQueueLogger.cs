@@ -252,11 +252,11 @@ namespace BellaLin.BCS.Net.Application.Common
                     break;
 
                 case LogLevel.Error:
-                    _logger.Info(source, category, message);
+                    _logger.Error(source, category, message);
                     break;
 
                 case LogLevel.Critical:
-                    _logger.Info(source, category, message);
+                    _logger.Error(source, category, message);
                     break;
 
                 default:
@@ -313,7 +313,7 @@ namespace BellaLin.BCS.Net.Application.Common
         /// </summary>
         private string getResultDescription(int? rslt)
         {
-            return $"{rslt.ToSignedString("="),3}";
+            return $"{(rslt ?? 0).ToSignedString("="),3}";
         }
 
         #endregion

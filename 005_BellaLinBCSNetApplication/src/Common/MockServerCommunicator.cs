@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate2.Client;
-using BellaLin.Bridgemate2.Client.Client;
 using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Common;
@@ -15,10 +14,10 @@ using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.Infrastructure.ScoreCalculation;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
-using BellaLin.BellaLinUtils;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Extensions;
 using BM3Infrastructure.Enums;
+using ServerResult = System.ValueTuple<BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo.BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string>;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace BellaLin.BCS.Net.Application.Common
@@ -221,7 +220,7 @@ namespace BellaLin.BCS.Net.Application.Common
             return new ServerResult(ServerType, ResultCode.NotimplementedInServer, "not implemented");
         }
 
-        public async Task<(BridgemateServerType serverType, ResultCode resultCode, Endpoint endpoint)> GetEndpoint()
+        public async Task<(BridgemateServerType, ResultCode, Endpoint)> GetEndpoint()
         {
             await Task.CompletedTask;
             return (ServerType, ResultCode.NotimplementedInServer, default);
@@ -320,7 +319,7 @@ namespace BellaLin.BCS.Net.Application.Common
             return other is MockServerCommunicator;
         }
 
-        public async Task<(BridgemateServerType serverType, int battery)> GetBatteryLevelAsync()
+        public async Task<(BridgemateServerType, int)> GetBatteryLevelAsync()
         {
             await Task.CompletedTask;
             return (ServerType, 13);
@@ -357,7 +356,7 @@ namespace BellaLin.BCS.Net.Application.Common
             throw new NotImplementedException();
         }
 
-        public async Task<(BridgemateServerType serverType, Regions region, int channel)> GetRegionChannelAsync()
+        public async Task<(BridgemateServerType, Regions, int)> GetRegionChannelAsync()
         {
             await Task.CompletedTask;
             return (ServerType, Regions.B, 7);
@@ -389,7 +388,7 @@ namespace BellaLin.BCS.Net.Application.Common
             };
         }
 
-        public override async Task<(BridgemateServerType serverType, bool isAvailable)> HeartbeatAsync()
+        public override async Task<(BridgemateServerType, bool)> HeartbeatAsync()
         {
             // The short delay makes the heartbeat behave like a real round-trip instead of
             // completing synchronously.
@@ -671,7 +670,7 @@ namespace BellaLin.BCS.Net.Application.Common
         }
 
         public async Task<ServerResult> UpdateBoardMatchscores(IEnumerable<DomainCalculatableBoardResult> boardMatchScores,
-            Dictionary<string, (int TOP, WinnersType Winners)> highestTopAnWinnersPerSection)
+            Dictionary<string, (int, WinnersType)> highestTopAnWinnersPerSection)
         {
             await Task.CompletedTask;
             return NotImplementedResponse(ServerType, nameof(UpdateBoardMatchscores));
@@ -683,23 +682,23 @@ namespace BellaLin.BCS.Net.Application.Common
             return NotImplementedResponse(ServerType, nameof(UpdateRankings));
         }
 
-        public Task<(DeviceRegistrationResult registrationResult, string clubId, string registeredEventname, string registeredLocationname)> GetServerRegistrationStatus()
+        public Task<(DeviceRegistrationResult, string, string, string)> GetServerRegistrationStatus()
         {
             throw new NotImplementedException();
         }
 
-        public Task<(BridgemateServerType serverType, ResultCode resultCode, string ErrorMessage)> RegisterServer(string clubId, string verificationCode)
+        public Task<(BridgemateServerType, ResultCode, string)> RegisterServer(string clubId, string verificationCode)
         {
             throw new NotImplementedException();
 
         }
 
-        public Task<(BridgemateServerType serverType, ResultCode resultCode, string ErrorMessage)> UnregisterServer(string clubId, string verificationCode)
+        public Task<(BridgemateServerType, ResultCode, string)> UnregisterServer(string clubId, string verificationCode)
         {
             throw new NotImplementedException();
         }
 
-        public Task<(ResultCode resultCode, SessionListModel events, ScoringGroupListModel scoringGroups)> GetFullEventAsync()
+        public Task<(ResultCode, SessionListModel, ScoringGroupListModel)> GetFullEventAsync()
         {
             throw new NotImplementedException();
         }

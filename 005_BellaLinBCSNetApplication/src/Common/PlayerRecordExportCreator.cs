@@ -35,7 +35,7 @@ public static class PlayerRecordExportCreator
         // Csv wins if both flags are set. With neither flag this throws, but only once a line is
         // built, so an empty list without a header returns no lines.
         var separator = exportMode.HasFlag(PlayerExportMode.Csv) ? ";" :
-                        exportMode.HasFlag(PlayerExportMode.Tsv) ? "," :
+                        exportMode.HasFlag(PlayerExportMode.Tsv) ? "\t" :
                         throw new ArgumentOutOfRangeException(nameof(exportMode));
 
         string[] fields = [firstField, secondField, thirdField];

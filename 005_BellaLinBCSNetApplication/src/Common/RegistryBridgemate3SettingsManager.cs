@@ -361,5 +361,9 @@ namespace BellaLin.BCS.Net.Application.Common
 					}
 				}
 			}
+
+		public override void Load() => throw new NotSupportedException();
+
+		public override void Persist() => throw new NotSupportedException();
 		}
 	}

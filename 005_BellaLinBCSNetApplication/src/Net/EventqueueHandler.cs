@@ -1,7 +1,6 @@
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.ValueTypes.Enum;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
@@ -355,7 +354,7 @@ public partial class EventqueueHandler
         sw.Stop();
         Logger.Log(LogLevel.Debug, source, LogCategory.Performance, $"Playernumbers processed in {sw.ElapsedMilliseconds}ms.");
 
-        if (response.CommunicationResult != CommunicationResult.Succeeded)
+        if (response.Result != CommunicationResult.Succeeded)
         {
             Logger.Log(LogLevel.Error, source, LogCategory.Player, "Processsing of playernumbers failed with message: '" + response.Message+"'");
         }
@@ -387,7 +386,7 @@ public partial class EventqueueHandler
     private async Task<bool> HandleHandrecordEvent(HandrecordBoardEventQueueItem handrecordEvent)
     {
         var newHandrecords = true;
-        (var result, var messageExt) = await _monitor.HandleHandrecordEventQueueItemAsync(handrecordEvent);
+        (var result, var messageExt) = await _monitor.HandleLandingPlayDataChange(handrecordEvent);
 
         Logger.LogHandrecordEvent(handrecordEvent, (result, messageExt), LogLevel.Info);
         return newHandrecords;

@@ -1,7 +1,6 @@
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BellaLin.Bridgemate3.Infrastructure.Models.Extensions;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 

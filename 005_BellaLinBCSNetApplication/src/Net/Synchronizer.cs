@@ -88,7 +88,7 @@ public class Synchronizer
                     var newItems = iterationCounter == 1
                         ? await newServerDataTasks[server.ServerType]
                         : await server.GetNewServerDataAsync();
-                    sw.Stop();
+                    sw2.Stop();
 
                     PerformanceLogger.Debug($"{nameof(ProcessEventqueues)} 2 {server.ServerType}: {sw2.ElapsedMilliseconds}ms.");
 
@@ -184,7 +184,7 @@ public class Synchronizer
             {
                 var sw = new Stopwatch();
                 sw.Start();
-                (List<ServerUpdatedResult> results, bool updates, bool movements) = await _monitor.UpdateTableDomainData(true);
+                (List<ServerUpdatedResult> results, bool updates, bool movements) = await _monitor.PerformIterationAsync(true);
                 bridgemateSettingsChanged = bridgemateSettingsChanged || _monitor.LastUpdateHadBridgemateSettingsChange;
                 // Once any pass sees a scoring group update, it stays set for the rest of the
                 // call.

@@ -14,7 +14,7 @@ namespace BellaLin.BCS.UI.Viewmodels
     using Framework.WinUI.Helpers;
     using Framework.WinUI.ValueConverters;
     using Framework.WinUI.Viewmodels;
-    using Enums = BellaLin.Bridgemate3.Infrastructure.Enums;
+    using Enums = BM3Infrastructure.Enums;
     using Framework.Net5.Extensions;
     
     /// <summary>

@@ -59,6 +59,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Interfaces;
+using BellaLin.Framework.Net5.Services;
 using BellaLin.Framework.Net5.SpecialTypes;
 using BellaLin.Framework.WinUI;
 using BellaLin.Framework.WinUI.Controls;

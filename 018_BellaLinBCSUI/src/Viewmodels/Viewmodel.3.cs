@@ -29,6 +29,7 @@ using BellaLin.BCS.UI.Settings;
 using BellaLin.BCS.UI.Support;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
+using BellaLin.Framework.Net5.Services;
 using BellaLin.Framework.WinUI.Dialogs;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Helpers;

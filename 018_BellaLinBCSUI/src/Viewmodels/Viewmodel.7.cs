@@ -27,6 +27,7 @@ using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using BellaLin.Framework.Net5;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
+using BellaLin.Framework.Net5.Services;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Dialogs;
 using BellaLin.Framework.WinUI.Extensions;

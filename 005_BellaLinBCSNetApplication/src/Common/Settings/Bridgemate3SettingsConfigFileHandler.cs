@@ -1,7 +1,6 @@
 namespace BellaLin.BCS.Net.Application.Common.Settings;
 
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridgemate3.Infrastructure.Utilities;
 using BellaLin.Framework.Net5.Extensions;
 
 

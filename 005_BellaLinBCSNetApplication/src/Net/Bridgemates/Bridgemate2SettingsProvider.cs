@@ -23,7 +23,7 @@ public class Bridgemate2SettingsProvider : BridgemateSettingsProvider<IBridgemat
     /// Built-in defaults are keyed by the requested section and table, so the caller finds them
     /// under the key it asked with.
     /// </summary>
-    protected override Dictionary<(string sectionLetter, int? tableNumber), IBridgemate2Settings> DefaultSettings(
+    protected override Dictionary<(string, int?), IBridgemate2Settings> DefaultSettings(
         string sectionLetters, int? tableNumber)
     {
         var result = new Dictionary<(string, int?), IBridgemate2Settings>()
@@ -34,7 +34,7 @@ public class Bridgemate2SettingsProvider : BridgemateSettingsProvider<IBridgemat
         return result;
     }
 
-    protected override Dictionary<(string sectionLetter, int? tableNumber), IBridgemate2Settings> ApplicationSettings(
+    protected override Dictionary<(string, int?), IBridgemate2Settings> ApplicationSettings(
         string sectionLetters, int? tableNumber)
     {
         var result = new Dictionary<(string, int?), IBridgemate2Settings>()
@@ -49,7 +49,7 @@ public class Bridgemate2SettingsProvider : BridgemateSettingsProvider<IBridgemat
     /// Scoring file settings are per section: every entry is keyed with a null table number,
     /// whatever table was requested.
     /// </summary>
-    protected override Dictionary<(string sectionLetter, int? tableNumber), IBridgemate2Settings> ScoringFileSettings(string sectionLetters = "", int? tableNumber = default)
+    protected override Dictionary<(string, int?), IBridgemate2Settings> ScoringFileSettings(string sectionLetters = "", int? tableNumber = default)
     {
         Dictionary<string, Dictionary<string, string>> xmlSettings =
             GetScoringFileSettingsDictionary(sectionLetters, tableNumber);

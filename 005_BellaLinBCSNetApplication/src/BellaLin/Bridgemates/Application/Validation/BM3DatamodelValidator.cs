@@ -166,7 +166,7 @@ namespace BellaLin.Bridgemates.Application.Validation
 			{
 				if (numberOfTables > _maxNumberOfTables)
 				{
-					_validationResult.ResultCode = ValidationResultCode.TooMuchSections;
+					_validationResult.ResultCode = ValidationResultCode.TooMuchTables;
 					return true;
 				}
 			}
@@ -348,7 +348,7 @@ namespace BellaLin.Bridgemates.Application.Validation
 
 					// Individual movements also carry a number per seat, checked North, South,
 					// East, West.
-					if (movement.IsIndividual())
+					if (pairNumber == 0 && movement.IsIndividual())
 					{
 						pairNumber = OutOfRangePairNumber(movement.North);
 						if (pairNumber == 0)

@@ -1,0 +1,5 @@
+namespace BellaLin.BCS.Net.Application.Common.Notification;
+
+public enum BoardResultStatus
+{
+}

@@ -1,0 +1,58 @@
+using System.Reflection;
+using BellaLin.BCS.Net.Application.Common;
+using BellaLin.BCS.Net.Application.Common.Interfaces;
+using BellaLin.BCS.Net.Application.Common.Logging;
+using BellaLin.BCS.Net.Application.Net;
+using BellaLin.Bridge.Net5.Domain;
+using BellaLin.Bridge.Net5.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
+using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
+using BellaLin.Framework.Net5.Interfaces;
+using BM3Infrastructure.Enums;
+using Xunit;
+
+namespace Application.Tests;
+
+/// <summary>Logs nothing: the loggers the monitor and the event-queue logger are given.</summary>
+public class SilentLogger : DispatchProxy
+{
+    protected override object? Invoke(MethodInfo? targetMethod, object?[]? args) => null;
+    public static ILoggingService<B3I_Source, LogCategory> Create() => Create<ILoggingService<B3I_Source, LogCategory>, SilentLogger>();
+}
+
+public class SynchronizationTests
+{
+    private class NoUpdatesLog : UpdatesLoggerBase
+    {
+        public override void LogExternalBoardResults(IEnumerable<ServerUpdatedResult> results) { }
+        public override void LogExternalTdCallStatusUpdates(IEnumerable<ServerUpdatedResult> results) { }
+        public override void LogHandrecordUpdates(IEnumerable<ServerUpdatedResult> results) { }
+        public override void LogNameUpdates(IEnumerable<ServerUpdatedResult> results) { }
+        public override void LogTableDomainUpdates(List<ServerUpdatedResult> results) { }
+    }
+
+    private static readonly BridgeContract FourSpadesMade = new(ContractLevel.Four, Denomination.Spades, ContractStake.Undoubled, (ContractTricksMade)10,
+        PairDirection.NorthSouth, PlayerDirection.North, false, Suit.Hearts, CardFlags.King);
+
+    [Fact]
+    public async Task EventQueueOfAServerIsWrittenToTheScoringFileAndAcknowledged()
+    {
+        using var file = new BwsFile();
+        var server = MockServerCommunicator.Instance;
+        server.NumberOfEventqueueItemsPerCycle = 10;
+        server.SetEventqueueOrdered([new SaveBoardResultEventQueueItem(BwsFile.SessionGuid, 1, B3I_Source.Bm3, "A", 1,
+            B3I_Direction.North, 1, 2, FourSpadesMade, false, false, 1, 2)]);
+        server.SyncStatus = ServerSyncStatus.NotSynchronized; // not initialised: the results go to the scoring file only
+        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => file.Bws, () => file.Bws, server);
+        var cycle = new SynchronizationCycle(monitor, (_, _, _, _, _) => { }, new EventQueueLogger(SilentLogger.Create()), new NoUpdatesLog(), () => Task.CompletedTask);
+
+        var outcome = await cycle.RunAsync([server], false, false, false, CancellationToken.None);
+
+        Assert.Equal(2, Assert.Single(outcome.BoardResultsForMonitors).BoardNumber);
+        var result = Assert.Single(file.Bws.GetBoardResults(BwsFile.SessionGuid, false)).NorthSouthResult;
+        Assert.Equal((2, B3I_ContractLevel.Level4, 10), (result.BoardId, result.Level, result.Tricks));
+        Assert.Empty(await server.PollNewEventDataAsync());
+    }
+}
+
