@@ -26,7 +26,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             {
                 // Only sessions flagged for the app are listed; an empty eventGuid returns all of
                 // them.
-                var where = $"Where [Session].ShowInApp=True ";
+                var where = $"Where [Session].ShowInApp='True' ";
                 if (!eventGuid.IsNullOrWhiteSpace())
                 {
                     where += $"And  [{nameof(Session)}].{nameof(Session.GUID)}='{eventGuid.Replace("'", "''")}'";

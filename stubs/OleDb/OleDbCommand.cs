@@ -68,6 +68,8 @@ internal static class AccessSql
         var result = Token.Replace(sql, m =>
         {
             var t = m.Value;
+            if (t.Equals("'True'", StringComparison.OrdinalIgnoreCase) || t.Equals("'False'", StringComparison.OrdinalIgnoreCase))
+                return t.Length == 6 ? "1" : "0"; // Access reads the text True/False as a Yes/No value
             if (t[0] is '\'' or '[') return t;
             if (t[0] == '#') return "'" + DateTime.Parse(t.Trim('#')).ToString("yyyy-MM-dd HH:mm:ss") + "'";
             if (t[0] is '@' or '?')

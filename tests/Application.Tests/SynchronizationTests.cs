@@ -10,6 +10,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Framework.Net5.Interfaces;
 using BM3Infrastructure.Enums;
+using Bws.Tests;
 using Xunit;
 
 namespace Application.Tests;
@@ -39,18 +40,19 @@ public class SynchronizationTests
     public async Task EventQueueOfAServerIsWrittenToTheScoringFileAndAcknowledged()
     {
         using var file = new BwsFile();
+        var bws = BwsFile.Open(file.Path);
         var server = MockServerCommunicator.Instance;
         server.NumberOfEventqueueItemsPerCycle = 10;
         server.SetEventqueueOrdered([new SaveBoardResultEventQueueItem(BwsFile.SessionGuid, 1, B3I_Source.Bm3, "A", 1,
             B3I_Direction.North, 1, 2, FourSpadesMade, false, false, 1, 2)]);
         server.SyncStatus = ServerSyncStatus.NotSynchronized; // not initialised: the results go to the scoring file only
-        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => file.Bws, () => file.Bws, server);
+        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => bws, () => bws, server);
         var cycle = new SynchronizationCycle(monitor, (_, _, _, _, _) => { }, new EventQueueLogger(SilentLogger.Create()), new NoUpdatesLog(), () => Task.CompletedTask);
 
         var outcome = await cycle.RunAsync([server], false, false, false, CancellationToken.None);
 
         Assert.Equal(2, Assert.Single(outcome.BoardResultsForMonitors).BoardNumber);
-        var result = Assert.Single(file.Bws.GetBoardResults(BwsFile.SessionGuid, false)).NorthSouthResult;
+        var result = Assert.Single(bws.GetBoardResults(BwsFile.SessionGuid, false)).NorthSouthResult;
         Assert.Equal((2, B3I_ContractLevel.Level4, 10), (result.BoardId, result.Level, result.Tricks));
         Assert.Empty(await server.PollNewEventDataAsync());
     }

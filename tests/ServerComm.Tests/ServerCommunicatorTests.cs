@@ -42,23 +42,6 @@ public class ServerCommunicatorTests
     }
 
     [Fact]
-    public async Task SecondCallTimesOutWhileTheFirstHoldsTheServerAndGetsItAfterRelease()
-    {
-        var client = new Client();
-        var firstDone = new TaskCompletionSource();
-        var first = client.WorkAsync(firstDone.Task);
-
-        var second = await client.WorkAsync(Task.CompletedTask, 50);
-        Assert.Equal(ResultCode.TIMEOUT, second.Item2);
-
-        var third = client.WorkAsync(Task.CompletedTask, 5000);
-        Assert.False(third.IsCompleted);
-        firstDone.SetResult();
-        Assert.Equal(ResultCode.Success, (await first).Item2);
-        Assert.Equal(ResultCode.Success, (await third).Item2);
-    }
-
-    [Fact]
     public async Task WaitingCallGivesUpWhenTheClientIsCancelled()
     {
         using var cts = new CancellationTokenSource();

@@ -116,9 +116,9 @@ namespace Updater.Tests
 			byte[] data = server.AddInstaller("App_2.0.0.0.exe");
 			server.AddManifest("2.0.0.0", "App_2.0.0.0.exe", Hex(data).ToLowerInvariant(), size: data.Length);
 			UpdateChecker checker = server.Checker();
-			int lastPercent = -1;
+			bool reachedFull = false;
 			UpdateResult completed = null;
-			checker.ProgressChanged += (_, p) => lastPercent = Math.Max(lastPercent, p.PercentComplete);
+			checker.ProgressChanged += (_, p) => { if (p.PercentComplete == 100) reachedFull = true; };
 			checker.UpdateCheckCompleted += (_, r) => completed = r;
 
 			UpdateResult result = await checker.CheckAndDownloadAsync();
@@ -127,7 +127,7 @@ namespace Updater.Tests
 			Assert.Same(result, completed);
 			Assert.Equal(Path.Combine(server.Staging, "App_2.0.0.0.exe"), result.DownloadedFilePath);
 			Assert.Equal(data, File.ReadAllBytes(result.DownloadedFilePath));
-			Assert.True(SpinWait.SpinUntil(() => lastPercent == 100, 5000));
+			Assert.True(SpinWait.SpinUntil(() => reachedFull, 5000));
 		}
 
 		[Fact]

@@ -25,7 +25,7 @@ using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;
 using BellaLin.Framework.WinUI.Viewmodels;
 using Microsoft.UI.Xaml.Controls;
-using BM3Infrastructure = BellaLin.Bridgemate3.Infrastructure.Enums;
+using Bm3Enums = BM3Infrastructure.Enums;
 
 public class ObservableBridgemate3Server : ObservableServer
 {
@@ -248,7 +248,7 @@ public class ObservableBridgemate3Server : ObservableServer
     var result = await BM3Communicator.ResetAndRebootAsync();
     // Local player data is cleared only when the server confirms the wipe. On failure the data is
     // kept and the server's message is logged.
-    if (result.ResultCode == BM3Infrastructure.ResultCode.ResetAndRebootGood)
+    if (result.ResultCode == Bm3Enums.ResultCode.ResetAndRebootGood)
     {
       PlayerData.Clear();
       Parent.AddToLog("Serverdata was fully wiped; rebooted");
@@ -266,7 +266,7 @@ public class ObservableBridgemate3Server : ObservableServer
     // against content that is being dropped. The local content is cleared only after the server
     // call completes.
     IsPaused = true;
-    SyncStatus = BM3Infrastructure.ServerSyncStatus.Unknown;
+    SyncStatus = Bm3Enums.ServerSyncStatus.Unknown;
     await ServerCommunicator.SoftResetAsync(SoftResetMask).ConfigureAwait(false);
     ResetServerContent();
     Parent.AddToLog($"Soft reset (drop mask 0x{SoftResetMask:X2}) {ServerType}.");
@@ -309,7 +309,7 @@ public class ObservableBridgemate3Server : ObservableServer
     // when the selected profile is marked deleted.
     var bm3SettingTuples = ConvertBridgemate3Settings(SelectedProfile.Name);
     var result = new ServerInitializationResult(ServerType,
-        BM3Infrastructure.ResultCode.Failure,
+        Bm3Enums.ResultCode.Failure,
         false)
       { };
 
@@ -572,7 +572,7 @@ public class ObservableBridgemate3Server : ObservableServer
 
   #region Changing external DLL settings
 
-  public override async Task<BM3Infrastructure.ResultCode> ResetTimers(
+  public override async Task<Bm3Enums.ResultCode> ResetTimers(
     IEnumerable<string> sectionLetters,
     byte timerDuration,
     byte timerWarning,
@@ -581,7 +581,7 @@ public class ObservableBridgemate3Server : ObservableServer
     var (result, _) = await BM3Communicator.ResetTimers(sectionLetters);
     // Default timer settings are applied only after the reset succeeds. The returned code is the
     // reset failure or the result of the settings call.
-    if (result == BM3Infrastructure.ResultCode.ResetTimersGood)
+    if (result == Bm3Enums.ResultCode.ResetTimersGood)
     {
       (result, _) = await BM3Communicator.SetBridgeTimerDefaultSettings(
         sectionLetters, timerDuration, timerWarning, timerBreak);
@@ -590,7 +590,7 @@ public class ObservableBridgemate3Server : ObservableServer
     return result;
   }
 
-  public override async Task<BM3Infrastructure.ResultCode> ResumeTimers(
+  public override async Task<Bm3Enums.ResultCode> ResumeTimers(
     int currentRound, int remainingTime, bool isInBreak, IEnumerable<string>? sectionLetters = null)
   {
     var (result, _) = await BM3Communicator.ResumeTimers(
@@ -598,7 +598,7 @@ public class ObservableBridgemate3Server : ObservableServer
     return result;
   }
 
-  public override async Task<BM3Infrastructure.ResultCode> PauseTimers(
+  public override async Task<Bm3Enums.ResultCode> PauseTimers(
     int currentRound, int remainingTime, bool isInBreak, IEnumerable<string>? sectionLetters = null)
   {
     var (result, _) = await BM3Communicator.PauseTimers(
@@ -633,7 +633,7 @@ public class ObservableBridgemate3Server : ObservableServer
     return statuses;
   }
 
-  public override async Task<BM3Infrastructure.ResultCode> AdjustTimers(
+  public override async Task<Bm3Enums.ResultCode> AdjustTimers(
     int currentRound, int remainingTime, bool isInBreak, IEnumerable<string>? sectionLetters = null)
   {
     var (result, _) = await BM3Communicator.AdjustTimers(currentRound, remainingTime, isInBreak, sectionLetters);
@@ -799,7 +799,7 @@ public class ObservableBridgemate3Server : ObservableServer
 
       async Task Proceed(IProgress<(SystemUpdateResponse, string)> progress)
       {
-        (ServerInfo.BridgemateServerType, BM3Infrastructure.ResultCode, string) updateResult;
+        (ServerInfo.BridgemateServerType, Bm3Enums.ResultCode, string) updateResult;
         if (SimulateServerUpdate)
         {
           updateResult = await SimulateServerUpdateAsync(progress);
@@ -812,7 +812,7 @@ public class ObservableBridgemate3Server : ObservableServer
 
         var (_, success, message) = updateResult;
 
-        if (success == BM3Infrastructure.ResultCode.UpdateAlreadyLatest)
+        if (success == Bm3Enums.ResultCode.UpdateAlreadyLatest)
         {
           HasServerUpdate = false;
           // When an earlier update was already processed, the "all processed" text replaces the
@@ -840,7 +840,7 @@ public class ObservableBridgemate3Server : ObservableServer
             7000);
           // Here HasServerUpdate becomes true only after a successful install, and it is what
           // triggers marking the server as updated. On other failures it becomes false.
-          HasServerUpdate = success == BM3Infrastructure.ResultCode.UpdateInstalledSuccesfully;
+          HasServerUpdate = success == Bm3Enums.ResultCode.UpdateInstalledSuccesfully;
           if (HasServerUpdate)
           {
             Parent.MarkBridgemate3ServerAsUpdated();
@@ -893,7 +893,7 @@ public class ObservableBridgemate3Server : ObservableServer
     ApplicationSettings.LastRegistrationCode = appSettingsManager.AppPassword;
   }
 
-  private async Task<(ServerInfo.BridgemateServerType bridgeMate, BM3Infrastructure.ResultCode resultCode, string
+  private async Task<(ServerInfo.BridgemateServerType bridgeMate, Bm3Enums.ResultCode resultCode, string
       returnMessage)>
     SimulateServerUpdateAsync(IProgress<(SystemUpdateResponse, string)> progress)
   {
@@ -912,7 +912,7 @@ public class ObservableBridgemate3Server : ObservableServer
     {
       Parent.AddToLog("Cannot simulate an update: no registration data is stored to restore " +
                       "the registration with. Register the server first.", logLevel: LogLevel.Warning);
-      return (ServerType, BM3Infrastructure.ResultCode.Failure, "Cannot simulate an update: no registration data is stored to restore " +
+      return (ServerType, Bm3Enums.ResultCode.Failure, "Cannot simulate an update: no registration data is stored to restore " +
                              "the registration with. Register the server first.");
     }
 
@@ -931,7 +931,7 @@ public class ObservableBridgemate3Server : ObservableServer
     // The reboot keeps the data with MTP off. The result then reports an installed update, so the
     // caller marks the server as updated just as after a real install.
     await RebootAsync(false);
-    return (ServerType, BM3Infrastructure.ResultCode.UpdateInstalledSuccesfully,
+    return (ServerType, Bm3Enums.ResultCode.UpdateInstalledSuccesfully,
       $"Simulated update: no file was downloaded.{Environment.NewLine}The server reboots without its registration. Do not close down the program.");
   }
 
