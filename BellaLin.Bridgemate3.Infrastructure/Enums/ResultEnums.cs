@@ -22,7 +22,8 @@ public enum ResultCode
     NotInitialized, NoConnection, Enqueued, ServerNotReady, OperationSucceeded = Success, SuccessfullyConfigured = Success, Timeout = TIMEOUT,
     NoResponse = ServerDidNotRespond, UnexpectedError = Error, CommunicationFailed, InvalidParameter, NoResultFound, NoResultFound_StartTimeKnown,
     StartTimeUnknown, OperationSkipped, SourceNotFound, UsingAlternativeServer, AppServerError, InternalServerError, ServiceProblem, InvalidCommand,
-    InvalidServer, EventOnServer
+    InvalidServer, EventOnServer, UpdateAlreadyLatest,
+    SuccessfullyUnregistered = Success, ResetAndRebootGood = Success, ResetTimersGood = Success, UpdateInstalledSuccesfully = Success
 }
 
 public static class ResultCodeExtensions
@@ -52,7 +53,7 @@ public enum ServerSyncStatus
     Unsynchronized = NotSynchronized, Unknown, Checking, Initialized, Offline, Error, NotInitialized, Interrupted, Synching
 }
 
-public enum SuspicionLevel { None = 0, Suspicion = 1, Suspicious = Suspicion, Allayed = 2, SuspicionAllayed = Allayed, Accepted, Calculated }
+public enum SuspicionLevel { None = 0, Void = None, Suspicion = 1, Suspicious = Suspicion, Allayed = 2, SuspicionAllayed = Allayed, Accepted = 4, SuspicionAccepted = Accepted, Calculated = 8 }
 
 public enum TDCallStatus
 {

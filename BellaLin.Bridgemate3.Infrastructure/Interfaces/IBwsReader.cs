@@ -33,7 +33,7 @@ public interface IBwsReader
     List<TwinnedBoardResult> GetBoardResults(string section, bool includeComparableResults, IEnumerable<int> boardNumbers = null);
     List<TwinnedBoardResult> GetBoardResults(int scoringGroupNumber, bool includeComparableResults, IEnumerable<int> boardNumbers = null);
     List<TwinnedBoardResult> GetUpdatedBoardResults(bool includeComparableResults);
-    List<TDCallModel> GetTDCallsFromId(int fromId);
+    List<TDCallModel> GetTDCallsFromId(int fromId = 0);
     List<HandRecordModel> GetHandrecords(string sectionLetters, IEnumerable<int> boardNumbers, bool includeHandEvaluations);
     List<HandRecordModel> GetHandEvaluations(string sectionLetters, IEnumerable<int> boardNumbers);
     List<HandRecordModel> GetHandrecordsForSection(string sectionLetters, bool includeHandEvaluations = true, bool updatedOnly = false);

@@ -8,7 +8,7 @@ using BM3Infrastructure.Enums;
 namespace BellaLin.Bridgemate3.Infrastructure.Interfaces;
 
 /// <summary>Writes to the scoring file.</summary>
-public partial interface IBwsWriter
+public partial interface IBwsWriter : IManageLocalEvents
 {
     void InitializeDatabase(string fullDbPath, bool force = false);
     void ClearCloseRequest();

@@ -4,7 +4,7 @@ using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate3.Infrastructure.Interfaces;
 
-public class SaveRecordsResult
+public struct SaveRecordsResult
 {
     public bool Success { get; set; }
     public int NumberOfInsertedRecords { get; set; }

@@ -17,6 +17,9 @@ public interface IApplicationSettings
     int UsbPagerLaunchAfterConnect { get; set; }
     OptimalContractCalculationOptions OptimalContractCalculationOptions { get; set; }
     bool ImportHandrecordsForAllSections { get; set; }
+    bool UsePagers { get; set; }
+    /// <summary>The folder of the pagers' client configuration.</summary>
+    string UsbClientsConfigLocation { get; }
     /// <summary>Which settings these are (for the log).</summary>
     string ApplicationType => GetType().Name;
 }
@@ -28,6 +31,8 @@ public class EmptyApplicationSettings : IApplicationSettings
     public int UsbPagerLaunchAfterConnect { get; set; } = 2000;
     public OptimalContractCalculationOptions OptimalContractCalculationOptions { get; set; } = OptimalContractCalculationOptions.CalculateIfEmpty;
     public bool ImportHandrecordsForAllSections { get; set; } = true;
+    public bool UsePagers { get; set; }
+    public string UsbClientsConfigLocation => string.Empty;
 }
 
 public interface ISuspiciousContractSettings

@@ -3,6 +3,7 @@ using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BM3Infrastructure.Enums;
+using BM3Infrastructure.Extensions;
 
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
@@ -48,20 +49,14 @@ public partial class BoardResultModel
     private void ApplyContract(BridgeContract contract)
     {
         if (contract == null) return;
-        Level = contract.Level switch
-        {
-            >= ContractLevel.One and <= ContractLevel.Seven => (B3I_ContractLevel)(int)contract.Level,
-            ContractLevel.Pass => B3I_ContractLevel.Pass,
-            ContractLevel.Artificial => FromArtificial(contract.ArtificialResultLevel),
-            _ => B3I_ContractLevel.NotPlayed
-        };
-        OpponentArtificialResult = contract.IsArtificial && contract.OpponentArtificialResultLevel.HasValue ? FromArtificial(contract.OpponentArtificialResultLevel.Value) : null;
-        Denomination = (B3I_Denomination)(int)contract.Denomination;
-        Stake = (B3I_Stake)(int)contract.Stake;
+        Level = contract.Level == ContractLevel.Artificial ? contract.ArtificialResultLevel.ConvertToInfrastructure() : contract.Level.ConvertToInfrastructure();
+        OpponentArtificialResult = contract.IsArtificial ? contract.OpponentArtificialResultLevel.ConvertToInfrastructure() : null;
+        Denomination = contract.Denomination.ConvertToInfrastructure();
+        Stake = contract.Stake.ConvertToInfrastructure();
         Tricks = contract.TricksMade == ContractTricksMade.UnKnown ? 0 : (int)contract.TricksMade;
         DeclarerDirection = contract.Declarer != PlayerDirection.None ? (B3I_Direction)(int)contract.Declarer
             : contract.DeclaringSide == PairDirection.EastWest ? B3I_Direction.East : contract.DeclaringSide == PairDirection.NorthSouth ? B3I_Direction.North : B3I_Direction.None;
-        LeadCardSuit = (B3I_Suit)(int)contract.LeadSuit;
+        LeadCardSuit = contract.LeadSuit.ConvertToInfrastructure();
         LeadCardRank = contract.LeadCard == CardFlags.None ? B3I_CardRank.Undefined : (B3I_CardRank)System.Numerics.BitOperations.Log2((uint)contract.LeadCard);
     }
 
@@ -71,13 +66,6 @@ public partial class BoardResultModel
         B3I_ContractLevel.Artificial50 => ArtificialScoreType.Artificial50,
         B3I_ContractLevel.Artificial60 => ArtificialScoreType.Artificial60,
         _ => ArtificialScoreType.NoArtificialScore
-    };
-
-    private static B3I_ContractLevel FromArtificial(ArtificialScoreType type) => type switch
-    {
-        ArtificialScoreType.Artificial40 => B3I_ContractLevel.Artificial40,
-        ArtificialScoreType.Artificial60 => B3I_ContractLevel.Artificial60,
-        _ => B3I_ContractLevel.Artificial50
     };
 }
 

@@ -11,11 +11,11 @@ public partial class BoardResultModel
 {
     public BoardResultModel() { }
 
-    public BoardResultModel(long tickId, long id, string sectionLetterId, int tableNumberId, int roundId, int boardId,
+    public BoardResultModel(long tickId, long boardGuid, string sectionLetterId, int tableNumberId, int roundId, int boardId,
         B3I_ScoringSide scoringSide, B3I_Source source, bool isSwitched = false)
     {
         TickId = tickId;
-        Id = id;
+        Id = boardGuid;
         SectionLetterId = sectionLetterId;
         TableNumberId = tableNumberId;
         RoundId = roundId;
@@ -148,6 +148,8 @@ public class TwinnedBoardResult
     public bool IsBackupScore => NorthSouthResult.IsBackupScore;
     /// <summary>Set when a suspicion check changed the level of this result.</summary>
     public bool SuspicionLevelHasChanged { get; set; }
+    /// <summary>The scoring group of the result's section; set by whoever reads the results together with their sections.</summary>
+    public int ScoringGroupId { get; set; }
     public bool HasArtificialResult => NorthSouthResult.IsArtificial;
     public bool HasSuspiciousResult => NorthSouthResult.HasSuspiciousResult || EastWestResult.HasSuspiciousResult;
     public bool HasSuspicionBeenAllayed => NorthSouthResult.HasSuspicionBeenAllayed || EastWestResult.HasSuspicionBeenAllayed;

@@ -46,7 +46,7 @@ public class PlayerModel
         => (FirstName, LastName) = ParticipationModel.SplitName(fullName);
 }
 
-public partial class ParticipationModel
+public partial class ParticipationModel : Model
 {
     public ParticipationModel() { }
 
@@ -86,6 +86,14 @@ public partial class ParticipationModel
     public PlayerInPairDirection PlayerInPairDirection { get; set; }
     public bool HasGeneratedNumber => PlayerNumberRules.IsSeatGenerated(PlayerNumberId);
 
+    /// <summary>True when the participation seats a player of a combination table.</summary>
+    public bool? IsCombiTableParticipation { get; set; }
+    public bool IncludePlayerDetails => Player != null;
+    public string NormalizedPlayerFirstName => Normalize(PlayerFirstName);
+    public string NormalizedPlayerLastName => Normalize(PlayerLastName);
+    public string NormalizedPlayerCountryCode => Normalize(PlayerCountryCode);
+    public override string Key => $"{SectionLetterId}{TableNumberId}/{RoundId}/{Position}/{Moment}";
+
     public string CompositeName => Player?.CompositeName() is { Length: > 0 } name ? name : $"{PlayerFirstName} {PlayerLastName}".Trim();
     public bool IsEmpty => string.IsNullOrWhiteSpace(GetPlayerNumber()) && string.IsNullOrWhiteSpace(CompositeName);
     public B3I_ScoringSide ParticipantsSide => ScoringSide;
@@ -108,6 +116,8 @@ public partial class ParticipationModel
         return clone;
     }
 
+    private static string Normalize(string text) => (text ?? string.Empty).Trim().ToUpperInvariant();
+
     internal static (string First, string Last) SplitName(string fullName)
     {
         var parts = (fullName ?? string.Empty).Trim().Split(' ', 2, System.StringSplitOptions.RemoveEmptyEntries);
@@ -115,7 +125,7 @@ public partial class ParticipationModel
     }
 }
 
-public class ParticipationsListModel : List<ParticipationModel>
+public class ParticipationsListModel : ModelList<ParticipationModel>
 {
     public ParticipationsListModel() { }
     public ParticipationsListModel(IEnumerable<ParticipationModel> items) : base(items) { }

@@ -5,7 +5,7 @@ using BM3Infrastructure.Enums;
 
 namespace BellaLin.Bridgemate3.Infrastructure.Models;
 
-public partial class SessionModel
+public partial class SessionModel : Model
 {
     public SessionModel() { }
     public SessionModel(string sessionGuid, string name) { SessionGuid = sessionGuid; Name = name; }
@@ -16,6 +16,7 @@ public partial class SessionModel
     public DateTime EventDate { get; set; }
     public bool ShowInApp { get; set; }
     public SectionListModel Sections { get; set; } = new SectionListModel();
+    public override string Key => SessionGuid;
     public List<string> GetSectionLetters() => Sections.Select(s => s.SectionLetterId).ToList();
 }
 

@@ -79,7 +79,7 @@ public class RoundModel
     public bool IsGhostRound => Movements.Any() && Movements.All(m => m.IsGhostMovement);
 }
 
-public partial class MovementModel
+public partial class MovementModel : ParentModel<ParticipationModel>
 {
     public MovementModel() { }
     public MovementModel(string sectionLetterId, int tableNumberId, int roundId, B3I_Moment moment)
@@ -103,9 +103,13 @@ public partial class MovementModel
     public int TeamNS { get; set; }
     public int TeamEW { get; set; }
     public string TeamOpponentSection { get; set; }
-    public string TeamOpponentTable { get; set; }
-    public string TeamOpponentRound { get; set; }
+    public int? TeamOpponentTable { get; set; }
+    public int? TeamOpponentRound { get; set; }
     public ParticipationsListModel Participations { get; set; } = new ParticipationsListModel();
+    public override string Key => $"{SectionLetterId}{TableNumberId}/{RoundId}/{Moment}";
+
+    /// <summary>Nobody is seated: no pairs, no players.</summary>
+    public bool IsEmpty => IsGhostMovement && !IsIndividual() && Participations.Count == 0;
 
     /// <summary>A movement without pairs: the table is not played this round.</summary>
     public bool IsGhostMovement => PairNorthSouth == 0 && PairEastWest == 0;

@@ -11,7 +11,7 @@ public class ServerInfo
         None = 0, Empty = None, Unknown, Invalid,
         Bridgemate3, Bm3 = Bridgemate3, BestBM3Server,
         Bridgemate2, BmTwo = Bridgemate2, BridgemateII = Bridgemate2,
-        MockServer, Mock = MockServer, BcsApp, AppServer = BcsApp, BridgemateApp = BcsApp, BridgemateAppServer = BcsApp, Cloud = BcsApp, Internal, ServerCommunicator,
+        MockServer, Mock = MockServer, BcsApp, App = BcsApp, AppServer = BcsApp, BridgemateApp = BcsApp, BridgemateAppServer = BcsApp, Cloud = BcsApp, Internal, ServerCommunicator,
         Event, Fullsize, Viewer, Bm2 = Bridgemate2, Bridgemate2Server = Bridgemate2, Bridgemate3Server = Bridgemate3, AdminForUser, BmO, BridgematePro,
         DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB
     }

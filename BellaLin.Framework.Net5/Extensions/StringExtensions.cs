@@ -20,6 +20,7 @@ namespace BellaLin.Framework.Net5.Extensions
 
         /// <summary>The text starting with <paramref name="prefix"/>: "pbn" becomes ".pbn", ".pbn" stays.</summary>
         public static string EnsurePrefix(this string text, string prefix) => text.StartsWith(prefix) ? text : prefix + text;
+        public static IEnumerable<string> EnsurePrefix(this IEnumerable<string> texts, string prefix) => System.Linq.Enumerable.Select(texts, text => text.EnsurePrefix(prefix));
 
         /// <summary>The text cut into pieces of <paramref name="length"/> characters (the last one may be shorter).</summary>
         public static IEnumerable<string> SplitString(this string text, int length = 1)

@@ -182,7 +182,7 @@ public class Bm3USBDotNetService : IBm3Services
                 return Put(new[] { new MovementModel((string)a[0], (int)a[1], (int)a[2], (B3I_Moment)a[3])
                 {
                     PairNorthSouth = (int)a[4], PairEastWest = (int)a[5], North = (int?)a[6], South = (int?)a[7], East = (int?)a[8], West = (int?)a[9],
-                    TeamNS = (int)a[10], TeamEW = (int)a[11], TeamOpponentSection = (string)a[12], TeamOpponentTable = a[13].ToString(), TeamOpponentRound = a[14].ToString()
+                    TeamNS = (int)a[10], TeamEW = (int)a[11], TeamOpponentSection = (string)a[12], TeamOpponentTable = (int?)a[13], TeamOpponentRound = (int?)a[14]
                 } }, "SectionLetterId", "TableNumberId", "RoundId", "Moment");
             case "PutMultipleMovementsAsync": return Put((MovementListModel)a[0], "SectionLetterId", "TableNumberId", "RoundId", "Moment");
             case "GetMovementsAsync": return new MovementListModel(Get<MovementModel>(At((string)a[0], (int?)a[1], (int?)a[2])));

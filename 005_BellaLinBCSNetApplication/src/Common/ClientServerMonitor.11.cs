@@ -71,7 +71,11 @@ namespace BellaLin.BCS.Net.Application.Common
             var externalFilePaths = BwsReader.GetSessionsWithSections();
             return externalFilePaths.Select(sn => 
                     (sn, BwsReader.GetBoardResults(sn.SessionGuid)))
-                .ToDictionary(br => br.sn.SessionGuid, br => new List<TwinnedBoardResult>(br.Item2));
+                .ToDictionary(br => br.sn.SessionGuid, br => br.Item2.Select(result =>
+                {
+                    result.ScoringGroupId = br.sn.Sections.FirstOrDefault(section => section.SectionLetterId == result.SectionLetters)?.ScoringGroupId ?? 0;
+                    return result;
+                }).ToList());
         }
 
         public void ChangeDataExchangeConfiguration(DataConnectorConnectionMode connectionType, string clubId,

@@ -41,7 +41,7 @@ public class AsyncCommand : UICommandBase, IAsyncCommand
     public bool CanExecute() => CanExecuteNow = !IsRunning && ( _canExecute?.Invoke() ?? true );
     bool ICommand.CanExecute(object? parameter) => CanExecute();
 
-    void ICommand.Execute(object? parameter)
+    public void Execute(object? parameter)
     {
         // With confirmation required, the first click only arms the command; the second click runs
         // it.
@@ -123,7 +123,7 @@ public class AsyncCommand<T> : UICommandBase, IAsyncCommand<T>
     /// </summary>
     bool ICommand.CanExecute(object? parameter) => CanExecuteNow = CanExecute(parameter is null ? default! : (T)parameter);
 
-    void ICommand.Execute(object? parameter)
+    public void Execute(object? parameter)
     {
         if (NeedsConfirmation)
         {

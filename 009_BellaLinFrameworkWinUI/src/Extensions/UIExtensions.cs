@@ -78,5 +78,12 @@ namespace BellaLin.Framework.WinUI.Extensions
                 return null;
             }
         }
+
+        /// <summary>
+        /// Shows the flyout attached to the element (FlyoutBase.AttachedFlyout).
+        /// </summary>
+        public static void ShowAttachedFlyout(this FrameworkElement element) => Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase.ShowAttachedFlyout(element);
+
+        public static Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase GetAttachedFlyout(this FrameworkElement element) => Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase.GetAttachedFlyout(element);
     }
 }

@@ -1,5 +1,3 @@
-using BellaLin.Framework.WinUI.Enums;
-
 namespace BellaLin.Framework.WinUI.Interfaces
 {
     /// <summary>

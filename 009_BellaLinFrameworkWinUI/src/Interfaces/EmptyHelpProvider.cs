@@ -1,6 +1,3 @@
-using BellaLin.Framework.WinUI.Enums;
-using BellaLin.Framework.WinUI.Services;
-
 namespace BellaLin.Framework.WinUI.Interfaces
 {
     /// <summary>

@@ -24,5 +24,6 @@ public enum InfoLevel
     NotSet = 0,
     Information = 64,
     Warning = 48,
-    Error = 16
+    Error = 16,
+    Default, None, Info, Success, Notification, HelpfulTip, Attention, Action, Alert, Critical, Communication, Busy, Wait, WaitCursor
 }

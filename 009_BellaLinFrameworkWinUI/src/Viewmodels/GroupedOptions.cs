@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BellaLin.Framework.WinUI.Commands;
-using BellaLin.Framework.WinUI.Enums;
-using BellaLin.Framework.WinUI.Services;
 using System.Collections.ObjectModel;
 
 namespace BellaLin.Framework.WinUI.Viewmodels

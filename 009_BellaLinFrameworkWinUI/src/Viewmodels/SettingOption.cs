@@ -24,7 +24,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
         public string RadioGroupId { get; } = Guid.NewGuid().ToString("N");
 
         public SettingOption(object value, Type type, string description,
-            bool isSelected = false, string groupName = "")
+            bool isSelected = false, string groupId = "")
         {
             // The field is written directly, so constraints and the undo stack are skipped for the
             // initial value.
@@ -36,7 +36,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
             // constructor.
             IsSelected = isSelected;
 
-            GroupName = groupName;
+            GroupName = groupId;
 
             HasChanges = false;
             HaveChangesBeenReset = true;

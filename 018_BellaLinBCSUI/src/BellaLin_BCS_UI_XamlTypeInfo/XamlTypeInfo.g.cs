@@ -7,7 +7,7 @@ namespace BellaLin.BCS.UI.BellaLin_BCS_UI_XamlTypeInfo
     using global::BellaLin.BCS.UI.Converters;
     using global::BellaLin.BCS.UI.Viewmodels;
     using global::BellaLin.Bridgemate3.Infrastructure.Models;
-    using global::BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
+    using static global::BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
     using global::BellaLin.Framework.WinUI.Controls;
     using global::BellaLin.Framework.WinUI.Converters;
     using global::BellaLin.Framework.WinUI.Viewmodels;

@@ -1,7 +1,5 @@
 #nullable enable
-using BellaLin.BCS.UI.Models;
 using BellaLin.BCS.UI.Viewmodels;
-using BellaLin.Bridge.WinUI.Converters;
 using BellaLin.Framework.WinUI;
 using BellaLin.Framework.WinUI.Commands;
 using Microsoft.UI.Xaml;

@@ -1,4 +1,3 @@
-using BellaLin.BCS.UI.Model;
 using BellaLin.BCS.UI.Viewmodels;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
@@ -7,7 +6,6 @@ using Microsoft.UI.Xaml.Navigation;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
-using static BellaLin.BCS.UI.Model.DataExchangeConfiguration;
 
 namespace BellaLin.BCS.UI.Controls;
 

@@ -1,7 +1,4 @@
 using System.Text.Json.Serialization;
-using BellaLin.BCS.UI.ViewModels;
-using BellaLin.Framework.EventArguments;
-using BellaLin.Framework.LogHandler;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using WinRT;

@@ -1,26 +1,15 @@
 using CommunityToolkit.WinUI;
-using BellaLin.Bridgemate.DataConnector.Client.Parameter;
-using StatusOverview.Models.EventState;
-using BellaLin.Framework.UICommands;
 using Microsoft.Extensions.Configuration;
 using Microsoft.UI;
 using Microsoft.UI.Xaml;
 using Microsoft.Windows.AppNotifications;
-using BellaLin.Bridge.Model.Descriptor;
 using System.Text.Json;
 using BellaLin.Framework.WinUI.Commands;
-using BellaLin.AppInfo;
 using BellaLin.Framework;
 using BellaLin.BCS.Net.Application.Common;
 using Microsoft.UI.Xaml.Media;
 using WinRT;
-using BellaLin.Bridgemate2.Client.Application;
 using Microsoft.UI.Xaml.Controls;
-using BellaLin.Bridge.Score.Calculation;
-using BellaLin.BCS.Net.Services;
-using BellaLin.BCS.Net.Files;
-using BellaLin.Bridgemate.Shared;
-using AppServerClient;
 
 namespace BellaLin.BCS.UI.Controls;
 

@@ -1,4 +1,3 @@
-using BellaLin.BCS.UI.Dialogs;
 
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

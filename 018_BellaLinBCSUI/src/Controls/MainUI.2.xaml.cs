@@ -1,9 +1,4 @@
-using BellaLin.BCS.UI.Pages;
 using BellaLin.BCS.UI.Viewmodels;
-using BellaLin.BCS.Styles;
-using BellaLin.BCS.Styles.Helpers;
-using BellaLin.Bridgemate.ServerLib.Net5.Communication;
-using BellaLin.Bridgemate.ServerLib.Net5.Extensions;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BellaLin.BCS.DataModel;
-using BellaLin.BCS.Support;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;

@@ -1,5 +1,3 @@
-using BellaLin.BCS.UI.Output;
-using BellaLin.Framework.Net.Controls;
 using Microsoft.UI.Windowing;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

@@ -1,4 +1,3 @@
-using BellaLin.BCS.UI.IUserInterface;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Helpers;

@@ -18,19 +18,14 @@ using Syncfusion.Data.WinUI;
 using Syncfusion.Licensing;
 using System.Collections.ObjectModel;
 using BellaLin.BCS.UI.Viewmodels;
-using BellaLin.BCS.AppInfo;
 using Microsoft.UI.Windowing;
-using BellaLin.Bridgemate2.Client.Responders;
 using System.Diagnostics;
 using Microsoft.UI;
-using Microsoft.UI.Xaml.Controls.Ribbon;
 using WinUIEx;
 using WinUIEx.Interop;
 using BellaLin.Framework.WinUI.Helpers;
 using BridgeTimerControls.Viewmodels;
 using BridgeTimerControls;
-using BellaLin.Bridge.Net5.ScoreUtilities;
-using BellaLin.Bridgemate3.Client.Commands;
 
 namespace BellaLin.BCS.UI.Controls
 {

@@ -1,4 +1,3 @@
-using BellaLin.BCS.UI.Extensions;
 using BellaLin.BCS.UI.Settings;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.Framework.WinUI.Commands;

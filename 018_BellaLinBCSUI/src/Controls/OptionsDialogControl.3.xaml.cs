@@ -1,6 +1,4 @@
-using BellaLin.BCS.Models.Models;
 using BellaLin.BCS.UI.Viewmodels;
-using BellaLin.Framework.WinUI.Common.Extensions;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Markup;

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.IO;
 
 using BellaLin.BCS.Net.WinUI.Viewmodels;
-using BellaLin.BCS.UI.Services;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Viewmodels;
@@ -13,7 +12,6 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Data;
 
-using Bridge = BellaLin.Bridge.Net5.Client.Types;
 using WinColor = Windows.UI.Color;
 
 namespace BellaLin.BCS.UI.Controls;

@@ -1,4 +1,3 @@
-using BellaLin.BCS.Net.Storage;
 using BellaLin.Bridgemate;
 using BellaLin.BCS.UI.Reporting;
 using BellaLin.BCS.UI.Viewmodels;

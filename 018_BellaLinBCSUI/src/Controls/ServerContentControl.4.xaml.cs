@@ -6,12 +6,9 @@ using System;
 using WinRT;
 using Windows.UI;
 using BellaLin.BCS.UI.Viewmodels;
-using BellaLin.Bridgemate.UI.Controls;
 using Tables = BellaLin.BCS.UI.Viewmodels.ObservableTable;
 using Windows.ApplicationModel.DataTransfer;
-using BellaLin.BCS.Styles;
 using BellaLin.BCS;
-using Common.AppLayer.DTO;
 
 namespace BellaLin.BCS.UI.Controls
 {

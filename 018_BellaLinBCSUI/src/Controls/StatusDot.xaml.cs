@@ -2,7 +2,6 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Animation;
-using BellaLin.Bridge.Net5.Classes;
 
 namespace BellaLin.BCS.UI.Controls;
 

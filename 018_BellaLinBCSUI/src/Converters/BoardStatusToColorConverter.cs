@@ -1,8 +1,7 @@
 using System;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Media;
-using BellaLin.BCS.Styles;
-using BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound;
+using static BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound;
 
 namespace BellaLin.BCS.UI.Converters;
 

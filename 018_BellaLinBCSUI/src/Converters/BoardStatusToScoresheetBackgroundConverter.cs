@@ -1,5 +1,5 @@
 using System;
-using BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound;
+using static BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound;
 using Microsoft.UI;
 using Microsoft.UI.Windowing;
 using Microsoft.UI.Xaml;

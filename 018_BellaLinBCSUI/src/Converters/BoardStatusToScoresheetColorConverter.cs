@@ -1,8 +1,7 @@
 using System;
-using BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound;
+using static BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Data;
-using BellaLin.BCS.Styles;
 
 namespace BellaLin.BCS.UI.Converters;
 

@@ -3,7 +3,6 @@ using Microsoft.UI.Xaml.Data;
 using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridge.Net5.EnumDescriptions;
 using BellaLin.BCS.Net.Application.Common.TableDomainData;
-using BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResult;
 using BellaLin.Bridge.Net5.Domain;
 
 namespace BellaLin.BCS.UI.Converters;

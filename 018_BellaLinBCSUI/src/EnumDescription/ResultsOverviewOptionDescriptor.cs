@@ -1,5 +1,4 @@
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BellaLin.Bridge.Net5.BridgeEnum;
 using BellaLin.Framework.Net5.SpecialTypes;
 using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridge.Net5.EnumDescriptions;

@@ -10,7 +10,6 @@ using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Bridgemate3.Infrastructure.Util;
-using DomainTypes;
 
 namespace BellaLin.BCS.UI.Mocking;
 

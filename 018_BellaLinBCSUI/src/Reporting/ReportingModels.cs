@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BellaLin.Bridgemate3.Client.Base;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
 
 namespace BellaLin.BCS.UI.Reporting;

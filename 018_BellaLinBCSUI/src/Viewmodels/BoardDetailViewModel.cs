@@ -170,7 +170,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                     // For artificial scores Level holds this side's percentage and
                     // OpponentArtificialResult the other side's. DetermineLevelText reads both
                     // back, for example Sixty plus Forty gives "60%40%".
-                    BoardResultModel.Level = contract.ArtificialResultLevel.ConvertToInfraStructure();
+                    BoardResultModel.Level = contract.ArtificialResultLevel.ConvertToInfrastructure();
                     BoardResultModel.OpponentArtificialResult = contract.OpponentArtificialResultLevel.ConvertToInfrastructure();
                 }
                 else
@@ -180,7 +180,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 BoardResultModel.Denomination = contract.Denomination.ConvertToInfrastructure();
                 BoardResultModel.Stake = contract.Stake.ConvertToInfrastructure();
                 BoardResultModel.Tricks = contract.TricksMade;
-                BoardResultModel.DeclarerDirection = contract.Declarer;
+                BoardResultModel.DeclarerDirection = contract.Declarer.ConvertToInfrastructure();
                 BoardResultModel.LeadCardSuit = contract.LeadSuit.ConvertToInfrastructure();
                 // Single() throws unless the conversion yields exactly one rank. The outer catch
                 // then logs the exception and nothing is saved.

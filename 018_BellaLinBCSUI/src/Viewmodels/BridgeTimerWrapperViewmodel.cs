@@ -1,5 +1,5 @@
 using BellaLin.Bridgemate3.Infrastructure.Helpers;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.WinUI.Commands;

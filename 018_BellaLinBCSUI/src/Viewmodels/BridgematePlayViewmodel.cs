@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
 using BellaLin.BCS.App.Results;
-using BellaLin.Bridgemate.Common.Writers;
 using BellaLin.Framework.Net5.Logging;
 using BellaLin.Framework.Net5.Validation;
 using BellaLin.Framework.WinUI.Helpers;

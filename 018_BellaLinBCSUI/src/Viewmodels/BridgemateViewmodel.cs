@@ -2,7 +2,7 @@ using BellaLin.Bridgemate3.Infrastructure.EnumDescriptors;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Services;
 using BellaLin.Framework.WinUI.Commands;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using BM3Infrastructure.Enums;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;

@@ -1,7 +1,7 @@
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Bridgemate.DataConnectorClasses.Communication;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.WinUI.Commands;

@@ -1,5 +1,5 @@
 using BellaLin.BCS.Net.Application.Common;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Helpers;
 using Microsoft.UI.Xaml.Documents;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BellaLin.BCS.Net.Application.Common;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Viewmodels;

@@ -5,12 +5,8 @@ using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.Application.Common.Settings;
 using BellaLin.BCS.Net.UI;
 using BellaLin.BCS.Net.WinUI.Viewmodels;
-using BellaLin.BCS.UI.Extensions;
-using BellaLin.BCS.UI.Helpers;
 using BellaLin.BCS.UI.Pickers;
 using BellaLin.BCS.UI.Settings;
-using BellaLin.Bridgemate.DataConnectorClasses.HandRecords;
-using BellaLin.Bridgemate.DataConnectorClasses.JsonChallenges;
 using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -248,7 +244,7 @@ public class ObservableBridgemate3Server : ObservableServer
     var result = await BM3Communicator.ResetAndRebootAsync();
     // Local player data is cleared only when the server confirms the wipe. On failure the data is
     // kept and the server's message is logged.
-    if (result.ResultCode == Bm3Enums.ResultCode.ResetAndRebootGood)
+    if (result.Item2 == Bm3Enums.ResultCode.ResetAndRebootGood)
     {
       PlayerData.Clear();
       Parent.AddToLog("Serverdata was fully wiped; rebooted");
@@ -256,7 +252,7 @@ public class ObservableBridgemate3Server : ObservableServer
     else
     {
       Parent.AddToLog(
-        $"Attempt to wipe server datae failed with message: '{result.Message}'.");
+        $"Attempt to wipe server datae failed with message: '{result.Item3}'.");
     }
   }
 

@@ -12,7 +12,6 @@ namespace BellaLin.BCS.UI.Viewmodels
     using Framework.Net5.Interfaces;
     using Framework.Net5.Logging;
     using Framework.WinUI.Helpers;
-    using Framework.WinUI.ValueConverters;
     using Framework.WinUI.Viewmodels;
     using Enums = BM3Infrastructure.Enums;
     using Framework.Net5.Extensions;

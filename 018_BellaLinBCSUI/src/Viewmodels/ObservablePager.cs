@@ -11,7 +11,7 @@ namespace BellaLin.BCS.UI.Viewmodels
     using Framework.WinUI.Viewmodels;
     using Framework.Net5.Extensions;
     using Framework.WinUI.Commands;
-    using BellaLin.BCS.UI.Controls.LED;
+    using static BellaLin.BCS.UI.Controls.LED;
     using BellaLin.BCS.Net.Application.Net.Pagers;
     
     /// <summary>

@@ -14,7 +14,7 @@ using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.UI;
 using BellaLin.BCS.Net.WinUI.Viewmodels;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.BCS.UI.Logging;
 using BellaLin.BCS.UI.Settings;
 using BellaLin.Bridgemate3.Infrastructure;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.Application.Common.Notification;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;

@@ -3,7 +3,7 @@ using System.Text.Json;
 using System.Windows.Input;
 
 using BellaLin.BCS.Net.Application.Net.Pagers;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.BCS.UI.Pickers;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;

@@ -2,13 +2,11 @@ namespace BellaLin.BCS.UI.Viewmodels;
 
 using System.Collections.Concurrent;
 using BM3Infrastructure.Enums;
-using BellaLin.BCS.AppInfo;
 using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.Application.Common.Logging;
 using BellaLin.BCS.Net.Application.Net.Bridgemates;
 using BellaLin.BCS.Net.WinUI;
-using BellaLin.BCS.UI.Application;
 using BellaLin.BCS.UI.Logging;
 using BellaLin.BCS.UI.Settings;
 using BellaLin.Bridgemate3.Client;
@@ -28,9 +26,6 @@ using BridgeTimerControls.Constants;
 using BridgeTimerControls.EventArguments;
 using Microsoft.UI.Xaml;
 using Timer = Microsoft.UI.Xaml.DispatcherTimer;
-using Schedule = BellaLin.BCS.UI.Settings.ScheduleSettings;
-using Settings = BellaLin.BCS.UI.Settings.ArgumentsSettings;
-using BellaLin.BCS.Net.Application.Net.Tournaments.EmailQueue;
 using Bridgemate3SettingsProvider = BellaLin.BCS.Net.Application.Net.Bridgemates.Bridgemate3SettingsProvider;
 
 public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResultInDatabase, ITableManagement

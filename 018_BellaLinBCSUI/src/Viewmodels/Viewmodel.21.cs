@@ -9,7 +9,6 @@ using BellaLin.BCS.Net.Application.Common.Settings;
 using BellaLin.BCS.Net.Application.Net;
 using BellaLin.BCS.Net.WinUI.Logging;
 using BellaLin.BCS.UI.Logging;
-using BellaLin.BCS.UI.Services;
 using BellaLin.BCS.UI.Settings;
 
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;

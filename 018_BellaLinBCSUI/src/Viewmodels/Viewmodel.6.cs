@@ -1,33 +1,23 @@
-using Bridge.Models.Options;
-using BellaLin.BCS.UI.Windows;
 using BellaLin.Bridgemate3.Client.Net;
 using Microsoft.Extensions.Configuration.UserSecrets;
 using BellaLin.BCS.App;
-using BellaLin.BCS.App.Controls;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.UI.Logging;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BridgeTimerControls.WinUI.Common;
 using BM3Infrastructure.Enums;
-using BellaLin.BCS.Styles.Settings;
-using AppServerClient;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BridgeTimerControls.Common;
 using CommunityToolkit.WinUI;
 using Microsoft.UI.Dispatching;
-using BellaLin.Bridgemate3.ClientSupport;
-using BellaLin.Bridge.Models.CloudServer;
-using BellaLin.Bridge.Logic.CloudServer;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
-using BellaLin.BCS.UI.Viewmodels.Wrappers;
 using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.WinUI.Interfaces;
 using BellaLin.Framework.WinUI.Viewmodels;
-using About = BellaLin.Framework.WinUI.Utilities.About;
 
 
 namespace BellaLin.BCS.UI.Viewmodels;

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.BCS.UI;
-using BellaLin.Framework.Helpers;
 using BellaLin.Framework.WinUI.Controls;
 
 namespace BellaLin.BCS.Net.UI

@@ -1,7 +1,6 @@
 using BM3Infrastructure.Helpers;
 using static BM3Infrastructure.Helpers.USBClass;
 using BellaLin.BCS.App;
-using BellaLin.BCS.UI.Properties;
 using BellaLin.Bridgemate.DataConnectorClasses;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3.Client;

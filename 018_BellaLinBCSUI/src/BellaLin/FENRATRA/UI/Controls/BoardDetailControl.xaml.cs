@@ -1,7 +1,7 @@
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.FENRATRA.UI.Controls;
 using BellaLin.FENRATRA.UI.Viewmodels;
-using BellaLin.Framework.WinUI.Viewmodels.NotifyingObject;
+using static BellaLin.Framework.WinUI.Viewmodels.NotifyingObject;
 
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;

@@ -1,6 +1,5 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
-using BellaLin.FENRATRA.Net.WinUI.Viewmodels;
 
 namespace BellaLin.FENRATRA.UI.Controls;
 

@@ -2,19 +2,6 @@ using System.Runtime.CompilerServices;
 using BM3Infrastructure.Enums;
 using BM3Infrastructure.Extensions;
 using BellaLin.FENRATRA;
-using BellaLin.FENRATRA.AppInfo;
-using BellaLin.FENRATRA.FriendlyObjects;
-using BellaLin.FENRATRA.Net.Application.Common;
-using BellaLin.FENRATRA.Net.Application.Common.Controls.LED;
-using BellaLin.FENRATRA.Net.Application.Common.Interfaces;
-using BellaLin.FENRATRA.Net.Application.Common.Logging;
-using BellaLin.FENRATRA.Net.Application.Common.Services;
-using BellaLin.FENRATRA.UI.CommandLine;
-using BellaLin.FENRATRA.UI.Controls.LED;
-using BellaLin.FENRATRA.UI.Interfaces;
-using BellaLin.FENRATRA.UI.Services;
-using BellaLin.FENRATRA.UI.Settings;
-using BellaLin.FENRATRA.UI.Windows;
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridge.Net5.EnumDescriptions;
 using BellaLin.Bridge.Net5.Interfaces;
@@ -37,7 +24,6 @@ using CommunityToolkit.WinUI.Controls.Primitives;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Windowing;
 using Microsoft.UI.Xaml;
-using Pipe = BellaLin.FENRATRA.Net.Application.Common.PipeWebApplication.Pipe;
 namespace BellaLin.FENRATRA.UI.Viewmodels;
 
 #pragma warning disable CA2252

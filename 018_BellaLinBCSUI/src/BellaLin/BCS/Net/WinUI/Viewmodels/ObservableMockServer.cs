@@ -2,8 +2,6 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.Framework.WinUI.Interfaces;
 using BellaLin.BCS.App;
-using BellaLin.Bridge.Net5.Enums;
-using BellaLin.BCS.Net.WinUI.Services;
 using BellaLin.BCS.UI.Settings;
 using BellaLin.BCS.UI.Viewmodels;
 

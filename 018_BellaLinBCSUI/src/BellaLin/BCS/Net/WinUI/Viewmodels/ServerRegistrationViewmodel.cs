@@ -9,7 +9,7 @@ using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Viewmodels;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.BCS.App;
-using static BM3Infrastructure.Enums;
+using BM3Infrastructure.Enums;
 
 namespace BellaLin.BCS.Net.WinUI.Viewmodels;
 
@@ -238,7 +238,7 @@ public class ServerRegistrationViewmodel : NotifyingObject
             await Task.Delay(1);
             var result = await _communicator.UnregisterServer(AppClubNumber!, AppPassword!);           
             // The status is refreshed only after a successful unregister.
-            if (result.resultCode != ResultCode.SuccessfullyUnregistered) return;
+            if (result.Item2 != ResultCode.SuccessfullyUnregistered) return;
 
             await Task.Delay(2000);
             await GetRegistrationDataAsync();

@@ -1,7 +1,7 @@
 using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.BCS.Net.Application.Common.Wifi;
-using BellaLin.BCS.UI.Controls.LED;
+using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.BCS.UI.Settings;
 using BellaLin.BCS.UI.Viewmodels;
 using BellaLin.Framework.Net5.Extensions;

@@ -1,0 +1,152 @@
+namespace BridgeTimerControls.DomainTypes;
+
+/// <summary>
+/// Counts a session down round by round: the playing time of a round, then the change time, then
+/// the next round, until the last round has been played (0 rounds: play goes on without end).
+/// </summary>
+public class CountDownTimer
+{
+    public enum State { LidClosed, Running, Paused, Done }
+
+    /// <summary>
+    /// The stage of the playing time: started; one minute before the warning (the TD is reminded,
+    /// silently); the warning moment; play time over (change time, or the end).
+    /// </summary>
+    public enum ThresholdReached { None, RoundStarted, ThirdMinuteSilentRemindTD, SecondMinuteWarning, TimeExpiredSoundAlarm }
+
+    public CountDownTimer(int numberOfRounds, int playSeconds, int warningSeconds, int changeSeconds)
+    {
+        Configure(numberOfRounds, playSeconds, warningSeconds, changeSeconds);
+        RemainingSeconds = PlaySeconds;
+    }
+
+    public int NumberOfRounds { get; private set; }
+    public int PlaySeconds { get; private set; }
+    public int WarningSeconds { get; private set; }
+    public int ChangeSeconds { get; private set; }
+    public State RunningState { get; private set; }
+    public int CurrentRound { get; private set; } = 1;
+    public double RemainingSeconds { get; private set; }
+    public bool IsInChangeTime { get; private set; }
+    public ThresholdReached Stage { get; private set; }
+
+    /// <summary>Raised when a new stage is reached.</summary>
+    public event EventHandler<ThresholdReached>? ThresholdPassed;
+    public event EventHandler<(State Current, State Previous)>? StateChanged;
+
+    /// <summary>Takes new durations; a timer that has not started shows the new playing time.</summary>
+    public void Configure(int numberOfRounds, int playSeconds, int warningSeconds, int changeSeconds)
+    {
+        (NumberOfRounds, PlaySeconds, WarningSeconds, ChangeSeconds) = (numberOfRounds, playSeconds, warningSeconds, changeSeconds);
+        if (RunningState == State.LidClosed)
+            RemainingSeconds = PlaySeconds;
+    }
+
+    public void Start()
+    {
+        if (RunningState is State.Running or State.Done)
+            return;
+        SetState(State.Running);
+        UpdateStage();
+    }
+
+    public void Pause()
+    {
+        if (RunningState == State.Running)
+            SetState(State.Paused);
+    }
+
+    /// <summary>Back to the start of the first round.</summary>
+    public void Stop()
+    {
+        (CurrentRound, IsInChangeTime, RemainingSeconds, Stage) = (1, false, PlaySeconds, ThresholdReached.None);
+        SetState(State.LidClosed);
+    }
+
+    /// <summary>Takes a state from outside (server, remote host): round, time left, play or change time.</summary>
+    public void Set(int round, double remainingSeconds, bool inChangeTime, bool paused)
+    {
+        (CurrentRound, RemainingSeconds, IsInChangeTime) = (Math.Max(1, round), remainingSeconds, inChangeTime);
+        SetState(paused ? State.Paused : State.Running);
+        UpdateStage();
+    }
+
+    /// <summary>Adds (or with a negative value takes off) time of the current period.</summary>
+    public void Adjust(double seconds)
+    {
+        RemainingSeconds = Math.Max(0, RemainingSeconds + seconds);
+        if (RunningState == State.Running)
+            Tick(0);
+    }
+
+    public void SkipToNextRound()
+    {
+        if (RunningState is State.LidClosed or State.Done)
+            return;
+        IsInChangeTime = true;
+        RemainingSeconds = 0;
+        Advance();
+        UpdateStage();
+    }
+
+    /// <summary>Counts <paramref name="seconds"/> off a running timer, rolling through rounds.</summary>
+    public void Tick(double seconds)
+    {
+        if (RunningState != State.Running)
+            return;
+        RemainingSeconds -= seconds;
+        while (RemainingSeconds <= 0 && RunningState == State.Running)
+        {
+            if (!IsInChangeTime && NumberOfRounds > 0 && CurrentRound >= NumberOfRounds)
+            {
+                RemainingSeconds = 0;
+                SetStage(ThresholdReached.TimeExpiredSoundAlarm);
+                SetState(State.Done);
+                return;
+            }
+            if (!IsInChangeTime && ChangeSeconds > 0)
+            {
+                SetStage(ThresholdReached.TimeExpiredSoundAlarm);
+                IsInChangeTime = true;
+                RemainingSeconds += ChangeSeconds;
+            }
+            else
+                Advance();
+        }
+        UpdateStage();
+    }
+
+    void Advance()
+    {
+        CurrentRound++;
+        IsInChangeTime = false;
+        RemainingSeconds += PlaySeconds;
+        Stage = ThresholdReached.None;
+    }
+
+    void UpdateStage()
+    {
+        if (RunningState == State.LidClosed)
+            return;
+        SetStage(IsInChangeTime || RemainingSeconds <= 0 ? ThresholdReached.TimeExpiredSoundAlarm
+            : RemainingSeconds <= WarningSeconds ? ThresholdReached.SecondMinuteWarning
+            : RemainingSeconds <= WarningSeconds + 60 ? ThresholdReached.ThirdMinuteSilentRemindTD
+            : ThresholdReached.RoundStarted);
+    }
+
+    void SetStage(ThresholdReached stage)
+    {
+        if (Stage == stage)
+            return;
+        Stage = stage;
+        ThresholdPassed?.Invoke(this, stage);
+    }
+
+    void SetState(State state)
+    {
+        var previous = RunningState;
+        RunningState = state;
+        if (previous != state)
+            StateChanged?.Invoke(this, (state, previous));
+    }
+}

@@ -1,0 +1,7 @@
+namespace BridgeTimerControls.Resources;
+
+/// <summary>The timer's texts.</summary>
+public static class Resources
+{
+    public static string Title => "Bridge Timer";
+}

@@ -1,0 +1,327 @@
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using BellaLin.InterProcessCommunicationLibrary;
+using BridgeTimerControls.DomainTypes;
+using BridgeTimerControls.Interfaces;
+using BridgeTimerControls.Settings;
+using Microsoft.UI.Dispatching;
+
+namespace BridgeTimerControls.Viewmodels;
+
+/// <summary>
+/// One round timer: the countdown of its rounds, its settings and its remote control through a
+/// timer host (as the host's feeding timer, or as a client following it).
+/// </summary>
+public partial class BridgeTimerViewmodel : INotifyPropertyChanged
+{
+    /// <summary>Told of every stage the countdown reaches (sounds, for instance).</summary>
+    public interface IThresholdNotification
+    {
+        void Notify(CountDownTimer.ThresholdReached threshold);
+    }
+
+    public class SettingsRequestedEventArgs : EventArgs { }
+
+    /// <summary>The folder of the timer host program.</summary>
+    public static string TimeHostExeFolder { get; set; } = "";
+
+    const string TimeHostExeName = "NamedPipesManager.exe";
+    const string SettingsPayloadPrefix = "HandleNewSettings";
+
+    readonly List<IThresholdNotification> _notifications;
+    readonly IIntervalCountingTimer _intervalTimer;
+    readonly CountDownTimer _timer;
+    readonly DispatcherQueue? _dispatcherQueue = DispatcherQueue.GetForCurrentThread();
+    int _selectedHours, _selectedMinutes, _selectedWarningMinutes, _selectedChangeMinutes, _selectedNumberOfRounds;
+    int _storedTicks, _lastAppliedTicks = -1;
+    bool _isHostConfirmedRunning, _isPolling, _clientConnected;
+
+    public BridgeTimerViewmodel(IEnumerable<IThresholdNotification> notifications, IIntervalCountingTimer intervalTimer, BridgeTimerSettings settings)
+    {
+        _notifications = notifications.ToList();
+        _intervalTimer = intervalTimer;
+        Settings = settings;
+        (_selectedHours, _selectedMinutes, _selectedWarningMinutes, _selectedChangeMinutes, _selectedNumberOfRounds) =
+            (settings.PlayingTimeHours, settings.PlayingTimeMinutes, settings.WarningTime, settings.ChangeTime, settings.NumberOfRounds);
+        _timer = new CountDownTimer(settings.NumberOfRounds, TotalPlayingTimeInMinutes * 60, settings.WarningTime * 60, settings.ChangeTime * 60);
+        _timer.ThresholdPassed += (s, threshold) => _notifications.ForEach(n => n.Notify(threshold));
+        _timer.StateChanged += (s, states) => RunningStateChanged?.Invoke(this, states);
+        _intervalTimer.IntervalsElapsed += (s, count) =>
+        {
+            if (_dispatcherQueue == null || !_dispatcherQueue.TryEnqueue(() => OnIntervals(count)))
+                OnIntervals(count);
+        };
+        _intervalTimer.Start();
+    }
+
+    public event PropertyChangedEventHandler? PropertyChanged;
+    public event EventHandler<SettingsRequestedEventArgs>? SettingsRequested;
+    public event EventHandler? SettingsConfirmed;
+    public event EventHandler? FilePickerClosed;
+    public event EventHandler? CloseRequested;
+    public event EventHandler? RoundSkipped;
+    public event EventHandler<int>? TimerAdjusted;
+    public event EventHandler<bool>? HideControlPanelRequested;
+    public event EventHandler<bool>? ShowTopBarRequested;
+    public event EventHandler<bool>? FullScreenRequested;
+    public event EventHandler<(CountDownTimer.State Current, CountDownTimer.State Previous)>? RunningStateChanged;
+
+    public BridgeTimerSettings Settings { get; }
+
+    public PersistentTcpQueueClient? PollingClient { get; set; }
+
+    #region Countdown
+    public CountDownTimer.State RunningState => _timer.RunningState;
+    public int CurrentRound => _timer.CurrentRound;
+    public int RemainingTimeInSeconds => (int)Math.Ceiling(_timer.RemainingSeconds);
+    public bool IsInChangeTime => _timer.IsInChangeTime;
+    public CountDownTimer.ThresholdReached CurrentStage => _timer.Stage;
+    public int TotalPlayingTimeInMinutes => Settings.PlayingTimeHours * 60 + Settings.PlayingTimeMinutes;
+
+    public (int RoundId, int RemainingTime, bool IsInChangeTime) GetCurrentRoundSnapshot()
+        => (CurrentRound, RemainingTimeInSeconds, IsInChangeTime);
+
+    public Task StartTimer() => Run(_timer.Start);
+
+    public Task PauseTimer() => Run(_timer.Pause);
+
+    public Task StopTimer() => Run(_timer.Stop);
+
+    public Task SetExternalPlayTime(int round, int seconds, bool isPaused) => Run(() => _timer.Set(round, seconds, false, isPaused));
+
+    public Task SetExternalChangeTime(int round, int seconds, bool isPaused) => Run(() => _timer.Set(round, seconds, true, isPaused));
+
+    public void AdjustCurrentTime(double seconds)
+    {
+        Run(() => _timer.Adjust(seconds));
+        TimerAdjusted?.Invoke(this, (int)Math.Round(seconds));
+    }
+
+    public void SkipToNextRound()
+    {
+        Run(_timer.SkipToNextRound);
+        RoundSkipped?.Invoke(this, EventArgs.Empty);
+    }
+
+    /// <summary>Takes the edited timings into the settings and the countdown.</summary>
+    public void ApplyTimingSettings()
+    {
+        (Settings.PlayingTimeHours, Settings.PlayingTimeMinutes, Settings.WarningTime, Settings.ChangeTime, Settings.NumberOfRounds) =
+            (SelectedHours, SelectedMinutes, SelectedWarningMinutes, SelectedChangeMinutes, SelectedNumberOfRounds);
+        _timer.Configure(Settings.NumberOfRounds, TotalPlayingTimeInMinutes * 60, Settings.WarningTime * 60, Settings.ChangeTime * 60);
+        OnPropertyChanged(null);
+        ProduceSettings();
+    }
+
+    /// <summary>A change of the countdown from here: the display is refreshed and a timer host is fed.</summary>
+    Task Run(Action change)
+    {
+        change();
+        OnPropertyChanged(null);
+        return ProduceState();
+    }
+
+    void OnIntervals(int count)
+    {
+        int round = CurrentRound;
+        bool inChangeTime = IsInChangeTime;
+        _timer.Tick(count * _intervalTimer.IntervalInMilliseconds / 1000.0);
+        OnPropertyChanged(null);
+        if (round != CurrentRound || inChangeTime != IsInChangeTime)
+            ProduceState();
+        if (Settings.SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Client)
+            PollHostAsync();
+    }
+    #endregion
+
+    #region Settings
+    public string Title { get => Settings.Title; set { Settings.Title = value; OnPropertyChanged(); ProduceSettings(); } }
+    public int SelectedHours { get => _selectedHours; set { _selectedHours = value; OnPropertyChanged(); } }
+    public int SelectedMinutes { get => _selectedMinutes; set { _selectedMinutes = value; OnPropertyChanged(); } }
+    public int SelectedWarningMinutes { get => _selectedWarningMinutes; set { _selectedWarningMinutes = value; OnPropertyChanged(); } }
+    public int SelectedChangeMinutes { get => _selectedChangeMinutes; set { _selectedChangeMinutes = value; OnPropertyChanged(); } }
+    public int SelectedNumberOfRounds { get => _selectedNumberOfRounds; set { _selectedNumberOfRounds = value; OnPropertyChanged(); } }
+    public bool StartMaximized { get => Settings.StartMaximized; set { Settings.StartMaximized = value; OnPropertyChanged(); } }
+    public bool StartTimeHostAutomatically { get => Settings.StartTimeHostAutomatically; set { Settings.StartTimeHostAutomatically = value; OnPropertyChanged(); } }
+    public string TimeHostName { get => Settings.TimeHostName; set { Settings.TimeHostName = value; OnPropertyChanged(); } }
+    public int TimeHostPortNumber { get => Settings.TimeHostPortNumber; set { Settings.TimeHostPortNumber = value; OnPropertyChanged(null); } }
+    public bool ServeTimerWebPage { get => Settings.ServeTimerWebPage; set { Settings.ServeTimerWebPage = value; OnPropertyChanged(null); } }
+
+    public BridgeTimerSettings.RemoteControlMode SelectedRemoteControlMode
+    {
+        get => Settings.SelectedRemoteControlMode;
+        set { Settings.SelectedRemoteControlMode = value; OnPropertyChanged(null); }
+    }
+
+    public bool NoRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.None;
+    public bool ServerRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Host;
+
+    /// <summary>Set from the full-screen box of the settings: the window starts full screen next time.</summary>
+    public void PrepareFullScreenMode(bool fullScreen) => StartMaximized = fullScreen;
+
+    public void ShowControlPanel() => HideControlPanelRequested?.Invoke(this, false);
+
+    /// <summary>The settings flyout was closed.</summary>
+    public void CloseSettings() => SettingsConfirmed?.Invoke(this, EventArgs.Empty);
+    #endregion
+
+    #region Remote control
+    public bool IsHostConfirmedRunning
+    {
+        get => _isHostConfirmedRunning;
+        private set { _isHostConfirmedRunning = value; OnPropertyChanged(); OnPropertyChanged(nameof(ServerLedStatus)); }
+    }
+
+    public LEDStatus ServerLedStatus => !ServerRemoteControlSelected ? LEDStatus.Off : IsHostConfirmedRunning ? LEDStatus.Ready : LEDStatus.Error;
+
+    public LEDStatus ClientLedStatus => Settings.SelectedRemoteControlMode != BridgeTimerSettings.RemoteControlMode.Client ? LEDStatus.Off
+        : _clientConnected ? LEDStatus.Ready : LEDStatus.Error;
+
+    /// <summary>Where a remote timer connects to: this machine's address and the host port.</summary>
+    public string RemoteConnectEndpoint => $"{LocalAddress()}:{TimeHostPortNumber}";
+
+    /// <summary>The live timer page, served one port above the host port.</summary>
+    public string TimerWebPageUrl => ServeTimerWebPage ? $"http://{LocalAddress()}:{TimeHostPortNumber + 1}/" : "";
+
+    static string LocalAddress()
+        => Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a))?.ToString() ?? "localhost";
+
+    public static bool IsPortListening(int port)
+        => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(endPoint => endPoint.Port == port);
+
+    /// <summary>Makes the client of the chosen remote-control mode: a producer for the host, a consumer for a client.</summary>
+    public void SetPollingClient()
+    {
+        PollingClient?.Dispose();
+        PollingClient = Settings.SelectedRemoteControlMode switch
+        {
+            BridgeTimerSettings.RemoteControlMode.Host => new ProducerClient(TimeHostName, TimeHostPortNumber, nameof(ProducerClient)),
+            BridgeTimerSettings.RemoteControlMode.Client => new ConsumerClient(TimeHostName, TimeHostPortNumber, nameof(ConsumerClient)),
+            _ => new DisconnectedPollingClient(nameof(DisconnectedPollingClient))
+        };
+    }
+
+    /// <summary>Starts the timer host on the host port (and its web page one port above); true when it runs or was started.</summary>
+    public bool LaunchTimerHost()
+    {
+        if (IsPortListening(TimeHostPortNumber))
+            return true;
+        try
+        {
+            var args = $"-s -n BridgeTimer -p {TimeHostPortNumber}" + (ServeTimerWebPage ? $" -w {TimeHostPortNumber + 1}" : "");
+            Process.Start(new ProcessStartInfo(Path.Combine(TimeHostExeFolder, TimeHostExeName), args) { UseShellExecute = false, CreateNoWindow = true });
+            return true;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>Pings the host until it answers (a started host needs a moment); a host that answers gets the settings and state.</summary>
+    public async Task ConfirmHostRunningAsync()
+    {
+        using var client = new ConsumerClient(TimeHostName, TimeHostPortNumber, nameof(ConfirmHostRunningAsync));
+        bool confirmed = false;
+        for (int attempt = 0; attempt < 10 && !confirmed; attempt++)
+        {
+            confirmed = (await client.PingAsync()).Command == InterProcessCommands.Accepted;
+            if (!confirmed)
+                await Task.Delay(500);
+        }
+        IsHostConfirmedRunning = confirmed;
+        if (confirmed)
+        {
+            ProduceSettings();
+            await ProduceState();
+        }
+    }
+
+    /// <summary>Takes the last settings and state the host holds.</summary>
+    public async Task RecoverFromHostAsync()
+    {
+        using var client = new ConsumerClient(TimeHostName, TimeHostPortNumber, nameof(RecoverFromHostAsync));
+        for (int i = 0; i < 2; i++)
+        {
+            var dto = await client.PollAsync(pollLast: true);
+            if (dto.Command == InterProcessCommands.Data)
+                ApplyPayload(dto.Payload!);
+        }
+    }
+
+    async void PollHostAsync()
+    {
+        if (_isPolling || PollingClient == null)
+            return;
+        _isPolling = true;
+        try
+        {
+            var dto = await PollingClient.PollAsync(pollLast: true);
+            _clientConnected = dto.Command is InterProcessCommands.Data or InterProcessCommands.NoData;
+            OnPropertyChanged(nameof(ClientLedStatus));
+            if (dto.Command == InterProcessCommands.Data)
+                ApplyPayload(dto.Payload!);
+        }
+        finally
+        {
+            _isPolling = false;
+        }
+    }
+
+    /// <summary>
+    /// Applies a payload of the host: "HandleNewSettings;rounds;hours;minutes;warning;change;title;stamp;now"
+    /// or "command;seconds;round;isPaused;storedTicks;stamp;now" (stamp and now: the host's clock ticks).
+    /// </summary>
+    public void ApplyPayload(string payload)
+    {
+        var parts = payload.Split(';');
+        if (parts[0] == SettingsPayloadPrefix && parts.Length >= 9)
+        {
+            (SelectedNumberOfRounds, SelectedHours, SelectedMinutes, SelectedWarningMinutes, SelectedChangeMinutes) =
+                (int.Parse(parts[1]), int.Parse(parts[2]), int.Parse(parts[3]), int.Parse(parts[4]), int.Parse(parts[5]));
+            Settings.Title = string.Join(';', parts[6..^2]);
+            ApplyTimingSettings();
+            return;
+        }
+        if (parts.Length < 7)
+            return;
+        int seconds = int.Parse(parts[1]), round = int.Parse(parts[2]), storedTicks = int.Parse(parts[4]);
+        bool paused = bool.Parse(parts[3]);
+        double remaining = paused ? seconds : seconds - (long.Parse(parts[6]) - long.Parse(parts[5])) / (double)TimeSpan.TicksPerSecond;
+        bool inChangeTime = parts[0] == nameof(SetExternalChangeTime);
+        bool drifted = round != CurrentRound || inChangeTime != IsInChangeTime || Math.Abs(remaining - _timer.RemainingSeconds) > 2;
+        if (storedTicks == _lastAppliedTicks && (paused || !drifted))
+            return;
+        _lastAppliedTicks = storedTicks;
+        if (parts[0] == nameof(StopTimer))
+            _timer.Stop();
+        else
+            _timer.Set(round, Math.Max(0, remaining), inChangeTime, paused);
+        OnPropertyChanged(null);
+    }
+
+    Task ProduceState()
+    {
+        var command = RunningState == CountDownTimer.State.LidClosed ? nameof(StopTimer)
+            : IsInChangeTime ? nameof(SetExternalChangeTime) : nameof(SetExternalPlayTime);
+        return Produce($"{command};{RemainingTimeInSeconds};{CurrentRound};{RunningState != CountDownTimer.State.Running};{++_storedTicks}");
+    }
+
+    void ProduceSettings()
+        => Produce(string.Join(';', SettingsPayloadPrefix, Settings.NumberOfRounds, Settings.PlayingTimeHours, Settings.PlayingTimeMinutes, Settings.WarningTime, Settings.ChangeTime, Settings.Title));
+
+    async Task Produce(string payload)
+    {
+        if (PollingClient is ProducerClient producer)
+            await producer.ProduceAsync(payload);
+    }
+    #endregion
+
+    void OnPropertyChanged([CallerMemberName] string? propertyName = null)
+        => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+}
