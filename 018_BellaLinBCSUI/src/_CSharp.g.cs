@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BellaLin.Framework.Net5.Extensions;
 using WinUIEx;
+using BellaLin.Framework.WinUI.Helpers;
 
 namespace BellaLin.BCS.UI {
     

@@ -30,6 +30,7 @@ public abstract class BcsDataConnectorClient : IBcsDataConnectorClient
     public string ClubId { get; }
     public string LicenceKey { get; }
     public virtual bool IsDummy => false;
+    public bool IsMonitoring { get; set; }
 
     /// <summary>Sends one request; a transport failure gives an answer with <see cref="ErrorType.ConnectionError"/>.</summary>
     protected abstract Task<BcsResponse> SendRequestAsync(BcsRequest request);

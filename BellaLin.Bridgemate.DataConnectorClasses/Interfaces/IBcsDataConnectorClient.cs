@@ -9,6 +9,8 @@ public interface IBcsDataConnectorClient
 {
     /// <summary>True for the placeholder used when no data connector is in use.</summary>
     bool IsDummy { get; }
+    /// <summary>Whether the scoring program's data is being read.</summary>
+    bool IsMonitoring { get; set; }
     Task<BcsResponse> ConnectAsync();
     Task DisconnectAsync();
     Task<BcsResponse> Ping();

@@ -52,7 +52,7 @@ public enum B3I_Stake { Undoubled = 0, NotDefined = Undoubled, Passed = Undouble
 
 public enum B3I_CardRank
 {
-    Undefined = 0, None = Undefined, NotSet = Undefined, NoCard = Undefined, AllPass = Undefined,
+    Undefined = 0, None = Undefined, NotSet = Undefined, NoCard = Undefined, AllPass = 1,
     Two = 2, R2 = Two, Three = 3, R3 = Three, Four = 4, R4 = Four, Five = 5, R5 = Five, Six = 6, R6 = Six, Seven = 7, R7 = Seven,
     Eight = 8, R8 = Eight, Nine = 9, R9 = Nine, Ten = 10, R10 = Ten, Jack = 11, R11 = Jack, Queen = 12, R12 = Queen,
     King = 13, R13 = King, Ace = 14, R14 = Ace
@@ -60,10 +60,10 @@ public enum B3I_CardRank
 
 public enum B3I_ContractLevel
 {
-    Pass = 0, ContractPass = Pass, Passed = Pass, AllPass = Pass,
+    Pass = 0, ContractPass = Pass, Passed = Pass,
     Level1 = 1, Contract1 = Level1, One = Level1, Level2 = 2, Two = Level2, Level3 = 3, Level4 = 4, Four = Level4, Level5 = 5, Level6 = 6, Level7 = 7, Contract7 = Level7,
     NotPlayed = 8, ContractNoPlay = NotPlayed, CancelledBoard = NotPlayed,
     Artificial40 = 9, ContractAverageMinus = Artificial40, Forty = Artificial40,
     Artificial50 = 10, ContractAverage = Artificial50, AvgScoring = Artificial50, Fifty = Artificial50,
-    Artificial60 = 11, ContractAveragePlus = Artificial60, Sixty = Artificial60
+    Artificial60 = 11, ContractAveragePlus = Artificial60, Sixty = Artificial60, AllPass
 }

@@ -17,8 +17,8 @@ public partial class BoardResultModel
     public BoardResultModel(SaveBoardResultEventQueueItem item) : this((BoardEventQueueItem)item)
     {
         ApplyContract(item.Contract);
-        PairPlayer = item.PairNS.ToPairNumber();
-        Opponent = item.PairEW.ToPairNumber();
+        PairPlayer = item.PairNS ?? 0;
+        Opponent = item.PairEW ?? 0;
         PairSwitch = item.IsSwitched;
         SuspicionLevel = item.SuspicionLevel;
     }
@@ -67,9 +67,4 @@ public partial class BoardResultModel
         B3I_ContractLevel.Artificial60 => ArtificialScoreType.Artificial60,
         _ => ArtificialScoreType.NoArtificialScore
     };
-}
-
-internal static class PairNumberText
-{
-    public static int ToPairNumber(this string pair) => int.TryParse(pair, out var number) ? number : 0;
 }

@@ -12,8 +12,8 @@ public class ServerInfo
         Bridgemate3, Bm3 = Bridgemate3, BestBM3Server,
         Bridgemate2, BmTwo = Bridgemate2, BridgemateII = Bridgemate2,
         MockServer, Mock = MockServer, BcsApp, App = BcsApp, AppServer = BcsApp, BridgemateApp = BcsApp, BridgemateAppServer = BcsApp, Cloud = BcsApp, Internal, ServerCommunicator,
-        Event, Fullsize, Viewer, Bm2 = Bridgemate2, Bridgemate2Server = Bridgemate2, Bridgemate3Server = Bridgemate3, AdminForUser, BmO, BridgematePro,
-        DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB
+        Event, Fullsize, Viewer, AdminForUser, BmO, BridgematePro,
+        DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB, Bm2 = Bridgemate2, Bridgemate2Server = Bridgemate2, Bridgemate3Server = Bridgemate3
     }
 
     // The Bridgemate II base station stores the region as 1 = Europe, 2 = North America, 3 = Oceania, 4 = Israel.

@@ -24,6 +24,7 @@ namespace BellaLin.Framework.Net5.Extensions
 
         /// <summary>"+3", "-2", and <paramref name="zeroText"/> for 0.</summary>
         public static string ToSignedString(this int value, string zeroText = "0") => value > 0 ? "+" + value : value < 0 ? value.ToString() : zeroText;
+        public static string ToSignedString(this int? value, string zeroText = "0") => value.HasValue ? value.Value.ToSignedString(zeroText) : string.Empty;
 
         /// <summary>Rounds away from zero to a multiple of ten: 11 gives 20, -11 gives -20.</summary>
         public static int RoundToMultipleOfTenFarthestFromZero(this int value) => Math.Sign(value) * ((Math.Abs(value) + 9) / 10 * 10);

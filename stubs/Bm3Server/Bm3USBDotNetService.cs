@@ -118,6 +118,12 @@ public class Bm3USBDotNetService : IBm3Services
             case "WifiConnectAsync":
                 if (_wifi?.ssid != (string)a[0]) return Fail("Network not configured.");
                 _connectedSsid = (string)a[0]; return Ok;
+            case "WifiDisconnectAsync": _connectedSsid = null; return Ok;
+            case "WifiForgetAsync":
+                if (_wifi?.ssid != (string)a[0]) return Fail("Network not configured.");
+                if (_connectedSsid == _wifi?.ssid) _connectedSsid = null;
+                _wifi = null; return Ok;
+            case "GetConfiguredNetworksAsync": return _wifi is { } known ? new List<string> { known.ssid } : new List<string>();
             case "GetConfiguredWifiNetworkAsync": return (CommunicationResult.Success, "", _wifi?.ssid ?? "", _wifi?.auth.ToString() ?? "");
             case "GetCurrentWifiNetworkInfo":
                 return (CommunicationResult.Success, "", new CurrentWifiNetworkInfo

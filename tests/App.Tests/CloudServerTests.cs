@@ -169,7 +169,7 @@ public class CloudServerTests(CloudFixture cloud) : IClassFixture<CloudFixture>
         var player = Assert.Single(items.OfType<SetPlayerDataEventQueueItem>());
         Assert.Equal(("555", B3I_Direction.North, 1, "Bob", "de Jong"), (player.PlayerNumber, player.Position, player.TableNumber, player.FirstName, player.LastName));
         var result = Assert.Single(items.OfType<SaveBoardResultEventQueueItem>());
-        Assert.Equal(("1", "2", 3, 1), (result.PairNS, result.PairEW, result.BoardNumber, result.TableNumber));
+        Assert.Equal(((int?)1, (int?)2, 3, 1), (result.PairNS, result.PairEW, result.BoardNumber, result.TableNumber));
     }
 
     private static ParticipantModel Pair(int number, B3I_ScoringSide side, string player)

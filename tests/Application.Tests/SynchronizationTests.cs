@@ -56,5 +56,18 @@ public class SynchronizationTests
         Assert.Equal((2, B3I_ContractLevel.Level4, 10), (result.BoardId, result.Level, result.Tricks));
         Assert.Empty(await server.PollNewEventDataAsync());
     }
-}
 
+    [Fact]
+    public async Task ADeletedHandRecordIsHandledAsAHandRecordEvent()
+    {
+        using var file = new BwsFile();
+        var bws = BwsFile.Open(file.Path);
+        var server = MockServerCommunicator.Instance;
+        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => bws, () => bws, server);
+        var handler = new EventqueueHandler(monitor, new EventQueueLogger(SilentLogger.Create()), [server], false);
+
+        var batch = await handler.HandleEventQueueAsync([new DeleteHandRecordBoardEventQueueItem(BwsFile.SessionGuid, 1, B3I_Source.Bm3, 2, 1)], false);
+
+        Assert.True(batch.NewHandrecords);
+    }
+}

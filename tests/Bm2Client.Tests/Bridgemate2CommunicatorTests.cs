@@ -78,7 +78,7 @@ public class Bridgemate2CommunicatorTests
         station.EnterResult(1, 2, 1, 2, 0x00, 0x0F, 0x00);
 
         var item = Assert.IsType<SaveBoardResultEventQueueItem>(Assert.Single(await bm2.PollNewEventDataAsync()));
-        Assert.Equal(("A", 2, 1, 2, "3", "4", ContractLevel.Pass, "S1"),
+        Assert.Equal(("A", 2, 1, 2, (int?)3, (int?)4, ContractLevel.Pass, "S1"),
             (item.SectionLetters, item.TableNumber, item.RoundNumber, item.BoardNumber, item.PairNS, item.PairEW, item.Contract.Level, item.SessionGuid));
         Assert.Empty(await bm2.PollNewEventDataAsync());
     }

@@ -41,7 +41,7 @@ public static class TimerRoot
     /// <summary>
     /// The default logo file.
     /// </summary>
-    public const string BaseLogoFile = "Quavovio_logo_black.png";
+    public const string BaseLogoFile = "Bridgemate_logo_black.png";
 
     /// <summary>
     /// The logo displayed when a round starts.

@@ -12,3 +12,16 @@ public sealed partial class SettingsControl
 {
     void InitializeComponent() => Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/src/BridgeTimerControls/SettingsControl.xaml"));
 }
+
+public sealed partial class WinUIColorPickerControl
+{
+    ColorPicker cpPicker = null!;
+    RadioButton tbColorPicker = null!;
+
+    void InitializeComponent()
+    {
+        Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/src/BridgeTimerControls/WinUIColorPickerControl.xaml"));
+        cpPicker = (ColorPicker)FindName(nameof(cpPicker));
+        tbColorPicker = (RadioButton)FindName(nameof(tbColorPicker));
+    }
+}

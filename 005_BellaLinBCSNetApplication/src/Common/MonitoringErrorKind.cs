@@ -8,5 +8,9 @@ public enum MonitoringErrorKind
     ResultsRefusedByDataConnector,
     BoardResultsNotStored,
     MonitoringStoppedAfterFailures,
-    ScoringGroupUpdateDiscarded
+    ScoringGroupUpdateDiscarded,
+    // The names the BCS screens use for the kinds above, and the kinds they show beside them.
+    RefusedByDestination = ResultsRefusedByDataConnector, ResultsNotStored = BoardResultsNotStored,
+    MonitorAssemblyLost = MonitoringStoppedAfterFailures, ScoringGroupsCouldNotBeUpdated = ScoringGroupUpdateDiscarded,
+    MateSessionWithoutComputer, DeviceWithoutSession, ServerUnavailable
 }

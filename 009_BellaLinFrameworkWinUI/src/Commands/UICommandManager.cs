@@ -36,10 +36,10 @@ namespace BellaLin.Framework.WinUI.Commands
             return command;
         }
 
-        public AsyncCommand CreateAsyncCommand(Func<Task> execute, Func<bool> canExecute, IErrorHandler errorHandler, bool needsConfirmation = false, string name = "",
-            string commandDescription = "", string confirmationDescription = null, string? disabledReason = null)
+        public AsyncCommand CreateAsyncCommand(Func<Task> execute, Func<bool> canExecute, IErrorHandler errorHandler, bool hasConfirmationDialog = false, string name = "",
+            string buttontext = "", string confirmation = null, string? disabledReason = null)
         {
-            AsyncCommand command = new AsyncCommand(execute, canExecute, errorHandler, needsConfirmation, name, commandDescription, confirmationDescription, disabledReason);
+            AsyncCommand command = new AsyncCommand(execute, canExecute, errorHandler, hasConfirmationDialog, name, buttontext, confirmation, disabledReason);
 
             command.Executed += (s, e) => ResetPendingConfirmations();
             WireSingleArmedConfirmation(command);
@@ -60,20 +60,20 @@ namespace BellaLin.Framework.WinUI.Commands
             Func<TParameter, Task> execute,
             Func<TParameter, bool> canExecute,
             IErrorHandler errorHandler,
-            bool needsConfirmation = false,
+            bool hasConfirmationDialog = false,
             string name = "",
-            string commandDescription = "",
-            string confirmationDescription = null,
+            string buttontext = "",
+            string confirmation = null,
             string? disabledReason = null)
         {
             AsyncCommand<TParameter> command = new AsyncCommand<TParameter>(
                 execute,
                 canExecute,
                 errorHandler,
-                needsConfirmation,
+                hasConfirmationDialog,
                 name,
-                commandDescription,
-                confirmationDescription, disabledReason);
+                buttontext,
+                confirmation, disabledReason);
 
             command.Executed += (s, e) => ResetPendingConfirmations();
             WireSingleArmedConfirmation(command);

@@ -7,7 +7,6 @@ using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Media.Animation;
 using Windows.System;
-using CommunityToolkit.WinUI.Animations;
 using BM3Infrastructure.Enums;
 
 using BoardResultsOverviewViewmodel = BellaLin.BCS.UI.Viewmodels.BoardResultsOverviewViewmodel;

@@ -6,7 +6,6 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Markup;
 using Microsoft.UI.Xaml.Navigation;
-using Syncfusion.UI.Xaml.Grid;
 
 namespace BellaLin.BCS.UI.Controls;
 

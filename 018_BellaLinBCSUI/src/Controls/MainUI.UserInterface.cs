@@ -3,7 +3,6 @@ using BellaLin.BCS.UI.Viewmodels;
 using Microsoft.UI.Windowing;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
-using Syncfusion.UI.Xaml.Grids;
 using Windows.Foundation;
 using Windows.System;
 using Windows.UI;

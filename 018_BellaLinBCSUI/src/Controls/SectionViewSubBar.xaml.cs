@@ -5,7 +5,6 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
-using Syncfusion.UI.Xaml.Grid;
 using Windows.System;
 
 namespace BellaLin.BCS.UI.Controls;

@@ -99,7 +99,7 @@ public sealed class PrintService
         await navigationCompletion.Task;
         printButton.Click += (_, _) =>
         {
-            webView.CoreWebView2.ShowPrintUI();
+            webView.CoreWebView2.ShowPrintUI(CoreWebView2PrintDialogKind.Browser);
         };
         printButton.IsEnabled = true;
     }

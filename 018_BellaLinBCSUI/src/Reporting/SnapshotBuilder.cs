@@ -195,7 +195,7 @@ public static class SnapshotBuilder
             Hearts: Line(Suit.Heart),
             Diamonds: Line(Suit.Diamond),
             Clubs: Line(Suit.Club),
-            Honours: honourPoints.SafeGet(direction).ToString());
+            HCPs: honourPoints.SafeGet(direction).ToString());
     }
 
     private static List<DoubleDummyRowSnapshot> BuildDoubleDummyRows(BridgeHandrecord handrecord)

@@ -58,8 +58,8 @@ namespace BellaLin.BCS.UI.Viewmodels
 
         private async Task TestConnection()
         {
-            var communicator = new CloudSessionCommunicator(_appsettings);
-            using var comm = new BridgemateCloudServerCommunicator(_appsettings, _getWriter, _getReader, communicator);
+            var communicator = new CloudSessionCommunicator(_appsettings, CancellationToken.None);
+            using var comm = new BridgemateCloudServerCommunicator(_appsettings, _getWriter, _getReader, communicator, CancellationToken.None);
             // The cast makes the call use the HeartbeatAsync seen through
             // BridgemateServerCommunicator; Item2 of the result is the success flag that drives
             // both the message and the registration state.

@@ -179,7 +179,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 }
                 BoardResultModel.Denomination = contract.Denomination.ConvertToInfrastructure();
                 BoardResultModel.Stake = contract.Stake.ConvertToInfrastructure();
-                BoardResultModel.Tricks = contract.TricksMade;
+                BoardResultModel.Tricks = (int)contract.TricksMade;
                 BoardResultModel.DeclarerDirection = contract.Declarer.ConvertToInfrastructure();
                 BoardResultModel.LeadCardSuit = contract.LeadSuit.ConvertToInfrastructure();
                 // Single() throws unless the conversion yields exactly one rank. The outer catch

@@ -1,5 +1,4 @@
 using BellaLin.Bridgemate3.Infrastructure.Helpers;
-using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.WinUI.Commands;
@@ -308,12 +307,10 @@ public class BridgeTimerWrapperViewmodel : NotifyingObjectWithLogging
         var timeHostName = BridgeTimerViewmodel.Settings.TimeHostName;
         var timeHostPortNumber = BridgeTimerViewmodel.Settings.TimeHostPortNumber;
         var settingsFolder = TimerRoot.GetSettingsFolder(BridgeTimerViewmodel.Settings.SettingsSubFolder);
-        // Both group-server background modes start the program as a group client; every other mode
-        // passes no flag.
+        // The host mode starts the program as a group client; every other mode passes no flag.
         var remoteControlParameter = BridgeTimerViewmodel.Settings.SelectedRemoteControlMode switch
         {
-            BridgeTimerSettings.RemoteControlMode.AsGroupServerBackgroundWinner => "-gClient",
-            BridgeTimerSettings.RemoteControlMode.AsGroupServerBackgroundLoser => "-gClient",
+            BridgeTimerSettings.RemoteControlMode.Host => "-gClient",
             _ => string.Empty
         };
 

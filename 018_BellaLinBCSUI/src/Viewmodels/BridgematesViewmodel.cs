@@ -488,7 +488,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             // switched stay offline and the rest are left untouched.
             foreach (var bm in bridgemates.Where(br => !br.IsInOfflineMode))
             {
-                await _tableManager.SetBridgemateToOffline(sectionLetter: bm.SectionLetters, tableNumber: bm.TableNumber);
+                await _tableManager.SetBridgemateToOffline(section: bm.SectionLetters, tableNumber: bm.TableNumber);
                 bm.ConnectionMode = BridgemateModel.ConnectionMode.Offline;
             }
             RaiseConnectionModeCommandsCanExecuteChanged();
@@ -498,7 +498,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         {
             foreach (var bm in bridgemates.Where(br => br.IsInOfflineMode))
             {
-                await _tableManager.ResetBridgemateConnectionMode(sectionLetter: bm.SectionLetters,
+                await _tableManager.ResetBridgemateConnectionMode(section: bm.SectionLetters,
                     tableNumber: bm.TableNumber);
                 bm.ConnectionMode = BridgemateModel.ConnectionMode.Online;
             }

@@ -4,6 +4,7 @@ using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure.EnumDescriptors;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
+using BellaLin.Framework.WinUI.Helpers;
 
 namespace BellaLin.BCS.UI.Viewmodels
 {

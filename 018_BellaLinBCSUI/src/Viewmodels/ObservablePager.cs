@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using BellaLin.Framework.WinUI.Helpers;
 
 namespace BellaLin.BCS.UI.Viewmodels
 {

@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using BM3Infrastructure.Enums;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using static BellaLin.BCS.UI.Controls.LED;
+using BellaLin.BCS.UI.Services;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using BellaLin.BCS.Net.Application.Common;
 using static BellaLin.BCS.UI.Controls.LED;
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridgemate.EfSqLiteDataProvider.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Interfaces;
@@ -216,10 +215,10 @@ public class ObservableSession : NotifyingObjectWithLogging, IBusyContext
                     supportsDownloadOfData: supportsDownloadOfData,
                     supportsDeletionOfTables: supportsDeletionOfTables,
                     supportsLoggingOffOfTables: supportsLoggingOffOfTables,
-                    supportsDeletionOfRounds: supportsResets,
+                    supportsResets: supportsResets,
                     supportsClosingCurrentRound: supportsClosingCurrentRound,
-                    supportsResetOfPreviousRounds: supportsResetOfProcessedResults,
-                    getHandRecordReader: getHandRecordReader,
+                    supportsResetOfProcessedResults: supportsResetOfProcessedResults,
+                    getHandrecordReader: getHandRecordReader,
                     storeBoardResultInDatabase: storeBoardResultInDatabase
                 )
                 {
@@ -586,7 +585,7 @@ public class ObservableSession : NotifyingObjectWithLogging, IBusyContext
                 ObservableBoardInRound? board = tableInRound.FindBoard(boardResult.BoardId);
                 if (board is not null)
                 {
-                    var domainResult = new TableDomainData.BoardResultOnTableInRound(boardResult);
+                    var domainResult = new BellaLin.BCS.Net.Application.Common.TableDomainData.BoardResultOnTableInRound(boardResult);
                     board.Update(domainResult);
                     // A full property refresh is raised because the board update can change
                     // several derived table values at once.

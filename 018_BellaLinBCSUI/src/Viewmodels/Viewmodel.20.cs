@@ -22,8 +22,6 @@ using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Viewmodels;
-using BridgeTimerControls.Constants;
-using BridgeTimerControls.EventArguments;
 using Microsoft.UI.Xaml;
 using Timer = Microsoft.UI.Xaml.DispatcherTimer;
 using Bridgemate3SettingsProvider = BellaLin.BCS.Net.Application.Net.Bridgemates.Bridgemate3SettingsProvider;

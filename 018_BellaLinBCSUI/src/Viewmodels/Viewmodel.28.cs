@@ -2,7 +2,6 @@ using BellaLin.BCS.UI.Pickers;
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridge.Net5.ScoreCalculation;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
-using BellaLin.Bridgemate.EfSqLiteDataProvider;
 using BellaLin.Bridgemate3.Client;
 using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure;
@@ -15,13 +14,10 @@ using Microsoft.EntityFrameworkCore;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.UI.Support;
 using Microsoft.UI.Xaml;
-using Syncfusion.Grid;
-using Syncfusion.Licensing;
 using System.Text;
 using QRCoder;
 using System.Runtime.InteropServices.Marshalling;
 using Microsoft.UI.Xaml.Controls;
-using Syncfusion.Grid.Helper;
 using BM3Infrastructure.Enums;
 
 

@@ -57,7 +57,10 @@ public class BM3
     public Task<R> UnregisterServer(string clubId, string verificationCode) => Call<R>(nameof(UnregisterServer), clubId, verificationCode);
 
     // Wi-Fi
-    public Task<R> WifiPower(WifiPowerRequest.PowerMode mode) => Call<R>(nameof(WifiPower), mode);
+    public Task<R> WifiPower(WifiPowerRequest.PowerMode powerMode) => Call<R>(nameof(WifiPower), powerMode);
+    public Task<R> WifiDisconnectAsync() => Call<R>(nameof(WifiDisconnectAsync));
+    public Task<R> WifiForgetAsync(string ssid) => Call<R>(nameof(WifiForgetAsync), ssid);
+    public Task<List<string>> GetConfiguredNetworksAsync() => Call<List<string>>(nameof(GetConfiguredNetworksAsync));
     public Task<R> SetNetworkConfigAsync(string ssid, string password, SetNetworkConfigRequest.AuthenticationType authentication, int channel, int security)
         => Call<R>(nameof(SetNetworkConfigAsync), ssid, password, authentication, channel, security);
     public Task<R> SetWifiNetworkDataAsync(string ssid, string password) => Call<R>(nameof(SetWifiNetworkDataAsync), ssid, password);

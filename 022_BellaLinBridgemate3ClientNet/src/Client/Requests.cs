@@ -6,9 +6,9 @@ public class SystemUpdateRequest
     public enum SystemUpdateMethod { UpdateTransfer, Simple, BM3Sync, Foreground, Startup, Tcp, ReliableUdp }
 }
 
-public class WifiPowerRequest { public enum PowerMode { OFF, ON } }
+public class WifiPowerRequest { public enum PowerMode { OFF, Off = OFF, ON, Client = ON, AcessPoint } }
 
-public class SetNetworkConfigRequest { public enum AuthenticationType { Open, WPA2 } }
+public class SetNetworkConfigRequest { public enum AuthenticationType { Open, WPA2, WpaTkip } }
 
 public class SoftResetRequest { public enum ResetType : byte { None } }
 

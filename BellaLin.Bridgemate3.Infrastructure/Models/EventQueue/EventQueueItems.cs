@@ -239,8 +239,8 @@ public class SaveBoardResultEventQueueItem : BoardEventQueueItem
         : base(sessionGuid, id, source, result.SectionLetterId, result.TableNumberId, B3I_Direction.North, result.RoundId, result.BoardId)
     {
         var northSouth = result.ScoringSide != B3I_ScoringSide.EW;
-        PairNS = (northSouth ? result.PairPlayer : result.Opponent).ToString();
-        PairEW = (northSouth ? result.Opponent : result.PairPlayer).ToString();
+        PairNS = northSouth ? result.PairPlayer : result.Opponent;
+        PairEW = northSouth ? result.Opponent : result.PairPlayer;
         Contract = result.ToContract();
         DeclarerDirection = result.DeclarerDirection;
         IsSwitched = result.PairSwitch;
@@ -258,8 +258,8 @@ public class SaveBoardResultEventQueueItem : BoardEventQueueItem
         Contract = contract;
         IsSwitched = isSwitched;
         IsTurnedScore = isTurnedScore;
-        PairNS = pairNS?.ToString();
-        PairEW = pairEW?.ToString();
+        PairNS = pairNS;
+        PairEW = pairEW;
         (North, East, South, West) = (north, east, south, west);
         Remarks = remarks;
         AbortRound = abortRound;
@@ -275,12 +275,12 @@ public class SaveBoardResultEventQueueItem : BoardEventQueueItem
     public int? East { get; set; }
     public int? South { get; set; }
     public int? West { get; set; }
-    public string PairNS { get; set; }
-    public string PairEW { get; set; }
+    public int? PairNS { get; set; }
+    public int? PairEW { get; set; }
     public B3I_Direction DeclarerDirection { get; set; }
     public bool IsSwitched { get; set; }
     public bool IsIntermediate { get; set; }
     public SuspicionLevel SuspicionLevel { get; set; }
     /// <summary>The pair number of the declaring side.</summary>
-    public string DeclaringPair => (DeclarerDirection is B3I_Direction.East or B3I_Direction.West) ^ IsSwitched ? PairEW : PairNS;
+    public int? DeclaringPair => (DeclarerDirection is B3I_Direction.East or B3I_Direction.West) ^ IsSwitched ? PairEW : PairNS;
 }

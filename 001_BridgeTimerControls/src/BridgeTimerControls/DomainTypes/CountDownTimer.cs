@@ -6,7 +6,8 @@ namespace BridgeTimerControls.DomainTypes;
 /// </summary>
 public class CountDownTimer
 {
-    public enum State { LidClosed, Running, Paused, Done }
+    /// <summary>Not used yet; stopped at the start of the first round; counting; paused; the last round is over.</summary>
+    public enum State { LidClosed, Ready, Running, Paused, Done }
 
     /// <summary>
     /// The stage of the playing time: started; one minute before the warning (the TD is reminded,
@@ -14,16 +15,11 @@ public class CountDownTimer
     /// </summary>
     public enum ThresholdReached { None, RoundStarted, ThirdMinuteSilentRemindTD, SecondMinuteWarning, TimeExpiredSoundAlarm }
 
-    public CountDownTimer(int numberOfRounds, int playSeconds, int warningSeconds, int changeSeconds)
-    {
-        Configure(numberOfRounds, playSeconds, warningSeconds, changeSeconds);
-        RemainingSeconds = PlaySeconds;
-    }
+    int NumberOfRounds, PlaySeconds, WarningSeconds, ChangeSeconds;
 
-    public int NumberOfRounds { get; private set; }
-    public int PlaySeconds { get; private set; }
-    public int WarningSeconds { get; private set; }
-    public int ChangeSeconds { get; private set; }
+    public CountDownTimer(int numberOfRounds, int playSeconds, int warningSeconds, int changeSeconds)
+        => Configure(numberOfRounds, playSeconds, warningSeconds, changeSeconds);
+
     public State RunningState { get; private set; }
     public int CurrentRound { get; private set; } = 1;
     public double RemainingSeconds { get; private set; }
@@ -38,7 +34,7 @@ public class CountDownTimer
     public void Configure(int numberOfRounds, int playSeconds, int warningSeconds, int changeSeconds)
     {
         (NumberOfRounds, PlaySeconds, WarningSeconds, ChangeSeconds) = (numberOfRounds, playSeconds, warningSeconds, changeSeconds);
-        if (RunningState == State.LidClosed)
+        if (RunningState is State.LidClosed or State.Ready)
             RemainingSeconds = PlaySeconds;
     }
 
@@ -60,7 +56,7 @@ public class CountDownTimer
     public void Stop()
     {
         (CurrentRound, IsInChangeTime, RemainingSeconds, Stage) = (1, false, PlaySeconds, ThresholdReached.None);
-        SetState(State.LidClosed);
+        SetState(State.Ready);
     }
 
     /// <summary>Takes a state from outside (server, remote host): round, time left, play or change time.</summary>
@@ -81,9 +77,13 @@ public class CountDownTimer
 
     public void SkipToNextRound()
     {
-        if (RunningState is State.LidClosed or State.Done)
+        if (RunningState is not (State.Running or State.Paused))
             return;
-        IsInChangeTime = true;
+        if (NumberOfRounds > 0 && CurrentRound >= NumberOfRounds)
+        {
+            Finish();
+            return;
+        }
         RemainingSeconds = 0;
         Advance();
         UpdateStage();
@@ -99,9 +99,7 @@ public class CountDownTimer
         {
             if (!IsInChangeTime && NumberOfRounds > 0 && CurrentRound >= NumberOfRounds)
             {
-                RemainingSeconds = 0;
-                SetStage(ThresholdReached.TimeExpiredSoundAlarm);
-                SetState(State.Done);
+                Finish();
                 return;
             }
             if (!IsInChangeTime && ChangeSeconds > 0)
@@ -116,6 +114,13 @@ public class CountDownTimer
         UpdateStage();
     }
 
+    void Finish()
+    {
+        RemainingSeconds = 0;
+        SetStage(ThresholdReached.TimeExpiredSoundAlarm);
+        SetState(State.Done);
+    }
+
     void Advance()
     {
         CurrentRound++;
@@ -126,7 +131,7 @@ public class CountDownTimer
 
     void UpdateStage()
     {
-        if (RunningState == State.LidClosed)
+        if (RunningState is State.LidClosed or State.Ready)
             return;
         SetStage(IsInChangeTime || RemainingSeconds <= 0 ? ThresholdReached.TimeExpiredSoundAlarm
             : RemainingSeconds <= WarningSeconds ? ThresholdReached.SecondMinuteWarning

@@ -5,12 +5,3 @@ public interface ITimeProvision
 {
     DateTime GetCurrentTime();
 }
-
-/// <summary>A clock that reports, at each beat, how many whole intervals have passed since its previous beat.</summary>
-public interface IIntervalCountingTimer
-{
-    event EventHandler<int>? IntervalsElapsed;
-    int IntervalInMilliseconds { get; }
-    void Start();
-    void Stop();
-}

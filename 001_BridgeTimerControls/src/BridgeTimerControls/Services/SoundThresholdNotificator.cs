@@ -16,7 +16,7 @@ public class SoundThresholdNotificator : BridgeTimerViewmodel.IThresholdNotifica
 
     public SoundThresholdNotificator(string subFolder) => _subFolder = subFolder ?? "";
 
-    public static string? SoundFileFor(CountDownTimer.ThresholdReached threshold) => threshold switch
+    static string? SoundFileFor(CountDownTimer.ThresholdReached threshold) => threshold switch
     {
         CountDownTimer.ThresholdReached.RoundStarted => TimerRoot.RoundStartedSoundFile,
         CountDownTimer.ThresholdReached.SecondMinuteWarning => TimerRoot.WarningSoundFile,

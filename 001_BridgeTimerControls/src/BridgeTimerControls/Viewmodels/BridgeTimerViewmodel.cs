@@ -32,6 +32,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
 
     const string TimeHostExeName = "NamedPipesManager.exe";
     const string SettingsPayloadPrefix = "HandleNewSettings";
+    const int ControlPanelHideSeconds = 5;
 
     readonly List<IThresholdNotification> _notifications;
     readonly IIntervalCountingTimer _intervalTimer;
@@ -40,6 +41,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     int _selectedHours, _selectedMinutes, _selectedWarningMinutes, _selectedChangeMinutes, _selectedNumberOfRounds;
     int _storedTicks, _lastAppliedTicks = -1;
     bool _isHostConfirmedRunning, _isPolling, _clientConnected;
+    double _secondsSinceInput;
 
     public BridgeTimerViewmodel(IEnumerable<IThresholdNotification> notifications, IIntervalCountingTimer intervalTimer, BridgeTimerSettings settings)
     {
@@ -134,6 +136,9 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         OnPropertyChanged(null);
         if (round != CurrentRound || inChangeTime != IsInChangeTime)
             ProduceState();
+        if (RunningState == CountDownTimer.State.Running && _secondsSinceInput < ControlPanelHideSeconds
+            && (_secondsSinceInput += count * _intervalTimer.IntervalInMilliseconds / 1000.0) >= ControlPanelHideSeconds)
+            HideControlPanelRequested?.Invoke(this, true);
         if (Settings.SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Client)
             PollHostAsync();
     }
@@ -161,13 +166,23 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     public bool NoRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.None;
     public bool ServerRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Host;
 
-    /// <summary>Set from the full-screen box of the settings: the window starts full screen next time.</summary>
-    public void PrepareFullScreenMode(bool fullScreen) => StartMaximized = fullScreen;
+    /// <summary>Set from the full-screen box of the settings: the window goes (and next time starts) full screen, without top bar.</summary>
+    public void PrepareFullScreenMode(bool fullScreen)
+    {
+        StartMaximized = fullScreen;
+        ShowTopBarRequested?.Invoke(this, !fullScreen);
+        FullScreenRequested?.Invoke(this, fullScreen);
+    }
 
-    public void ShowControlPanel() => HideControlPanelRequested?.Invoke(this, false);
+    /// <summary>Shows the control panel; a running timer hides it again after some seconds without input.</summary>
+    public void ShowControlPanel()
+    {
+        _secondsSinceInput = 0;
+        HideControlPanelRequested?.Invoke(this, false);
+    }
 
-    /// <summary>The settings flyout was closed.</summary>
-    public void CloseSettings() => SettingsConfirmed?.Invoke(this, EventArgs.Empty);
+    /// <summary>The settings were closed: a next request opens them again.</summary>
+    public void CloseSettings() => _settingsShown = false;
     #endregion
 
     #region Remote control
@@ -230,7 +245,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         bool confirmed = false;
         for (int attempt = 0; attempt < 10 && !confirmed; attempt++)
         {
-            confirmed = (await client.PingAsync()).Command == InterProcessCommands.Accepted;
+            confirmed = (await client.PingAsync()).Command == InterProcessCommands.Pong;
             if (!confirmed)
                 await Task.Delay(500);
         }
@@ -277,7 +292,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     /// Applies a payload of the host: "HandleNewSettings;rounds;hours;minutes;warning;change;title;stamp;now"
     /// or "command;seconds;round;isPaused;storedTicks;stamp;now" (stamp and now: the host's clock ticks).
     /// </summary>
-    public void ApplyPayload(string payload)
+    void ApplyPayload(string payload)
     {
         var parts = payload.Split(';');
         if (parts[0] == SettingsPayloadPrefix && parts.Length >= 9)
@@ -307,7 +322,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
 
     Task ProduceState()
     {
-        var command = RunningState == CountDownTimer.State.LidClosed ? nameof(StopTimer)
+        var command = RunningState is CountDownTimer.State.LidClosed or CountDownTimer.State.Ready ? nameof(StopTimer)
             : IsInChangeTime ? nameof(SetExternalChangeTime) : nameof(SetExternalPlayTime);
         return Produce($"{command};{RemainingTimeInSeconds};{CurrentRound};{RunningState != CountDownTimer.State.Running};{++_storedTicks}");
     }

@@ -18,6 +18,9 @@ namespace BellaLin.BCS.Net.Application.Common.Interfaces
         Movement,
         Performance,
         Logging,
-        DataConnector
+        DataConnector,
+        // The categories the BCS screens log under.
+        General, Informational, Initialization, Debug, Error, Exception, File, Display, Network, Networking = Network,
+        Communication, Cloud, MockServer, Deal, Draw, BcsOther, Local, Keyboard, System
     }
 }

@@ -34,6 +34,9 @@ namespace BellaLin.BCS.Net.Application.Common.TableDomainData
             Absent = 512,
             NotScheduled = 1024,
             Accepted = 2048,
+            // The states the BCS screens show.
+            HasResult = 1 << 12, HasNoResult = 1 << 13, HasNotes = 1 << 14, NoConflict = 1 << 15, Suspicious = 1 << 16, Allayed = 1 << 17,
+            Assumed = 1 << 18, IsSuspectedUnlikelyContract = 1 << 19, Counted = 1 << 20, NeedsReview = 1 << 21,
             /// <summary>
             /// Any special case is also complete, so AwaitingScore is false for every composite
             /// status.

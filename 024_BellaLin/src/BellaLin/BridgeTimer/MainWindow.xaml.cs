@@ -15,8 +15,6 @@ using BridgeTimerControls.Viewmodels;
 using Microsoft.UI.Xaml;
 using Microsoft.Windows.Storage.Pickers;
 using System.Text.Json;
-using BellaLin.InterProcessCommunicationLibrary.Dto;
-using BridgeTimerControls.DomainTypes.Logging;
 using Windows.UI;
 using Windows.UI.ViewManagement;
 using WinUIEx;
@@ -30,7 +28,7 @@ public sealed partial class MainWindow
     {
         var currentTime = timeProvider.GetCurrentTime();
         // A 1000 ms nominal interval gives one countdown tick per second.
-        var timer = new StopwatchBasedIntervalCountingTimer(nominalIterationIntervalInMilliseconds: 1000);
+        var timer = new StopwatchBasedIntervalCountingTimer(interval: 1000);
 
         // This is static, so it applies to every viewmodel, and it is set before LaunchTimerHost
         // runs below.
@@ -50,14 +48,14 @@ public sealed partial class MainWindow
         if (App.TimeHostName.IsNullOrEmpty())
             App.TimeHostName = settings.TimeHostName;
 
-        if (settings.SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Consumer)
+        if (settings.SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Client)
         {
             Viewmodel.PollingClient =
                 new ConsumerClient(App.TimeHostName, App.TimeHostPortNumber, nameof(ConsumerClient));
 
             Viewmodel.PollingClient.ConnectAsync().FireAndForgetSafeAsync(this);
         }
-        else if (settings.SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Producer
+        else if (settings.SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Host
                  && settings.StartTimeHostAutomatically)
         {
             Viewmodel.PollingClient =

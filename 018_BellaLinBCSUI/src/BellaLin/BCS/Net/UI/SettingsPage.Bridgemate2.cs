@@ -10,6 +10,7 @@ using System.Linq;
 using System.Text;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.BCS.UI;
+using EnumDescription = BellaLin.BCS.UI.EnumDescription;
 using BellaLin.Framework.WinUI.Controls;
 
 namespace BellaLin.BCS.Net.UI

@@ -181,13 +181,13 @@ public class ServerChannelViewodel : NotifyingObject
             var result = await Server.SetRegionChannelAsync(region, channel);
             // Any result other than successfully configured shows the server's error message
             // instead.
-            if (result.resultCode == BM3Infrastructure.Enums.ResultCode.SuccessfullyConfigured)
+            if (result.Item1 == BM3Infrastructure.Enums.ResultCode.SuccessfullyConfigured)
             {
                 UpdateResult = string.Format(SafeResourceLoader.Instance.GetString("ServerChannel_Text_Configured"), region, channel);
             }
             else
             {
-                UpdateResult = result.errorMessage;
+                UpdateResult = result.Item2;
             }
 
             // Refresh server info to confirm the change

@@ -12,6 +12,7 @@ using BellaLin.Framework.Net5.Interfaces;
 using BellaLin.Framework.Net5.Logging;
 using BellaLin.Framework.Net5.Extensions;
 using Microsoft.Win32;
+using ProcessUtilities;
 
 namespace BellaLin.BCS.Net.Application.Common.DataConnector
 {

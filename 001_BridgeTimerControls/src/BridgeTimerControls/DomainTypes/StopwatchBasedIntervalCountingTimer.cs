@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using BridgeTimerControls.Interfaces;
 
-namespace BridgeTimerControls.Services;
+namespace BridgeTimerControls.DomainTypes;
 
 /// <summary>
 /// Beats once an interval and counts the intervals on a stopwatch, so a late beat reports every

@@ -1,0 +1,13 @@
+// Stands in for the WinUI XAML compiler's output, which is not in the repo (see XamlComponent.cs).
+namespace BellaLin.BCS.UI.Controls;
+
+public sealed partial class BoardResultsStatusControl
+{
+    DetailedBoardResultStatusControl ctrCompactDetail;
+
+    void InitializeComponent()
+    {
+        XamlComponent.Load(this, nameof(BoardResultsStatusControl));
+        ctrCompactDetail = (DetailedBoardResultStatusControl)FindName(nameof(ctrCompactDetail));
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for the WinUI XAML compiler's output, which is not in the repo (see XamlComponent.cs).
+using Microsoft.UI.Xaml.Controls;
+
+namespace BellaLin.BCS.UI.Controls;
+
+public sealed partial class EventsOverviewControl
+{
+    void InitializeComponent()
+    {
+        XamlComponent.Load(this, nameof(EventsOverviewControl));
+        ((ListView)FindName("lvEvents")).DoubleTapped += EventsList_DoubleTapped;
+    }
+}
