@@ -99,6 +99,7 @@ public static class ExternalRegistrationSupport
         Item = record.Kind == EventQueueRecordKind.MovementUpdate ? null : ToItem(record),
         TimeStamp = record.TimeStamp,
         IsRemoval = record.Kind == EventQueueRecordKind.PlayerRemoval,
+        Scope = record.Scope,
         MovementUpdate = record.Kind == EventQueueRecordKind.MovementUpdate
             ? new LoggedMovementUpdate { SectionLetters = record.SectionLetters, FromRound = record.RoundNumber } : null
     };

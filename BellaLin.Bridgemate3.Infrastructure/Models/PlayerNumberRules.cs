@@ -15,6 +15,8 @@ public static partial class PlayerNumberRules
         => $"{GeneratedPrefix}{sectionLetters}-{tableNumber}-{roundNumber}-{position.ToString()[0]}";
 
     public static bool IsSeatGenerated(string playerNumber) => playerNumber?.StartsWith(GeneratedPrefix) == true;
+    /// <summary>No number for a seat-generated one.</summary>
+    public static string BlankIfGenerated(this string playerNumber) => IsSeatGenerated(playerNumber) ? string.Empty : playerNumber;
 
     /// <summary>Who a player is for a ranking: the real player number, else the name; null when there is neither.</summary>
     public static string GetRankingIdentity(string playerNumberId, string compositeName)

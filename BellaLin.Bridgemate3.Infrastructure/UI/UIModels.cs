@@ -24,6 +24,8 @@ namespace BellaLin.Bridgemate3.Infrastructure.Models
         public DateTime TimeStamp { get; set; }
         /// <summary>The item took a player off a seat.</summary>
         public bool IsRemoval { get; set; }
+        /// <summary>How far the logged player correction reaches.</summary>
+        public EventQueue.PlayerCorrectionScope Scope { get; set; }
         /// <summary>Set instead of Item when the log entry is a movement update.</summary>
         public LoggedMovementUpdate MovementUpdate { get; set; }
     }

@@ -53,7 +53,7 @@ public class ExternalRegistrationContextTests
         var logged = Assert.IsType<SetPlayerDataEventQueueItem>(log[0].Item);
         Assert.Equal(("A", 3, 2, "123", B3I_Direction.North, "Lee", PlayerCorrectionScope.Section),
             (logged.SectionLetters, logged.TableNumber, logged.RoundNumber, logged.PlayerNumber, logged.Position, logged.LastName, logged.Scope));
-        Assert.Equal(3, log[1].MovementUpdate.FromRound);
+        Assert.Equal((PlayerCorrectionScope.Section, 3), (log[0].Scope, log[1].MovementUpdate.FromRound));
         Assert.Single(await ExternalRegistrationSupport.GetPlayerLog("R1"));
 
         Assert.True(await ExternalRegistrationSupport.ClearEventQueue("R1"));

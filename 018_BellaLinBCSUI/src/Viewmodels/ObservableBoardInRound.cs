@@ -476,7 +476,7 @@ public class ObservableBoardInRound : NotifyingObject, IDisposable, IGlobalEvent
 
         // Marked in progress before a full refresh so bindings see the new state.
         _boardInRound.IsInProgress = true;
-        OnAllPropertiesChanged(raiseSpecialResets: true);
+        OnAllPropertiesChanged();
     }
 
     private bool disposedValue;

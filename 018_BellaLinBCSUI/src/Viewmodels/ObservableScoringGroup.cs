@@ -83,7 +83,7 @@ public class ObservableScoringGroup : NotifyingObjectWithLogging
             g.OrderBy(e => e.RoundNumber),
             supportsPairNames)));
       _refreshAction = refreshAction;
-      RefreshCommand = CommandManager.CreateAsyncCommand(_refreshAction, () => true, new ErrorLogger(ErrorLogger), isExclusive: false);
+      RefreshCommand = CommandManager.CreateAsyncCommand(_refreshAction, () => true, new ErrorLogger(ErrorLogger));
     }
     catch (Exception ex)
     {

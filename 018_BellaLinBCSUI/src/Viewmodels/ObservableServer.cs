@@ -244,7 +244,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 errorHandler: _errorHandler); 
 
             this.RenameProfileCommand = this.CommandManager.CreateUndoableCommand(
-                execute: RenameProfile,
+                parameterizedAction: RenameProfile,
                 canExecute: CanRenameProfile);
 
             RefreshServerContentCommand = CommandManager.CreateAsyncCommand(

@@ -34,12 +34,12 @@ public class ServerChannelViewodel : NotifyingObject
         AllRegions = new RangeObservableCollection<Regions>(allowedChannelsForRegions.Keys);
 
         SetRegionAndChannelCommand = CommandManager.CreateAsyncCommand(
-               action: SetRegionAndChannel,
+               execute: SetRegionAndChannel,
                canExecute: CanSetRegionAndChannel,
                 errorHandler: new ErrorLogger(DebugLogger),
-               logCommand: true,
-               nativeCommand: SafeResourceLoader.Instance.GetString("ServerChannel_Command_Update"),
-               confirmationMessage: SafeResourceLoader.Instance.GetString("Common_ClickAgainToConfirm"));
+               hasConfirmationDialog: true,
+               buttontext: SafeResourceLoader.Instance.GetString("ServerChannel_Command_Update"),
+               confirmation: SafeResourceLoader.Instance.GetString("Common_ClickAgainToConfirm"));
         // The first click only arms the command, so the prompt to click again is shown as the
         // result text.
         SetRegionAndChannelCommand.AwaitingConfirmation += (s, e) =>

@@ -39,8 +39,8 @@ public class ServerRegistrationViewmodel : NotifyingObject
 
         RegisterCommand = CommandManager.CreateAsyncCommand(Register, CanRegister, errorHandler);
 
-        UnregisterCommand = CommandManager.CreateAsyncCommand(Unregister, CanUnregister, errorHandler, logCommand: true, confirmationMessage: SafeResourceLoader.Instance.GetString("ServerRegistration_Confirm_Unregister") + Environment.NewLine +  SafeResourceLoader.Instance.GetString("Common_ClickAgainToProceed"), 
-            nativeCommand: SafeResourceLoader.Instance.GetString("ServerRegistration_Command_Unregister"));
+        UnregisterCommand = CommandManager.CreateAsyncCommand(Unregister, CanUnregister, errorHandler, hasConfirmationDialog: true, confirmation: SafeResourceLoader.Instance.GetString("ServerRegistration_Confirm_Unregister") + Environment.NewLine +  SafeResourceLoader.Instance.GetString("Common_ClickAgainToProceed"), 
+            buttontext: SafeResourceLoader.Instance.GetString("ServerRegistration_Command_Unregister"));
 
         GetRegistrationDataCommand = CommandManager.CreateAsyncCommand(GetRegistrationDataAsync, CanGetRegistrationData, errorHandler);
     }

@@ -17,7 +17,7 @@ public class SuspicousContractSettingsViewmodel : NotifyingObject
     {
         _suspiciousContractSettings = suspiciousContractSettings ?? throw new ArgumentNullException(nameof(suspiciousContractSettings));
         // Restoring defaults goes through an undoable command so it can be reversed.
-        RestoreDefaultsCommand = CommandManager.CreateUndoableCommand(RestoreDefaults, allowImmediateExecute: true, updateMenus: true);
+        RestoreDefaultsCommand = CommandManager.CreateUndoableCommand(RestoreDefaults);
     }
 
     public bool UseTotalNortSouthAndEastWestTricks

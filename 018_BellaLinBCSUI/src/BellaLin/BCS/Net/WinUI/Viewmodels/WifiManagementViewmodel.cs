@@ -123,7 +123,7 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
         }
 
         public string StateDescription =>
-            WifiNetworkStateTextDescriptor.Instance.GetDescription(State, internalIfMissing: "");
+            WifiNetworkStateTextDescriptor.Instance.GetDescription(State, defaultValue: "");
 
 
         public string AccesspointName
@@ -419,8 +419,8 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
                         ? SetNetworkConfigRequest.AuthenticationType.Open
                         : SetNetworkConfigRequest.AuthenticationType.WpaTkip;
                     (result, message) =
-                        await _bm3Client.SetNetworkConfigAsync(accessPointName: AccesspointName, 
-                            password: Password, authenticationType: authType);
+                        await _bm3Client.SetNetworkConfigAsync(ssid: AccesspointName, 
+                            password: Password, authentication: authType, channel: 0, security: 0);
                     if (result == CommunicationResult.Succes)
                     {
                         (result, message) =
