@@ -1,0 +1,39 @@
+using BellaLin.Framework.WinUI.Viewmodels;
+using Xunit;
+
+public class SettingsTests
+{
+    [Fact]
+    public void Selecting_an_option_marks_the_profile_changed_and_resetting_clears_every_level()
+    {
+        var on = new SettingOption(true, typeof(bool), "On", isSelected: true);
+        var off = new SettingOption(false, typeof(bool), "Off");
+        var group = new GroupedOptions("g", "Sound", new[] { on, off });
+        var profile = new SettingsProfileViewmodel("Club", new[] { new SettingViewmodel("s", "General", new[] { group }) });
+        Assert.False(profile.HasChanges);
+        Assert.True(on.IsSelected);
+
+        off.IsSelected = true;
+
+        Assert.Same(off, group.SelectedOption);
+        Assert.False(on.IsSelected);
+        Assert.True(profile.HasChanges);
+        profile.HasChanges = false;
+        Assert.False(group.HasChanges);
+        Assert.False(profile.Settings[0].HasChanges);
+    }
+
+    [Fact]
+    public void Setting_values_follow_the_input_rules()
+    {
+        var number = new SettingOption(5, typeof(int), "n");
+        number.SettingValue = "abc";
+        Assert.Equal(0, number.SettingValue);
+        number.SettingValue = "42";
+        Assert.Equal(42, number.SettingValue);
+
+        var code = new SettingOption("", typeof(string), "c") { DigitsOnly = true, MaxLength = 3 };
+        code.SettingValue = "a1b2c3d4";
+        Assert.Equal("123", code.SettingValue);
+    }
+}
