@@ -185,6 +185,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
                 CommandVersion = (int)firmware.CommandSetVersion,
                 Build = firmware.FirmwareVersion,
                 ServerVersion = serverVersion,
+                SerialNumber = _serialNumber,
                 Channel = channel.channel,
                 Region = channel.region
             };

@@ -84,7 +84,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
 
             // The steps run in a fixed order: detect, then connect, then activate. The result
             // depends only on whether activation succeeds.
-            _service.ConnectToServer();
+            _serialNumber = _service.ConnectToServer().serialNumber;
 
             return _service.ActivateServer() ? (ServerType, ResultCode.Success, "") : (ServerType, ResultCode.CommandFailed, $"{ServerType} could not be activated.");
         }

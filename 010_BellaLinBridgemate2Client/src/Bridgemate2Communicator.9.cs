@@ -104,7 +104,7 @@ namespace BellaLin.Bridgemate2.Client
         foreach (int tableNbr in tableNbrs)
         {
           ResultCode resultCode = await SetWaitForNewRoundInfoLockedAsync(sectionNumber, tableNbr, sectionLetterId, waitForNewRoundInfo);
-          if (resultCode is not ResultCode.Success)
+          if (resultCode is not (ResultCode.Success or ResultCode.ValuePresent))
           {
             failed.Add(tableNbr);
           }

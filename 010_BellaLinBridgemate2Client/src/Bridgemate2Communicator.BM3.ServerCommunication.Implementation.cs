@@ -175,7 +175,9 @@ public partial class Bridgemate2Communicator
 
         try
         {
-            await _service.ResetServer2Async(methodName);
+            var response = await _service.ResetServer2Async(methodName);
+            if (response.Result != ServerResponse.ServerReply.COMMANDEXECUTED)
+                return HandleExecutionResult(ServerType, response.Result);
             // A short pause after the reset command gives the server time before access is
             // released to the next caller.
             await Task.Delay(500);

@@ -26,6 +26,7 @@ public partial class Bridgemate2Communicator :
     #region Members
 
     private readonly Bm2USBService                   _service;
+    private          string                          _serialNumber;
 
     #endregion
 
@@ -350,12 +351,11 @@ public partial class Bridgemate2Communicator :
                         currentSettings.HasTeamImpScoring.Value,
                         currentSettings));
 
-        // On this path ValuePresent is the success value; any other code is logged but does not
-        // stop the method.
+        // Any code but Success is logged but does not stop the method.
         var resultCode = ((CompositeCommunicationResult) HandleExecutionResultAsUpdateResult(settingsResponse.Result)).ResultCode;
         switch (resultCode)
         {
-            case ResultCode.ValuePresent: break;
+            case ResultCode.Success: break;
             default:
                 CompositeErrorLogger.Error(
                     $"The 'waitForNewRoundInfo'flag could not be set to {waitForNewRoundInfo} for" +
@@ -368,7 +368,7 @@ public partial class Bridgemate2Communicator :
         var resultCode1 = ((CompositeCommunicationResult) HandleExecutionResultAsUpdateResult(settingsResponse.Result)).ResultCode;
         switch (resultCode1)
         {
-            case ResultCode.ValuePresent: break;
+            case ResultCode.Success: break;
             default:
                 CompositeErrorLogger.Error(
                     $"The message attention bit could not be set for" + $" table {sectionLetters}{tableNumber}.");
@@ -376,9 +376,9 @@ public partial class Bridgemate2Communicator :
         }
 
         // A write failure takes precedence over an attention-bit failure; only when the write
-        // returned ValuePresent does the attention-bit result decide the outcome, so a caller sees
-        // the first step that went wrong.
-        return resultCode != ResultCode.ValuePresent ? resultCode : resultCode1;
+        // succeeded does the attention-bit result decide the outcome, so a caller sees the first
+        // step that went wrong.
+        return resultCode != ResultCode.Success ? resultCode : resultCode1;
     }
 
 #if false // repeats DeleteBridgeTableAsync of Bridgemate2Communicator.7.cs (which deletes the table)

@@ -67,8 +67,8 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     }
 
     /// <summary>
-    /// Uploads all players of the movements, then replaces participations per section inside a
-    /// begin/end update pair that is cancelled on any exception.
+    /// Uploads all players of the movements, then puts their participations on the seats the movements
+    /// give, inside a begin/end update pair that is cancelled on any exception.
     /// </summary>
     public async Task<(BridgemateServerType, ResultCode, string?)> UpdateParticipationsAsync (MovementListModel movements, SectionModelMapping sectionMapping)
     {
@@ -94,7 +94,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
             PerformanceLogger.Debug($"Time to execute {nameof(UpdateParticipationsAsync)} for sections {string.Join(", ", sectionLetterIds)}: {sw.ElapsedMilliseconds}" );
 
-            var returnValue = await ReplaceParticipationsLocked(sectionLetterIds, sectionMapping, nameof(UpdateParticipationsAsync) );
+            var returnValue = await InitializeParticipationsLockedAsync(new ParticipationsListModel(movements.SelectMany(m => m.Participations)), true);
             // Taken before EndUpdateAsync, so a throw while ending the update reaches the catch
             // and cancels it.
             var result = PrependServerTypeTo ( returnValue );

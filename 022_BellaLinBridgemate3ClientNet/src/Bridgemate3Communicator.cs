@@ -297,7 +297,7 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
             CommandVersion  = info.CommandVersion,
             NetVersion      = new Version(6, 0),
             HardwareVersion = info.HardwareVersion,
-            ServerVersion   = new Version(3, info.SessionsCount),
+            ServerVersion   = new Version(3, info.CommandVersion),
             Build           = response.SafeGet("Build", "?"),
             SerialNumber    = response.SafeGet("Serial"),
             Channel         = regionChannel.Item3,

@@ -1,8 +1,10 @@
 // Stands in for the Bridgemate II base station on its USB serial port (010 Bm2USBService opens it through
 // Bm2USBService.OpenPort). It answers the byte protocol: single-byte requests (0x00 flush, 0x40/0x80 versions, 0x55 serial
 // number, which is read only before the first command packet), command packets [len+0x40][cmd, data][checksum][0xC1] with one
-// reply byte per byte sent, and result-byte fetches (0xC2 + i). The RF commands the client's jobs use are answered from the
-// station's own state: tables with rounds, pairs, boards and results, and the queue of new-data packets from the tables.
+// reply byte per byte sent, and result-byte fetches (0xC2 + i). Every RF command the client sends is answered from the
+// station's own state: tables with rounds, pairs, boards, results and their radio status (locked, logged on, attention bit),
+// the queue of new-data packets from the tables, the handset firmware uploaded page by page and its broadcast, and the
+// station's settings (channel, auto power-off, rounds across groups).
 using System.Text;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
@@ -12,7 +14,7 @@ namespace Bm2Server;
 public class Bm2StandIn(string portName) : IBm2Port
 {
     private sealed class Round { public byte[] Pairs = []; public List<int> Boards = []; public Dictionary<int, byte[]> Results = []; }
-    private sealed class Table { public bool Locked; public byte Group; public byte[] Settings; public SortedDictionary<int, Round> Rounds = []; }
+    private sealed class Table { public bool Locked, LoggedOn, Attention; public byte Group; public byte[] Settings, FirstNumbers; public SortedDictionary<int, Round> Rounds = []; }
 
     private readonly Queue<byte> _replies = new();
     private readonly SortedDictionary<(int Section, int Table), Table> _tables = [];
@@ -26,6 +28,9 @@ public class Bm2StandIn(string portName) : IBm2Port
     private bool _packetSeen, _swallowNext;
     private byte _lastCode;
     private byte[] _result = [];
+    private readonly SortedDictionary<(int Page, int Paragraph), byte[]> _firmware = [];
+    private (int Page, int Paragraph)? _uploadAt;
+    private int _broadcastSent, _broadcastTotal;
 
     private string SerialNumber { get; set; } = "BM2-STANDIN-0001";
     private byte HardwareVersion { get; set; } = 0x12;
@@ -34,6 +39,12 @@ public class Bm2StandIn(string portName) : IBm2Port
     private byte ChannelByte { get; set; } = 5;
     private byte Battery { get; set; } = 5;
     private byte RegionByte { get; set; } = (byte)ServerInfo.Regions.Europe;
+    private byte AutoPowerOff { get; set; }
+    private byte ServerSettings { get; set; }
+
+    /// <summary>The firmware pages held once the upload has ended on a whole page (paragraph 31), else none.</summary>
+    public int FirmwarePages => _firmware.Count % 32 == 0 ? _firmware.Count / 32 : 0;
+    public bool IsBroadcasting => _broadcastSent < _broadcastTotal;
 
     public string PortName { get; } = portName;
     public bool IsOpen { get; private set; }
@@ -63,6 +74,9 @@ public class Bm2StandIn(string portName) : IBm2Port
         r.Results[board] = [contract, result, lead];
         _newData.Add([(byte)(table % 256), (byte)(0x30 | table >> 8), (byte)(section - 1), (byte)round, (byte)board, .. r.Pairs, 0, contract, result, lead]);
     }
+
+    /// <summary>The handset of a table is switched on and logs on to the station; it takes any message waiting for it.</summary>
+    public void LogOn(int section, int table) => (_tables[(section, table)].LoggedOn, _tables[(section, table)].Attention) = (true, false);
 
     private byte? Receive(byte b)
     {
@@ -109,14 +123,17 @@ public class Bm2StandIn(string portName) : IBm2Port
         {
             case 5: if (table != null) return 0x09; _tables[key] = new(); return 0x07;
             case 7: return p[1] < _tables.Count && _tables.ElementAt(p[1]).Key is var (s, t) ? Data([(byte)(t % 256), (byte)(t >> 8), (byte)(s - 1)]) : (byte)0x0A;
-            case >= 8 and <= 15 or 19 or 28 or 29 or 30 when table == null: return 0x0A;
+            case 6 or >= 8 and <= 15 or 19 or 28 or 29 or 30 when table == null: return 0x0A;
             case 8 or 9: table.Locked = p[0] == 9; return 0x07;
-            case 10: return Data([(byte)(table.Locked ? 0x40 : 0)]);
+            case 10: return Data([(byte)((table.Locked ? 0x40 : 0) | (table.LoggedOn ? 0x20 : 0) | (table.Attention ? 0x10 : 0))]);
+            case 6: _tables.Remove(key); _players.Keys.Where(k => k.Item1 == key).ToList().ForEach(k => _players.Remove(k)); return 0x07;
+            case 11: (table.LoggedOn, table.Attention) = (false, false); return 0x07;
+            case 19: if (!table.LoggedOn) return 0x0F; if (table.Attention) return 0x10; table.Attention = true; return 0x07;
             case 15: foreach (var r in table.Rounds.Keys.Where(r => r >= p[4]).ToList()) table.Rounds.Remove(r); return 0x07;
-            case 30: return 0x07;
+            case 30 when p.Length == 4: return table.FirstNumbers != null ? Data(table.FirstNumbers) : (byte)0x07;
+            case 30: table.FirstNumbers = p[4..]; return 0x07;
             case 12: table.Settings = p[5..]; return 0x07;
             case 13: return table.Settings != null ? Data(table.Settings) : (byte)0x0A;
-            case 19: return 0x0F;
             case 29 when p.Length == 4: return _players.TryGetValue((key, p[2] >> 4), out var player) ? Data(player) : (byte)0x07;
             case 29: _players[(key, p[2] >> 4)] = p[4..]; return 0x07;
             case 21: if (p.Length == 2) return _scoreCalculation.TryGetValue(p[1], out var calc) ? Data(calc) : (byte)0x0E;
@@ -134,6 +151,22 @@ public class Bm2StandIn(string portName) : IBm2Port
                 table.Rounds[p[4]] = new Round { Pairs = p[5..8], Boards = [.. p[9..].Select(b => (int)b)] };
                 return 0x07;
             case 0: return Data(Firmware);
+            case 1 or 3: foreach (var entry in _tables.Values) (entry.LoggedOn, entry.Attention) = (false, false); if (p[0] == 3) _uploadAt = null; return 0x07;
+            case 2: _newData.Clear(); return 0x07;
+            case 25: return UploadFirmware(p[1], p[2], p[3..]);
+            case 26 when p.Length == 1:
+                if (IsBroadcasting) _broadcastSent++;
+                return Data([(byte)(IsBroadcasting ? 1 : 0), (byte)(_broadcastTotal == 0 ? 0 : _broadcastSent * 255 / _broadcastTotal)]);
+            case 26 when p[1] == 0: _broadcastSent = _broadcastTotal; return 0x07;
+            case 26:
+                if (IsBroadcasting) return 0x18;
+                if (FirmwarePages == 0) return 0x17;
+                (_broadcastSent, _broadcastTotal) = (0, FirmwarePages * p[1]);
+                return 0x07;
+            case 31 when p.Length == 1: return Data([AutoPowerOff]);
+            case 31: AutoPowerOff = p[1]; return 0x07;
+            case 32 when p.Length == 1: return Data([ServerSettings]);
+            case 32: ServerSettings = p[1]; return 0x07;
             case 18: return Data([Battery]);
             case 4: return _newData.Count == 0 ? (byte)0x07 : Data(_newData[0]);
             case 22: if (_newData.Count == 0) return 0x14; _newData.RemoveAt(0); return 0x07;
@@ -148,6 +181,18 @@ public class Bm2StandIn(string portName) : IBm2Port
                 return 0x07;
             default: return 0x06;
         }
+    }
+
+    /// <summary>Paragraphs come in order: an upload starts at paragraph 0 and a page is whole at paragraph 31; a later page may follow it.</summary>
+    private byte UploadFirmware(int page, int paragraph, byte[] data)
+    {
+        if (IsBroadcasting) return 0x18;
+        var next = _uploadAt is (int p, int i) ? (page == p && paragraph == i + 1) || (i == 31 && paragraph == 0 && page > p) : paragraph == 0;
+        if (!next || data.Length != 48) return 0x19;
+        if (_uploadAt == null) _firmware.Clear();
+        _firmware[(page, paragraph)] = data;
+        _uploadAt = (page, paragraph);
+        return 0x07;
     }
 
     private byte ReadScores(int section, int table, int roundNumber, int block)

@@ -1,5 +1,8 @@
 // Stands in for the Bridgemate 3 server device behind its USB service: an in-memory server that answers the commands
 // BM3 sends (IBm3Services) from its own state. Table terminals are simulated by Enqueue (what they send to the server).
+// The Wi-Fi networks in its range and a software update waiting for it are put there by a test, or by a run through the
+// settings BCS_BM3_WIFI ("ssid,quality,password;...", an empty password for an open network) and BCS_BM3_UPDATE
+// ("file name;type;build").
 using BellaLin.Bridgemate3.Client.Requests;
 using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -24,7 +27,26 @@ public class Bm3USBDotNetService : IBm3Services
     private (string ssid, string password, SetNetworkConfigRequest.AuthenticationType auth)? _wifi;
     private string _connectedSsid;
     private Endpoint _endpoint = Endpoint.Unknown;
+    private WifiPowerRequest.PowerMode _wifiPower;
+    private bool _updateCheck;
+    private int? _downloaded;
     public string SerialNumber { get; set; } = "BM3-STANDIN";
+    public string Build { get; set; } = "stand-in";
+    public int CommandVersion { get; set; } = 3;
+    public Version HardwareVersion { get; set; } = new(1, 0);
+
+    /// <summary>The Wi-Fi networks in range: name, signal quality and password ("" for an open network).</summary>
+    public List<(string Ssid, int Quality, string Password)> Networks { get; } = new();
+
+    /// <summary>The software update the server finds when it checks; installing it sets <see cref="Build"/>.</summary>
+    public (string FileName, string Type, string Build)? Update { get; set; }
+
+    public Bm3USBDotNetService()
+    {
+        foreach (var network in (Environment.GetEnvironmentVariable("BCS_BM3_WIFI") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+            if (network.Split(',') is [var ssid, var quality, var password]) Networks.Add((ssid, int.Parse(quality), password));
+        if (Environment.GetEnvironmentVariable("BCS_BM3_UPDATE")?.Split(';') is [var file, var type, var build]) Update = (file, type, build);
+    }
 
     /// <summary>What a table terminal sends: queued for the next poll, numbered in order.</summary>
     public void Enqueue(EventQueueItem item)
@@ -77,23 +99,16 @@ public class Bm3USBDotNetService : IBm3Services
             case "HeartbeatAsync": return _connected ? Ok : (CommunicationResult.NotConnected, "not connected");
             case "AckAsync": return Ok;
             case "GetServerInfoAsync":
-                return (Get<SessionModel>().Count(), 3, new Version(1, 0), new Dictionary<string, string> { ["Build"] = "stand-in", ["Serial"] = SerialNumber }, "");
+                return (Get<SessionModel>().Count(), CommandVersion, HardwareVersion, new Dictionary<string, string> { ["Build"] = Build, ["Serial"] = SerialNumber }, "");
             case "SetDateTime": return Ok;
             case "RebootServerAsync": _connected = false; return Ok;
             case "RebootServerWithFullDataWipeAsync": _store.Clear(); _variables.Clear(); _queue.Clear(); _connected = false; return Ok;
             case "SoftResetAsync": _queue.Clear(); return Ok;
             case "SetEndpoint": _endpoint = (Endpoint)a[0]; return Ok;
             case "GetEndpoint": return (CommunicationResult.Success, _endpoint);
-            case "SystemUpdateAsync" or "GetServerUpdateDataAsync":
-                var action = a[0] as SystemUpdateRequest.SystemUpdateAction?;
-                return new SystemUpdateResponse
-                {
-                    DateTime = DateTime.Now,
-                    UpdateResult = action == SystemUpdateRequest.SystemUpdateAction.Cancel ? SystemUpdateResponse.SystemUpdateResult.CancelOK
-                        : action == SystemUpdateRequest.SystemUpdateAction.Download ? SystemUpdateResponse.SystemUpdateResult.Error
-                        : SystemUpdateResponse.SystemUpdateResult.NoUpdateAvailable,
-                    ResultDetail = "No update file on the server."
-                };
+            case "SystemUpdateAsync": return SystemUpdate((SystemUpdateRequest.SystemUpdateAction)a[0], (SystemUpdateRequest.SystemUpdateMethod)a[1]);
+            case "GetServerUpdateDataAsync":
+                return UpdateResponse(Update is null ? SystemUpdateResponse.SystemUpdateResult.NoUpdateAvailable : SystemUpdateResponse.SystemUpdateResult.NewUpdateAvailable);
 
             // Variables
             case "SetVariablesAsync": foreach (var (k, v) in (Dictionary<string, string>)a[0]) _variables[k] = v; return Ok;
@@ -111,12 +126,18 @@ public class Bm3USBDotNetService : IBm3Services
             case "GetServerRegistrationInformation":
                 return _registration is { } r ? (DeviceRegistrationResult.Success, SerialNumber, r.club, "") : (DeviceRegistrationResult.None, SerialNumber, "", "");
 
-            // Wi-Fi (the stand-in has no radio: a scan finds nothing)
-            case "WifiPower": return Ok;
+            // Wi-Fi: a scan finds the networks in range; a connect needs the radio on, the network configured, in range and its password
+            case "WifiPower":
+                _wifiPower = (WifiPowerRequest.PowerMode)a[0];
+                if (_wifiPower == WifiPowerRequest.PowerMode.Off) _connectedSsid = null;
+                return Ok;
             case "SetNetworkConfigAsync": _wifi = ((string)a[0], (string)a[1], (SetNetworkConfigRequest.AuthenticationType)a[2]); return Ok;
             case "SetWifiNetworkDataAsync": _wifi = ((string)a[0], (string)a[1], _wifi?.auth ?? SetNetworkConfigRequest.AuthenticationType.WPA2); return Ok;
             case "WifiConnectAsync":
                 if (_wifi?.ssid != (string)a[0]) return Fail("Network not configured.");
+                if (_wifiPower == WifiPowerRequest.PowerMode.Off) return Fail("Wi-Fi is off.");
+                if (!Networks.Any(n => n.Ssid == _wifi?.ssid)) return Fail("Network not found.");
+                if (Networks.First(n => n.Ssid == _wifi?.ssid).Password != (_wifi?.password ?? "")) return Fail("Authentication failed.");
                 _connectedSsid = (string)a[0]; return Ok;
             case "WifiDisconnectAsync": _connectedSsid = null; return Ok;
             case "WifiForgetAsync":
@@ -124,15 +145,16 @@ public class Bm3USBDotNetService : IBm3Services
                 if (_connectedSsid == _wifi?.ssid) _connectedSsid = null;
                 _wifi = null; return Ok;
             case "GetConfiguredNetworksAsync": return _wifi is { } known ? new List<string> { known.ssid } : new List<string>();
-            case "GetConfiguredWifiNetworkAsync": return (CommunicationResult.Success, "", _wifi?.ssid ?? "", _wifi?.auth.ToString() ?? "");
+            case "GetConfiguredWifiNetworkAsync": return (CommunicationResult.Success, "", _wifi?.ssid ?? "", _wifi?.password ?? "");
             case "GetCurrentWifiNetworkInfo":
                 return (CommunicationResult.Success, "", new CurrentWifiNetworkInfo
                 {
                     SSID = _connectedSsid ?? "",
+                    IpAddress = _connectedSsid is null ? "" : System.Net.IPAddress.Loopback.ToString(),
                     State = _connectedSsid is null ? CurrentWifiNetworkInfo.WifiNetworkState.NotConnected : CurrentWifiNetworkInfo.WifiNetworkState.Connected
                 });
             case "StartWifiScanAsync" or "StopWifiScanAsync": return Ok;
-            case "GetWifiScanResultsAsync": return (CommunicationResult.Success, new List<(string, int, bool)>());
+            case "GetWifiScanResultsAsync": return (CommunicationResult.Success, Networks.Select(n => (n.Ssid, n.Quality, n.Password != "")).ToList());
 
             // Event data
             case "PutSessionAsync": return Put(new[] { new SessionModel((string)a[0], (string)a[1]) { EventDate = (DateTime)a[2] } }, "SessionGuid");
@@ -235,6 +257,47 @@ public class Bm3USBDotNetService : IBm3Services
         }
         return (CommunicationResult.NotImplemented, $"Unknown command {command}");
     }
+
+    /// <summary>
+    /// A check (Inquiry with BM3Sync or Foreground, or Check with Startup) is started, then its result read (GetResult, or Status);
+    /// a download over Tcp is started, then read by Inquiry until it is whole, at half its size per reading; Cancel ends the
+    /// transfer, and a whole download is then installed and the server reboots.
+    /// </summary>
+    private SystemUpdateResponse SystemUpdate(SystemUpdateRequest.SystemUpdateAction action, SystemUpdateRequest.SystemUpdateMethod method)
+    {
+        const SystemUpdateResponse.SystemUpdateResult transferring = (SystemUpdateResponse.SystemUpdateResult)SystemUpdateFileTransferResultCode.Started;
+        switch (action, method)
+        {
+            case (SystemUpdateRequest.SystemUpdateAction.Inquiry, SystemUpdateRequest.SystemUpdateMethod.Tcp):
+                if (_downloaded is null) return UpdateResponse(SystemUpdateResponse.SystemUpdateResult.PartNotDone, "No download.");
+                _downloaded = Math.Min(100, _downloaded.Value + 50);
+                return UpdateResponse(_downloaded == 100 ? SystemUpdateResponse.SystemUpdateResult.PartDone : transferring);
+            case (SystemUpdateRequest.SystemUpdateAction.Inquiry, _) or (SystemUpdateRequest.SystemUpdateAction.Check, _):
+                _updateCheck = true;
+                return UpdateResponse(action == SystemUpdateRequest.SystemUpdateAction.Check ? SystemUpdateResponse.SystemUpdateResult.UpdateStarted
+                    : SystemUpdateResponse.SystemUpdateResult.Started);
+            case (SystemUpdateRequest.SystemUpdateAction.GetResult or SystemUpdateRequest.SystemUpdateAction.Status, _):
+                if (!_updateCheck) return UpdateResponse(SystemUpdateResponse.SystemUpdateResult.GeneralError, "No update check was started.");
+                _updateCheck = false;
+                return UpdateResponse(Update is null
+                    ? action == SystemUpdateRequest.SystemUpdateAction.Status ? SystemUpdateResponse.SystemUpdateResult.NoUpdateAvailable : SystemUpdateResponse.SystemUpdateResult.NoUpdate
+                    : action == SystemUpdateRequest.SystemUpdateAction.Status ? SystemUpdateResponse.SystemUpdateResult.NewUpdateAvailable : SystemUpdateResponse.SystemUpdateResult.Updated);
+            case (SystemUpdateRequest.SystemUpdateAction.Download, _):
+                if (Update is null) return UpdateResponse(SystemUpdateResponse.SystemUpdateResult.PartNotDone, "No update.");
+                _downloaded = 0;
+                return UpdateResponse(transferring);
+            default:
+                if (_downloaded == 100 && Update is { } update) (Build, Update, _connected) = (update.Build, null, false);
+                _downloaded = null;
+                return UpdateResponse(SystemUpdateResponse.SystemUpdateResult.CancelOK);
+        }
+    }
+
+    private SystemUpdateResponse UpdateResponse(SystemUpdateResponse.SystemUpdateResult result, string detail = "") => new()
+    {
+        DateTime = DateTime.Now, UpdateResult = result, ResultDetail = detail, FileName = Update?.FileName ?? "", SystemUpdateType = Update?.Type ?? "",
+        Progress = _downloaded ?? 0
+    };
 
     private static Func<object, bool> Seat(object[] a) => o => At((string)a[0], (int?)a[1])(o) && (a[2] is null || Equals(P(o, "Direction"), a[2]));
     private static Func<object, bool> HandRecord(object[] a) => o => (a[0] is null || Equals(P(o, "ScoringGroupId"), a[0])) && (a[1] is null || Equals(P(o, "BoardNumberId"), a[1]));

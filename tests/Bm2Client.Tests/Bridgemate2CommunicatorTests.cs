@@ -45,7 +45,7 @@ public class Bridgemate2CommunicatorTests
     {
         var (bm2, _) = await ConnectAsync();
         var info = await bm2.GetServerInfoAsync();
-        Assert.Equal(("3.1.7", 5), (info.Build, info.Channel));
+        Assert.Equal(("3.1.7", 5, "BM2-STANDIN-0001"), (info.Build, info.Channel, info.SerialNumber));
         Assert.True((await bm2.HeartbeatAsync()).Item2);
         Assert.Equal(71, (await bm2.GetBatteryLevelAsync()).Item2);
     }
@@ -154,11 +154,42 @@ public class Bridgemate2CommunicatorTests
     [Fact]
     public async Task The_wait_for_next_round_flag_is_kept_in_the_settings_of_a_table()
     {
-        var (bm2, _) = await ConnectAsync();
+        var (bm2, station) = await ConnectAsync();
         await LoadMovementAsync(bm2);
+        // Written, but the table is not logged on to take the change: its attention bit is refused.
+        Assert.Equal(ResultCode.Fail, (await bm2.SetWaitForNewRoundInfoAsync(true, "A", 2)).Item2);
+        station.LogOn(1, 2);
 
-        Assert.Equal(ResultCode.Success, (await bm2.SetWaitForNewRoundInfoAsync(true, "A", 2)).Item2);
-        Assert.Equal(ResultCode.ValuePresent, (await bm2.SetWaitForNewRoundInfoAsync(true, "A", 2)).Item2);
+        Assert.Equal(ResultCode.Success, (await bm2.SetWaitForNewRoundInfoAsync(false, "A", 2)).Item2);
+        Assert.Equal(ResultCode.ValuePresent, (await bm2.SetWaitForNewRoundInfoAsync(false, "A", 2)).Item2);
+    }
+
+    private sealed class Reports<T>(Action<T> report) : IProgress<T>
+    {
+        public void Report(T value) => report(value);
+    }
+
+    /// <summary>As the firmware screen runs it: upload the unpacked firmware, then broadcast it once until the station ends.</summary>
+    [Fact]
+    public async Task Firmware_uploaded_to_the_station_is_broadcast_to_the_tables()
+    {
+        var (bm2, _) = await ConnectAsync();
+        var updater = bm2.FirmwareUpdater;
+        var reports = new List<(bool InProgress, bool Error, int Progress)>();
+        var ended = new TaskCompletionSource();
+        var transmission = new Reports<(bool, bool, int)>(r => { reports.Add(r); if (!r.Item1) ended.TrySetResult(); });
+        Assert.False(await updater.StartTransmitFirmware(true, transmission)); // refused: no firmware on the station
+
+        var firmware = new FirmwareUpdater.BM2ProgramInfo { HasPageNumber = new bool[255], HighestPage = 3, TotalPages = 1, Pages = [] };
+        firmware.HasPageNumber[3] = true;
+        for (var paragraph = 0; paragraph < 32; paragraph++) firmware.Pages[(3, paragraph)] = new byte[48];
+        Assert.True(await updater.UploadFirmwareToServer(firmware, new Reports<(bool, bool, int)>(_ => { })));
+        Assert.True(updater.IsUploadComplete);
+
+        Assert.True(await updater.StartTransmitFirmware(true, transmission));
+        await ended.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.True(await updater.StopTransmitFirmware());
+        Assert.Equal([(true, false, 49), (false, true, 0)], reports);
     }
 
     [Fact]

@@ -1,9 +1,11 @@
 using BellaLin.Bridgemate3.Client;
 using BellaLin.Bridgemate3.Client.Net;
+using BellaLin.Bridgemate3.Client.Responses;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BM3Infrastructure.Enums;
+using System.Reflection;
 using Xunit;
 
 namespace Bm3Client.Tests;
@@ -22,6 +24,31 @@ public class Bridgemate3CommunicatorTests
         public SettingsSource Source => SettingsSource.None;
         public Task<Dictionary<(string sectionLetters, int? tableNumber), IBridgemate3Settings>> GetBridgemateSettingsAsync(string profileName = "",
             SettingsSource source = SettingsSource.None, string sectionLetters = "", int? tableNumber = default) => Task.FromResult(new Dictionary<(string, int?), IBridgemate3Settings>());
+    }
+
+    /// <summary>The scoring file of section A, which holds Ann on North of table 3.</summary>
+    public class AnnOnNorth : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo? method, object?[]? args) => method!.Name switch
+        {
+            nameof(IBwsReader.GetSectionMapping) => new SectionModelMapping(new[] { new SectionModel { SectionLetterId = "A", SessionGuid = Guid } }),
+            nameof(IBwsReader.GetParticipationsForSection) => new List<ParticipationModel> { Ann(B3I_Direction.North) },
+            _ => throw new NotSupportedException(method.Name)
+        };
+    }
+
+    private static ParticipationModel Ann(B3I_Direction seat)
+        => new("1001", "A", 3, 1, seat, B3I_Source.Ui, B3I_Moment.AtStart) { Player = new PlayerModel("1001") { FirstName = "Ann", LastName = "Lee" } };
+
+    [Fact]
+    public async Task UpdateParticipations_PutsThePlayerOnTheSeatGiven()
+    {
+        var reader = DispatchProxy.Create<IBwsReader, AnnOnNorth>();
+        var client = new Bridgemate3Communicator(_server, () => null, () => reader, new NoSettings(), new EmptyApplicationSettings(), CancellationToken.None);
+        var movement = new MovementModel("A", 3, 1, B3I_Moment.AtStart) { Participations = { Ann(B3I_Direction.East) } };
+
+        Assert.Equal(ResultCode.Success, (await client.UpdateParticipationsAsync(new MovementListModel { movement }, reader.GetSectionMapping())).Item2);
+        Assert.Equal(B3I_Direction.East, Assert.Single(await client.GetParticipationsAsync("A", 3)).Position);
     }
 
     private static ModelBasedEventData OneTableEvent()
@@ -110,14 +137,42 @@ public class Bridgemate3CommunicatorTests
         Assert.Equal((DeviceRegistrationResult.Success, "club7"), (status, club));
     }
 
+    /// <summary>As the Wi-Fi screen runs it: scan, then set the chosen network; a wrong password is refused.</summary>
     [Fact]
-    public async Task SetWifiNetwork_ConnectsTheServerToTheNetwork()
+    public async Task SetWifiNetwork_ConnectsTheServerToAScannedNetwork()
     {
-        await _client.SetWifiNetwork("clubnet", "secret");
-        Assert.Equal("clubnet", (await _client.GetCurrentWifiConnectionData()).info.SSID);
+        _server.Networks.Add(("clubnet", 80, "secret"));
+        var (code, networks) = await _client.GetWifiDataAsync(false, CancellationToken.None);
+        Assert.Equal((ResultCode.Success, ("clubnet", 80, true)), (code, Assert.Single(networks!)));
+
+        Assert.NotEqual(ResultCode.Success, (await _client.SetWifiNetwork("clubnet", "wrong")).resultCode);
+        Assert.Equal("", (await _client.GetCurrentWifiConnectionData()).info!.IpAddress);
+        Assert.Equal(ResultCode.Success, (await _client.SetWifiNetwork("clubnet", "secret")).resultCode);
+        var info = (await _client.GetCurrentWifiConnectionData()).info!;
+        Assert.Equal(("clubnet", true), (info.SSID, info.IpAddress != ""));
     }
 
+    private sealed class Reports<T>(Action<T> report) : IProgress<T>
+    {
+        public void Report(T value) => report(value);
+    }
+
+    /// <summary>As the server screen runs it: check for an update, then update; the server reboots once the download is whole.</summary>
     [Fact]
-    public async Task CheckForServerUpdate_WithoutAnUpdate_ReportsNoneAvailable()
-        => Assert.False((await _client.CheckForServerUpdateAsync(CancellationToken.None, "", false, null)).isUpdateAvailable);
+    public async Task ServerUpdate_FoundByTheCheck_IsDownloadedAndInstalled()
+    {
+        Assert.False((await _client.CheckForServerUpdateAsync(CancellationToken.None, "", false, null)).isUpdateAvailable);
+        _server.Update = ("bm3-2.1.upd", "Full", "2.1");
+        var check = await _client.CheckForServerUpdateAsync(CancellationToken.None, "", false, null);
+        Assert.True(check.isUpdateAvailable, check.userString);
+
+        using var disconnection = new CancellationTokenSource();
+        var progress = new Reports<(SystemUpdateResponse response, string)>(r =>
+        {
+            if (r.response.UpdateResult == SystemUpdateResponse.SystemUpdateResult.PartDone) disconnection.Cancel();
+        });
+        var (_, code, message) = await _client.UpdateServerAsync(disconnection.Token, "", false, progress);
+        Assert.Equal(ResultCode.Cancelled, code);
+        Assert.Equal("2.1", (await _client.GetServerInfoAsync())!.Build);
+    }
 }
