@@ -5,8 +5,7 @@ namespace BellaLin.Framework.Net5.Settings
 {
     /// <summary>
     /// Settings kept as values under HKCU\Software\company\application\section, or under a profile
-    /// subkey of that section. A value that is absent (or a machine without a registry) gives the
-    /// caller's default.
+    /// subkey of that section. A value that is absent gives the caller's default.
     /// </summary>
     public abstract class RegistryBasedSettingsService
     {
@@ -31,8 +30,6 @@ namespace BellaLin.Framework.Net5.Settings
 
         private object GetValue(string name, string profile)
         {
-            if (!OperatingSystem.IsWindows())
-                return null;
             using var key = Registry.CurrentUser.OpenSubKey(CreateFullSectionPath(profile));
             return key?.GetValue(name);
         }

@@ -26,6 +26,7 @@ public sealed class RunningService : IDisposable
         string exe = Path.GetFullPath(Path.Combine(testDir, "../../../../../013_DataConnectorService/bin", configuration, "net10.0/BellaLin.Bridgemate.DataConnectorService"));
         ProcessStartInfo start = new(exe) { ArgumentList = { "--httpbinding", "local", "--httpport", port.ToString() }, RedirectStandardOutput = true, RedirectStandardInput = true };
         start.Environment["XDG_DATA_HOME"] = Directory.CreateDirectory(Path.Combine(DataHome, "data")).FullName;
+        start.Environment["XDG_CONFIG_HOME"] = Directory.CreateDirectory(Path.Combine(DataHome, "config")).FullName;
         process = Process.Start(start)!;
         process.StandardInput.Close();
         Task<string?> ready = Task.Run(() =>

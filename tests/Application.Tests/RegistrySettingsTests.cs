@@ -1,0 +1,53 @@
+using BellaLin.BCS.Net.Application.Common;
+using BellaLin.BCS.Net.Application.Common.Settings;
+using BellaLin.BCS.Net.Application.Net.Bridgemates;
+using BellaLin.Bridgemate3.Client;
+using BellaLin.Bridgemate3.Client.Net;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BM3Infrastructure.Enums;
+using Bws.Tests;
+using Xunit;
+
+namespace Application.Tests;
+
+public class RegistrySettingsTests
+{
+    [Fact]
+    public void Bridgemate3SettingsSavedComeBackInANewManager()
+    {
+        var saved = new CompositeBridgemate3Options(new EmptyBridgemate3Settings(), new DefaultBridgemate3Options())
+        {
+            AudioVolume = 3, Language = Bm3LanguageOption.French, TdPinCode = "4321"
+        };
+        RegistryBridgemate3SettingsManager.Instance.SaveSetting(("Club", true, saved));
+
+        var manager = (RegistryBridgemate3SettingsManager)Activator.CreateInstance(typeof(RegistryBridgemate3SettingsManager), nonPublic: true)!;
+        var (profile, isDefault, settings) = manager.GetSettings().Single(s => s.Item1 == "Club");
+
+        Assert.True(isDefault);
+        Assert.Equal(((byte?)3, (Bm3LanguageOption?)Bm3LanguageOption.French, "4321"), (settings.AudioVolume, settings.Language, settings.TdPinCode));
+    }
+
+    [Fact]
+    public void AScoreSettingIsSavedAndReadBack()
+    {
+        ScoreSettingsManager.Instance.OmitPercentage = 25;
+
+        Assert.Equal(25, ScoreSettingsManager.Instance.OmitPercentage);
+    }
+
+    [Fact]
+    public async Task ServersAreInitialisedWithTheStoredBridgemate3Settings()
+    {
+        using var file = new BwsFile();
+        var bws = BwsFile.Open(file.Path);
+        var bm3 = new Bridgemate3Communicator(new Bm3USBDotNetService(), () => bws, () => bws,
+            new Bridgemate3SettingsProvider(() => bws, RegistryBridgemate3SettingsManager.Instance, () => false), new EmptyApplicationSettings(), CancellationToken.None);
+        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => bws, () => bws, bm3);
+
+        // as the monitor initialises again after a reconnect (the scoring file's update requests left as they are)
+        var (results, _, _) = await monitor.InitializeConnectedServersAsync(includeResults: false, resetUpdateRequest: false);
+
+        Assert.Equal(ResultCode.Success, Assert.Single(results).ResultCode);
+    }
+}
