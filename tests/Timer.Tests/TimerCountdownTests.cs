@@ -35,4 +35,15 @@ public class TimerCountdownTests
         timer.Tick(settings.PlayingTimeMinutes * 60);                                // the last round ends without change time
         Assert.Equal((CountDownTimer.State.Done, 0.0), (timer.RunningState, timer.RemainingSeconds));
     }
+
+    [Fact]
+    public void SetIntoTheChangeTimeOfTheLastRound_EndsWhenTheChangeTimeRunsOut()
+    {
+        var timer = new CountDownTimer(2, 15 * 60, 2 * 60, 60);
+        timer.Set(2, 30, inChangeTime: true, paused: false);
+
+        timer.Tick(31);
+
+        Assert.Equal((2, CountDownTimer.State.Done), (timer.CurrentRound, timer.RunningState));
+    }
 }

@@ -97,7 +97,7 @@ public class CountDownTimer
         RemainingSeconds -= seconds;
         while (RemainingSeconds <= 0 && RunningState == State.Running)
         {
-            if (!IsInChangeTime && NumberOfRounds > 0 && CurrentRound >= NumberOfRounds)
+            if (NumberOfRounds > 0 && CurrentRound >= NumberOfRounds)
             {
                 Finish();
                 return;

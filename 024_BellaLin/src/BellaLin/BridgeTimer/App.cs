@@ -43,6 +43,7 @@ public partial class App : Application, ITimeProvision
         if (options.StartMaximized is bool maximized) settings.StartMaximized = maximized;
         if (options.Title != null) settings.Title = options.Title;
         if (options.HostingConfiguration is { } mode) settings.SelectedRemoteControlMode = mode;
+        if (options.TimeHostPortNumber > 0) settings.TimeHostPortNumber = options.TimeHostPortNumber;
         TimeHostName = options.InterProcessHostName;
         TimeHostPortNumber = options.TimeHostPortNumber;
         TimerRoot.CopyDefaultSoundFiles(false, settings.SettingsSubFolder);
