@@ -4,6 +4,7 @@
 // Key paths are case-insensitive, as in the registry; every operation reads the file, and every change writes it anew.
 using System.Globalization;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace Microsoft.Win32;
 
@@ -134,7 +135,7 @@ public sealed class RegistryKey : IDisposable
 }
 
 /// <summary>A value as stored in the file: its kind and its data (int, long or string).</summary>
-internal sealed record StoredValue(RegistryValueKind Kind, object Data)
+internal sealed record StoredValue([property: JsonConverter(typeof(JsonStringEnumConverter))] RegistryValueKind Kind, object Data)
 {
     public object ToObject() => Data switch
     {

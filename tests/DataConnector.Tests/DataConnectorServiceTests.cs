@@ -20,6 +20,15 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
     public DataConnectorServiceTests(RunningService service) => this.service = service;
 
     [Fact]
+    public void ThePortTheServiceListensOnIsPublishedForBcs()
+    {
+        // the service keeps it under HKEY_CURRENT_USER: off Windows, a file of the config folder it was started with
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(service.DataHome, "config"));
+
+        Assert.Equal(new Uri(service.Url).Port, BcsDataConnectorHttpClient.PublishedLocalHttpPort);
+    }
+
+    [Fact]
     public async Task ScoringProgramDataIsReadAndAcceptedByBcs_AndBcsResultsReachTheScoringProgram()
     {
         await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Players, "S1", new[] { new PlayerDataDTO { SessionGuid = "S1", PlayerNumber = "12", LastName = "Smith" } });
