@@ -5,12 +5,12 @@ namespace BridgeTimerControls;
 
 public sealed partial class DisplayControl : UserControl
 {
-    void InitializeComponent() => Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/src/BridgeTimerControls/DisplayControl.xaml"));
+    void InitializeComponent() => Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/BridgeTimerControls/DisplayControl.xaml"));
 }
 
 public sealed partial class SettingsControl
 {
-    void InitializeComponent() => Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/src/BridgeTimerControls/SettingsControl.xaml"));
+    void InitializeComponent() => Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/BridgeTimerControls/SettingsControl.xaml"));
 }
 
 public sealed partial class WinUIColorPickerControl
@@ -20,7 +20,7 @@ public sealed partial class WinUIColorPickerControl
 
     void InitializeComponent()
     {
-        Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/src/BridgeTimerControls/WinUIColorPickerControl.xaml"));
+        Application.LoadComponent(this, new Uri("ms-appx:///BridgeTimerControls/BridgeTimerControls/WinUIColorPickerControl.xaml"));
         cpPicker = (ColorPicker)FindName(nameof(cpPicker));
         tbColorPicker = (RadioButton)FindName(nameof(tbColorPicker));
     }

@@ -7,5 +7,5 @@ namespace BellaLin.BCS.UI.Controls;
 internal static class XamlComponent
 {
     internal static void Load(object component, string name) =>
-        Application.LoadComponent(component, new Uri($"ms-appx:///src/Controls/{name}.xaml"));
+        Application.LoadComponent(component, new Uri($"ms-appx:///Controls/{name}.xaml"));
 }
