@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Net;
 using System.Text;
 
@@ -50,6 +51,53 @@ public static class HtmlRenderer
                 html.Append("</div>");
                 if (boardsPerPage > 0 && (i + 1) % boardsPerPage == 0 && i + 1 < group.Boards.Count)
                     html.Append("<div class=\"pb\"></div>");
+            }
+            html.Append("<div class=\"pb\"></div>");
+        }
+        return html.Append("</body></html>").ToString();
+    }
+
+    /// <summary>The rankings of every session and scoring group; each group on a new page when <paramref name="groupOnNewPage"/>.</summary>
+    public static string RenderRankingsForPrint(RankingsSnapshot snapshot, bool groupOnNewPage)
+    {
+        static string E(string s) => WebUtility.HtmlEncode(s ?? string.Empty);
+        var html = new StringBuilder($"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><style>{Style}.pb{{break-after:page}}</style></head><body>")
+            .Append("<h1>").Append(E(snapshot.EventName)).Append("</h1>");
+        foreach (var session in snapshot.Sessions)
+        {
+            html.Append("<h2>").Append(E(session.Name)).Append(' ').Append(E(session.FormattedDate)).Append("</h2>");
+            foreach (var group in session.ScoringGroups)
+            {
+                html.Append("<h3>").Append(E(group.Name)).Append("</h3><table><tr><th></th><th>").Append(E(group.ContestantLabel))
+                    .Append("</th><th></th><th>").Append(E(group.ScoringTypeText)).Append("</th><th></th></tr>");
+                foreach (var r in group.Rows)
+                    html.Append($"<tr><td class=\"n\">{ReportFormat.Rank(r.Rank, r.HasSharedRank)}</td><td>{E(r.PairLabel)}</td><td>{E(r.PairNames)}</td>"
+                        + $"<td class=\"n\">{E(r.MatchScore)}</td><td class=\"n\">{r.NumberOfBoards}</td></tr>");
+                html.Append("</table>");
+                if (groupOnNewPage)
+                    html.Append("<div class=\"pb\"></div>");
+            }
+        }
+        return html.Append("</body></html>").ToString();
+    }
+
+    /// <summary>The results of each pair, round by round and board by board, one pair to a printed page.</summary>
+    public static string RenderPairResultsForPrint(IReadOnlyList<PairResultsSnapshot> pairs)
+    {
+        static string E(string s) => WebUtility.HtmlEncode(s ?? string.Empty);
+        var html = new StringBuilder($"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><style>{Style}.pb{{break-after:page}}</style></head><body>");
+        foreach (var p in pairs)
+        {
+            html.Append("<h2>").Append(E(p.PairLabel)).Append(' ').Append(E(p.PairNames)).Append("</h2><p>").Append(E(p.SessionName)).Append(' ')
+                .Append(E(p.GroupName)).Append(" &ndash; ").Append(ReportFormat.Rank(p.Rank, p.HasSharedRank)).Append(' ').Append(E(p.MatchScoreHeader))
+                .Append(": ").Append(E(p.MatchScore)).Append("</p>");
+            foreach (var round in p.Rounds)
+            {
+                html.Append("<h3>").Append(E(round.Header)).Append("</h3><table>");
+                foreach (var b in round.Boards)
+                    html.Append($"<tr><td>{E(b.BoardLabel)}</td><td>{E(b.Contract)}</td><td>{E(b.Declarer)}</td><td>{E(b.Lead)}</td>"
+                        + $"<td class=\"n\">{E(b.PointScore)}</td><td class=\"n\">{E(b.MatchScore)}</td></tr>");
+                html.Append($"<tr><td colspan=\"5\"></td><td class=\"n\">{E(round.TotalMatchScore)}</td></tr></table>");
             }
             html.Append("<div class=\"pb\"></div>");
         }

@@ -635,7 +635,7 @@ public partial class Viewmodel
    /// Each mock pager gets a new GUID, written in uppercase without dashes, as its ID.
    /// </summary>
    private void AddMockPager(ICommand command, object parameter = null)
-      => PagerAdded?.Invoke(this, new PagerEventArgs(new Pager(Guid.NewGuid().ToUpperCaseUndashedString())));
+      => PagerAdded?.Invoke(this, new PagerEventArgs(new MockPager(Guid.NewGuid().ToUpperCaseUndashedString())));
 
    private bool CanAddMockPager(object parameter = null) => true;
 

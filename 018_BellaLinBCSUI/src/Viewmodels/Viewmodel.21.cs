@@ -288,9 +288,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 			: ResultCode.Success;
 
 		BridgematesViewmodel.UpdateBridgemateTDCallStatus(call.SectionLetterId, call.TableNumberId, B3I_Source.BridgemateServer3, call.Status);
-		// Only an open call plays a sound and launches a pager. Any other status retracts a
+		// Only a new call plays a sound and launches a pager. Any other status retracts a
 		// pending page.
-		if (call.Status == TDCallStatus.Open)
+		if (call.Status == TDCallStatus.New)
 		{
 			NotificationSoundPlayer.PlayTDCall();
 			PagersViewmodel.LaunchPager(call.SectionLetterId, call.TableNumberId, call.RoundId);

@@ -430,7 +430,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         {
             // Start the notification first; it is awaited at the end
             Task notificationTask = tdCallEventsForMonitors
-                .Any(call => call.TDCallStatus == TDCallStatus.Calling)
+                .Any(call => call.TDCallStatus == TDCallStatus.New)
                 ? ShowNotification(SafeResourceLoader.Instance.GetString("Monitoring_Text_TdCall"), InfoLevel.Info, 7000)
                 : Task.CompletedTask;
 
@@ -439,12 +439,8 @@ namespace BellaLin.BCS.UI.Viewmodels
             {
                 foreach (var tdCall in tdCallEventsForMonitors)
                 {
-                    // Every harvested TD call event is stored with status Calling, whatever status
-                    // the event itself carries.
-                    TDCallModel tdCallModel = new(tdCall)
-                    {
-                        Status = TDCallStatus.Calling,
-                    };
+                    // Stored with the status the event queue gave it: New for a call just made.
+                    TDCallModel tdCallModel = new(tdCall);
 
                     await InsertOrUpdateTDCallAsync(tdCallModel);
                 }
@@ -462,15 +458,14 @@ namespace BellaLin.BCS.UI.Viewmodels
         {
             // Start the notification first; it is awaited at the end
             Task notificationTask = tdCalls
-                .Any(call => call.Status == TDCallStatus.Calling)
+                .Any(call => call.Status == TDCallStatus.New)
                 ? ShowNotification(SafeResourceLoader.Instance.GetString("Monitoring_Text_TdCall"), InfoLevel.Info, 7000)
                 : Task.CompletedTask;
 
             // update the viewmodel
             if (BridgematesViewmodel != null)
             {
-                // These models are stored with their own status, unlike the harvested events,
-                // which are forced to Calling.
+                // These models are stored with their own status, as the harvested events are.
                 foreach (var tdCall in tdCalls)
                 {
                     await InsertOrUpdateTDCallAsync(tdCall);
