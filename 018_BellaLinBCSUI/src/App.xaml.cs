@@ -14,6 +14,7 @@ using Microsoft.UI.Xaml;
 using System.Reflection;
 using BellaLin.BCS.Net.Application.Common.Logging;
 using BellaLin.BCS.UI.Viewmodels;
+using BellaLin.FENRATRA.UI;
 using BellaLin.Bridgemate.EfSqLiteDataProvider.Context;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3.Client;

@@ -212,6 +212,13 @@ public class BridgeTimerWrapperViewmodel : NotifyingObjectWithLogging
         }
     }
 
+    /// <summary>The sections of <see cref="Sections"/> that the sessions of the event hold, in the order of the sessions.</summary>
+    public IEnumerable<string> GetSectionsForSessions(IEnumerable<string> sectionLettersInSessions)
+    {
+        var timerSections = SectionLettersRangeConverter.ParseRange(Sections).ToHashSet();
+        return sectionLettersInSessions.Where(timerSections.Contains).ToList();
+    }
+
     public RangeObservableCollection<string> SelectableSectionsForEvent
     {
         // Reading recreates an empty list if the field was set to null.

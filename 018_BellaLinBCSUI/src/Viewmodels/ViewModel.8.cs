@@ -27,7 +27,6 @@ using BridgeTimerControls.Services;
 using BridgeTimerControls.Settings;
 using BridgeTimerControls.Viewmodels;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Windows.Devices.Enumeration;
 using Windows.Storage;
 using Windows.Storage.Pickers;
@@ -397,7 +396,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                     // green while monitoring and off when not.
                     LEDStatus status = (DataConnectorViewmodel.LEDStatus == LEDStatus.Error)
                         ? LEDStatus.Error
-                        : (DataConnectorViewmodel.IsMonitoring ? LEDStatus.Green : LEDStatus.Off);
+                        : (DataConnectorViewmodel.IsMonitoring ? LEDStatus.Ready : LEDStatus.Off);
                     DataConnectorViewmodel.SignalEndDataTransfer(status);
                 }
             }

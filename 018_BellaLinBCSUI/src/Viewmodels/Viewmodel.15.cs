@@ -118,7 +118,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 
             // These log lines are written even when loading failed and the error notification was
             // shown.
-            AddToLog($"The scoring file '{sourceBwsFile}' has been selected to emulate the event queue.", LogLevel: LogLevel.Debug);
+            AddToLog($"The scoring file '{sourceBwsFile}' has been selected to emulate the event queue.", logLevel: LogLevel.Debug);
             AddToLog($"Select an empty scoring file on the session tab to have this gradually filled from the emulated event queue.");
         }
 

@@ -8,7 +8,6 @@ using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.UI.Mocking;
 using BellaLin.Bridgemate.EfSqLiteDataProvider;
-using BellaLin.Bridgemate.EfSqLiteDataProvider.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;

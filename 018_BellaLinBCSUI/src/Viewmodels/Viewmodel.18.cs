@@ -31,7 +31,6 @@ using BellaLin.Framework.WinUI.Controls;
 using BellaLin.Framework.WinUI.Extensions;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;
-using BellaLin.Framework.WinUI.Services;
 using BellaLin.Framework.WinUI.Viewmodels;
 using CommandLine;
 using CommunityToolkit.WinUI;

@@ -17,7 +17,6 @@ using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.Application.Net.Pagers;
 using BellaLin.BCS.Net.WinUI;
 using BellaLin.Bridge.Net5.ScoreCalculation;
-using BellaLin.Bridge.WinUI;
 using BellaLin.Bridgemate.EfSqLiteDataProvider;
 using BellaLin.Bridgemate3.Client;
 using BellaLin.Bridgemate3.DapperBwsProvider;
@@ -26,6 +25,10 @@ using BellaLin.Bridgemate3.Infrastructure.Common;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
+using BellaLin.BCS.AppInfo;
+using BellaLin.Framework.Net5.Interfaces;
+using BellaLin.Framework.WinUI.Commands;
+using BM3Infrastructure.Enums;
 using BellaLin.Framework.WinUI.Helpers;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
@@ -126,14 +129,14 @@ namespace BellaLin.BCS.UI.Viewmodels
                     // not returned.
                     if (!stopped)
                         {
-                        AddToLog("A Bridgemate II server was removed but it was not registered with the application.", Source.UI);
+                        AddToLog("A Bridgemate II server was removed but it was not registered with the application.", B3I_Source.Ui);
                         }
                     else
                         {
                         ObservableServer? server = GetServer(BridgemateServerType.Bridgemate2);
                         if (server == null)
                             {
-                            AddToLog("A Bridgemate II server was removed but it was not registered with the application.", Source.UI, level: LogLevel.Error);
+                            AddToLog("A Bridgemate II server was removed but it was not registered with the application.", B3I_Source.Ui, logLevel: LogLevel.Error);
                             }
                         else
                             {
@@ -148,14 +151,14 @@ namespace BellaLin.BCS.UI.Viewmodels
                                                    : _monitor.HasCommunicator(BridgemateServerType.Bridgemate3);
                     if (!stopped)
                         {
-                        AddToLog("A Bridgemate 3 server was removed but it was not registered with the application.", Source.UI);
+                        AddToLog("A Bridgemate 3 server was removed but it was not registered with the application.", B3I_Source.Ui);
                         }
                     else
                         {
                         ObservableServer? server = GetServer(BridgemateServerType.Bridgemate3);
                         if (server == null)
                             {
-                            AddToLog("A Bridgemate 3 server was removed but it was not registered with the application.", Source.UI, level: LogLevel.Error);
+                            AddToLog("A Bridgemate 3 server was removed but it was not registered with the application.", B3I_Source.Ui, logLevel: LogLevel.Error);
                             }
                         else
                             {
@@ -168,7 +171,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 }
             catch (Exception ex)
                 {
-                AddToLog("Error while a device was disconnected: " + ex.Message, Source.UI, level: LogLevel.Exception);
+                AddToLog("Error while a device was disconnected: " + ex.Message, B3I_Source.Ui, logLevel: LogLevel.Exception);
                 // Any failure while handling a disconnect stops monitoring and the connection
                 // timer, and returns an empty result, so callers see no disconnected devices.
                 StopMonitoringCommand.DoExecute(null);

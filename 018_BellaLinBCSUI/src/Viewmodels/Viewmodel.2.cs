@@ -78,7 +78,9 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// Starting at -1 makes the first report, including 0%, always differ from the last
         /// reported value.
         /// </summary>
+#if false // repeats _lastReportedDownloadPercent of Viewmodel.19.cs
         private int _lastReportedDownloadPercent = -1;
+#endif
         private bool _firstSync = true;
         private int _timerSynchronizationCounter = 7;
 
@@ -251,9 +253,9 @@ namespace BellaLin.BCS.UI.Viewmodels
                     () => PickFolder,
                     () => PickFile,
                     () => PickSaveFile,
-                    this.ErrorLogger,
-                    this.DebugLogger,
-                    this.PerformanceLogger);
+                    ErrorLogger,
+                    DebugLogger,
+                    PerformanceLogger);
 
             PagersViewmodel.PagerUseChanged += (s, e) =>
             {

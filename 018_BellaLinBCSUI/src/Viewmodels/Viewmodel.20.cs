@@ -280,11 +280,11 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
     /// </summary>
     /// <param name="description">The description.</param>
     [System.Diagnostics.DebuggerStepThrough]
-    public void AddToLog(string description, B3I_Source source, LogCategory category, LogLevel level = LogLevel.Info, Exception ex = null)
+    public void AddToLog(string description, B3I_Source source = B3I_Source.BCS, LogCategory category = LogCategory.NotSet, LogLevel logLevel = LogLevel.Info, Exception exception = null)
     {
         // Records added through this overload are always queued, so the on-screen list only
         // updates when ProcessLogQueue runs.
-        this.AddToLog(new VeldaNiaLogRecord(source, category, description, level: level), true, ex);
+        this.AddToLog(new VeldaNiaLogRecord(source, category, description, level: logLevel), true, exception);
     }
 
     private PerformanceSteps MeasureSteps(string operation)

@@ -26,8 +26,9 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// <summary>
         /// Refreshes the Monitors in the Table Management UI section.
         /// </summary>
+        /// <param name="cachedEventData">The event data to show; read from the reader when null.</param>
         /// <returns>True when the refresh succeeded.</returns>
-        public async Task<bool> RefreshMonitors()
+        public async Task<bool> RefreshMonitors(ModelBasedEventData? cachedEventData)
         {
             // refreshSuccessful stays false on every early return and on any exception; it is set
             // to true only after all steps, including the timing log, have completed.
@@ -60,8 +61,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 this._applicationSettings.AutoShutDownBPCFromClientSetting = _reader.AutoShutDownBPC();
                 performanceSteps.Step("AutoShutDownBPC");
 
-                // GetFullSessions runs off the UI thread and only when cachedEventData is null, so
-                // later refreshes reuse the cached data until that field is cleared elsewhere.
+                // GetFullSessions runs off the UI thread and only when no event data was passed in.
                 var eventData = cachedEventData
                     ??= await Task.Run(() => this._reader.GetFullSessions(true));
                 performanceSteps.Step("GetFullSessions (only when not cached)");

@@ -83,9 +83,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
         {
         // If 'showinApp' has been requested, we should do the server discovery
         // and the connection.
-        SetUseAppServer( true );
+        SetUseAppServer( true , offerRegistration: false );
         ShowSessionsInApp = true;
-        await DiscoverAppServer();
+        await DiscoverAppServer( HasEventBeenLoaded && reset );
         if( !IsAppServerRegistered )
           {
           AddToLog( "Upload to the Bridgemate App was requested, but this installation has not been registered " +
@@ -207,7 +207,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
       else
         {
         // Initialization and reading the content are two separate actions.
-        _ = CheckInitialization( success , reset ).FireAndForgetSafeAsync( this , CommandErrorLogger );
+        CheckInitialization( success , reset ).FireAndForgetSafeAsync( this , CommandErrorLogger );
         }
       }
     private static string DescribeEventSize( ModelBasedEventData eventData )
@@ -682,7 +682,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
         var options = App.StartupOptions;
         // Started fire-and-forget. Errors go to CommandErrorLogger and are not returned to the
         // view.
-        _ = StartDataConnectorBasedMonitoring( options , eventGuid! ).FireAndForgetSafeAsync( this, CommandErrorLogger);
+        StartDataConnectorBasedMonitoring( options , eventGuid! ).FireAndForgetSafeAsync( this, CommandErrorLogger);
         }
       else
         {
@@ -690,7 +690,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
         if( fullPath.IsNullOrWhiteSpace() )
           { return; }
         // Read the file, do not set as default file
-        _ = SelectEventAsync( fullPath! ).FireAndForgetSafeAsync( this , CommandErrorLogger );
+        SelectEventAsync( fullPath! ).FireAndForgetSafeAsync( this , CommandErrorLogger );
         }
       }
     /// <summary>

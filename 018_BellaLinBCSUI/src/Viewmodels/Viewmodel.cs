@@ -245,12 +245,14 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
   #region Debugging
 
+#if false // repeats the fields of ViewModel.8.cs
   bool _isReading;
 
   private bool _isMonitoring;
   private bool _hasError;
   private List<VeldaNiaLogRecord> _filteredLogs;
   private VeldaNiaLogRecord _selectedLogRecord;
+#endif
 
   #endregion Debugging
 
@@ -299,7 +301,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
   private bool _cloudServerIsInitializing;
   private bool _enableMTP;
   private bool _noServersFound;
+#if false // repeats _isMockServerActive of Viewmodel.14.cs
   private bool _isMockServerActive;
+#endif
   private EventSelectionViewmodel _mockEventSelectionViewmodel;
   private EventSelectionViewmodel _mockFillEventSelectionViewmodel;
   private string _activeMockEventGuid;
@@ -327,9 +331,11 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
   private string _backgroundUpdateProgress;
 
+#if false // repeats the fields of Viewmodel.19.cs
   private string _updateReleaseNotes;
 
   private string _updateReleaseNotesUrl;
+#endif
 
   private bool _isUpdateRequired;
   private bool _canNewVersionUpdateBeExecuted;
@@ -341,7 +347,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
   /// <summary>
   /// Null means no support end date is known.
   /// </summary>
+#if false // repeats _updateSupportedUntilUtc of Viewmodel.19.cs
   private DateTime? _updateSupportedUntilUtc;
+#endif
 
   /// <summary>
   /// A warning is raised once the current date falls within this many months of
@@ -359,7 +367,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
   private bool _filterOnDebug;
 
   int _npcCounter = 0;
+#if false // repeats _updateDownloadLocation of Viewmodel.19.cs
   private string _updateDownloadLocation;
+#endif
 
   #endregion BackgroundUpdater
 

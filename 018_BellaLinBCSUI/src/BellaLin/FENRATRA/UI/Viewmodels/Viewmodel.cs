@@ -10,6 +10,7 @@ using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure;
 using BellaLin.Bridgemate3.Infrastructure.EnumDescriptors;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
@@ -24,7 +25,7 @@ using CommunityToolkit.WinUI.Controls.Primitives;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Windowing;
 using Microsoft.UI.Xaml;
-namespace BellaLin.FENRATRA.UI.Viewmodels;
+namespace BellaLin.BCS.UI.Viewmodels;
 
 #pragma warning disable CA2252
 public partial class Viewmodel : Framework.WinUI.Viewmodels.NotifyingObject, IDisposable, IStoreBoardResultInDatabase, ITableManagement, INotify

@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using System.Reflection;
+using BellaLin.Framework.WinUI.Helpers;
+
+namespace BellaLin.BCS.AppInfo;
+
+/// <summary>
+/// What kind of build this is. A version whose revision is 0 is a beta (as App.VersionDescription shows it); a beta
+/// runs until <see cref="BetaLifetimeDays"/> days after it was built.
+/// </summary>
+public static class BcsBuildInfo
+{
+    public const int BetaLifetimeDays = 90;
+
+    private static Assembly Assembly => typeof(BcsBuildInfo).Assembly;
+
+    public static bool IsBeta => (Assembly.GetName().Version?.Revision ?? 0) == 0;
+
+    public static bool HasExpiry => IsBeta;
+
+    /// <summary>The day after which a beta no longer starts: its build date plus the beta lifetime.</summary>
+    public static DateTime ExpiryDate => File.GetLastWriteTime(Assembly.Location).Date.AddDays(BetaLifetimeDays);
+
+    public static string BetaBannerText =>
+        string.Format(SafeResourceLoader.Instance.GetString("MainWindow_Text_BetaBanner"), ExpiryDate.ToShortDateString());
+}
