@@ -9,7 +9,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", "3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedType(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class BcsRibbon_obj154_Bindings :
             Microsoft.UI.Xaml.IDataTemplateExtension,
             Microsoft.UI.Xaml.Markup.IDataTemplateComponent,
@@ -210,7 +209,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", "3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedType(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class BcsRibbon_obj192_Bindings :
             Microsoft.UI.Xaml.IDataTemplateExtension,
             Microsoft.UI.Xaml.Markup.IDataTemplateComponent,
@@ -393,7 +391,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", "3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedType(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class BcsRibbon_obj181_Bindings :
             Microsoft.UI.Xaml.IDataTemplateExtension,
             Microsoft.UI.Xaml.Markup.IDataTemplateComponent,

@@ -265,7 +265,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class MainUI_obj193_Bindings : global::Microsoft.UI.Xaml.IDataTemplateExtension, global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent, global::Microsoft.UI.Xaml.Markup.IComponentConnector, MainUI.IMainUI_Bindings
         {
             private global::BridgeTimerControls.Viewmodels.BridgeTimerViewmodel dataRoot;
@@ -465,7 +464,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class MainUI_obj200_Bindings : global::Microsoft.UI.Xaml.IDataTemplateExtension, global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent, global::Microsoft.UI.Xaml.Markup.IComponentConnector, MainUI.IMainUI_Bindings
         {
             private global::BellaLin.Bridgemate3.Infrastructure.Models.TDCallModel dataRoot;

@@ -603,7 +603,7 @@ namespace BellaLin.BCS.UI.Controls
                     global::BellaLin.BCS.UI.Controls.MainUI.XamlBindingSetters.Set_Microsoft_UI_Xaml_Controls_Control_IsEnabled(obj196, obj);
                 }
             }
-            private void Update_Viewmodel_PagersViewmodel_Activity(global::LED.LEDStatus obj, int phase)
+            private void Update_Viewmodel_PagersViewmodel_Activity(global::BellaLin.BCS.UI.Controls.LED.LEDStatus obj, int phase)
             {
                 if ((phase & ((int)global::Microsoft.UI.Xaml.Data.BindingValuesUpdatedPhases.DataLoadedInPhase1 | (int)global::Microsoft.UI.Xaml.Data.BindingValuesUpdatedPhases.DataLoadedInPhase2)) != 0)
                 {

@@ -30,7 +30,6 @@ using Windows.Graphics.Printing.OptionDetails;
 using System.ComponentModel.Design;
 using System.Xml.Serialization;
 using BellaLin.BCS.UI.Viewmodels;
-using Syncfusion.UI.Xaml.ScrollAxis;
 using Datagrid = Syncfusion.UI.Xaml.DataGrid;
 using WinRT;
 

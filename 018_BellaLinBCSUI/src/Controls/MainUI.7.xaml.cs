@@ -47,11 +47,13 @@ namespace BellaLin.BCS.UI.Controls
             return textBlock;
         }
 
+#if false // repeats FindConverter of MainUI.6.xaml.cs
         private IValueConverter FindConverter(string key)
         {
             // A converter in this control's own resources wins over an application resource with
             // the same key; a resource that is not an IValueConverter fails the cast.
             return (IValueConverter)(Resources.ContainsKey(key) ? Resources[key] : Application.Current.Resources[key]);
         }
+#endif
     }
 }

@@ -155,6 +155,7 @@ public sealed partial class MainUI : UserControl
         BindingOperations.SetBinding(target, property, binding);
     }
 
+#if false // repeats FindConverter of MainUI.6.xaml.cs
     private IValueConverter FindConverter(string key)
     {
         // Resources on this control take precedence over application resources with the same key.
@@ -166,4 +167,5 @@ public sealed partial class MainUI : UserControl
         // be defined in one of them.
         return (IValueConverter)Application.Current.Resources[key];
     }
+#endif
 }

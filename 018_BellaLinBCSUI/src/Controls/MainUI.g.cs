@@ -12,7 +12,7 @@ namespace BellaLin.BCS.UI.Controls
         /// </summary>
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension"), global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
+        [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
         private class MainUI_obj151_Bindings :
             global::Microsoft.UI.Xaml.IDataTemplateExtension,
             global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent,
@@ -439,7 +439,7 @@ namespace BellaLin.BCS.UI.Controls
         /// </summary>
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension"), global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
+        [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
         private partial class MainUI_obj176_Bindings :
             global::Microsoft.UI.Xaml.IDataTemplateExtension,
             global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent,

@@ -13,7 +13,6 @@ namespace BellaLin.BCS.UI.Controls {
         #pragma warning disable 0414
         [global::System.Diagnostics.DebuggerNonUserCode()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler"," 3.0.0.2606")]
-        [global::WinRT.WinRTExposedType(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BcsRibbon_BcsRibbon_obj1_BindingsWinRTTypeDetails))]
         [global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.Markup.IComponentConnector")]
         private partial class MainUI_obj1_Bindings : global::Microsoft.UI.Xaml.Markup.IComponentConnector, IMainUI_Bindings
         {
@@ -49,7 +48,7 @@ namespace BellaLin.BCS.UI.Controls {
             private global::BellaLin.BCS.UI.Controls.HandrecordImportControl obj42;
             private global::Microsoft.UI.Xaml.Controls.Grid obj43;
             private global::Microsoft.UI.Xaml.Controls.Grid obj44;
-            private global::BellaLin.Bridgemate3.WinUI.BridgematePlayControl obj45;
+            private global::BellaLin.BCS.UI.Controls.BridgematePlayControl obj45;
             private global::BellaLin.BCS.UI.Controls.ServerDetailPageControl obj47;
             private global::Microsoft.UI.Xaml.Controls.Grid obj48;
             private global::BellaLin.BCS.UI.Controls.PlayerExportControl obj49;
@@ -232,7 +231,7 @@ namespace BellaLin.BCS.UI.Controls {
                         this.obj44 = global::WinRT.CastExtensions.As<global::Microsoft.UI.Xaml.Controls.Grid>((global::System.Object)(target));
                         break;
                     case 45:
-                        this.obj45 = global::WinRT.CastExtensions.As<global::BellaLin.Bridgemate3.WinUI.BridgematePlayControl>((global::System.Object)(target));
+                        this.obj45 = global::WinRT.CastExtensions.As<global::BellaLin.BCS.UI.Controls.BridgematePlayControl>((global::System.Object)(target));
                         break;
                     case 47:
                         this.obj47 = global::WinRT.CastExtensions.As<global::BellaLin.BCS.UI.Controls.ServerDetailPageControl>((global::System.Object)(target));

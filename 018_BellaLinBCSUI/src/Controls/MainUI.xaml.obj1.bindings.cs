@@ -5,8 +5,6 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Markup;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Imaging;
-using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.TextInputLayout;
 
 namespace BellaLin.BCS.UI.Controls
 {
@@ -21,9 +19,11 @@ namespace BellaLin.BCS.UI.Controls
           /// record of which source to detach from, so they must only be changed through the
           /// matching UpdateChildListeners method.
           /// </summary>
+#if false // repeats the cache fields of MainUI_xaml.cs
           private global::BellaLin.BCS.UI.Viewmodels.Viewmodel cache_Viewmodel=null;
           private global::BellaLin.BCS.UI.Viewmodels.BoardDetailViewModel cache_Viewmodel_SelectedResultBoardDetail=null;
           private global::BellaLin.Framework.WinUI.Commands.AsyncCommand cache_Viewmodel_UpdateActionCommand=null;
+#endif
           /// <summary>
           /// Handles every change notification raised by the Viewmodel and routes it to the one
           /// matching binding update, or to all of them.

@@ -13,7 +13,9 @@ namespace BellaLin.BCS.UI.Controls;
 /// viewmodel.</remarks>
 public sealed partial class OptionsDialogControl : UserControl
 {
+#if false // repeats Viewmodel of OptionsDialogControl.xaml.cs
     public Viewmodel Viewmodel { get; set; }
+#endif
 
     public static readonly DependencyProperty ViewmodelProperty = DependencyProperty.Register(nameof(Viewmodel), typeof(Viewmodel), typeof(OptionsDialogControl),
         new PropertyMetadata(null, OnViewmodelChanged));

@@ -341,7 +341,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class OptionsDialogControl_obj79_Bindings: global::Microsoft.UI.Xaml.IDataTemplateExtension, global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent, global::Microsoft.UI.Xaml.Markup.IComponentConnector, IOptionsDialogControl_Bindings
         {
             private global::BellaLin.Framework.WinUI.Viewmodels.SettingsProfileViewmodel dataRoot;
@@ -359,7 +358,6 @@ namespace BellaLin.BCS.UI.Controls
             private global::Microsoft.UI.Xaml.Controls.FontIcon obj82;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
-            [global::System.Diagnostics.DebuggerNonUserCode]
             private OptionsDialogControl_obj79_BindingsTracking bindingsTracking;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
@@ -689,7 +687,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.Markup.IComponentConnector")]
-        [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BcsRibbon_BcsRibbon_obj1_BindingsWinRTTypeDetails))]
         private partial class OptionsDialogControl_obj1_Bindings: global::Microsoft.UI.Xaml.Markup.IComponentConnector, IOptionsDialogControl_Bindings
         {
             private OptionsDialogControl dataRoot;
@@ -737,7 +734,6 @@ namespace BellaLin.BCS.UI.Controls
             private global::Microsoft.UI.Xaml.Controls.MenuFlyoutItem obj76;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
-            [global::System.Diagnostics.DebuggerNonUserCode]
             private OptionsDialogControl_obj1_BindingsTracking bindingsTracking;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]

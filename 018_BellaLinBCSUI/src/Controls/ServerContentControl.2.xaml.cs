@@ -306,6 +306,7 @@ namespace BellaLin.BCS.UI.Controls
 
             switch(connectionId)
             {
+#if false // the binding classes of these connection ids (obj1, obj20, obj30, obj45, obj49, obj57, obj61, obj65, obj71, obj75, obj79), which the XAML compiler writes, are in no file of the repo
                 case 1:
                     {
                         global::Microsoft.UI.Xaml.Controls.UserControl element1 = (global::Microsoft.UI.Xaml.Controls.UserControl)target;
@@ -317,6 +318,7 @@ namespace BellaLin.BCS.UI.Controls
                         ((global::Microsoft.UI.Xaml.FrameworkElement)element1).Loading += bindings.Loading;
                     }
                     break;
+#endif
                 case 3:
                     {
                         global::Microsoft.UI.Xaml.Controls.StackPanel element3 = (global::Microsoft.UI.Xaml.Controls.StackPanel)target;
@@ -329,6 +331,7 @@ namespace BellaLin.BCS.UI.Controls
                         global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.SetDataTemplateComponent(element3, bindings);
                     }
                     break;
+#if false // the binding classes of these connection ids (obj1, obj20, obj30, obj45, obj49, obj57, obj61, obj65, obj71, obj75, obj79), which the XAML compiler writes, are in no file of the repo
                 case 20:
                     {
                         global::Microsoft.UI.Xaml.Controls.StackPanel element20 = (global::Microsoft.UI.Xaml.Controls.StackPanel)target;
@@ -444,6 +447,7 @@ namespace BellaLin.BCS.UI.Controls
                         global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.SetDataTemplateComponent(element79, bindings);
                     }
                     break;
+#endif
                 default:
                     break;
             }

@@ -1,6 +1,5 @@
 using BellaLin.Bridge.Net5.Domain;
-using BellaLin.FENRATRA.UI.Controls;
-using BellaLin.FENRATRA.UI.Viewmodels;
+using BellaLin.BCS.UI.Viewmodels;
 using static BellaLin.Framework.WinUI.Viewmodels.NotifyingObject;
 
 using Microsoft.UI.Dispatching;
@@ -9,7 +8,7 @@ using Microsoft.UI.Xaml.Controls;
 
 using System;
 
-namespace BellaLin.FENRATRA.UI.Controls
+namespace BellaLin.BCS.UI.Controls
 {
   public sealed partial class BoardDetailControl : UserControl
   {

@@ -1,10 +1,10 @@
-using BellaLin.FENRATRA.UI.Viewmodels;
+using BellaLin.BCS.UI.Viewmodels;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
 using System.Linq;
 
-namespace BellaLin.FENRATRA.UI.Controls
+namespace BellaLin.BCS.UI.Controls
 {
     /// <summary>
     /// Export handrecords control.

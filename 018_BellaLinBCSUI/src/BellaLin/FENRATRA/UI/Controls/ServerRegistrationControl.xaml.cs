@@ -1,7 +1,8 @@
+using BellaLin.BCS.Net.WinUI.Viewmodels;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 
-namespace BellaLin.FENRATRA.UI.Controls;
+namespace BellaLin.BCS.UI.Controls;
 
 /// <summary>
 /// ServerRegistrationControl.
