@@ -26,7 +26,6 @@ using BridgeTimerControls;
 using BridgeTimerControls.Services;
 using BridgeTimerControls.Settings;
 using BridgeTimerControls.Viewmodels;
-using Syncfusion.UI.Xaml.Grid;
 using Windows.Devices.Enumeration;
 using Windows.Storage;
 using Windows.Storage.Pickers;

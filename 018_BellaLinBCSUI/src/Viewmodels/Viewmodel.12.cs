@@ -114,7 +114,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         // thread.
         _rankingsWebServer ??= new RankingsWebServer(
             () => _dispatcherQueue.EnqueueAsync(() => SnapshotBuilder.BuildRankings(EventName, DatabaseSessions)),
-            maxPairsPerColumn: 3);
+            pollSeconds: 3);
 
         int port = RankingsWebServer.FindAvailablePort(LiveRankingsPort);
         if (port != LiveRankingsPort)
@@ -126,9 +126,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         if (showPrompt && await Notifier.Ask(
                 string.Format(SafeResourceLoader.Instance.GetString("LiveResults_Text_AllowNetwork"), port),
                 title: SafeResourceLoader.Instance.GetString("LiveResults_Title_AllowNetwork"),
-                primaryButtonText: SafeResourceLoader.Instance.GetString("LiveResults_Button_AddRule"),
-                secondaryButtonText: SafeResourceLoader.Instance.GetString("LiveResults_Button_Skip"),
-                closeButtonText: null) == ContentDialogResult.Primary)
+                yesButtonText: SafeResourceLoader.Instance.GetString("LiveResults_Button_AddRule"),
+                noButtonText: SafeResourceLoader.Instance.GetString("LiveResults_Button_Skip"),
+                cancelButtonText: null) == ContentDialogResult.Primary)
         {
             await FirewallHelper.EnsureRuleAsync(port, "VeldaNia Live Rankings");
         }
@@ -397,7 +397,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         try
         {
             IsInitializing = true;
-            DoShowMainUIText(SafeResourceLoader.Instance.GetString("Events_Status_SelectingFile"), waitTime: 10000, infoLevel: InfoLevel.Busy);
+            DoShowMainUIText(SafeResourceLoader.Instance.GetString("Events_Status_SelectingFile"), InfoLevel.Busy, delay: 10000);
             // Returning here still runs the finally block, which clears the busy state and status
             // text set just above.
             if (PickFolder == null) return;

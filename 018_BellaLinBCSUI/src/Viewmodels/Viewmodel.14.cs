@@ -31,7 +31,6 @@ using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;
 using BellaLin.Framework.WinUI.Viewmodels;
 using BM3Infrastructure.Enums;
-using CommunityToolkit.WinUI.Controls.Primitives;
 using Microsoft.UI.Windowing;
 using Microsoft.Windows.AppNotifications;
 using Microsoft.Windows.AppNotifications.Builder;
@@ -615,8 +614,8 @@ public partial class Viewmodel
 				serverInfo,
 				MockServerCommunicator.Instance,
 				ApplicationSettingsManager.Instance,
-				action: t => Task.CompletedTask,
-				reportUpdate: () => Task.CompletedTask,
+				t => Task.CompletedTask,
+				() => Task.CompletedTask,
 				CommandErrorLogger,
 				() => Notifier)
 			{ UriSource = "../Images/Servers/Phone.ico" };

@@ -22,7 +22,6 @@ using Microsoft.UI.Dispatching;
 using BellaLin.Framework.Net5.Services;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
-using Syncfusion.Data;
 using WinRT;
 using BellaLin.Bridgemate3.DapperBwsProvider;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -63,8 +62,8 @@ namespace BellaLin.BCS.UI.Viewmodels
 
             IsMockServerActive = false;
 
-            AddToLog("Mock server stopped.", LogCategory: LogCategory.Normal,
-                LogLevel: LogLevel.Info);
+            AddToLog("Mock server stopped.", category: LogCategory.Normal,
+                logLevel: LogLevel.Info);
         }
 
         private bool CanRemoveMockServer(object? parameter = null)
@@ -223,7 +222,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             {
                 // The busy text stays visible until the finally block clears it, on success, early
                 // return or error alike.
-                await DoShowMainUITextAsync("Building mock event...", InfoLevel.Error, isReversed: true);
+                await DoShowMainUITextAsync("Building mock event...", InfoLevel.Error);
 
                 IBwsReader sourceReader = new EntityFrameworkSqLiteBwsDataProvider(sourceEventGuid,
                     () => UseExternalPlayerData,
@@ -278,7 +277,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 
             try
             {
-                await DoShowMainUITextAsync("Building mock event from scoring file...", InfoLevel.Error, isReversed: true);
+                await DoShowMainUITextAsync("Building mock event from scoring file...", InfoLevel.Error);
 
                 // Loading happens inside the try, so a corrupt scoring file ends in a notification
                 // instead of an unhandled exception.

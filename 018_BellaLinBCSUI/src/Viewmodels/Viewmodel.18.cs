@@ -40,8 +40,6 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using QRCoder;
-using Syncfusion.Grid.WinUI;
-using Syncfusion.Licensing;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

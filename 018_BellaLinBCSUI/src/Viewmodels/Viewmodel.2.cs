@@ -27,7 +27,6 @@ using BellaLin.Framework.WinUI.Viewmodels;
 using BridgeTimerControls.DomainTypes;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
-using Syncfusion.Data.Extensions;
 using System.Collections.Concurrent;
 using Windows.Storage;
 using AnonymousPlayerIdentifier = (string Name, string MemberId, string Country, string ExternalId);

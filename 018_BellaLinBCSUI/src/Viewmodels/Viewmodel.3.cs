@@ -182,12 +182,12 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                 // Senders that are not a wrapper are ignored.
                 if (vm is not BridgeTimerWrapperViewmodel bt) return;
 
-                switch (state.to)
+                switch (state.Current)
                 {
                     case State.Running:
                         // The second argument is true for every start except a resume from Paused,
                         // so a resume keeps its running state.
-                        await StartBridgeTimer(bt, state.from != State.Paused);
+                        await StartBridgeTimer(bt, state.Previous != State.Paused);
                         break;
                     case State.Ready:
                         await ResetBridgeTimer(bt);

@@ -34,7 +34,6 @@ using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
-using Syncfusion.UI.Xaml.Grid;
 
 namespace BellaLin.BCS.UI.Viewmodels;
 
