@@ -186,14 +186,14 @@ namespace BellaLin.BCS.UI.Viewmodels
 
             // Poll the data connector for startup data
             PollInitDataCommand = CommandManager.CreateAsyncCommand(
-                () => PollDataConnectorForStartupDataAsync(poll: true),
+                () => PollDataConnectorForStartupDataAsync(lookForInitData: true, initializeServers: true),
                 () => CanPollForInitData,
                 CommandErrorLogger);
 
             // This shares PollDataConnectorForStartupDataAsync and its enable rule with
-            // PollInitDataCommand. Only the poll flag differs, here false.
+            // PollInitDataCommand. Only the flags differ, here false.
             PollContinueDataCommand = CommandManager.CreateAsyncCommand(
-                () => PollDataConnectorForStartupDataAsync(poll: false),
+                () => PollDataConnectorForStartupDataAsync(lookForInitData: false, initializeServers: false),
                 () => CanPollForInitData,
                 CommandErrorLogger);
 
@@ -235,11 +235,11 @@ namespace BellaLin.BCS.UI.Viewmodels
 
             // canScoreByPair is taken from UseDataConnector once, at construction. Switching the
             // data connector later does not rebuild this creator.
-            _scoresettingsViewmodelCreator = new ScoreSettingsViewmodelCreator(_resourceloader, _scoreSettingsManager, canScoreByPair: !UseDataConnector);
+            _scoresettingsViewmodelCreator = new ScoreSettingsViewmodelCreator(_resourceloader, _scoreSettingsManager, !UseDataConnector);
             // Exactly one settings entry is passed in. Single() below throws unless exactly one
             // viewmodel comes back, so the list and that call must change together.
             var scoresettingsViewmodel = _scoresettingsViewmodelCreator.GetScoreSettingsViewmodel(
-                settingsList: [("Score settings", true, _scoreSettingsManager)]);
+                settings: [("Score settings", true, _scoreSettingsManager)]);
 
             _scoreSettingsViewmodel = scoresettingsViewmodel.Single();
             SuspicousContractSettingsViewmodel = new SuspicousContractSettingsViewmodel(_suspicousContractsSettingsManager);

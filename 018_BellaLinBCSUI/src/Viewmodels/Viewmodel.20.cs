@@ -701,7 +701,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             var twinnedResults = results.Select(rslt => TwinnedBoardResult.Create(rslt)).ToList();
 
             // Only the enqueued part of the reply is kept. It is exposed through EnqueuedResults.
-            var (_, _, _, _, enqueued) = await _monitor.UpdateBoardResultsAsync(twinnedResults);
+            var (_, _, _, _, enqueued) = await _monitor.UpdateBoardResultsAsync(twinnedResults, false);
             EnqueuedResults = enqueued;
             return CommunicationResult.Success;
         }

@@ -112,15 +112,15 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 			// synchronization cycle even when this call returns Failure_Any.
 			var result = await _monitor.UpdateBoardResultsAsync(twinnedBRs, false, ActiveServerTypes());
 
-			EnqueuedResults = result.EnqueuedSuccessfully;
+			EnqueuedResults = result.enqueued;
 			long t3 = sw2.ElapsedMilliseconds;
 
-			if (result.Results.Any())
+			if (result.serverUpdatedResults.Any())
 			{
 				{
 					// Fails only when every server rejected the results. A partial success falls
 					// through, so the monitors are refreshed and the call reports Success.
-					if (result.Results.All(r => !r.Success))    // F727
+					if (result.serverUpdatedResults.All(r => !r.Success))    // F727
 					{
 						return CommunicationResult.Failure_Any;
 					}
@@ -450,7 +450,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 				StopConnectionTimer(nameof(SynchronizeServersAndClient));
 				StopMonitoringCommand.DoExecute(null);
 
-				_monitor.MonitoringErrors.Add(MonitoringErrorKind.OperationFailed, "", Array.Empty<string>(),
+				_monitor.MonitoringErrors.Add(MonitoringErrorKind.MonitoringStoppedAfterFailures, "", Array.Empty<string>(),
 					ex.Message);
 			}
 

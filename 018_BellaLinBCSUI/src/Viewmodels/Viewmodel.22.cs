@@ -52,7 +52,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// </summary>
         /// <returns>The full sessions as <see cref="ModelBasedEventData"/>.</returns>
         private ModelBasedEventData GetFreshModelData()
-            => _reader.GetFullSessions(UpdateMissingAssignments: true);
+            => _reader.GetFullSessions(includeResults: true);
         /// <summary>
         /// Returns the handrecord reader.
         /// </summary>
@@ -165,7 +165,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         {
             // The grouping key becomes the event name and the group itself supplies its sessions.
             // The sessions are passed as the grouping, not copied into a list here.
-            return new SelectableEventViewmodel(grp.Key, grp, GetWriter, DebugLogger, ErrorLogger, PerformanceLogger);
+            return new SelectableEventViewmodel(grp.Key, grp, () => GetWriter() as IEventManagement, DebugLogger, ErrorLogger, PerformanceLogger);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             // This builds the same viewmodel as CreateSelectableEventViewmodel and
             // BuildExternalDatabaseEvent, with the same writer and loggers. Changes to one should
             // be repeated in the others.
-            return new SelectableEventViewmodel(grp.Key, grp, GetWriter, DebugLogger, ErrorLogger, PerformanceLogger);
+            return new SelectableEventViewmodel(grp.Key, grp, () => GetWriter() as IEventManagement, DebugLogger, ErrorLogger, PerformanceLogger);
         }
         #region ISettings
         /// <summary>
@@ -258,7 +258,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// Builds a <see cref="SelectableEventViewmodel"/> for one event group.
         /// </summary>
         private SelectableEventViewmodel BuildExternalDatabaseEvent(IGrouping<string, SessionModel> grp)
-            => new SelectableEventViewmodel(grp.Key, grp, GetWriter, DebugLogger, ErrorLogger, PerformanceLogger);
+            => new SelectableEventViewmodel(grp.Key, grp, () => GetWriter() as IEventManagement, DebugLogger, ErrorLogger, PerformanceLogger);
 
         #endregion Methods
     }

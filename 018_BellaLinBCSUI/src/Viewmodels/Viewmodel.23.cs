@@ -150,7 +150,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                // The Bridgemate 2 view model cannot be built without a firmware updater, so a
                // missing one is treated as fatal in the same way.
                var firmwareUpdater = bm2Communicator.FirmwareUpdater ?? throw new NullReferenceException("FirmwareUpdater");
-               var fpw = new FilePickerWrapper(Bm2FilesPicker);
+               var fpw = new FilePickerWrapper(BuildBm2FilePicker);
                var bm2UpdateViewmodel =
                   new Bridgemate2UpdateViewmodel(firmwareUpdater, fpw, DebugLogger, ErrorLogger, PerformanceLogger);
                observableServer = new ObservableBridgemate2Server(
@@ -158,10 +158,10 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                      serverInfoResult.ServerInfo,
                      bm2Communicator,
                      ApplicationSettingsManager.Instance,
-                     AddToLog,
+                     InitializeServerAsync,
                      RefreshMonitors,
                      CommandErrorLogger,
-                     () => TabView!,
+                     () => Notifier,
                      _monitor.GetBridgemate2SettingsAsync,
                      UpdateBridgemate2Settings,
                      bm2UpdateViewmodel)
@@ -180,10 +180,10 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                      bm3Communicator,
                      ApplicationSettingsManager.Instance,
                      GetBridgemate3SettingsProvider(),
-                     AddToLog,
+                     InitializeServerAsync,
                      RefreshMonitors,
                      CommandErrorLogger,
-                     () => TabView!,
+                     () => Notifier,
                      _monitor.GetBridgemate3SettingsAsync,
                      UpdateBridgemate3Settings
                )
@@ -209,10 +209,10 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                      serverInfoResult.ServerInfo,
                      mockCommunicator,
                      ApplicationSettingsManager.Instance,
-                     AddToLog,
+                     InitializeServerAsync,
                      RefreshMonitors,
                      CommandErrorLogger,
-                     () => TabView!)
+                     () => Notifier)
                { IsPaused = true, UriSource = "../Images/Servers/Bridgemate.ico" };
             }
             // The port label comes from the probing result passed in: the FTDI ID for Bridgemate

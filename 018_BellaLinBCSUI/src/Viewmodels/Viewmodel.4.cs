@@ -172,7 +172,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 
 				if (initialize)
 				{
-					await InitializeServersAsync(BridgemateServerType.Cloud);
+					await InitializeServersAsync([BridgemateServerType.Cloud]);
 				}
 			}
 			else

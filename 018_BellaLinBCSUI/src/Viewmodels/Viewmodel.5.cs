@@ -258,7 +258,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
           // When there is no database name, the DataConnector event guid identifies the event in
           // the recent events list.
           var eventName = DatabaseName.IsNullOrEmpty() ? CurrentDataConnectorEventGuid : EventGuid;
-          var info = new RecentEventInformation( eventName , EventName , DatabasePath , EventDate , DateTime.Now );
+          var info = new RecentEventInformation( eventName , EventName , DatabasePath , EventDate , DateTime.Now , UseDataConnector );
           AddOrUpdateToRecentEvents( info );
           SaveRecentEvents();
           }
@@ -335,7 +335,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
       // A granted lock is logged at Debug level, and a refusal at Info level together with the
       // current holder.
       var record = new VeldaNiaLogRecord( B3I_Source.AppWindow , LogCategory.Access , "" ,
-                                       logLevel: access ? Framework.Net5.Interfaces.LogLevel.Debug : Framework.Net5.Interfaces.LogLevel.Info )
+                                       level: access ? Framework.Net5.Interfaces.LogLevel.Debug : Framework.Net5.Interfaces.LogLevel.Info )
                    {
                    Description = access ? $"Semaphore locked by '{caller}'" :
                                           $"Semaphore refused to '{caller}' after {stopwatch.ElapsedMilliseconds}ms. " +
@@ -367,7 +367,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
       _gate.ReleaseServerAccess();
       var record = new VeldaNiaLogRecord( B3I_Source.AppWindow,
         LogCategory.Access , (alreadyHeld ? $"Semaphore release by '{caller}'." : $"Semaphore released by '{caller}', but it was not 'red'."),
-        logLevel: Framework.Net5.Interfaces.LogLevel.Debug );
+        level: Framework.Net5.Interfaces.LogLevel.Debug );
       AddToLog( record );
       }
     #endregion Server access
@@ -402,10 +402,10 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
       {
       try
         {
-        var newVm = new ImportHandrecordsViewmodel( pickFile: PickFile , ProgressReporter: _progressReporter ,
-                                                    Settings: ApplicationSettingsManager.Instance ,
-                                                    readerFunc: GetReader ,
-                                                    writerFunc: GetWriter );
+        var newVm = new ImportHandrecordsViewmodel( pickFile: PickFile , progress: _progressReporter ,
+                                                    applicationSettings: ApplicationSettingsManager.Instance ,
+                                                    getReader: GetReader ,
+                                                    getWriter: GetWriter );
         // Unsubscribe from the previous viewmodel, if any
         if( ImportHandrecordsViewModel is not null )
           { ImportHandrecordsViewModel.HandrecordsImported -= async (s, e) => await OnHandrecordsImported( s , e ); }
@@ -481,9 +481,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
     public void SetExportHandrecordsViewmodel()
       {
       // Instantiate the export PDF generator
-      var newVm = new ExportHandrecordsViewmodel( pickSaveFile: PickSaveFile , ProgressReporter: _progressReporter ,
+      var newVm = new ExportHandrecordsViewmodel( pickSaveFile: PickSaveFile , progress: _progressReporter ,
                                                   DebugLogger , ErrorLogger , PerformanceLogger ,
-                                                  readerFunc: GetReader , showReportCallback: payload => ShowReport?.Invoke( payload ) ?? Task.CompletedTask );
+                                                  getReader: GetReader , showReport: payload => ShowReport?.Invoke( payload ) ?? Task.CompletedTask );
       // Each load replaces the previous export viewmodel. Its scoring groups are a copy of
       // DatabaseScoringGroups taken at this moment.
       ExportHandrecordsViewModel = newVm;

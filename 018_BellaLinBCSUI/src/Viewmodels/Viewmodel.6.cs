@@ -128,7 +128,7 @@ public partial class Viewmodel :
         set
         {
             _selectedResultBoardDetail = value;
-            OnPropertyChanged(nameof(SelectedResultBoardDetail), refreshContent: true);
+            OnPropertyChanged(nameof(SelectedResultBoardDetail));
         }
     }
 
@@ -142,7 +142,7 @@ public partial class Viewmodel :
                 return;
             }
             _showResultBoardDetail = value;
-            OnPropertyChanged(nameof(ShowResultBoardDetail), refreshContent: true);
+            OnPropertyChanged(nameof(ShowResultBoardDetail));
         }
     }
 
@@ -252,7 +252,7 @@ public partial class Viewmodel :
             await ExternalRegistrationSupport.ClearEventQueue(eventGuid);
         }
 
-        var steps = MeasureSteps();
+        var steps = MeasureSteps("RestoreEventQueueBoardResults");
         // With reset the stored queue was just cleared, so the store is not read and an empty list
         // is used.
         var entries = reset ? [] : await ExternalRegistrationSupport.GetEventQueueLog(eventGuid);

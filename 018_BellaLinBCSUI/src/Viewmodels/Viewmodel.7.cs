@@ -620,7 +620,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             }
 
             _selectedPlayerRound = value;
-            OnPropertyChanged(nameof(SelectedPlayerRound), syncToUiThread: true);
+            OnPropertyChanged(nameof(SelectedPlayerRound));
         }
     }
 
@@ -636,7 +636,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             }
 
             _pushToLaterRounds = value;
-            OnPropertyChanged(nameof(PushToLaterRounds), syncToUiThread: true);
+            OnPropertyChanged(nameof(PushToLaterRounds));
         }
     }
 

@@ -1,5 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.WinUI.Interfaces;
+using BM3Infrastructure.Enums;
+using static BellaLin.BCS.Net.WinUI.BCSDeviceConnectionManager;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using Microsoft.UI.Xaml.Controls;
 
 namespace BellaLin.BCS.UI.Viewmodels;
@@ -17,5 +23,31 @@ public partial class Viewmodel
 
     public Task<string> AskInput(string defaultInput, string title = null, int maxLength = 40)
         => Notifier.AskInput(defaultInput, title, maxLength);
+    #endregion
+
+    #region Event data
+    /// <summary>The sessions of the open event, as read from its database.</summary>
+    private IEnumerable<ObservableSession> Events => DatabaseSessions;
+
+    /// <summary>The full sessions of the open event from the reader, null without one; the source names the reader for the log.</summary>
+    private ModelBasedEventData GetFullSessions(B3I_Source source, bool includeResults)
+    {
+        DebugLogger.Debug($"{nameof(GetFullSessions)} from {source}");
+        return _reader?.GetFullSessions(includeResults);
+    }
+
+    /// <summary>The sections of the session that carry these section letters.</summary>
+    private static IEnumerable<ObservableSection> SectionsInSession(ObservableSession session, string sectionLetters)
+        => session.Sections.Where(section => section.Letter == sectionLetters);
+    #endregion
+
+    #region Devices
+    /// <summary>Connects the servers of the types a USB probe found and adds one ObservableServer per answering server.</summary>
+    private Task ConnectToServersAsync(List<ObservableServer> servers,
+        (ConnectionProbingResult Result, string FtdiId, string PhysicalId, string LocationId) probe, List<BridgemateServerType> serverTypes)
+        => AddBridgematesToPortsAsync(serverTypes, probe, servers);
+
+    /// <summary>The port a device was found on, as the start-up status shows it.</summary>
+    private static string GetPortDescription(string commPort) => string.IsNullOrWhiteSpace(commPort) ? "USB" : commPort;
     #endregion
 }

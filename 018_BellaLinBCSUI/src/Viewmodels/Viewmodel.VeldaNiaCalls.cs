@@ -60,7 +60,7 @@ namespace BellaLin.BCS.UI.Viewmodels{
                 // The full initialization and the "opened" log entry only happen when no event
                 // data is cached yet. Reopening with data in the cache just refreshes the server
                 // options.
-                if (CachedEventData is null) { if (completeInitialization) { await CompleteEventInitializationAsync(reset); } AddToLog($"Opened database '{DatabasePath}'.", B3I_Source.BCS, LogCategory.Events, LogLevel.Info); }
+                if (CachedEventData is null) { if (completeInitialization) { await CompleteEventInitializationAsync(reset, false, StartUpTabItem.Unspecified); } AddToLog($"Opened database '{DatabasePath}'.", B3I_Source.BCS, LogCategory.Events, LogLevel.Info); }
             }
             catch (Exception e)
             {
