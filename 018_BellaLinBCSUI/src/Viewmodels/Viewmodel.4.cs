@@ -29,16 +29,11 @@ using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;
 using BellaLin.Framework.WinUI.Viewmodels;
-using CommunityToolkit.WinUI.Controls.Primitives;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
-using Syncfusion.Data;
-using Syncfusion.Data.Extensions;
-using Syncfusion.Grid.WinUI;
-using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -177,7 +172,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 
 				if (initialize)
 				{
-					await InitializeServersAsync(BridgemateServerType.Cloud);
+					await InitializeServersAsync([BridgemateServerType.Cloud]);
 				}
 			}
 			else

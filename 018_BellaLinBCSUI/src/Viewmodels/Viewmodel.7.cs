@@ -34,7 +34,6 @@ using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
-using Syncfusion.UI.Xaml.Grid;
 
 namespace BellaLin.BCS.UI.Viewmodels;
 
@@ -621,7 +620,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             }
 
             _selectedPlayerRound = value;
-            OnPropertyChanged(nameof(SelectedPlayerRound), syncToUiThread: true);
+            OnPropertyChanged(nameof(SelectedPlayerRound));
         }
     }
 
@@ -637,7 +636,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             }
 
             _pushToLaterRounds = value;
-            OnPropertyChanged(nameof(PushToLaterRounds), syncToUiThread: true);
+            OnPropertyChanged(nameof(PushToLaterRounds));
         }
     }
 
