@@ -13,7 +13,7 @@ using R = System.ValueTuple<BM3Infrastructure.Enums.CommunicationResult, string>
 
 namespace BellaLin.Bridgemate3.Client;
 
-public class Bm3USBDotNetService : IBm3Services
+public partial class Bm3USBDotNetService : IBm3Services
 {
     private static Bm3USBDotNetService _instance;
     public static Bm3USBDotNetService Instance() => _instance ??= new Bm3USBDotNetService();

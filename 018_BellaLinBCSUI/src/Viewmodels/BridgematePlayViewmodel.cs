@@ -8,8 +8,7 @@ using static BellaLin.BCS.App.Results.SessionInitializeOnlineEventResult;
 
 namespace BellaLin.BCS.UI.Viewmodels;
 
-using App.Helpers;
-using App.Interfaces;
+using BellaLin.BCS.App.Interfaces;
 using Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Framework.Net5.Interfaces;
 using Framework.WinUI.Commands;
@@ -234,13 +233,13 @@ public class BridgematePlayViewmodel : NotifyingObjectWithLogging
             {
                 ExecutionResult = result.Item1 switch
                 {
-                    OnlineEventInitResult.SessionNotFound => string.Format(SafeResourceLoader.Instance.GetString("BridgematePlay_Text_NotFound"),
+                    OnlineEventInitResult.OnlineEventNotFound => string.Format(SafeResourceLoader.Instance.GetString("BridgematePlay_Text_NotFound"),
                         SelectedOnlineSession.Name, SelectedOnlineSession.OnlineId),
                     OnlineEventInitResult.OnlineEventNotFrozen => SafeResourceLoader.Instance.GetString("BridgematePlay_Text_NotFrozen"),
-                    OnlineEventInitResult.SectionSizeMisMatch => string.Format(SafeResourceLoader.Instance.GetString("BridgematePlay_Text_PairsMismatch"),
+                    OnlineEventInitResult.PairsMismatch => string.Format(SafeResourceLoader.Instance.GetString("BridgematePlay_Text_PairsMismatch"),
                         SelectedOnlineSession.AssignedSection!.Letter),
-                    OnlineEventInitResult.NotSupportOnlineRestart => SafeResourceLoader.Instance.GetString("BridgematePlay_Text_RestartNotSupported"),
-                    OnlineEventInitResult.GenericError => string.Format(SafeResourceLoader.Instance.GetString("BridgematePlay_Text_Error"), result.Item2),
+                    OnlineEventInitResult.NotSupportedAction => SafeResourceLoader.Instance.GetString("BridgematePlay_Text_RestartNotSupported"),
+                    OnlineEventInitResult.Error => string.Format(SafeResourceLoader.Instance.GetString("BridgematePlay_Text_Error"), result.Item2),
                     _ =>  SafeResourceLoader.Instance.GetString("DataConnector_Text_Unknown")
                 };
             }

@@ -14,7 +14,7 @@ namespace BellaLin.BCS.UI.Viewmodels;
 /// </summary>
 public class ObservableAppServer : ObservableServer
 {
-    public ObservableAppServer(Viewmodel parent, ServerInfo info, App.BridgemateCloudServerCommunicator communicator, ApplicationSettingsManager applicationSettingsManager, Func<ServerInfo.BridgemateServerType, Task> reinitialize, Func<Task> refreshAction, IErrorHandler errorHandler, Func<INotify> getNotifier)
+    public ObservableAppServer(Viewmodel parent, ServerInfo info, BellaLin.BCS.App.BridgemateCloudServerCommunicator communicator, ApplicationSettingsManager applicationSettingsManager, Func<ServerInfo.BridgemateServerType, Task> reinitialize, Func<Task> refreshAction, IErrorHandler errorHandler, Func<INotify> getNotifier)
         : base(parent, info, communicator, applicationSettingsManager, reinitialize, refreshAction, errorHandler, getNotifier)
     {
         // The play viewmodel shares the parent's sessions, scoring groups and score file writer,

@@ -131,7 +131,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 // listed, so the list, the parent's auto-shutdown option and the selected profile
                 // are all refreshed.
                 OnPropertyChanged(nameof(NotDeletedSettingProfiles), true);
-                Parent.RaisePropertyChanged(nameof(CanSetAutoShutDown));
+                Parent.RaisePropertyChanged(nameof(Viewmodel.CanSetAutoShutDown));
                 UpdateSelectedProfile();
             }
         }

@@ -309,8 +309,7 @@ public class ObservableBridgemate3Server : ObservableServer
         false)
       { };
 
-    result = await BM3Communicator.InitializeBridgemate3SettingsAsync(bm3SettingTuples.Single().Settings,
-      ipAddress: null, port: null);
+    result = await BM3Communicator.InitializeBridgemate3SettingsAsync(bm3SettingTuples.Single().Settings);
     if (!result.Success)
     {
       CompositeErrorLogger.Warn($"Push of settings failed: '{result.ResultCode}'.");
@@ -371,14 +370,16 @@ public class ObservableBridgemate3Server : ObservableServer
       var list = Bridgemate3SettingsConfigFileHandler.CreateConfigFile(settings1);
 
       var parent = Parent;
-      var pickSaveOptions = new PickSaveOptions();
-      pickSaveOptions.Title = string.Format(SafeResourceLoader.Instance.GetString("Bm3Settings_Picker_Export"), SelectedProfile.Name);
-      pickSaveOptions.SettingsIdentifier = "BCS.Bm3SettingsExport";
-      pickSaveOptions.SuggestedFileName = SelectedProfile.Name;
       Dictionary<string, IList<string>> names = new Dictionary<string, IList<string>>();
       string key = SafeResourceLoader.Instance.GetString("Bm3Settings_Picker_FileType");
       names[key] = new[] { ".cfg" };
-      pickSaveOptions.FileTypeChoices = names;
+      var pickSaveOptions = new PickSaveOptions
+      {
+        Title = string.Format(SafeResourceLoader.Instance.GetString("Bm3Settings_Picker_Export"), SelectedProfile.Name),
+        SettingsIdentifier = "BCS.Bm3SettingsExport",
+        SuggestedFileName = SelectedProfile.Name,
+        FileTypeChoices = names
+      };
       var file = await parent.PickSaveFile(pickSaveOptions);
       // The write happens only when the picked path is non-empty and its folder exists. Cancelling
       // the picker leaves ExportResult unchanged.
@@ -543,7 +544,7 @@ public class ObservableBridgemate3Server : ObservableServer
 
     var converter = new Bridgemate3SettingsViewmodelCreator(SafeResourceLoader.Instance);
     var copy = converter.Clone(SelectedProfile,
-      GetUniqueProfileName(string.Format(SafeResourceLoader.Instance.GetString("Servers_Text_ProfileCopyName"), originalName)));
+      GetUniqueProfileName(string.Format(SafeResourceLoader.Instance.GetString("Servers_Text_ProfileCopyName"), originalName)), isDefault: false);
     SetEventsForProfile(copy);
     var settingProfileManager = RegistryBridgemate3SettingsManager.Instance;
     var converter1 =
@@ -636,7 +637,7 @@ public class ObservableBridgemate3Server : ObservableServer
     return result;
   }
 
-  public override async Task<(byte durationDefault, byte warningDefault, byte breakDefault)?>
+  public override async Task<(byte timerDuration, byte timerWarning, byte timerBreak)?>
     GetBridgeTimerSettings(string sectionLetter)
   {
     var sessions = Parent.DatabaseSessions;
@@ -711,8 +712,8 @@ public class ObservableBridgemate3Server : ObservableServer
       Parent.DoShowMainUIText(
         SafeResourceLoader.Instance.GetString("Bm3Update_Status_Checking"),
         InfoLevel.Warning,
-        pause: false,
-        alertTime: 10000);
+        false,
+        10000);
       // The one-millisecond delay yields so the status text can be drawn before the long-running
       // calls begin.
       await Task.Delay(1);
@@ -757,14 +758,14 @@ public class ObservableBridgemate3Server : ObservableServer
 
         // The update alert is chosen in the current UI language and falls back to English. If
         // neither exists, a generic confirmation built from the current version is shown. A
-        // default alert has an empty Language, which marks that nothing was found.
-        var alert = alerts.FirstOrDefault(alert => alert.Language == Parent.CurrentLanguage);
-        if (alert.Language.IsNullOrEmpty())
+        // default alert has an empty id (the language), which marks that nothing was found.
+        var alert = alerts.FirstOrDefault(alert => alert.id == Parent.CurrentLanguage);
+        if (alert.id.IsNullOrEmpty())
         {
-          alert = alerts.FirstOrDefault(alert => alert.Language == "en");
+          alert = alerts.FirstOrDefault(alert => alert.id == "en");
         }
 
-        if (alert.Language.IsNullOrEmpty())
+        if (alert.id.IsNullOrEmpty())
         {
           var dialogAnswer = await Notifier.Ask(
             string.Format(SafeResourceLoader.Instance.GetString("Bm3Update_Text_UpdatePresent"), currentVersion) +
@@ -778,8 +779,8 @@ public class ObservableBridgemate3Server : ObservableServer
         else
         {
           var dialogAnswer = await Notifier.Ask(
-            alert.Message,
-            alert.Title);
+            alert.text,
+            alert.shortMessage);
           if (dialogAnswer != ContentDialogResult.Primary)
           {
             return;

@@ -637,7 +637,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             }
         }
 
-        public bool IsInitialized => _communicator.SyncStatus == ServerSyncStatus.Initialized;
+        public bool IsInitialized => _communicator.SyncStatus == ServerSyncStatus.Synchronized;
 
         public bool IsPaused
         {
@@ -2134,7 +2134,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 
         protected virtual async Task ShowPlayerData()
         {
-            bool haveAccess = await Parent.GetServerAccessAsync(operationdescription: nameof(ShowPlayerData)); 
+            bool haveAccess = await Parent.GetServerAccessAsync(caller: nameof(ShowPlayerData)); 
             if (!haveAccess)
             {
                 await Parent.DoShowMainUITextAsync(SafeResourceLoader.Instance.GetString("Servers_Status_NoAccess"), InfoLevel.HelpfulTip);

@@ -38,6 +38,8 @@ namespace BellaLin.BCS.Net.WinUI
             Reconnected = 512,
             Multiple = 1024,
             NoDriver = 1 << 11,
+            NoDevice = NoChange,
+            Undetermined = NoChange,
         }
 
         /// <summary>
@@ -72,7 +74,7 @@ namespace BellaLin.BCS.Net.WinUI
         }
 
         
-        public (ConnectionProbingResult Result, string BM2Port, string BM3Port, string PagerPort) CheckForNewUSBDevice()
+        public (ConnectionProbingResult probingResult, string bm2CommPort, string bm3CommPort, string commPort) CheckForNewUSBDevice()
         {
             var all = ConnectionProbingResult.NoChange;
             (ConnectionProbingResult Result, string Port) bm2 = (ConnectionProbingResult.NoChange, "");
