@@ -89,7 +89,7 @@ public class ObservableBridgemate3Server : ObservableServer
   public override bool SupportsEndpoints => true;
 
   public override ServerInfo.BridgemateServerType ServerType =>
-    ServerInfo.BridgemateServerType.USB;
+    ServerInfo.BridgemateServerType.Bridgemate3;
 
   public override string PortDescription
   {
