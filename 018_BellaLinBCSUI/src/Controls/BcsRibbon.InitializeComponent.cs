@@ -1,9 +1,23 @@
-// Stands in for the WinUI XAML compiler's output for BcsRibbon that is not in the repo (see XamlComponent.cs);
-// the generated code that is in the repo (Connect, the binding classes) does the rest.
+// Stands in for the WinUI XAML compiler's output for BcsRibbon that is not in the repo (see XamlComponent.cs):
+// InitializeComponent, loading BcsRibbon.4.xaml, the one of its XAML files that holds what its code names; Connect
+// (the named fields and the handlers, by the connection ids of that file); GetBindingConnector for the template
+// binding classes that are in the repo; the binding setters. Those binding classes do the rest.
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Controls;
+using BellaLin.Framework.WinUI.Controls;
+
 namespace BellaLin.BCS.UI.Controls;
 
 public sealed partial class BcsRibbon
 {
+    private RadioButton TabEvent, TabAdvanced, TabBm3, TabBm2, TabApp, TabDebug;
+    private StackPanel BodyEvent, BodyAdvanced, BodyBm3, BodyBm2, BodyApp, BodyDebug;
+    private ScrollViewer BodyScroller;
+    private Button ScrollLeftButton, ScrollRightButton;
+    private Flyout OpenEventFlyout, MockSourceFlyout, MockFillFlyout;
+    private Grid OpenEventFlyoutRoot, MockSourceFlyoutRoot, MockFillFlyoutRoot, AboutFlyoutRoot;
+    private Image AboutLogo;
+    private TextBlock DebugModeText;
     private bool _contentLoaded;
 
     private interface IBcsRibbon_Bindings
@@ -24,6 +38,67 @@ public sealed partial class BcsRibbon
 
     public void Connect(int connectionId, object target)
     {
+        switch (connectionId)
+        {
+            case 53:
+                OpenEventFlyout = (Flyout)target;
+                OpenEventFlyout.Opened += OpenEventFlyout_Opened;
+                break;
+            case 55: ((EventsOverviewControl)target).EventLoadingRequested += RecentEvents_EventLoadingRequested; break;
+            case 59: ((Button)target).Click += OpenSelectedEvent_Click; break;
+            case 60:
+                MockSourceFlyout = (Flyout)target;
+                MockSourceFlyout.Opened += MockSourceFlyout_Opened;
+                break;
+            case 62: ((EventsOverviewControl)target).EventLoadingRequested += MockSource_EventLoadingRequested; break;
+            case 171: ((Flyout)target).Opening += DataConnectorFlyout_Opening; break;
+            case 173: ((Button)target).Click += CopyLanAddress_Click; break;
+            case 176:
+                ((UIElement)target).PointerEntered += DataConnectorStatus_PointerEntered;
+                ((UIElement)target).Tapped += DataConnectorStatus_Tapped;
+                break;
+            case 197:
+                ((Flyout)target).Opened += AboutFlyout_Opened;
+                ((Flyout)target).Closed += AboutFlyout_Closed;
+                break;
+            case 199:
+                MockFillFlyout = (Flyout)target;
+                MockFillFlyout.Opened += MockFillFlyout_Opened;
+                break;
+            case 202: ((EventsOverviewControl)target).EventLoadingRequested += MockFill_EventLoadingRequested; break;
+            case 203: ((Button)target).Click += FillMockEvent_Click; break;
+            case 207: TabBm3 = (RadioButton)target; TabBm3.Checked += Tab_Checked; break;
+            case 208: TabBm2 = (RadioButton)target; TabBm2.Checked += Tab_Checked; break;
+            case 209: TabApp = (RadioButton)target; TabApp.Checked += Tab_Checked; break;
+            case 211: TabDebug = (RadioButton)target; TabDebug.Checked += Tab_Checked; break;
+            case 302: ((Button)target).Click += UseMockSource_Click; break;
+            case 303: ((RibbonToggleButton)target).Checked += WifiMgmt_Checked; break;
+            case 304: ((RibbonButton)target).Click += OptionsButton_Click; break;
+            case 305: TabEvent = (RadioButton)target; TabEvent.Checked += Tab_Checked; break;
+            case 306: TabAdvanced = (RadioButton)target; TabAdvanced.Checked += Tab_Checked; break;
+            case 307:
+                BodyScroller = (ScrollViewer)target;
+                BodyScroller.SizeChanged += BodyScroller_SizeChanged;
+                BodyScroller.ViewChanged += BodyScroller_ViewChanged;
+                break;
+            case 308: ScrollLeftButton = (Button)target; ScrollLeftButton.Click += ScrollLeftButton_Click; break;
+            case 309: ScrollRightButton = (Button)target; ScrollRightButton.Click += ScrollRightButton_Click; break;
+            case 310: BodyEvent = (StackPanel)target; break;
+            case 311: BodyBm3 = (StackPanel)target; break;
+            case 312: BodyBm2 = (StackPanel)target; break;
+            case 313: BodyApp = (StackPanel)target; break;
+            case 314: BodyAdvanced = (StackPanel)target; break;
+            case 315: BodyDebug = (StackPanel)target; break;
+            case 316:
+                AboutFlyoutRoot = (Grid)target;
+                AboutFlyoutRoot.KeyDown += AboutFlyoutRoot_KeyDown;
+                break;
+            case 317: AboutLogo = (Image)target; break;
+            case 318: DebugModeText = (TextBlock)target; break;
+            case 319: OpenEventFlyoutRoot = (Grid)target; break;
+            case 320: MockSourceFlyoutRoot = (Grid)target; break;
+            case 321: MockFillFlyoutRoot = (Grid)target; break;
+        }
     }
 
     public global::Microsoft.UI.Xaml.Markup.IComponentConnector GetBindingConnector(int connectionId, object target)
@@ -31,24 +106,13 @@ public sealed partial class BcsRibbon
         global::Microsoft.UI.Xaml.Markup.IComponentConnector returnValue = null;
         switch (connectionId)
         {
-            case 1:
-            {
-                global::Microsoft.UI.Xaml.Controls.UserControl element1 = (global::Microsoft.UI.Xaml.Controls.UserControl)target;
-                BcsRibbon_obj1_Bindings bindings = new BcsRibbon_obj1_Bindings();
-                returnValue = bindings;
-                bindings.SetDataRoot(this);
-                bindings.SetConverterLookupRoot(this);
-                this.Bindings = bindings;
-                ((global::Microsoft.UI.Xaml.FrameworkElement)element1).Loading += bindings.Loading;
-            }
-            break;
             case 154:
             {
                 global::Microsoft.UI.Xaml.Controls.Grid element154 = (global::Microsoft.UI.Xaml.Controls.Grid)target;
                 BcsRibbon_obj154_Bindings bindings = new BcsRibbon_obj154_Bindings();
                 returnValue = bindings;
                 bindings.SetDataRoot(((global::Microsoft.UI.Xaml.FrameworkElement)element154).DataContext);
-                bindings.SetConverterLookupRoot(this);
+
                 ((global::Microsoft.UI.Xaml.FrameworkElement)element154).DataContextChanged += bindings.DataContextChangedHandler;
                 global::Microsoft.UI.Xaml.DataTemplate.SetExtensionInstance(element154, bindings);
                 global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.SetDataTemplateComponent(element154, bindings);
@@ -56,7 +120,7 @@ public sealed partial class BcsRibbon
             break;
             case 181:
             {
-                global::Microsoft.UI.Xaml.Controls.Grid element181 = (global::Microsoft.UI.Xaml.Controls.Grid)target;
+                global::Microsoft.UI.Xaml.Controls.Border element181 = (global::Microsoft.UI.Xaml.Controls.Border)target;
                 BcsRibbon_obj181_Bindings bindings = new BcsRibbon_obj181_Bindings();
                 returnValue = bindings;
                 bindings.SetDataRoot(((global::Microsoft.UI.Xaml.FrameworkElement)element181).DataContext);
@@ -68,11 +132,11 @@ public sealed partial class BcsRibbon
             break;
             case 192:
             {
-                global::Microsoft.UI.Xaml.Controls.Grid element192 = (global::Microsoft.UI.Xaml.Controls.Grid)target;
+                global::Microsoft.UI.Xaml.Controls.TextBlock element192 = (global::Microsoft.UI.Xaml.Controls.TextBlock)target;
                 BcsRibbon_obj192_Bindings bindings = new BcsRibbon_obj192_Bindings();
                 returnValue = bindings;
                 bindings.SetDataRoot(((global::Microsoft.UI.Xaml.FrameworkElement)element192).DataContext);
-                bindings.SetConverterLookupRoot(this);
+
                 ((global::Microsoft.UI.Xaml.FrameworkElement)element192).DataContextChanged += bindings.DataContextChangedHandler;
                 global::Microsoft.UI.Xaml.DataTemplate.SetExtensionInstance(element192, bindings);
                 global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.SetDataTemplateComponent(element192, bindings);
@@ -84,43 +148,11 @@ public sealed partial class BcsRibbon
 
     private static partial class XamlBindingSetters
     {
-        public static void Set_BellaLin_BCS_UI_Controls_EventsOverviewControl_ShowFilenameColumn(global::BellaLin.BCS.UI.Controls.EventsOverviewControl obj, global::System.Boolean value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::System.Boolean)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::System.Boolean), targetNullValue);
-            }
-            obj.ShowFilenameColumn = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_EventsOverviewControl_Viewmodel(global::BellaLin.BCS.UI.Controls.EventsOverviewControl obj, global::BellaLin.BCS.UI.Viewmodels.EventSelectionViewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.EventSelectionViewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.EventSelectionViewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
         public static void Set_BellaLin_BCS_UI_Controls_StatusDot_Status(global::BellaLin.BCS.UI.Controls.StatusDot obj, global::BellaLin.BCS.UI.Controls.LED.LEDStatus value)
         {
             obj.Status = value;
         }
-        public static void Set_BellaLin_Framework_WinUI_Controls_RibbonButton_AwaitsConfirmation(global::BellaLin.Framework.WinUI.Controls.RibbonButton obj, bool value)
-        {
-            obj.AwaitsConfirmation = value;
-        }
-        public static void Set_BellaLin_Framework_WinUI_Controls_RibbonButton_IsActive(global::BellaLin.Framework.WinUI.Controls.RibbonButton obj, bool value)
-        {
-            obj.IsActive = value;
-        }
-        public static void Set_BellaLin_Framework_WinUI_Controls_RibbonButton_IsCommandAvailable(global::BellaLin.Framework.WinUI.Controls.RibbonButton obj, bool value)
-        {
-            obj.IsCommandAvailable = value;
-        }
-        public static void Set_BellaLin_Framework_WinUI_Controls_RibbonToggleButton_IsCommandAvailable(global::BellaLin.Framework.WinUI.Controls.RibbonToggleButton obj, bool value)
-        {
-            obj.IsCommandAvailable = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_ItemsControl_ItemsSource(global::Microsoft.UI.Xaml.Controls.ItemsControl obj, object value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_ItemsControl_ItemsSource(global::Microsoft.UI.Xaml.Controls.ItemsControl obj, object value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -128,7 +160,7 @@ public sealed partial class BcsRibbon
             }
             obj.ItemsSource = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_Command(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, global::System.Windows.Input.ICommand value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_Command(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, global::System.Windows.Input.ICommand value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -136,7 +168,7 @@ public sealed partial class BcsRibbon
             }
             obj.Command = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_CommandParameter(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, object value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_CommandParameter(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, object value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -144,23 +176,7 @@ public sealed partial class BcsRibbon
             }
             obj.CommandParameter = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_FlyoutBase_OverlayInputPassThroughElement(global::Microsoft.UI.Xaml.DependencyObject obj, global::Microsoft.UI.Xaml.DependencyObject value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Microsoft.UI.Xaml.DependencyObject)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Microsoft.UI.Xaml.DependencyObject), targetNullValue);
-            }
-            global::Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase.SetOverlayInputPassThroughElement(obj, value);
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ToggleButton_IsChecked(global::Microsoft.UI.Xaml.Controls.Primitives.ToggleButton obj, bool? value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (bool?)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(bool?), targetNullValue);
-            }
-            obj.IsChecked = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(global::Microsoft.UI.Xaml.Controls.TextBlock obj, global::System.String value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(global::Microsoft.UI.Xaml.Controls.TextBlock obj, global::System.String value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -168,12 +184,8 @@ public sealed partial class BcsRibbon
             }
             obj.Text = value;
         }
-        public static void Set_Microsoft_UI_Xaml_UIElement_Visibility(global::Microsoft.UI.Xaml.UIElement obj, global::Microsoft.UI.Xaml.Visibility value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_UIElement_Visibility(global::Microsoft.UI.Xaml.UIElement obj, global::Microsoft.UI.Xaml.Visibility value)
         {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Microsoft.UI.Xaml.Visibility)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Microsoft.UI.Xaml.Visibility), targetNullValue);
-            }
             obj.Visibility = value;
         }
     }

@@ -14,6 +14,7 @@ using Syncfusion.UI.Xaml.Grids;
 using Syncfusion.UI.Xaml.Grids.ScrollAxis;
 using Windows.ApplicationModel.DataTransfer;
 using Windows.System;
+using DispatcherQueuePriority = Microsoft.UI.Dispatching.DispatcherQueuePriority;
 using Windows.UI.Core;
 using System.Text;
 using Syncfusion.UI.Xaml.Data;

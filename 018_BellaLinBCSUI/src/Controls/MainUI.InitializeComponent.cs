@@ -5,6 +5,7 @@ namespace BellaLin.BCS.UI.Controls;
 public sealed partial class MainUI
 {
     private bool _contentLoaded;
+    private global::Microsoft.UI.Xaml.Controls.UserControl MainRoot;
     private global::Microsoft.UI.Xaml.Controls.Grid grdMain;
     private global::BellaLin.BCS.UI.Controls.BcsRibbon bcsRibbon;
     private global::Microsoft.UI.Xaml.Controls.Grid grdOverviews;
@@ -77,17 +78,6 @@ public sealed partial class MainUI
         global::Microsoft.UI.Xaml.Markup.IComponentConnector returnValue = null;
         switch (connectionId)
         {
-            case 1:
-            {
-                global::Microsoft.UI.Xaml.Controls.UserControl element1 = (global::Microsoft.UI.Xaml.Controls.UserControl)target;
-                MainUI_obj1_Bindings bindings = new MainUI_obj1_Bindings();
-                returnValue = bindings;
-                bindings.SetDataRoot(this);
-                bindings.SetConverterLookupRoot(this);
-                this.Bindings = bindings;
-                ((global::Microsoft.UI.Xaml.FrameworkElement)element1).Loading += bindings.Loading;
-            }
-            break;
             case 151:
             {
                 global::Microsoft.UI.Xaml.Controls.Grid element151 = (global::Microsoft.UI.Xaml.Controls.Grid)target;
@@ -114,11 +104,11 @@ public sealed partial class MainUI
             break;
             case 193:
             {
-                global::Microsoft.UI.Xaml.Controls.UserControl element193 = (global::Microsoft.UI.Xaml.Controls.UserControl)target;
+                global::BellaLin.BCS.UI.Controls.RoundTimerControl element193 = (global::BellaLin.BCS.UI.Controls.RoundTimerControl)target;
                 MainUI_obj193_Bindings bindings = new MainUI_obj193_Bindings();
                 returnValue = bindings;
                 bindings.SetDataRoot(((global::Microsoft.UI.Xaml.FrameworkElement)element193).DataContext);
-                bindings.SetConverterLookupRoot(this);
+
                 ((global::Microsoft.UI.Xaml.FrameworkElement)element193).DataContextChanged += bindings.DataContextChangedHandler;
                 global::Microsoft.UI.Xaml.DataTemplate.SetExtensionInstance(element193, bindings);
                 global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.SetDataTemplateComponent(element193, bindings);
@@ -130,7 +120,7 @@ public sealed partial class MainUI
                 MainUI_obj200_Bindings bindings = new MainUI_obj200_Bindings();
                 returnValue = bindings;
                 bindings.SetDataRoot(((global::Microsoft.UI.Xaml.FrameworkElement)element200).DataContext);
-                bindings.SetConverterLookupRoot(this);
+
                 ((global::Microsoft.UI.Xaml.FrameworkElement)element200).DataContextChanged += bindings.DataContextChangedHandler;
                 global::Microsoft.UI.Xaml.DataTemplate.SetExtensionInstance(element200, bindings);
                 global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.SetDataTemplateComponent(element200, bindings);
@@ -142,71 +132,7 @@ public sealed partial class MainUI
 
     private static partial class XamlBindingSetters
     {
-        public static void Set_BellaLin_BCS_UI_Controls_BoardDetailControl_Viewmodel(global::BellaLin.BCS.UI.Controls.BoardDetailControl obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_BoardResultsOverviewControl_Viewmodel(global::BellaLin.BCS.UI.Controls.BoardResultsOverviewControl obj, global::BellaLin.BCS.UI.Viewmodels.BoardResultsOverviewViewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.BoardResultsOverviewViewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.BoardResultsOverviewViewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_BridgematesControl_CanSelectAll(global::BellaLin.BCS.UI.Controls.BridgematesControl obj, bool value)
-        {
-            obj.CanSelectAll = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_BridgematesControl_CanUseBridgematesInOfflineMode(global::BellaLin.BCS.UI.Controls.BridgematesControl obj, bool value)
-        {
-            obj.CanUseBridgematesInOfflineMode = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_BridgematesControl_CannotActivatePagerCalls(global::BellaLin.BCS.UI.Controls.BridgematesControl obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.CannotActivatePagerCalls = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_BridgematesControl_Viewmodel(global::BellaLin.BCS.UI.Controls.BridgematesControl obj, global::BellaLin.BCS.UI.Viewmodels.BridgematesViewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.BridgematesViewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.BridgematesViewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_FilterChipBar_Source(global::BellaLin.BCS.UI.Controls.FilterChipBar obj, global::BellaLin.BCS.UI.Controls.FilteringDataGrid value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Controls.FilteringDataGrid)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Controls.FilteringDataGrid), targetNullValue);
-            }
-            obj.Source = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_HandrecordsControl_ScoringGroups(global::BellaLin.BCS.UI.Controls.HandrecordsControl obj, global::System.Collections.ObjectModel.RangeObservableCollection<BellaLin.BCS.UI.Viewmodels.ObservableScoringGroup> value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::System.Collections.ObjectModel.RangeObservableCollection<BellaLin.BCS.UI.Viewmodels.ObservableScoringGroup>)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::System.Collections.ObjectModel.RangeObservableCollection<BellaLin.BCS.UI.Viewmodels.ObservableScoringGroup>), targetNullValue);
-            }
-            obj.ScoringGroups = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_PillBar_ItemsSource(global::BellaLin.BCS.UI.Controls.PillBar obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.ItemsSource = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_RoundTimerControl_Viewmodel(global::BellaLin.BCS.UI.Controls.RoundTimerControl obj, global::BridgeTimerControls.Viewmodels.BridgeTimerViewmodel value, string targetNullValue)
+        public static void Set_BellaLin_BCS_UI_Controls_RoundTimerControl_Viewmodel(global::BellaLin.BCS.UI.Controls.RoundTimerControl obj, global::BridgeTimerControls.Viewmodels.BridgeTimerViewmodel value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -214,23 +140,11 @@ public sealed partial class MainUI
             }
             obj.Viewmodel = value;
         }
-        public static void Set_BellaLin_BCS_UI_Controls_StatusDot_Status(global::BellaLin.BCS.UI.Controls.StatusDot obj, global::BellaLin.BCS.UI.Controls.LED.LEDStatus value)
-        {
-            obj.Status = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_SuitText_Source(global::Microsoft.UI.Xaml.DependencyObject obj, global::System.String value)
+        public static void Set_BellaLin_BCS_UI_Controls_SuitText_Source(global::Microsoft.UI.Xaml.DependencyObject obj, global::System.String value, string targetNullValue = null)
         {
             global::BellaLin.BCS.UI.Controls.SuitText.SetSource(obj, value);
         }
-        public static void Set_BellaLin_Framework_WinUI_Controls_AnimatedButton_CommandHasExecuted(global::BellaLin.Framework.WinUI.Controls.AnimatedButton obj, bool value)
-        {
-            obj.CommandHasExecuted = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Control_IsEnabled(global::Microsoft.UI.Xaml.Controls.Control obj, bool value)
-        {
-            obj.IsEnabled = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_IconElement_Foreground(global::Microsoft.UI.Xaml.Controls.IconElement obj, global::Microsoft.UI.Xaml.Media.Brush value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_IconElement_Foreground(global::Microsoft.UI.Xaml.Controls.IconElement obj, global::Microsoft.UI.Xaml.Media.Brush value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -238,23 +152,7 @@ public sealed partial class MainUI
             }
             obj.Foreground = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_Image_Source(global::Microsoft.UI.Xaml.Controls.Image obj, global::Microsoft.UI.Xaml.Media.ImageSource value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Microsoft.UI.Xaml.Media.ImageSource)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Microsoft.UI.Xaml.Media.ImageSource), targetNullValue);
-            }
-            obj.Source = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_ItemsControl_ItemsSource(global::Microsoft.UI.Xaml.Controls.ItemsControl obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.ItemsSource = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_Command(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, global::System.Windows.Input.ICommand value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_Command(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, global::System.Windows.Input.ICommand value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -262,7 +160,7 @@ public sealed partial class MainUI
             }
             obj.Command = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_CommandParameter(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, object value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_CommandParameter(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, object value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -270,15 +168,7 @@ public sealed partial class MainUI
             }
             obj.CommandParameter = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ToggleButton_IsChecked(global::Microsoft.UI.Xaml.Controls.Primitives.ToggleButton obj, bool? value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (bool?)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(bool?), targetNullValue);
-            }
-            obj.IsChecked = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(global::Microsoft.UI.Xaml.Controls.TextBlock obj, global::System.String value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(global::Microsoft.UI.Xaml.Controls.TextBlock obj, global::System.String value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -286,15 +176,7 @@ public sealed partial class MainUI
             }
             obj.Text = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_TextBox_Text(global::Microsoft.UI.Xaml.Controls.TextBox obj, global::System.String value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::System.String)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::System.String), targetNullValue);
-            }
-            obj.Text = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_FrameworkElement_Tag(global::Microsoft.UI.Xaml.FrameworkElement obj, object value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_FrameworkElement_Tag(global::Microsoft.UI.Xaml.FrameworkElement obj, object value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -302,45 +184,9 @@ public sealed partial class MainUI
             }
             obj.Tag = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Media_SolidColorBrush_Color(global::Microsoft.UI.Xaml.Media.SolidColorBrush obj, global::Windows.UI.Color value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_UIElement_Visibility(global::Microsoft.UI.Xaml.UIElement obj, global::Microsoft.UI.Xaml.Visibility value)
         {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Windows.UI.Color)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Windows.UI.Color), targetNullValue);
-            }
-            obj.Color = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_UIElement_Opacity(global::Microsoft.UI.Xaml.UIElement obj, double value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (double)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(double), targetNullValue);
-            }
-            obj.Opacity = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_UIElement_Visibility(global::Microsoft.UI.Xaml.UIElement obj, global::Microsoft.UI.Xaml.Visibility value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Microsoft.UI.Xaml.Visibility)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Microsoft.UI.Xaml.Visibility), targetNullValue);
-            }
             obj.Visibility = value;
-        }
-        public static void Set_Syncfusion_UI_Xaml_DataGrid_SfDataGrid_ItemsSource(global::Syncfusion.UI.Xaml.DataGrid.SfDataGrid obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.ItemsSource = value;
-        }
-        public static void Set_Syncfusion_UI_Xaml_Grids_SfGridBase_SelectedItem(global::Syncfusion.UI.Xaml.Grids.SfGridBase obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.SelectedItem = value;
         }
     }
 }

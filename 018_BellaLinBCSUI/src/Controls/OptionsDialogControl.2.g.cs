@@ -16,6 +16,7 @@ namespace BellaLin.BCS.UI.Controls
     /// </summary>
     public sealed partial class OptionsDialogControl : global::Microsoft.UI.Xaml.Controls.UserControl, global::Microsoft.UI.Xaml.Markup.IComponentConnector
     {
+#if false // the obj1 binding class: its tracking class lacks its core (constructor, TryGetBindingObject, the cache fields, the Viewmodel listeners), which only the XAML compiler writes and no file of the repo holds
         private partial class OptionsDialogControl_obj1_Bindings : global::Microsoft.UI.Xaml.Markup.IComponentConnector, IOptionsDialogControl_Bindings
         {
             private partial class OptionsDialogControl_obj1_BindingsTracking
@@ -584,6 +585,7 @@ namespace BellaLin.BCS.UI.Controls
                 }
             }
         }
+#endif
     }
 }
 

@@ -38,7 +38,7 @@ public sealed partial class OptionsDialogControl : UserControl
     }
 
     // Server hooking helper
-    private void OnSelectedServerChanged(ObservableServer? current, ref ObservableServer? hooked)
+    private void Hook(ObservableServer? current, ref ObservableServer? hooked)
     {
         // Returns early when the same server (or null twice) is passed, so a handler is never
         // detached and attached again or added twice.

@@ -1,10 +1,20 @@
-// Stands in for the WinUI XAML compiler's output for OptionsDialogControl that is not in the repo (see XamlComponent.cs);
-// the generated code that is in the repo (Connect, the binding classes) does the rest.
+// Stands in for the WinUI XAML compiler's output for OptionsDialogControl that is not in the repo (see XamlComponent.cs):
+// InitializeComponent, Connect (the named fields and the handlers, by the connection ids of OptionsDialogControl.xaml),
+// GetBindingConnector for the template binding classes that are in the repo, the fields of the obj61 template
+// binding class, and the binding setters. The generated binding classes that are in the repo do the rest.
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Input;
+
 namespace BellaLin.BCS.UI.Controls;
 
 public sealed partial class OptionsDialogControl
 {
+    private ListView RailList, AdvancedTopicList, Bm3ProfileList, Bm2ProfileList;
+    private Grid BridgemateAppPane, GeneralPane, DataConnectorPane, ScoringPane, SuspiciousPane, PagersPane, RoundTimersPane, LiveResultsPane, LoggingPane;
+    private StackPanel Bm3Pane, Bm2Pane, AdvancedTopicsPanel, RoundTimerListPanel, Bm3ProfilesPanel, Bm2ProfilesPanel;
     private bool _contentLoaded;
+
 
     public void InitializeComponent()
     {
@@ -16,6 +26,57 @@ public sealed partial class OptionsDialogControl
 
     public void Connect(int connectionId, object target)
     {
+        switch (connectionId)
+        {
+            case 1: ((UIElement)target).KeyDown += Root_KeyDown; break;
+            case 28: case 29: case 33: case 34: ((RadioButton)target).Checked += ProfileModeRadio_Checked; break;
+            case 40: ((ListView)target).SelectionChanged += RoundTimerList_SelectionChanged; break;
+            case 48:
+            case 66:
+                var profileList = (ListView)target;
+                if (connectionId == 48) Bm3ProfileList = profileList; else Bm2ProfileList = profileList;
+                profileList.SelectionChanged += ProfileList_SelectionChanged;
+                profileList.RightTapped += ProfileList_RightTapped;
+                profileList.Tapped += ProfileList_Tapped;
+                break;
+            case 63:
+            case 81:
+                ((UIElement)target).KeyDown += ProfileName_KeyDown;
+                ((UIElement)target).LostFocus += ProfileName_LostFocus;
+                break;
+            case 90:
+                RailList = (ListView)target;
+                RailList.SelectionChanged += RailList_SelectionChanged;
+                RailList.Loaded += RailList_Loaded;
+                break;
+            case 91: BridgemateAppPane = (Grid)target; break;
+            case 92: GeneralPane = (Grid)target; break;
+            case 93: DataConnectorPane = (Grid)target; break;
+            case 94: ScoringPane = (Grid)target; break;
+            case 95: SuspiciousPane = (Grid)target; break;
+            case 96: PagersPane = (Grid)target; break;
+            case 97: RoundTimersPane = (Grid)target; break;
+            case 98: LiveResultsPane = (Grid)target; break;
+            case 99: LoggingPane = (Grid)target; break;
+            case 100: Bm3Pane = (StackPanel)target; break;
+            case 101: Bm2Pane = (StackPanel)target; break;
+            case 102: AdvancedTopicsPanel = (StackPanel)target; break;
+            case 103:
+                AdvancedTopicList = (ListView)target;
+                AdvancedTopicList.SelectionChanged += AdvancedTopicList_SelectionChanged;
+                break;
+            case 104: RoundTimerListPanel = (StackPanel)target; break;
+            case 105: Bm3ProfilesPanel = (StackPanel)target; break;
+            case 112: Bm2ProfilesPanel = (StackPanel)target; break;
+            case 106: case 113: ((KeyboardAccelerator)target).Invoked += CopyAccelerator_Invoked; break;
+            case 107: case 114: ((KeyboardAccelerator)target).Invoked += DeleteAccelerator_Invoked; break;
+            case 108: case 115: ((MenuFlyout)target).Opening += ProfileMenu_Opening; break;
+            case 109: case 116: ((MenuFlyoutItem)target).Click += RenameProfile_Click; break;
+            case 110: case 117: ((MenuFlyoutItem)target).Click += MakeDefaultProfile_Click; break;
+            case 111: case 118: ((MenuFlyoutItem)target).Click += DeleteProfile_Click; break;
+            case 119: ((Button)target).Click += ApplyButton_Click; break;
+            case 120: ((Button)target).Click += CancelButton_Click; break;
+        }
     }
 
     public global::Microsoft.UI.Xaml.Markup.IComponentConnector GetBindingConnector(int connectionId, object target)
@@ -23,17 +84,6 @@ public sealed partial class OptionsDialogControl
         global::Microsoft.UI.Xaml.Markup.IComponentConnector returnValue = null;
         switch (connectionId)
         {
-            case 1:
-            {
-                global::Microsoft.UI.Xaml.Controls.UserControl element1 = (global::Microsoft.UI.Xaml.Controls.UserControl)target;
-                OptionsDialogControl_obj1_Bindings bindings = new OptionsDialogControl_obj1_Bindings();
-                returnValue = bindings;
-                bindings.SetDataRoot(this);
-                bindings.SetConverterLookupRoot(this);
-                this.Bindings = bindings;
-                ((global::Microsoft.UI.Xaml.FrameworkElement)element1).Loading += bindings.Loading;
-            }
-            break;
             case 61:
             {
                 global::Microsoft.UI.Xaml.Controls.Grid element61 = (global::Microsoft.UI.Xaml.Controls.Grid)target;
@@ -64,131 +114,7 @@ public sealed partial class OptionsDialogControl
 
     private static partial class XamlBindingSetters
     {
-        public static void Set_BellaLin_BCS_UI_Controls_ApplicationSettingsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.ApplicationSettingsControl obj, global::BellaLin.BCS.UI.Viewmodels.Viewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.Viewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.Viewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_BridgemateAppOptionsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.BridgemateAppOptionsControl obj, global::BellaLin.BCS.UI.Viewmodels.Viewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.Viewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.Viewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_DataConnectorOptionsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.DataConnectorOptionsControl obj, global::BellaLin.BCS.UI.Viewmodels.Viewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.Viewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.Viewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_GeneralOptionsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.GeneralOptionsControl obj, global::BellaLin.BCS.UI.Viewmodels.Viewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.Viewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.Viewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_LiveResultsOptionsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.LiveResultsOptionsControl obj, global::BellaLin.BCS.UI.Viewmodels.Viewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.Viewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.Viewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_PagersControl_Viewmodel(global::BellaLin.BCS.UI.Controls.PagersControl obj, global::BellaLin.BCS.UI.Viewmodels.PagersViewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.PagersViewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.PagersViewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_RoundTimersOptionsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.RoundTimersOptionsControl obj, global::BellaLin.BCS.UI.Viewmodels.Viewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.UI.Viewmodels.Viewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.UI.Viewmodels.Viewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_BCS_UI_Controls_SuspiciousContractSettingsControl_Viewmodel(global::BellaLin.BCS.UI.Controls.SuspiciousContractSettingsControl obj, global::BellaLin.BCS.Net.WinUI.Viewmodels.SuspicousContractSettingsViewmodel value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::BellaLin.BCS.Net.WinUI.Viewmodels.SuspicousContractSettingsViewmodel)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::BellaLin.BCS.Net.WinUI.Viewmodels.SuspicousContractSettingsViewmodel), targetNullValue);
-            }
-            obj.Viewmodel = value;
-        }
-        public static void Set_BellaLin_Framework_WinUI_Controls_StackedSettingsControl_Settings(global::BellaLin.Framework.WinUI.Controls.StackedSettingsControl obj, global::System.Collections.Generic.List<BellaLin.Framework.WinUI.Viewmodels.SettingViewmodel> value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::System.Collections.Generic.List<BellaLin.Framework.WinUI.Viewmodels.SettingViewmodel>)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::System.Collections.Generic.List<BellaLin.Framework.WinUI.Viewmodels.SettingViewmodel>), targetNullValue);
-            }
-            obj.Settings = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Control_IsEnabled(global::Microsoft.UI.Xaml.Controls.Control obj, bool value)
-        {
-            obj.IsEnabled = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_ItemsControl_ItemsSource(global::Microsoft.UI.Xaml.Controls.ItemsControl obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.ItemsSource = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_MenuFlyoutItem_Command(global::Microsoft.UI.Xaml.Controls.MenuFlyoutItem obj, global::System.Windows.Input.ICommand value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::System.Windows.Input.ICommand)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::System.Windows.Input.ICommand), targetNullValue);
-            }
-            obj.Command = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ButtonBase_Command(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase obj, global::System.Windows.Input.ICommand value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::System.Windows.Input.ICommand)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::System.Windows.Input.ICommand), targetNullValue);
-            }
-            obj.Command = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_FlyoutBase_OverlayInputPassThroughElement(global::Microsoft.UI.Xaml.DependencyObject obj, global::Microsoft.UI.Xaml.DependencyObject value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Microsoft.UI.Xaml.DependencyObject)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Microsoft.UI.Xaml.DependencyObject), targetNullValue);
-            }
-            global::Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase.SetOverlayInputPassThroughElement(obj, value);
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_Selector_SelectedItem(global::Microsoft.UI.Xaml.Controls.Primitives.Selector obj, object value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (object)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(object), targetNullValue);
-            }
-            obj.SelectedItem = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_Primitives_ToggleButton_IsChecked(global::Microsoft.UI.Xaml.Controls.Primitives.ToggleButton obj, bool? value, string targetNullValue)
-        {
-            if (value == null && targetNullValue != null)
-            {
-                value = (bool?)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(bool?), targetNullValue);
-            }
-            obj.IsChecked = value;
-        }
-        public static void Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(global::Microsoft.UI.Xaml.Controls.TextBlock obj, global::System.String value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(global::Microsoft.UI.Xaml.Controls.TextBlock obj, global::System.String value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -196,7 +122,7 @@ public sealed partial class OptionsDialogControl
             }
             obj.Text = value;
         }
-        public static void Set_Microsoft_UI_Xaml_Controls_TextBox_Text(global::Microsoft.UI.Xaml.Controls.TextBox obj, global::System.String value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_Controls_TextBox_Text(global::Microsoft.UI.Xaml.Controls.TextBox obj, global::System.String value, string targetNullValue = null)
         {
             if (value == null && targetNullValue != null)
             {
@@ -204,13 +130,27 @@ public sealed partial class OptionsDialogControl
             }
             obj.Text = value;
         }
-        public static void Set_Microsoft_UI_Xaml_UIElement_Visibility(global::Microsoft.UI.Xaml.UIElement obj, global::Microsoft.UI.Xaml.Visibility value, string targetNullValue)
+        public static void Set_Microsoft_UI_Xaml_UIElement_Visibility(global::Microsoft.UI.Xaml.UIElement obj, global::Microsoft.UI.Xaml.Visibility value)
         {
-            if (value == null && targetNullValue != null)
-            {
-                value = (global::Microsoft.UI.Xaml.Visibility)global::Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(global::Microsoft.UI.Xaml.Visibility), targetNullValue);
-            }
             obj.Visibility = value;
         }
+    }
+
+    private partial class OptionsDialogControl_obj61_Bindings
+    {
+        // The fields of this template binding class, which no file of the repo holds; they are those of its twin,
+        // OptionsDialogControl_obj79_Bindings.
+        private global::BellaLin.Framework.WinUI.Viewmodels.SettingsProfileViewmodel dataRoot;
+        private bool initialized = false;
+        private const int NOT_PHASED = (1 << 31);
+        private const int DATA_CHANGED = (1 << 30);
+        private global::Microsoft.UI.Xaml.ResourceDictionary localResources;
+        private global::System.WeakReference<global::Microsoft.UI.Xaml.FrameworkElement> converterLookupRoot;
+        private bool removedDataContextHandler;
+        private global::System.WeakReference obj61;
+        private global::Microsoft.UI.Xaml.Controls.TextBlock obj62;
+        private global::Microsoft.UI.Xaml.Controls.TextBox obj63;
+        private global::Microsoft.UI.Xaml.Controls.FontIcon obj64;
+        private OptionsDialogControl_obj61_BindingsTracking bindingsTracking;
     }
 }

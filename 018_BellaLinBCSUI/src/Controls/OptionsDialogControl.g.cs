@@ -681,6 +681,7 @@ namespace BellaLin.BCS.UI.Controls
             }
         };
 
+#if false // the obj1 binding class: its tracking class lacks its core (constructor, TryGetBindingObject, the cache fields, the Viewmodel listeners), which only the XAML compiler writes and no file of the repo holds
         /// <summary>
         /// OptionsDialogControl.OptionsDialogControl_obj1_Bindings
         /// </summary>
@@ -743,6 +744,7 @@ namespace BellaLin.BCS.UI.Controls
                 bindingsTracking = new OptionsDialogControl_obj1_BindingsTracking(this);
             }
         };
+#endif
     }
 }
 

@@ -57,10 +57,10 @@ public sealed partial class OptionsDialogControl : UserControl
     }
 
     private readonly List<(object Target, Dictionary<PropertyInfo, object?> Values)> _immediateSnapshot = new();
-    private readonly Dictionary<Guid, (string? GearHome, string? FinalScoresFile, int IdleDimSeconds, int BlankSeconds,
-        int OvertimeWarnSeconds, int WakeEverySeconds, int CountDownWarnSeconds,
-        (bool WasReadyForRemoteControl, BridgeTimerControls.Settings.BridgeTimerSettings.RemoteControlMode RemoteControlMode,
-            int RemoteControlPort, bool HostConfirmed) RemoteIdentity)> _roundTimerSnapshots = new();
+    private readonly Dictionary<Guid, (string Title, string Sections, int Hours, int Minutes,
+        int WarningMinutes, int ChangeMinutes, int Rounds,
+        (bool StartAuto, BridgeTimerControls.Settings.BridgeTimerSettings.RemoteControlMode RemoteMode,
+            int PortNumber, bool ServeWebPage) Remote)> _roundTimerSnapshots = new();
 
     private void Server_PropertyChanged(object? sender, PropertyChangedEventArgs e)
     {
