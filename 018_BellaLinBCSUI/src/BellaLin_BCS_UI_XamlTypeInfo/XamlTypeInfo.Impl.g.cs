@@ -2,8 +2,6 @@
 
 namespace BellaLin.BCS.UI.BellaLin_BCS_UI_XamlTypeInfo
 {
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     internal partial class XamlTypeInfoProvider
     {
         private void set_748_SfDataGrid_CanMaintainScrollPosition(object instance, object Value)

@@ -13,7 +13,6 @@ namespace BellaLin.BCS.UI.BellaLin_BCS_UI_XamlTypeInfo
     using global::BellaLin.Framework.WinUI.Viewmodels;
     using global::BridgeTimerControls;
     using global::BridgeTimerControls.Viewmodels;
-    using global::BridgeTimerControls.Viewmodels.Base;
     using global::CommunityToolkit.WinUI.Controls;
     using global::System;
     using global::System.Collections.Generic;
