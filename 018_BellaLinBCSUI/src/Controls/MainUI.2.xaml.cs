@@ -62,7 +62,7 @@ public sealed partial class MainUI : Microsoft.UI.Xaml.Controls.UserControl
             // The neighbour is captured before the dialog opens, so edits that re-sort the grid
             // don't change which seat comes next.
             var next = grid is null ? null : AdjacentRecord(grid, current, true);
-            var keepGoing = await ShowEditPlayerNumberDialogAsync(current);
+            var keepGoing = await ShowPlayerNumberDialogAsync(current);
             // The loop stops on cancel or after the last record; with no parent grid it runs for
             // the starting seat only.
             if (!keepGoing || next is null)
