@@ -414,7 +414,7 @@ namespace BellaLin.BCS.UI
                                           $"useDataConnector={StartupOptions.UseDataConnector}, reset={StartupOptions.Reset}, " +
                                           $"startReading={StartupOptions.StartReading}, file='{StartupOptions.File}'.");
 
-                        _splashWindow?.SetStatus(SafeResourceLoader.Instance.GetString("Startup_Status_SearchingServers"), isMarquee: false);
+                        _splashWindow?.SetStatus(SafeResourceLoader.Instance.GetString("Startup_Status_SearchingServers"));
                         // Probe for servers until the device list has been stable for a while; the maximum number of
                         // probes is only a safety net.
 
@@ -447,7 +447,7 @@ namespace BellaLin.BCS.UI
                         // Startup continues without a server; this status only informs the user.
                         if (Viewmodel.Servers.Count == 0)
                         {
-                            _splashWindow?.SetStatus(SafeResourceLoader.Instance.GetString("Startup_Status_NoServer"), isMarquee: false);
+                            _splashWindow?.SetStatus(SafeResourceLoader.Instance.GetString("Startup_Status_NoServer"));
                         }
 
                         _splashWindow?.SetStatus(SafeResourceLoader.Instance.GetString("Events_Status_Initializing"));
@@ -462,7 +462,7 @@ namespace BellaLin.BCS.UI
                                 // Reset searches for a new event; StartReading alone continues the
                                 // existing one.
                                 var searchingForEvent = startUpOptions.Reset;
-                                _splashWindow?.SetStatus(searchingForEvent ? SafeResourceLoader.Instance.GetString("Startup_Status_LookingForInit") : SafeResourceLoader.Instance.GetString("Startup_Status_LookingForContinue"), isMarquee: false);
+                                _splashWindow?.SetStatus(searchingForEvent ? SafeResourceLoader.Instance.GetString("Startup_Status_LookingForInit") : SafeResourceLoader.Instance.GetString("Startup_Status_LookingForContinue"));
                                 await Viewmodel.PollDataConnectorForStartupDataAsync(searchingForEvent, startUpOptions.Reset);
                             }
                         }
@@ -555,7 +555,7 @@ namespace BellaLin.BCS.UI
 
         private void OnStartupStatus(string text)
         {
-            _splashWindow?.SetStatus(text, isMarquee: false);
+            _splashWindow?.SetStatus(text);
         }
 
         private void OnMainWindowClosed(object sender, WindowEventArgs args)

@@ -26,6 +26,9 @@ public static class WindowExtensions
         window.AppWindow.Move(new PointInt32(area.X + (area.Width - size.Width) / 2, area.Y + (area.Height - size.Height) / 2));
     }
 
+    /// <summary>Sizes the window to the given width and height.</summary>
+    public static void SetWindowSize(this Window window, double width, double height) => window.AppWindow.Resize(new SizeInt32((int)width, (int)height));
+
     /// <summary>Puts the window on top of the other windows.</summary>
     public static void BringToFront(this Window window) => window.AppWindow.MoveInZOrderAtTop();
 }

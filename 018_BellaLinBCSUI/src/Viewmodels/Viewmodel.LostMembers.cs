@@ -50,4 +50,9 @@ public partial class Viewmodel
     /// <summary>The port a device was found on, as the start-up status shows it.</summary>
     private static string GetPortDescription(string commPort) => string.IsNullOrWhiteSpace(commPort) ? "USB" : commPort;
     #endregion
+
+    #region Start
+    /// <summary>The start's last step on the Viewmodel: the start-up options applied to the event, timers and data connector.</summary>
+    public Task Initialize(CommandLineOptions options) => HandleStartupParameters(options);
+    #endregion
 }

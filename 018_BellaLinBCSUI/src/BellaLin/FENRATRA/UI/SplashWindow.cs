@@ -11,6 +11,7 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Imaging;
 using WinRT.Interop;
 using WinUIEx;
+using BellaLin.BCS.UI;
 
 namespace BellaLin.FENRATRA.UI
 {
