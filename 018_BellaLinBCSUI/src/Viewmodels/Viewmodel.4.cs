@@ -97,7 +97,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 		{
 			// A null or whitespace folder changes nothing: the current database path and the
 			// setting stay as they are.
-			if (!TextExtensions.IsNullOrWhiteSpace(alternativeDataFolder))
+			if (!alternativeDataFolder.IsNullOrWhiteSpace())
 			{
 				// The folder is created before the path is switched, so the database can be opened
 				// there.
