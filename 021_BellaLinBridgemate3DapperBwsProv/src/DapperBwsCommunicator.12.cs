@@ -168,17 +168,12 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             // the section and table restriction below.
             if (updateRequests.Any())
             {
-                var hasOpenRoundsUpdate = updateRequests.Contains(UpdateRequest.NextRound);
-                var hasBarometerOutRequest = updateRequests.Contains(UpdateRequest.BarometerOutOfSequence);
-                var hasBarometerScoreRequest = updateRequests.Contains(UpdateRequest.BarometerSend);
-                var hasHandrecordUploadRequest = updateRequests.Contains(UpdateRequest.Handrecords);
-                var hasRoundUpdateRequest = updateRequests.Contains(UpdateRequest.Round);
-                var isBoardResultUpdate = updateRequests.Contains(UpdateRequest.Board);
-                var hasIndividualSendRequest = updateRequests.Contains(UpdateRequest.Individual);
+                var hasRoundUpdateRequest = updateRequests.Contains(UpdateRequest.UpdateFromRound);
+                var hasMovementDeletionRequest = updateRequests.Contains(UpdateRequest.DeleteMovements);
 
-                if (isBoardResultUpdate)
+                if (hasMovementDeletionRequest)
                 {
-                    // A board result reset stops the shared update stopwatch before the query
+                    // A movement deletion reset stops the shared update stopwatch before the query
                     // runs, even if no row is cleared afterwards.
                     _updateStopwatch.Stop();
                 }
@@ -188,36 +183,17 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 updateRequestsSql = "Where (";
                 // The flag keeps "Or" off the first condition, whichever one comes first.
                 var hasPreviousClause = false;
-                if (hasOpenRoundsUpdate)
+                // Every other request stands for one flag value.
+                foreach (var updateRequest in updateRequests.Except([UpdateRequest.UpdateFromRound, UpdateRequest.DeleteMovements]))
                 {
-                    updateRequestsSql += $"({Tables.UpdateFromRoundFieldName}={Tables.ToTableUpdateFromdRound(UpdateRequest.NextRound)}) ";
+                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}={Tables.ToTableUpdateFromdRound(updateRequest)}) ";
                     hasPreviousClause = true;
                 }
-                if (hasBarometerOutRequest)
+                if (hasMovementDeletionRequest)
                 {
-                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}={Tables.ToTableUpdateFromdRound(UpdateRequest.BarometerOutOfSequence)}) ";
-                    hasPreviousClause = true;
-                }
-                if (hasBarometerScoreRequest)
-                {
-                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}={Tables.ToTableUpdateFromdRound(UpdateRequest.BarometerSend)}) ";
-                    hasPreviousClause = true;
-                }
-                if (hasHandrecordUploadRequest)
-                {
-                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}={Tables.ToTableUpdateFromdRound(UpdateRequest.Handrecords)}) ";
-                    hasPreviousClause = true;
-                }
-                if (isBoardResultUpdate)
-                {
-                    // Board result requests match every negative flag value. Since -256 is also
-                    // negative, Board clears the Individual rows as well.
-                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}<0) ";
-                    hasPreviousClause = true;
-                }
-                if (hasIndividualSendRequest)
-                {
-                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}=-256) ";
+                    // Movement deletions are the negative flag values, except -256, which is the
+                    // keep-alive request.
+                    updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}<0 And {Tables.UpdateFromRoundFieldName}<>{Tables.StopWaitingForNewRoundInfo}) ";
                     hasPreviousClause = true;
                 }
                 if (hasRoundUpdateRequest)
@@ -226,8 +202,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     // values from 990 upward.
                     updateRequestsSql += $"{(hasPreviousClause ? "Or" : "")} ({Tables.UpdateFromRoundFieldName}>0 And {Tables.UpdateFromRoundFieldName}<990) ";
                 }
-                // Request values not listed above add no condition, so a list holding only those
-                // produces "Where ()". That is not a valid SQL filter.
                 updateRequestsSql += ")";
             }
 

@@ -16,8 +16,7 @@ public struct SaveRecordsResult
 public enum UpdateRequest
 {
     None = 0, KeepAlive, UpdateFromRound, UpdateSettings, UpdateSettingsOnBridgemate = UpdateSettings, ResetTable, ResetBridgemate = ResetTable,
-    DeleteSection, DeleteMovements, DeleteTable, VariableUpdate, HandrecordUpdate, Handrecords, NextRound, Round, Board, Individual,
-    BarometerOutOfSequence, BarometerSend
+    DeleteSection, DeleteTable = DeleteSection, DeleteMovements, HandrecordUpdate, Handrecords = HandrecordUpdate
 }
 
 public enum DateScoreCalculationOption { DoNotChange = 0, NoDateCorrection = DoNotChange, ShowResultsAs88_100Percent, ShowResultsAs49_95Percent, ShowResultsAs60_156Percent, DateScore10, Weko }

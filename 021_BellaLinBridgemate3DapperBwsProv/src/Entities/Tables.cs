@@ -85,15 +85,17 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
         }
 
         /// <summary>
-        /// KeepAlive maps to -1 like VariableUpdate, not to -256; any request not listed throws.
+        /// The one flag value a request stands for. UpdateFromRound and DeleteMovements stand for
+        /// ranges of values (see ResetUpdateRequests) and throw here, as does any request not listed.
         /// </summary>
         public static int ToTableUpdateFromdRound(UpdateRequest updateRequest)
         {
             switch (updateRequest)
             {
-                case UpdateRequest.VariableUpdate:
+                case UpdateRequest.None:
+                    return NoUpdates;
                 case UpdateRequest.KeepAlive:
-                    return VariableUpdate;
+                    return StopWaitingForNewRoundInfo;
                 case UpdateRequest.DeleteTable:
                     return DeleteTable;
                 case UpdateRequest.ResetBridgemate:
@@ -157,8 +159,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
             UpdateFromRound == StopWaitingForNewRoundInfo;
 
         /// <summary>
-        /// Includes -1 (VariableUpdate), so a table mapped from VariableUpdate or KeepAlive reports
-        /// a movement deletion.
+        /// Includes -1 (VariableUpdate): the movement is deleted from round 1 on.
         /// </summary>
         public bool MovementDeletionRequested => UpdateFromRound < 0 && !KeepAliveUpdateRequested;
         public bool KeepBridgematesAlive { get; private set; }
