@@ -72,7 +72,7 @@ public class CloudServerTests(CloudFixture cloud) : IClassFixture<CloudFixture>
         table.Rounds.Add(new RoundModel("A", 1, 1, [1, 2], [movement]));
         var section = new SectionModel(guid, "A", 1) { Winners = WinnersType.Two };
         section.Tables.Add(table);
-        return new SessionModel(guid, "Club night") { EventDate = new DateTime(2025, 2, 1), ShowInApp = true, Sections = new SectionListModel { section } };
+        return new SessionModel(guid, "Club night") { EventDate = new DateTime(2025, 2, 1, 19, 30, 0), ShowInApp = true, Sections = new SectionListModel { section } };
     }
 
     private AppServerStub.Session Seeded(string guid)
@@ -97,7 +97,7 @@ public class CloudServerTests(CloudFixture cloud) : IClassFixture<CloudFixture>
 
         Assert.True(result.IsInitialized);
         var session = _server.Sessions["S-UP"];
-        Assert.Equal(("Club night", "01-02-2025"), (session.Name, session.StartDate));
+        Assert.Equal(("Club night", "01-02-2025", "19:30:00"), (session.Name, session.StartDate, session.StartTime));
         await Until(() => session.Rows("movements").Count == 2 && session.Rows("players").Count == 2);
         Assert.Equal("1", (string)session.Rows("sections").Single()["sectionNumber"]);
         Assert.Contains(session.Rows("players"), p => (string)p["playerName"] == "Ann Smith" && (string)p["direction"] == "NS");

@@ -77,7 +77,7 @@ namespace BellaLin.BCS.App
                         var (upload1Success, exists1, message1) = await _sessionCommunicator.CreateSession(
                             id: id,
                             name: session.Name,
-                            sessionDateTime: session.EventDate.Date,
+                            sessionDateTime: session.EventDate,
                             bcsVersion: AppUtil.Version3);
 
                         if (!upload1Success)
