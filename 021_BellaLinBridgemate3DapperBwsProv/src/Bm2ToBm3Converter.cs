@@ -97,8 +97,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 		{
 			switch (winners)
 			{
-				case 1: return WinnersType.NorthSouth;
-				case 2: return WinnersType.EastWest;
+				case 1: return WinnersType.One;
+				case 2: return WinnersType.TwoWinners;
 				default: return WinnersType.Both;
 			}
 		}
@@ -166,7 +166,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 		{
 			return new SessionModel(session.GUID, session.Name)
 			{
-				EventDate = session.Date,
+				EventDate = session.Date.Date + session.Time.TimeOfDay,
 				ShowInApp = session.ShowInApp
 			};
 		}

@@ -82,12 +82,12 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         };
 
         /// <summary>
-        /// Any winners value other than EastWest, including an unset one, is written as 1.
+        /// Any winners value other than TwoWinners, including an unset one, is written as 1.
         /// </summary>
         public static int ConvertFromWinners(WinnersType winners) => winners switch
         {
-            WinnersType.NorthSouth => 1,
-            WinnersType.EastWest => 2,
+            WinnersType.One => 1,
+            WinnersType.TwoWinners => 2,
             _ => 1
         };
 

@@ -1,5 +1,8 @@
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using BellaLin.Bridge.Net5.Domain;
+using BellaLin.Bridge.Net5.Extensions;
+using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate3.DapperBwsProvider.Entities;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
@@ -96,6 +99,7 @@ public partial class DapperBwsCommunicator
                 {
                     ID = sessionCounter,
                     Date = sessionDate,
+                    Time = sessionDate,
                     EWReturnHome = sessionDTO.EWReturnHome,
                     GUID = sessionDTO.SessionGuid,
                     Name = sessionDTO.Name,
@@ -294,6 +298,9 @@ public partial class DapperBwsCommunicator
             // again.
             var handrecordGroups = handrecords.GroupBy(hr => hr.SectionLetters).OrderBy(g => g.Key);
             var bwsHandrecords = new List<Handrecord>();
+            // The transfer object writes a ten as T (see HandrecordDTO.Validate); the file keeps it as 10.
+            static string BwsSuit(string suit) => CardSymbols.PbnSymbols().Parse(suit)
+                .Aggregate(CardFlags.None, (holding, card) => holding | card).ToSuitString(CardSymbols.BwsSymbols());
             foreach (var handrecordGroup in handrecordGroups)
             {
                 roundCounter++;
@@ -303,22 +310,22 @@ public partial class DapperBwsCommunicator
                     {
                         Section = roundCounter,
                         Board = handrecord.BoardNumber,
-                        NorthClubs = handrecord.NorthClubs,
-                        NorthDiamonds = handrecord.NorthDiamonds,
-                        NorthHearts = handrecord.NorthHearts,
-                        NorthSpades = handrecord.NorthSpades,
-                        EastClubs = handrecord.EastClubs,
-                        EastDiamonds = handrecord.EastDiamonds,
-                        EastHearts = handrecord.EastHearts,
-                        EastSpades = handrecord.EastSpades,
-                        SouthClubs = handrecord.SouthClubs,
-                        SouthDiamonds = handrecord.SouthDiamonds,
-                        SouthHearts = handrecord.SouthHearts,
-                        SouthSpades = handrecord.SouthSpades,
-                        WestClubs = handrecord.WestClubs,
-                        WestDiamonds = handrecord.WestDiamonds,
-                        WestHearts = handrecord.WestHearts,
-                        WestSpades = handrecord.WestSpades
+                        NorthClubs = BwsSuit(handrecord.NorthClubs),
+                        NorthDiamonds = BwsSuit(handrecord.NorthDiamonds),
+                        NorthHearts = BwsSuit(handrecord.NorthHearts),
+                        NorthSpades = BwsSuit(handrecord.NorthSpades),
+                        EastClubs = BwsSuit(handrecord.EastClubs),
+                        EastDiamonds = BwsSuit(handrecord.EastDiamonds),
+                        EastHearts = BwsSuit(handrecord.EastHearts),
+                        EastSpades = BwsSuit(handrecord.EastSpades),
+                        SouthClubs = BwsSuit(handrecord.SouthClubs),
+                        SouthDiamonds = BwsSuit(handrecord.SouthDiamonds),
+                        SouthHearts = BwsSuit(handrecord.SouthHearts),
+                        SouthSpades = BwsSuit(handrecord.SouthSpades),
+                        WestClubs = BwsSuit(handrecord.WestClubs),
+                        WestDiamonds = BwsSuit(handrecord.WestDiamonds),
+                        WestHearts = BwsSuit(handrecord.WestHearts),
+                        WestSpades = BwsSuit(handrecord.WestSpades)
                     };
                     bwsHandrecords.Add(bwsHandrecord);
                 }

@@ -90,8 +90,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             };
 
             // The session date is sent as separate parts down to the minute; seconds and time zone
-            // are not sent.
-            var date = session.Date;
+            // are not sent. The day is kept in Date and the time of day in Time.
+            var date = session.Date.Date + session.Time.TimeOfDay;
             dto.Year = date.Year;
             dto.Month = date.Month;
             dto.Day = date.Day;

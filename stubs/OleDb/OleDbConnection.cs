@@ -31,7 +31,16 @@ public sealed class OleDbConnection : DbConnection
     public override void Open()
     {
         if (!File.Exists(DataSource)) throw new OleDbException($"Could not find file '{DataSource}'.", null);
-        try { Inner.Open(); } catch (SqliteException e) { throw new OleDbException(e.Message, e); }
+        // Like the Access engine, refuse a file that is not a database (SQLite reads the header only on first use).
+        if (new FileInfo(DataSource).Length == 0) throw new OleDbException($"Unrecognized database format '{DataSource}'.", null);
+        try
+        {
+            Inner.Open();
+            using var check = Inner.CreateCommand();
+            check.CommandText = "SELECT count(*) FROM sqlite_master";
+            check.ExecuteScalar();
+        }
+        catch (SqliteException e) { Inner.Close(); throw new OleDbException(e.Message, e); }
     }
     protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => Inner.BeginTransaction(isolationLevel);
     protected override DbCommand CreateDbCommand() => new OleDbCommand(this);

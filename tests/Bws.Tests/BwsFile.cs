@@ -10,11 +10,26 @@ public sealed class BwsFile : IDisposable
     public const string SessionGuid = "0123456789ABCDEF0123456789ABCDEF";
     public string Path { get; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"bws-{Guid.NewGuid():N}.bws");
 
+    private BwsFile(bool make) { }
+
+    /// <summary>A path for a .bws that the test makes itself; the file is deleted at the end.</summary>
+    public static BwsFile Unmade() => new(false);
+
     public BwsFile() => CreateFromTemplate(Path,
             $"INSERT INTO Session (ID, Name, Date, Time, GUID, Status, ShowInApp) VALUES (1, 'Club', '2026-01-05 00:00:00', '1899-12-30 19:30:00', '{SessionGuid}', 0, 0);" +
             "INSERT INTO Section (ID, Letter, Tables, MissingPair, EWMoveBeforePlay, Session, ScoringType, Winners) VALUES (1, 'A', 1, 0, 0, 1, 1, 2);" +
             "INSERT INTO Tables ([Section], [Table], ComputerID, Status, LogOnOff, CurrentRound, CurrentBoard, UpdateFromRound, [Group]) VALUES (1, 1, 1, 0, 0, 0, 0, 0, 1);" +
             "INSERT INTO RoundData ([Section], [Table], Round, NSPair, EWPair, LowBoard, HighBoard, CustomBoards) VALUES (1, 1, 1, 1, 2, 1, 3, '');");
+
+    private static readonly Lazy<string> Template = new(() =>
+    {
+        File.Delete(DapperBwsCommunicator.BwsTemplatePath);
+        CreateFromTemplate(DapperBwsCommunicator.BwsTemplatePath);
+        return DapperBwsCommunicator.BwsTemplatePath;
+    });
+
+    /// <summary>Makes template.bws in the working directory, where CreateEvent copies it from, once per run.</summary>
+    public static void MakeTemplate() => _ = Template.Value;
 
     /// <summary>Makes a .bws from the shipped template schema, then runs the given inserts.</summary>
     public static void CreateFromTemplate(string path, string inserts = "") =>

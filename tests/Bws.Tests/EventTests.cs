@@ -56,36 +56,103 @@ public class EventTests
         Assert.Equal(("1234", "Ann Smith"), (player.PlayerNumberId, player.CompositeName()));
     }
 
-    [Fact]
-    public void EventIsCreatedFromSessionDtos()
+    /// <summary>A new event from the data connector's transfer objects: section B, table 2, round 1 on boards 1-2, on 5 January 2026 at 19:30.</summary>
+    private static bool CreateEvent(string path, IEnumerable<HandrecordDTO>? handrecords = null, IEnumerable<Bridgemate3SettingsDTO>? bridgemate3Settings = null)
     {
-        if (!File.Exists(DapperBwsCommunicator.BwsTemplatePath)) BwsFile.CreateFromTemplate(DapperBwsCommunicator.BwsTemplatePath);
-        var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"new-{Guid.NewGuid():N}.bws");
+        BwsFile.MakeTemplate();
         var round = new RoundDTO { SectionLetters = "B", TableNumber = 2, RoundNumber = 1, PairNS = 3, PairEW = 4, LowBoardNumber = 1, HighBoardNumber = 2 };
         var session = new SessionDTO
         {
             SessionGuid = BwsFile.SessionGuid, Name = "Club", Year = 2026, Month = 1, Day = 5, Hour = 19, Minute = 30,
             ScoringGroups = [new ScoringGroupDTO { ScoringGroupNumber = 1, Sections = [new SectionDTO { Letters = "B", Winners = 2, Tables = [new TableDTO { SectionLetters = "B", TableNumber = 2, Rounds = [round] }] }] }]
         };
-        try
-        {
-            Assert.True(BwsFile.Open("").CreateEvent([session], path));
-
-            var bws = BwsFile.Open(path);
-            var read = Assert.Single(bws.GetFullSessions().GetRounds());
-            Assert.Equal(("B", 2, 1), (read.SectionLetterId, read.TableNumberId, read.RoundId));
-        }
-        finally { File.Delete(path); }
+        return BwsFile.Open("").CreateEvent([session], path, handrecords: handrecords, bridgemate3Settings: bridgemate3Settings);
     }
 
     [Fact]
-    public void Bridgemate3SettingsAreStoredInTheirOwnColumns()
+    public void EventIsCreatedFromSessionDtos()
+    {
+        using var file = BwsFile.Unmade();
+        Assert.True(CreateEvent(file.Path));
+
+        var bws = BwsFile.Open(file.Path);
+        var eventData = bws.GetFullSessions();
+        var read = Assert.Single(eventData.GetRounds());
+        Assert.Equal(("B", 2, 1), (read.SectionLetterId, read.TableNumberId, read.RoundId));
+        Assert.Equal(new DateTime(2026, 1, 5, 19, 30, 0), Assert.Single(eventData.Sessions).EventDate);
+        Assert.Equal(CommunicationResult.Success, bws.SetUpdateFromRound(2, "B"));
+        Assert.Equal(2L, BwsFile.Sql(file.Path, "SELECT UpdateFromRound FROM Tables"));
+    }
+
+    [Fact]
+    public void HandrecordsOfANewEventAreReadBack()
+    {
+        using var file = BwsFile.Unmade();
+        var deal = new HandrecordDTO
+        {
+            SectionLetters = "B", BoardNumber = 1, NorthSpades = "AKQJT98765432", EastHearts = "AKQJT98765432", SouthDiamonds = "AKQJT98765432", WestClubs = "AKQJT98765432"
+        };
+
+        Assert.True(CreateEvent(file.Path, handrecords: [deal]));
+
+        var read = Assert.Single(BwsFile.Open(file.Path).GetFullSessions().GetHandrecords()).GetHandrecord();
+        Assert.Equal((BridgeHandrecord.AllCards, BridgeHandrecord.AllCards, BridgeHandrecord.AllCards, BridgeHandrecord.AllCards),
+            (read.NorthSpades, read.EastHearts, read.SouthDiamonds, read.WestClubs));
+    }
+
+    [Fact]
+    public void NewEventWithBridgemate3SettingsIsSavedToAFreshFile()
+    {
+        using var file = BwsFile.Unmade();
+        using var copy = BwsFile.Unmade();
+        Assert.True(CreateEvent(file.Path, bridgemate3Settings: [new Bridgemate3SettingsDTO { SectionLetters = "B", BM3ScreenBrightness = 9, BM3PINcode = "4321" }]));
+        BwsFile.CreateFromTemplate(copy.Path);
+
+        Assert.True(DapperBwsCommunicator.SaveFullSessions(new Bm3ToBm2Converter().Convert(BwsFile.Open(file.Path).GetFullSessions(true)), copy.Path));
+
+        var read = Assert.Single(BwsFile.Open(copy.Path).GetFullSessions().GetRounds());
+        Assert.Equal(("B", 2, 1), (read.SectionLetterId, read.TableNumberId, read.RoundId));
+        Assert.Equal(9L, BwsFile.Sql(file.Path, "SELECT BM3ScreenBrightness FROM Settings"));
+    }
+
+    [Fact]
+    public void Bridgemate3SettingsWrittenTwiceLeaveTheFileReadable()
     {
         using var file = new BwsFile();
         var bws = BwsFile.Open(file.Path);
 
+        Assert.True(bws.AddOrUpdateBridgemate3Settings([new Bridgemate3SettingsDTO { SectionLetters = "A", BM3ScreenBrightness = 8, BM3SleepMode = 4, BM3PINcode = "4321" }]).Success);
         Assert.True(bws.AddOrUpdateBridgemate3Settings([new Bridgemate3SettingsDTO { SectionLetters = "A", BM3ScreenBrightness = 9, BM3SleepMode = 4, BM3PINcode = "4321" }]).Success);
 
-        Assert.Equal("9,4,4321", BwsFile.Sql(file.Path, "SELECT BM3ScreenBrightness || ',' || BM3SleepMode || ',' || BM3PINcode FROM Settings WHERE Section = 1"));
+        BwsFile.Open(file.Path).GetFullSessions(true);
+        Assert.Equal("9,4,4321,0", BwsFile.Sql(file.Path, "SELECT BM3ScreenBrightness || ',' || BM3SleepMode || ',' || BM3PINcode || ',' || BM3ConnectionMode FROM Settings WHERE Section = 1"));
+    }
+
+    [Fact]
+    public void SessionTimeIsReadBack()
+    {
+        using var file = new BwsFile();
+
+        Assert.Equal(new DateTime(2026, 1, 5, 19, 30, 0), Assert.Single(BwsFile.Open(file.Path).GetFullSessions().Sessions).EventDate);
+    }
+
+    [Fact]
+    public void SectionWithTwoWinnersIsRankedInTwoFields()
+    {
+        using var file = new BwsFile();
+        var bws = BwsFile.Open(file.Path);
+
+        var section = Assert.Single(Assert.Single(bws.GetFullSessions().Sessions).Sections);
+        Assert.Equal((WinnersType.TwoWinners, WinnersType.TwoWinners), (section.Winners, bws.GetWinnersForSection("A")));
+        Assert.Equal(2, Bm3ToBm2Converter.ConvertFromWinners(section.Winners));
+    }
+
+    [Fact]
+    public void AFileThatIsNotADatabaseIsRefused()
+    {
+        using var file = BwsFile.Unmade();
+        File.WriteAllText(file.Path, "not a scoring file");
+
+        Assert.Throws<InvalidOperationException>(() => BwsFile.Open(file.Path));
     }
 }

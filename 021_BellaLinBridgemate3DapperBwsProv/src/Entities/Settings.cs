@@ -205,7 +205,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                 nameof(BM3ScoreColumn),
                 nameof(BM3ViewHandrecord),
                 nameof(BM3EnterHandrecord),
-                nameof(BM3ConnectionMode),
                 nameof(BM3StartingPositions),
                 nameof(BM3PlayerView),
                 nameof(BM3PlayerNumberEntryMandatory),
@@ -297,7 +296,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                 nameof(BM3ScoreColumn),
                 nameof(BM3ViewHandrecord),
                 nameof(BM3EnterHandrecord),
-                nameof(BM3ConnectionMode),
 
                 nameof(BM3StartingPositions),
                 nameof(BM3PlayerView),
@@ -381,7 +379,6 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                 BM3ScoreColumn,
                 BM3ViewHandrecord,
                 BM3EnterHandrecord,
-                BM3ConnectionMode,
                 BM3StartingPositions,
                 BM3PlayerView,
                 BM3PlayerNumberEntryMandatory,
@@ -447,8 +444,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
             };
         }
         /// <summary>
-        /// Parameter object for the newer model's insert and update. It carries BM3ConnectionMode,
-        /// but the value comes only from this entity, since neither BM3 apply method assigns it.
+        /// Parameter object for the newer model's insert and update. BM3ConnectionMode is left out:
+        /// no settings transfer object carries it, so the file's value (or the column default) stays.
         /// </summary>
         public object Ast_PersistableBridgemate3Object()
         {
@@ -478,8 +475,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                     BM3ScoreColumn,
                     BM3ViewHandrecord,
                     BM3EnterHandrecord,
-                    BM3ConnectionMode,
-                    BM3StartingPositions,
+                        BM3StartingPositions,
                     BM3PlayerView,
                     BM3PlayerNumberEntryMandatory,
                     BM3SessionSummary
