@@ -16,4 +16,8 @@ public class BM3BasedEntityModel
     public List<HandRecordEntity> HandRecords { get; set; } = new();
     public List<SettingEntity> Settings { get; set; } = new();
     public List<TDCallEntity> TDCalls { get; set; } = new();
+
+    internal IEnumerable<EventEntity> AllRows() =>
+        Sessions.Concat<EventEntity>(ScoringGroups).Concat(Sections).Concat(Tables).Concat(Rounds).Concat(Participations).Concat(Players)
+            .Concat(BoardResults).Concat(HandRecords).Concat(Settings).Concat(TDCalls);
 }

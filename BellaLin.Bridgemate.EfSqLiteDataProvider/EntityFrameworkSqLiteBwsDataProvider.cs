@@ -1,9 +1,10 @@
-using BellaLin.Bridge.Net5.Domain;
-using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
+using BellaLin.Bridgemate.EfSqLiteDataProvider.Context;
+using BellaLin.Bridgemate.EfSqLiteDataProvider.Entities;
+using BellaLin.Bridgemate3.DapperGeneralSupport;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
-using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
-using BM3Infrastructure.Enums;
+using BellaLin.Framework.Net5.Logging;
+using Microsoft.EntityFrameworkCore;
 
 namespace BellaLin.Bridgemate.EfSqLiteDataProvider;
 
@@ -13,6 +14,10 @@ namespace BellaLin.Bridgemate.EfSqLiteDataProvider;
 /// </summary>
 public partial class EntityFrameworkSqLiteBwsDataProvider : IBwsReader, IBwsWriter, ITableManagement, IManageLocalEvents, IEventManagement
 {
+    private static readonly BellaLin.Framework.Net5.Interfaces.ILoggingService DebugLogger = LoggingProvider.GetLogger("DebugLogger");
+    private static readonly BellaLin.Framework.Net5.Interfaces.ILoggingService ErrorLogger = LoggingProvider.GetLogger("ErrorLogger");
+    private static readonly BellaLin.Framework.Net5.Interfaces.ILoggingService CompositeErrorLogger = new CompositeLogger(ErrorLogger, DebugLogger);
+
     private readonly string _eventGuid;
     private readonly Func<bool> _useExternalPlayerData;
     private readonly Func<string> _getExternalPlayerDataFilePath;
@@ -24,90 +29,143 @@ public partial class EntityFrameworkSqLiteBwsDataProvider : IBwsReader, IBwsWrit
         _getExternalPlayerDataFilePath = getExternalPlayerDataFilePath;
     }
 
-    public bool DoesEventExist(string eventGuid) => throw new NotImplementedException();
-    public bool CreateEvent(BM3BasedEntityModel entityModel, bool initializeEventQueue) => throw new NotImplementedException();
-    public void InitializeDatabase(string fullDbPath, bool force = false) => throw new NotImplementedException();
-    public string GetFullDbPath() => throw new NotImplementedException();
-    public bool IsCloseRequested() => throw new NotImplementedException();
-    public bool AutoShutDownBPC() => throw new NotImplementedException();
-    public bool HaveAnySessionsBeenMarkedForCloudUpload() => throw new NotImplementedException();
-    public List<SessionModel> GetSessionsWithSections() => throw new NotImplementedException();
-    public List<SessionModel> GetEventsOverview() => throw new NotImplementedException();
-    public List<string> GetSessionGuids() => throw new NotImplementedException();
-    public string GetSessionGuid(string sectionLetters) => throw new NotImplementedException();
-    public ModelBasedEventData? GetFullSession(string sessionGuid, bool includeResults = false) => throw new NotImplementedException();
-    public ModelBasedEventData GetFullSessions(bool withAuditingData = false, IEnumerable<string> sectionFilter = null) => throw new NotImplementedException();
-    public SectionModelMapping GetSectionMapping(bool includeCombiSections = true, bool useCache = false) => throw new NotImplementedException();
-    public WinnersType GetWinnersForSection(string sectionLetters) => throw new NotImplementedException();
-    public int GetHightestTop(string section) => throw new NotImplementedException();
-    public int GetHightestTop(int scoringGroupId) => throw new NotImplementedException();
-    public List<BridgeTableModel> GetAllTables(string? sectionLetters = null) => throw new NotImplementedException();
-    public List<BridgeTableModel> GetUpdatedTables() => throw new NotImplementedException();
-    public List<BridgeTableModel> GetHandrecordUpdateRequests() => throw new NotImplementedException();
-    public List<RoundModel> GetSeatingsForTable(string sectionLetters, int tableId, int? startingWithRound = null, bool useCache = false) => throw new NotImplementedException();
-    public RoundModel GetMovementForRound(string sectionLetters, int tableId, int roundNumber) => throw new NotImplementedException();
-    public List<(string Section, int Table, int Round, B3I_ScoringSide Side)> GetTablesForPair(string section, (int Number, B3I_ScoringSide Side) pair) => throw new NotImplementedException();
-    public List<TwinnedBoardResult> GetBoardResults(string eventGuid, bool includeComparableResults = false) => throw new NotImplementedException();
-    public List<TwinnedBoardResult> GetBoardResults(string section, bool includeComparableResults, IEnumerable<int> boardNumbers = null) => throw new NotImplementedException();
-    public List<TwinnedBoardResult> GetBoardResults(int scoringGroupNumber, bool includeComparableResults, IEnumerable<int> boardNumbers = null) => throw new NotImplementedException();
-    public List<TwinnedBoardResult> GetUpdatedBoardResults(bool includeComparableResults) => throw new NotImplementedException();
-    public List<TDCallModel> GetTDCallsFromId(int fromId = 0) => throw new NotImplementedException();
-    public List<HandRecordModel> GetHandrecords(string sectionLetters, IEnumerable<int> boardNumbers, bool includeHandEvaluations) => throw new NotImplementedException();
-    public List<HandRecordModel> GetHandEvaluations(string sectionLetters, IEnumerable<int> boardNumbers) => throw new NotImplementedException();
-    public List<HandRecordModel> GetHandrecordsForSection(string sectionLetters, bool includeHandEvaluations = true, bool updatedOnly = false) => throw new NotImplementedException();
-    public Dictionary<string, Dictionary<string, string>> GetBridgemate3SettingsDictionary(IEnumerable<string>? ids = null) => throw new NotImplementedException();
-    public Dictionary<string, Dictionary<string, string>> GetBridgemate2SettingsDictionary(IEnumerable<string>? sectionLettersIds = null) => throw new NotImplementedException();
-    public List<ParticipationModel> GetFirstParticipations() => throw new NotImplementedException();
-    public List<ParticipationModel> GetParticipationsForRound(string sectionLetters, int tableNumber, int roundNumber) => throw new NotImplementedException();
-    public List<ParticipationModel> GetParticipationsForSection(string sectionLetters, int startingFromRound = 1, bool clearUpdateFlags = true) => throw new NotImplementedException();
-    public ParticipantListModel GetPairsWithPlayers() => throw new NotImplementedException();
-    public PlayerListModel GetPlayersByNumbers(IEnumerable<string> playerNumbers) => throw new NotImplementedException();
-    public List<PlayerModel> GetExternalPlayers() => throw new NotImplementedException();
-    public Dictionary<string, Dictionary<(int tableNumber, B3I_Direction direction), PlayerModel>> GetPlayersPerSection(string? sessionGuid = null) => throw new NotImplementedException();
-    public IReadOnlySet<string> GetSectionLettersWithExplicitParticipations() => throw new NotImplementedException();
-    public Dictionary<string, Dictionary<string, string>> GetAllTableServerSettingsMapping() => throw new NotImplementedException();
-    public void ClearCloseRequest() => throw new NotImplementedException();
-    public bool MarkSessionForCloudUpload(string? eventGuid = null) => throw new NotImplementedException();
-    public bool UnmarkSessionForCloudUpload(string? eventGuid = null) => throw new NotImplementedException();
-    public bool DeleteOrphanedScoringGroup(int scoringGroupId) => throw new NotImplementedException();
-    public CommunicationResult DeleteTables(string sectionLetters, IEnumerable<int> tableNumbers = null) => throw new NotImplementedException();
-    public CommunicationResult DeleteRoundData(string sectionLetters, int? tableNumber = null, int? startingFromRound = null, bool deleteSubsequentRounds = true) => throw new NotImplementedException();
-    public void DeleteHandrecords() => throw new NotImplementedException();
-    public SaveRecordsResult AddOrUpdateHandrecords(IEnumerable<string> forSections, IEnumerable<BridgeHandrecord> bridgeHandRecords, B3I_Source source = B3I_Source.Unknown) => throw new NotImplementedException();
-    public SaveRecordsResult AddOrUpdateParticipations(IEnumerable<ParticipationModel> participations) => throw new NotImplementedException();
-    public SaveRecordsResult AddOrUpdatePlayerData(IEnumerable<PlayerModel> playerData, B3I_Source source) => throw new NotImplementedException();
-    public SaveRecordsResult UpdateSuspiciousContracts(IEnumerable<BoardResultModel> boardResults) => throw new NotImplementedException();
-    public CommunicationResult HandleEventQueueItem(EventQueueItem item, bool signalUpdate = true) => throw new NotImplementedException();
-    public PlayerWriteResult HandlePlayerEventQueueItem(SetPlayerNumberEventQueueItem item) => throw new NotImplementedException();
-    public PlayerWriteResult HandlePlayerEventQueueItem(SetPlayerDataEventQueueItem item) => throw new NotImplementedException();
-    public List<(SetPlayerDataEventQueueItem request, PlayerWriteResult result)> HandlePlayerEventQueueItems(IReadOnlyList<SetPlayerDataEventQueueItem> items) => throw new NotImplementedException();
-    public PlayerWriteResult RemovePlayerFromSeat(SetPlayerNumberEventQueueItem item) => throw new NotImplementedException();
-    public CommunicationResult ResetUpdateRequests(IEnumerable<UpdateRequest> updateRequests, string sectionLetters = null, int? tableNumber = null) => throw new NotImplementedException();
-    public CommunicationResult ResetHandrecordRequest(string sectionLetters = null, int? tableNumber = null) => throw new NotImplementedException();
-    public CommunicationResult ResetBoardResultUpdateRequests() => throw new NotImplementedException();
-    public void ResetPlayerDomainUpdateRequests(List<PlayerModel>? players = null) => throw new NotImplementedException();
-    public Task<List<TwinnedBoardResult>> ResetProcessedBoardsAsync(string sectionLetters, IEnumerable<int> tableNumbers) => throw new NotImplementedException();
-    public bool CreateEvent(IEnumerable<SessionDTO> sessionGraphs, string fullDbPath, IEnumerable<PlayerDataDTO>? playerData = null,
-        IEnumerable<ParticipationDTO>? participations = null, IEnumerable<HandrecordDTO>? handrecords = null,
-        IEnumerable<Bridgemate2SettingsDTO>? bridgemate2Settings = null, IEnumerable<Bridgemate3SettingsDTO>? bridgemate3Settings = null) => throw new NotImplementedException();
-    public bool AddSession(AddSessionDTO addSessionDto) => throw new NotImplementedException();
-    public bool UpdateScoringGroup(SectionUpdateDTO sectionDTO) => throw new NotImplementedException();
-    public bool UpdateScoringGroup(string sectionLetters, int scoringGroupId, ScoringTypes scoringType) => throw new NotImplementedException();
-    public bool UpdateMovement(SectionUpdateDTO updatedSection, SectionDTO newMovement) => throw new NotImplementedException();
-    public SaveRecordsResult AddOrUpdateBridgemate3Settings(IEnumerable<Bridgemate3SettingsDTO> bm3Settings) => throw new NotImplementedException();
-    public SaveRecordsResult AddOrUpdateBridgemate2Settings(IEnumerable<Bridgemate2SettingsDTO> bm2Settings) => throw new NotImplementedException();
-    public Task<ResultCode> DeleteTablesAsync(string section, IEnumerable<int> tableNumbers) => throw new NotImplementedException();
-    public Task<ResultCode> LogOffTablesAsync(string section, IEnumerable<int> tableNumbers) => throw new NotImplementedException();
-    public Task<ResultCode> ResetBridgematesAsync(string section, IEnumerable<int> tableNumbers) => throw new NotImplementedException();
-    public Task<ResultCode> ResetSettingsOnBridgematesAsync(string section, IEnumerable<int> tableNumbers) => throw new NotImplementedException();
-    public Task<ResultCode> ResetTDCallAsync(string section, int tableNumber) => throw new NotImplementedException();
-    public Task<ResultCode> InsertOrUpdateTDCallAsync(TDCallModel call) => throw new NotImplementedException();
-    public Task<ResultCode> SetBridgemateToOffline(string section, int tableNumber) => throw new NotImplementedException();
-    public Task<ResultCode> ResetBridgemateConnectionMode(string section, int tableNumber) => throw new NotImplementedException();
-    public Task<bool> DeleteEvent(string eventGuid, string fullPath) => throw new NotImplementedException();
-    public Task<bool> RegisterLocalSectionForHybridPlay(string sectionLetter, string onlineSessionGuid, int roundDuration) => throw new NotImplementedException();
-    public Task<bool> UnregisterLocalSectionForHybridPlay(string sectionLetter) => throw new NotImplementedException();
-    public (int TableNumber, B3I_ScoringSide Side) GetTableForPair(string sectionLetters, int roundNumber, int pairNumber, B3I_ScoringSide scoringSide = B3I_ScoringSide.Unknown) => throw new NotImplementedException();
-    public (List<PlayerModel> updatedPlayers, List<ParticipationModel> raceInformation) GetUpdatedPlayers() => throw new NotImplementedException();
-    public (bool, bool) SetKeepBridgematesAlive(string sectionLetters, bool keepBridgematesAlive) => throw new NotImplementedException();
+    public bool DoesEventExist(string eventGuid)
+    {
+        using var context = new BcsSqLiteDataContext();
+        return context.Sessions.Any(session => session.EventGuid == eventGuid);
+    }
+
+    /// <summary>
+    /// Stores the rows as the whole event of this provider's guid, in place of what the event held. With
+    /// <paramref name="initializeEventQueue"/> the event's event-queue log starts empty as well.
+    /// </summary>
+    public bool CreateEvent(BM3BasedEntityModel entityModel, bool initializeEventQueue)
+    {
+        try
+        {
+            using (var context = new BcsSqLiteDataContext())
+            using (var transaction = context.Database.BeginTransaction())
+            {
+                RemoveEventRows(context, _eventGuid);
+                foreach (var row in entityModel.AllRows())
+                {
+                    row.Id = 0;
+                    row.EventGuid = _eventGuid;
+                }
+                AddRows(context, entityModel);
+                context.SaveChanges();
+                transaction.Commit();
+            }
+
+            if (initializeEventQueue)
+            {
+                Task.Run(() => ExternalRegistrationSupport.ClearEventQueue(_eventGuid)).GetAwaiter().GetResult();
+            }
+            return true;
+        }
+        catch (Exception e)
+        {
+            CompositeErrorLogger.Error(e);
+            return false;
+        }
+    }
+
+    /// <summary>Removes every row of the event; the database file stays, so <paramref name="fullPath"/> is not used.</summary>
+    public Task<bool> DeleteEvent(string eventGuid, string fullPath)
+    {
+        try
+        {
+            using var context = new BcsSqLiteDataContext();
+            RemoveEventRows(context, eventGuid);
+            context.SaveChanges();
+            return Task.FromResult(true);
+        }
+        catch (Exception e)
+        {
+            CompositeErrorLogger.Error(e);
+            return Task.FromResult(false);
+        }
+    }
+
+    private static void RemoveEventRows(BcsSqLiteDataContext context, string eventGuid)
+    {
+        context.Sessions.RemoveRange(context.Sessions.Where(e => e.EventGuid == eventGuid));
+        context.ScoringGroups.RemoveRange(context.ScoringGroups.Where(e => e.EventGuid == eventGuid));
+        context.Sections.RemoveRange(context.Sections.Where(e => e.EventGuid == eventGuid));
+        context.Tables.RemoveRange(context.Tables.Where(e => e.EventGuid == eventGuid));
+        context.Rounds.RemoveRange(context.Rounds.Where(e => e.EventGuid == eventGuid));
+        context.Participations.RemoveRange(context.Participations.Where(e => e.EventGuid == eventGuid));
+        context.Players.RemoveRange(context.Players.Where(e => e.EventGuid == eventGuid));
+        context.BoardResults.RemoveRange(context.BoardResults.Where(e => e.EventGuid == eventGuid));
+        context.HandRecords.RemoveRange(context.HandRecords.Where(e => e.EventGuid == eventGuid));
+        context.Settings.RemoveRange(context.Settings.Where(e => e.EventGuid == eventGuid));
+        context.TDCalls.RemoveRange(context.TDCalls.Where(e => e.EventGuid == eventGuid));
+    }
+
+    private static void AddRows(BcsSqLiteDataContext context, BM3BasedEntityModel entities)
+    {
+        context.Sessions.AddRange(entities.Sessions);
+        context.ScoringGroups.AddRange(entities.ScoringGroups);
+        context.Sections.AddRange(entities.Sections);
+        context.Tables.AddRange(entities.Tables);
+        context.Rounds.AddRange(entities.Rounds);
+        context.Participations.AddRange(entities.Participations);
+        context.Players.AddRange(entities.Players);
+        context.BoardResults.AddRange(entities.BoardResults);
+        context.HandRecords.AddRange(entities.HandRecords);
+        context.Settings.AddRange(entities.Settings);
+        context.TDCalls.AddRange(entities.TDCalls);
+    }
+
+    /// <summary>The rows of this provider's event in the given set.</summary>
+    private IQueryable<T> Rows<T>(BcsSqLiteDataContext context) where T : EventEntity
+        => context.Set<T>().Where(e => e.EventGuid == _eventGuid);
+
+    private BM3BasedEntityModel LoadEntities(BcsSqLiteDataContext context) => new()
+    {
+        Sessions = Rows<SessionEntity>(context).AsNoTracking().ToList(),
+        ScoringGroups = Rows<ScoringGroupEntity>(context).AsNoTracking().ToList(),
+        Sections = Rows<SectionEntity>(context).AsNoTracking().ToList(),
+        Tables = Rows<TableEntity>(context).AsNoTracking().ToList(),
+        Rounds = Rows<RoundEntity>(context).AsNoTracking().ToList(),
+        Participations = Rows<ParticipationEntity>(context).AsNoTracking().ToList(),
+        Players = Rows<PlayerEntity>(context).AsNoTracking().ToList(),
+        BoardResults = Rows<BoardResultEntity>(context).AsNoTracking().ToList(),
+        HandRecords = Rows<HandRecordEntity>(context).AsNoTracking().ToList(),
+        Settings = Rows<SettingEntity>(context).AsNoTracking().ToList(),
+        TDCalls = Rows<TDCallEntity>(context).AsNoTracking().ToList()
+    };
+
+    /// <summary>The whole event as models.</summary>
+    private ModelBasedEventData LoadModel(bool includeResults)
+    {
+        using var context = new BcsSqLiteDataContext();
+        return EntityToModelConverter.ToModel(LoadEntities(context), includeResults);
+    }
+
+    private T Read<T>(Func<BcsSqLiteDataContext, T> read)
+    {
+        using var context = new BcsSqLiteDataContext();
+        return read(context);
+    }
+
+    /// <summary>Runs the write and saves it; a failure is logged and gives <paramref name="onError"/>.</summary>
+    private T Write<T>(Func<BcsSqLiteDataContext, T> write, T onError)
+    {
+        try
+        {
+            using var context = new BcsSqLiteDataContext();
+            var result = write(context);
+            context.SaveChanges();
+            return result;
+        }
+        catch (Exception e)
+        {
+            CompositeErrorLogger.Error(e);
+            return onError;
+        }
+    }
+
+    private int? ScoringGroupOfSection(BcsSqLiteDataContext context, string sectionLetters)
+        => Rows<SectionEntity>(context).Where(s => s.SectionLetters == sectionLetters).Select(s => (int?)s.ScoringGroupId).FirstOrDefault();
 }

@@ -89,7 +89,7 @@ public class RoundEntity : EventEntity
     public int? West { get; set; }
     public int TeamNS { get; set; }
     public int TeamEW { get; set; }
-    public string TeamOpponentSection { get; set; }
+    public string? TeamOpponentSection { get; set; }
     public int? TeamOpponentTable { get; set; }
     public int? TeamOpponentRound { get; set; }
 }
@@ -114,7 +114,7 @@ public class ParticipationEntity : EventEntity
 
 public class PlayerEntity : EventEntity
 {
-    public string SessionGuid { get; set; }
+    public string? SessionGuid { get; set; }
     public string PlayerNumber { get; set; } = string.Empty;
     public string FirstName { get; set; } = string.Empty;
     public string LastName { get; set; } = string.Empty;
