@@ -187,6 +187,15 @@ namespace DdsWrapper
         /// </summary>
         public class DDS64Wrapper : IDDSWrapper
         {
+            // Off Windows, dds64.dll is the system's DDS solver (libdds.so.0), opened by its own name so that
+            // it is loaded once only.
+            static DDS64Wrapper()
+            {
+                if (!OperatingSystem.IsWindows())
+                    NativeLibrary.SetDllImportResolver(typeof(DDS64Wrapper).Assembly,
+                        (name, assembly, path) => name == "dds64.dll" ? NativeLibrary.Load("libdds.so.0") : IntPtr.Zero);
+            }
+
             [DllImport("dds64.dll", CallingConvention = CallingConvention.StdCall)]
             public static extern int CalcDDtable(TableDeal deal, ref TableResult results);
 
