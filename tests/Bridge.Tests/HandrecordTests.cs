@@ -94,6 +94,7 @@ public class HandrecordTests : IDisposable
 
         var imported = Assert.Single(result.ImportedHandrecords);
         Assert.Equal(1, imported.BoardNumber);
+        Assert.Equal(PlayerDirection.North, imported.Dealer);
         AssertSameCards(known, imported);
         // Only PBN carries the double-dummy table (its OptimumResultTable).
         Assert.Equal(extension == ".pbn", known.GetOptimalTricksDictionary().SequenceEqual(imported.GetOptimalTricksDictionary()));
@@ -117,6 +118,7 @@ public class HandrecordTests : IDisposable
 
         Assert.Equal(new int?[] { 1, 3 }, generated.Select(hr => hr.BoardNumber));
         Assert.Equal(VulnerabilityFlags.VulnerableEastWest, generated[1].Vulnerability);
+        Assert.Equal(new[] { PlayerDirection.North, PlayerDirection.South }, generated.Select(hr => hr.Dealer));
         foreach (var handrecord in generated)
         {
             var owners = handrecord.GetOwnerForCards();

@@ -49,8 +49,8 @@ public class GeneratedHandrecordImporterExporter : HandrecordImporterBase, IHand
         {
             var card = handrecordGenerator.GetRandomHandrecord();
             card.BoardNumber = number;
-            // Vulnerability follows the board number, but the dealer is left as generated and not
-            // derived from the number.
+            // Dealer and vulnerability follow the board number.
+            card.Dealer = number.GetDealer();
             card.Vulnerability = number.Vulnerability();
             res.Add(card);
         }

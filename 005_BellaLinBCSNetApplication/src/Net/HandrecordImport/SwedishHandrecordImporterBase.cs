@@ -38,8 +38,9 @@ namespace BellaLin.BCS.Net.Application.Net.HandrecordImport
                 boardCounter++;
                 var handrecord = _converter.ProcessSingleHand(handrecordLine);
                 // Board numbers come from each record's position, starting at 1. Vulnerability
-                // follows from that number, so any value in the file is overwritten.
+                // and dealer follow from that number, so any value in the file is overwritten.
                 handrecord.BoardNumber = boardCounter;
+                handrecord.Dealer = boardCounter.GetDealer();
                 handrecord.Vulnerability = HandRecordExtensions.Vulnerability(boardCounter);
                 handrecords.Add(handrecord);
             }
