@@ -61,12 +61,12 @@ public class DataConnectorCommunicator
         return (new ScoringProgramHttpServer(credentialValidator, OnNotify), new BcsHttpServer(credentialValidator, OnNotify));
     }
 
-    /// <summary>Starts one pipe server for scoring programs (serverName.ScoringProgram) and one for BCS (serverName.BCS).</summary>
-    public void CreatePipeServers(string serverName)
+    /// <summary>Starts one pipe server for scoring programs (serverName.ScoringProgram) and one for BCS (serverName.BCS), both running until <paramref name="stoppingToken"/> is cancelled.</summary>
+    public void CreatePipeServers(string serverName, CancellationToken stoppingToken = default)
     {
         var (scoringProgramServer, bcsServer) = CreateHttpServers(ConnectionMode, null);
-        tasks.Add(new PipeServer<ScoringProgramRequest>($"{serverName}.ScoringProgram", scoringProgramServer.HandleHttpRequest, OnNotify).RunAsync());
-        tasks.Add(new PipeServer<BcsRequest>($"{serverName}.BCS", bcsServer.HandleHttpRequest, OnNotify).RunAsync());
+        tasks.Add(new PipeServer<ScoringProgramRequest>($"{serverName}.ScoringProgram", scoringProgramServer.HandleHttpRequest, OnNotify).RunAsync(stoppingToken));
+        tasks.Add(new PipeServer<BcsRequest>($"{serverName}.BCS", bcsServer.HandleHttpRequest, OnNotify).RunAsync(stoppingToken));
     }
 
     private void OnNotify(string message) => Notify?.Invoke(this, message);

@@ -5,7 +5,8 @@ namespace BellaLin.Bridgemate.DataConnectorClasses.Communication;
 
 /// <summary>
 /// A named-pipe server: each line a client writes is a JSON request, each line written back its response.
-/// A connection ends when the client closes it or the handler stops reading; then the next client is served.
+/// A connection ends when the client closes it or the handler stops reading; then the next client is served,
+/// until the token given to RunAsync is cancelled.
 /// </summary>
 public class PipeServer<TRequest>
 {
@@ -20,18 +21,18 @@ public class PipeServer<TRequest>
         this.notify = notify;
     }
 
-    public async Task RunAsync()
+    public async Task RunAsync(CancellationToken stoppingToken = default)
     {
-        while (true)
+        while (!stoppingToken.IsCancellationRequested)
         {
             try
             {
                 await using NamedPipeServerStream pipe = new(pipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
-                await pipe.WaitForConnectionAsync();
+                await pipe.WaitForConnectionAsync(stoppingToken);
                 using StreamReader reader = new(pipe);
                 await using StreamWriter writer = new(pipe) { AutoFlush = true };
                 bool keepReading = true;
-                while (keepReading && await reader.ReadLineAsync() is { } line)
+                while (keepReading && await reader.ReadLineAsync(stoppingToken) is { } line)
                 {
                     TRequest? request = string.IsNullOrWhiteSpace(line) ? default : JsonSerializer.Deserialize<TRequest>(line);
                     (string response, keepReading) = await handle(request!);

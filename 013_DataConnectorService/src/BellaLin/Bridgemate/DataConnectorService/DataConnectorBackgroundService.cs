@@ -43,7 +43,7 @@ public sealed class DataConnectorBackgroundService : BackgroundService
                 Console.WriteLine(message);
             };
             NLogger.Debug($"Creating pipe servers: {ServerName}");
-            communicator.CreatePipeServers(serverName: ServerName);
+            communicator.CreatePipeServers(serverName: ServerName, stoppingToken: stoppingToken);
 
 
             NLogger.Info($"Pipes started");
