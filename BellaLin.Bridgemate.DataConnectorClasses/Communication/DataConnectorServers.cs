@@ -36,16 +36,17 @@ public abstract class DataConnectorServer<TRequest> where TRequest : DataConnect
             credentialMismatchLogged = true;
             notify($"A {typeof(TRequest).Name} came with missing or non-matching club credentials; it is accepted.");
         }
+        DataConnectorCommandsFromBCS command = request is BcsRequest bcsRequest ? bcsRequest.Command : default;
         try
         {
             response = DataConnectorStartupState.DbReady
                 ? await HandleAsync(request)
-                : Answer(default, request.SessionGuid, DataConnectorResponseData.DataAccessError, "The data connector database is not ready yet.");
+                : Answer(command, request.SessionGuid, DataConnectorResponseData.DataAccessError, "The data connector database is not ready yet.");
         }
         catch (Exception ex)
         {
             notify(ex.ToString());
-            response = Answer(default, request.SessionGuid, DataConnectorResponseData.DataAccessError, ex.Message);
+            response = Answer(command, request.SessionGuid, DataConnectorResponseData.DataAccessError, ex.Message);
         }
         return (Serialize(response), true);
     }
@@ -56,6 +57,20 @@ public abstract class DataConnectorServer<TRequest> where TRequest : DataConnect
 
     protected static BcsResponse Answer(DataConnectorCommandsFromBCS command, string? sessionGuid, DataConnectorResponseData dataType, string? message = null) =>
         new() { RequestCommand = command, SessionGuid = sessionGuid, DataType = dataType, SerializedData = message is null ? null : JsonSerializer.Serialize(message) };
+
+    /// <summary>Data to put must be JSON: it is read back as JSON, and one item that is not would fail every read of its kind.</summary>
+    protected static bool IsJson(string? data)
+    {
+        try
+        {
+            JsonNode.Parse(data ?? "");
+            return true;
+        }
+        catch (JsonException)
+        {
+            return false;
+        }
+    }
 
     protected static async Task<int> PutAsync(bool toBcs, DataConnectorRequest request, DataConnectorResponseData dataType)
     {
@@ -114,6 +129,10 @@ public class ScoringProgramHttpServer : DataConnectorServer<ScoringProgramReques
         switch (request.Command)
         {
             case ScoringProgramCommand.Put:
+                if (!IsJson(request.SerializedData))
+                {
+                    return Answer(default, request.SessionGuid, DataConnectorResponseData.ErrorOccurred, "The data to put is not JSON.");
+                }
                 BcsResponse stored = Answer(default, request.SessionGuid, DataConnectorResponseData.SuccessAndNoData);
                 stored.LastQueueItemId = await PutAsync(true, request, request.DataType);
                 return stored;
@@ -210,6 +229,10 @@ public class BcsHttpServer : DataConnectorServer<BcsRequest>
         }
         if (command is DataConnectorCommandsFromBCS.SendResultData or DataConnectorCommandsFromBCS.SendData)
         {
+            if (!IsJson(request.SerializedData))
+            {
+                return Answer(command, session, DataConnectorResponseData.ErrorOccurred, "The data to send is not JSON.");
+            }
             BcsResponse response = Answer(command, session, DataConnectorResponseData.SuccessAndNoData);
             response.LastQueueItemId = await PutAsync(false, request, command == DataConnectorCommandsFromBCS.SendResultData ? DataConnectorResponseData.Results : request.DataType);
             return response;

@@ -70,6 +70,25 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
     }
 
     [Fact]
+    public async Task DataThatIsNotJsonIsRefused_AndLaterDataOfItsKindIsRead()
+    {
+        using HttpClient http = new();
+        foreach (string bad in new[] { "", "not json" })
+        {
+            HttpResponseMessage reply = await http.PostAsJsonAsync(service.Url + "/dc-scoringprogram", new ScoringProgramRequest
+            {
+                Command = ScoringProgramCommand.Put, DataType = DataConnectorResponseData.Players, SessionGuid = "S3", SerializedData = bad
+            });
+            Assert.Equal(DataConnectorResponseData.ErrorOccurred, JsonSerializer.Deserialize<BcsResponse>(await reply.Content.ReadAsStringAsync())!.DataType);
+        }
+        await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Players, "S3", new[] { new PlayerDataDTO { SessionGuid = "S3", LastName = "Jones" } });
+
+        BcsResponse players = await service.Bcs().PollForPlayerDataAsync("S3");
+        Assert.Equal(DataConnectorResponseData.Players, players.DataType);
+        Assert.Equal("Jones", Assert.Single(JsonSerializer.Deserialize<List<PlayerDataDTO>>(players.SerializedData!)!).LastName);
+    }
+
+    [Fact]
     public async Task ResultsWaitInTheQueueWhileTheServiceIsUnreachable()
     {
         BcsDataConnectorHttpClient bcs = new("club", "key", "http://127.0.0.1:1");
