@@ -15,12 +15,16 @@ namespace KillVeldaNia
         {
             System.Threading.Thread.Sleep(2000);
             long idOfProcessToKill = KillAllProcesses;
-            // If parsing fails, this callback never runs, so the value stays -1 and every instance
-            // gets closed.
-            Parser.Default.ParseArguments<StartupOptions>(args).WithParsed<StartupOptions>(options =>
+            // If parsing fails (or help is asked for), no instance is closed and the exit code is 1.
+            var parsed = Parser.Default.ParseArguments<StartupOptions>(args).WithParsed<StartupOptions>(options =>
             {
                 idOfProcessToKill = options.ProcessId;
             });
+            if (parsed.Tag == ParserResultType.NotParsed)
+            {
+                Environment.ExitCode = 1;
+                return;
+            }
             foreach (var veldaniaProcess in Process.GetProcessesByName(MainProcessName))
             {
                 // -1 means close every instance, so a real process id is compared only when one

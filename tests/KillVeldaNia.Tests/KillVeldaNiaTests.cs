@@ -15,13 +15,14 @@ public class KillVeldaNiaTests
         return Process.Start(exe, "60");
     }
 
-    private static void RunKillVeldaNia(params string[] args)
+    private static int RunKillVeldaNia(params string[] args)
     {
         var killer = Path.Combine(Path.GetDirectoryName(typeof(KillVeldaNiaTests).Assembly.Location), "KillVeldaNia.dll");
         var start = new ProcessStartInfo("dotnet") { ArgumentList = { killer } };
         args.ToList().ForEach(start.ArgumentList.Add);
         using var run = Process.Start(start);
         Assert.True(run.WaitForExit(30000));
+        return run.ExitCode;
     }
 
     [Fact]
@@ -43,6 +44,22 @@ public class KillVeldaNiaTests
         {
             foreach (var p in new[] { first, second }.Where(p => !p.HasExited))
                 p.Kill();
+        }
+    }
+
+    [Fact]
+    public void BadOption_StopsNoneAndFails()
+    {
+        var running = StartVeldaNia(Directory.CreateTempSubdirectory().FullName);
+        try
+        {
+            Assert.NotEqual(0, RunKillVeldaNia("-p", "abc"));
+            Assert.False(running.HasExited);
+        }
+        finally
+        {
+            if (!running.HasExited)
+                running.Kill();
         }
     }
 }
