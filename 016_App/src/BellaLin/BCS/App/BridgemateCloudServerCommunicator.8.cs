@@ -43,14 +43,13 @@ namespace BellaLin.BCS.App
 		{
 			DebugLogger.Debug($"{nameof(BridgemateCloudServerCommunicator)}.{nameof(UpdateBoardMatchscores)}; {newBoardMatchScores?.Count()} scores");
 
+			// Access is requested before the try, so the finally releases only access that was granted.
+			if (!await GetServerAccessAsync())
+			{
+				return TimeOutResponse(ServerType, nameof(UpdateBoardMatchscores));
+			}
 			try
 			{
-				// Here access is requested inside the try, so the finally calls
-				// ReleaseServerAccess even when access was never granted.
-				if (!await GetServerAccessAsync())
-				{
-					return TimeOutResponse(ServerType, nameof(UpdateBoardMatchscores));
-				}
 				// Exceptions thrown here, including one from a null argument, are turned into an
 				// external error response by the catch below.
 				List<DomainCalculatableBoardResult> scores = newBoardMatchScores.ToList();
