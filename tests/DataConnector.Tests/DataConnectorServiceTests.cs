@@ -38,6 +38,17 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
     }
 
     [Fact]
+    public async Task ConnectIsAcknowledged_AndPingAnsweredWithInfo()
+    {
+        // what BCS's readers of these replies (DataConnectorManager, DataConnectorViewmodel, Viewmodel) take as connected
+        BcsDataConnectorClient bcs = service.Bcs();
+        BcsResponse connect = await bcs.ConnectAsync();
+        Assert.Equal((DataConnectorCommandsFromBCS.Connect, DataConnectorResponseData.AcknowledgeConnection), (connect.RequestCommand, connect.DataType));
+        BcsResponse ping = await bcs.Ping();
+        Assert.Equal((DataConnectorCommandsFromBCS.Ping, DataConnectorResponseData.Info), (ping.RequestCommand, ping.DataType));
+    }
+
+    [Fact]
     public async Task CloseRequestIsAnsweredOnce()
     {
         await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.CloseRequest, null!, "close");

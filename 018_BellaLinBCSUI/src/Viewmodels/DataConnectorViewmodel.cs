@@ -114,7 +114,7 @@ public class DataConnectorViewmodel : NotifyingObjectWithLogging
       // client counts as not connected.
       var connected = _getClient() switch
       {
-         BcsDataConnectorHttpClient http => (await http.ConnectAsync()).DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.OK,
+         BcsDataConnectorHttpClient http => (await http.ConnectAsync()).DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.AcknowledgeConnection,
          BellaLin.Bridgemate.DataConnectorClasses.Communication.BcsDataConnectorPipeClient pipe => pipe.IsActive,
          _ => false,
       };
@@ -271,7 +271,7 @@ public class DataConnectorViewmodel : NotifyingObjectWithLogging
       var waitingTask = Task.Delay(100);
       var response = await _getClient().Ping();
       LEDStatus ledStatus;
-      if (response.DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.ERROR)
+      if (response.DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.Error)
       {
          IsConnected = false;
          // MessageNotFound leaves the link open with the light off; any other error disconnects
@@ -284,7 +284,7 @@ public class DataConnectorViewmodel : NotifyingObjectWithLogging
             await _getClient().DisconnectAsync();
          }
       }
-      else if (response.DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.OK)
+      else if (response.DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.Info)
       {
          ledStatus = IsMonitoring ? LEDStatus.Ready : LEDStatus.Off;
          IsConnected = true;

@@ -267,7 +267,7 @@ public partial class Viewmodel
 					this.DataConnectorViewmodel.IsConnected = !EmulateTransportFailure(EffectiveConnectionMode) &&
 						connectResult.RequestCommand ==
 												 DataConnectorCommunicator.DataConnectorCommandsFromBCS.Connect &&
-												 connectResult.DataType == DataConnectorResponseData.Success;
+												 connectResult.DataType == DataConnectorResponseData.AcknowledgeConnection;
 					// A successful reconnect ends this pass early, so heartbeats wait for the next
 					// tick.
 					if (this.DataConnectorViewmodel.IsConnected)

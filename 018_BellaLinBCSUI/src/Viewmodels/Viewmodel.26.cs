@@ -151,21 +151,21 @@ namespace BellaLin.BCS.UI.Viewmodels
                     OnPropertyChanged(nameof(UseHttpMode), false);
                     OnPropertyChanged(nameof(UseLocalHostForHttpMode), false);
 
-                    // Any first reply other than an SpId or an Event counts as a failed start, so
+                    // Any first reply other than an AcknowledgeConnection or an Event counts as a failed start, so
                     // the connection is tried once more. If that retry returns an exception and
                     // the transport fallback also fails, the startup is aborted through the catch
                     // below. Any other retry result falls through without marking the connector as
                     // connected.
-                    if (bcsResponse.DataType != DataConnectorResponseData.SpId && bcsResponse.DataType != DataConnectorResponseData.Event)
+                    if (bcsResponse.DataType != DataConnectorResponseData.AcknowledgeConnection && bcsResponse.DataType != DataConnectorResponseData.Event)
                     {
                         bcsResponse = await _monitor.DataConnectorClient.ConnectAsync();
                         var transportFallbackFailed = bcsResponse.DataType == DataConnectorResponseData.Exception && !await TryTransportFallbackAsync();
                         if (transportFallbackFailed)
                             throw new Exception($"Data connector failed to start with excepion '{bcsResponse.SerializedData}'. ");
                     }
-                    // Only an SpId reply marks the connector as connected. An Event reply is
-                    // accepted but leaves the flag unchanged.
-                    if (bcsResponse.DataType == DataConnectorResponseData.SpId)
+                    // Only an AcknowledgeConnection reply marks the connector as connected. An Event
+                    // reply is accepted but leaves the flag unchanged.
+                    if (bcsResponse.DataType == DataConnectorResponseData.AcknowledgeConnection)
                         DataConnectorViewmodel.IsConnected = true;
                 }
                 catch (Exception e)

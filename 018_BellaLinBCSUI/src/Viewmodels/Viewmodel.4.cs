@@ -239,9 +239,9 @@ namespace BellaLin.BCS.UI.Viewmodels
 				var client = BcsDataConnectorClientProvider.GetClient(
 					alternate, _appSettingsManager.AppClubNumber, _appSettingsManager.AppPassword);
 				var response = await client.ConnectAsync();
-				// Only a Status reply counts as reachable. Any other reply leaves the current
-				// client and settings unchanged.
-				if (response.DataType != DataConnectorResponseData.Status)
+				// Only an AcknowledgeConnection reply counts as reachable. Any other reply leaves
+				// the current client and settings unchanged.
+				if (response.DataType != DataConnectorResponseData.AcknowledgeConnection)
 				{
 					return false;
 				}

@@ -289,7 +289,7 @@ namespace BellaLin.BCS.Net.Application.Common.DataConnector
             else
             {
                 return FileUtil.StartProcess(dataconnectorExePath,
-                    "-l", null);
+                    "-iBellaLin.Bridgemate.DataConnectorService.exe --httpbinding local", null);
             }
         }
 
