@@ -187,13 +187,20 @@ namespace DdsWrapper
         /// </summary>
         public class DDS64Wrapper : IDDSWrapper
         {
-            // Off Windows, dds64.dll is the system's DDS solver (libdds.so.0), opened by its own name so that
-            // it is loaded once only.
+            private static readonly IntPtr Library;
+
+            // Off Windows, dds64.dll is the system's DDS solver (libdds.so.0), opened once by its own name. Opened
+            // after start, its own exit code would run after its static data is gone, so it is closed at process
+            // exit; that needs its thread library opened first, which would otherwise keep it loaded.
             static DDS64Wrapper()
             {
-                if (!OperatingSystem.IsWindows())
-                    NativeLibrary.SetDllImportResolver(typeof(DDS64Wrapper).Assembly,
-                        (name, assembly, path) => name == "dds64.dll" ? NativeLibrary.Load("libdds.so.0") : IntPtr.Zero);
+                if (OperatingSystem.IsWindows())
+                    return;
+                NativeLibrary.TryLoad("libboost_thread.so.1.74.0", out _);
+                if (!NativeLibrary.TryLoad("libdds.so.0", out Library))
+                    return;
+                NativeLibrary.SetDllImportResolver(typeof(DDS64Wrapper).Assembly, (name, assembly, path) => name == "dds64.dll" ? Library : IntPtr.Zero);
+                AppDomain.CurrentDomain.ProcessExit += (sender, args) => NativeLibrary.Free(Library);
             }
 
             [DllImport("dds64.dll", CallingConvention = CallingConvention.StdCall)]
