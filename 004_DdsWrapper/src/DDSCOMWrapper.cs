@@ -191,7 +191,8 @@ namespace DdsWrapper
 
             // Off Windows, dds64.dll is the system's DDS solver (libdds.so.0), opened once by its own name. Opened
             // after start, its own exit code would run after its static data is gone, so it is closed at process
-            // exit; that needs its thread library opened first, which would otherwise keep it loaded.
+            // exit; that needs its thread library (the one Debian 12's libdds0 links) opened first, which would
+            // otherwise keep it loaded.
             static DDS64Wrapper()
             {
                 if (OperatingSystem.IsWindows())
