@@ -230,7 +230,8 @@ public partial class ClientServerMonitor
             noError = await UpdateSettings(_bridgematePath, settingsUpdateTables, noError);
             noError = await DeleteMovements(_bridgematePath, deleteMovementTables, noError);
             noError = await UpdateKeepAlive(_bridgematePath, keepAliveTables, noError, BwsWriter);
-            noError = await UpdateNamesAndHandrecords(_bridgematePath, allTables, allSettingsMapping, noError);
+            var tableResults = new List<ServerUpdatedResult>();
+            noError = await UpdateNamesAndHandrecords(_bridgematePath, allTables, allSettingsMapping, noError, tableResults);
 
             // Sections are pushed to the partial-update servers a second time, after the
             // per-category steps have run.
@@ -274,7 +275,8 @@ public partial class ClientServerMonitor
                 ErrorLogger.Warn(message);
             }
 
-            return (updateResults.Values.ToList(), updateFailure, updateBySwappableSession);
+            // The per-table results of the servers that take partial updates are reported too.
+            return (updateResults.Values.Concat(tableResults).ToList(), updateFailure, updateBySwappableSession);
         }
         // ReSharper disable once CatchAllClause
         catch (Exception exception)

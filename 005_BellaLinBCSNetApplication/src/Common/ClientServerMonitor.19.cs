@@ -45,16 +45,18 @@ public partial class ClientServerMonitor
     private Task<bool> UpdateKeepAlive(string path, List<BridgeTableModel> tables, bool noError, IBwsWriter writer) =>
         RunStep(tables.Where(t => !t.IsGhostTable()).ToList(), noError, "Keep-alive update", t => _serverCommunicator.SetWaitForNewRoundInfoAsync(t.KeepBridgematesAlive, t.SectionLetterId, t.TableNumberId, Communicator.PartialUpdateSupportingServers));
 
-    /// <summary>Sends each table with its section's settings and its seatings (with the players' names) from its update round on.</summary>
-    private Task<bool> UpdateNamesAndHandrecords(string path, List<BridgeTableModel> tables, Dictionary<string, Dictionary<string, string>> settingsMapping, bool noError)
+    /// <summary>Sends each table with its section's settings and its seatings (with the players' names) from its update round on; the servers' results are added to results.</summary>
+    private Task<bool> UpdateNamesAndHandrecords(string path, List<BridgeTableModel> tables, Dictionary<string, Dictionary<string, string>> settingsMapping, bool noError, List<ServerUpdatedResult> results)
     {
         var count = 0;
-        return RunStep(tables, noError, "Update of rounds", t =>
+        return RunStep(tables, noError, "Update of rounds", async t =>
         {
             t.SettingsForAllBridgemates = settingsMapping.SafeGet(t.SectionLetterId, new Dictionary<string, string>());
             if (!t.Rounds.Any())
                 t.SetMovements(new RoundListModel(BwsReader.GetSeatingsForTable(t.SectionLetterId, t.TableNumberId, t.UpdateFromRound, false)));
-            return _serverCommunicator.UpdateSingleTableDomainDataAsync(t, ++count == tables.Count, Communicator.PartialUpdateSupportingServers);
+            var tableResults = await _serverCommunicator.UpdateSingleTableDomainDataAsync(t, ++count == tables.Count, Communicator.PartialUpdateSupportingServers);
+            results.AddRange(tableResults);
+            return tableResults;
         });
     }
 

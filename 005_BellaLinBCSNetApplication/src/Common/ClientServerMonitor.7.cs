@@ -194,11 +194,15 @@ namespace BellaLin.BCS.Net.Application.Common
         {
             var externalTdCalls = new List<TDCallModel>();
 
+            // TD call updates come from the data connector alone, so without it there are none.
+            if (!IsDataConnectorInUse)
+            {
+                return (new List<ServerUpdatedResult>(), externalTdCalls);
+            }
+
             var sectionMapping = await GetSectionMapping();
             foreach (var sessionGuid in sectionMapping.GetSessionGuids())
             {
-                // Unlike board results, TD call updates are always requested per session from the
-                // data connector, with no check on whether it is in use.
                 externalTdCalls.AddRange(await GetDataConnectorTdCallStatusUpdates(sessionGuid, reprocess));
             }
 

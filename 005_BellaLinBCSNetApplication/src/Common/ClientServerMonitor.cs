@@ -47,6 +47,12 @@ namespace BellaLin.BCS.Net.Application.Common
         /// </summary>
         private readonly AttemptCounter<string> _scoringGroupUpdateAttempts = new AttemptCounter<string>(3);
         private readonly AttemptCounter<BridgemateServerType> _boardResultWriteAttempts = new AttemptCounter<BridgemateServerType>(3);
+
+        /// <summary>
+        /// Per server, the ids of the event-queue items already handled from batches not yet
+        /// acknowledged; the server delivers them again, and they are then skipped.
+        /// </summary>
+        public Dictionary<BridgemateServerType, HashSet<int>> HandledEventQueueItems { get; } = new();
         private int _participationStorageAttempts = 0;
         private int _movementUpdateAttempts = 0;
 
@@ -66,8 +72,8 @@ namespace BellaLin.BCS.Net.Application.Common
             _getReader = getReader ?? throw new ArgumentNullException(nameof(getReader));
             _getWriter = getWriter ?? throw new ArgumentNullException(nameof(getWriter));
             _getEventId = getEventId ?? throw new ArgumentNullException(nameof(getEventId));
-            // The resolver asks only the BestBM3Server for players it cannot find locally.
-            this._nameResolver = new PlayerNameResolver(_getReader, playerNumber => _serverCommunicator.GetPlayerFromServerAsync(playerNumber, BridgemateServerType.BestBM3Server));
+            // The resolver asks only the Bridgemate 3 server for players it cannot find locally.
+            this._nameResolver = new PlayerNameResolver(_getReader, playerNumber => _serverCommunicator.GetPlayerFromServerAsync(playerNumber, BridgemateServerType.Bm3));
             ErrorLogger = errorLogger ?? LoggingProvider.GetLogger("ErrorLogger");
             DebugLogger = debugLogger ?? LoggingProvider.GetLogger("DebugLogger");
             PerformanceLogger = performanceLogger ?? LoggingProvider.GetLogger("PerformanceLogger");

@@ -532,9 +532,10 @@ public class ServerCommunicator
 				// itself are sent back only if they are backup scores and
 				// includeBackupResultsForOwnServer is set, or if they are flagged suspicious or
 				// the suspicion was allayed. So the list differs per communicator and is built
-				// inside the loop.
+				// inside the loop. A server left with nothing to take is not called (it refuses an
+				// empty list) and counts as updated.
 				var br = twinnedResults.Where(br => br.Source != communicator.ServerType.ToSource() || (includeBackupResultsForOwnServer && br.IsBackupScore) || br.HasSuspiciousResult || br.HasSuspicionBeenAllayed).ToList();
-				tasks.Add(communicator.UpdateBoardResultsAsync(br));
+				tasks.Add(br.Any() ? communicator.UpdateBoardResultsAsync(br) : Task.FromResult((communicator.ServerType, ResultCode.Success, "")));
 			}
 
 		return await ConvertToUpdateResults(tasks);

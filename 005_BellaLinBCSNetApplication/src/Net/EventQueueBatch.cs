@@ -15,6 +15,8 @@ public sealed class EventQueueBatch
     public bool EnqueuedResults { get; init; }
 
     public List<string> FailedBoardResultWrites { get; init; } = new();
+    /// <summary>The ids of the items handled, all but those whose write failed; empty when the batch failed as a whole.</summary>
+    public List<int> HandledItemIds { get; init; } = new();
     public List<TwinnedBoardResult> NewBoardResults { get; init; } = new();
     public List<TwinnedBoardResult> DeletedBoardResults { get; init; } = new();
     public List<ConnectionEventQueueItem> ConnectionEvents { get; init; } = new();

@@ -26,6 +26,7 @@ public partial class EventqueueHandler
     /// to be resent.
     /// </summary>
     private bool _enqueuedResults;
+    private readonly List<int> _failedItemIds = new();
     public readonly List<IBridgemateServer> Servers;
 
     /// <summary>
@@ -215,6 +216,7 @@ public partial class EventqueueHandler
             {
                 AllUpdatesSucceeded = success,
                 FailedBoardResultWrites = failedWrites,
+                HandledItemIds = events.Select(e => e.Id).Except(_failedItemIds).ToList(),
                 NewBoardResults = newBoardResults,
                 DeletedBoardResults = deletedBoardResults,
                 ConnectionEvents = bridgemateEvents,
@@ -426,6 +428,7 @@ public partial class EventqueueHandler
 
         var title = $"{item.SectionLetters}{item.TableNumber} round {item.RoundNumber} board {item.BoardNumber}" + (item is DeleteBoardResultEventQueueItem ? " (deletion)" : "");
         failedWrites.Add(title);
+        _failedItemIds.Add(item.Id);
         Logger.Log(LogLevel.Error, item.Source, LogCategory.BoardResult, $"{title} could not be stored in the scoring file or database ({result}).");
     }
 

@@ -106,9 +106,13 @@ public class Synchronizer
 
                     eventsProcessed += newItems.Count;
 
+                    // Items handled from an earlier batch that was not acknowledged are skipped,
+                    // so only what did not succeed is handled again.
+                    var handled = _monitor.HandledEventQueueItems.GetValueOrDefault(server.ServerType) ?? new HashSet<int>();
+
                     // Every server's handler receives the full list of active servers, not just
                     // the current one.
-                    var batch = await HandleEventQueueAsync(newItems.ToList(), activeServers.ToList(), includeBackupResultsforOwnServer, _enqueuedResults);
+                    var batch = await HandleEventQueueAsync(newItems.Where(item => !handled.Contains(item.Id)).ToList(), activeServers.ToList(), includeBackupResultsforOwnServer, _enqueuedResults);
                     // The enqueued-results flag carries over from batch to batch, so each later
                     // batch and the final harvest see the latest state.
                     _enqueuedResults = batch.EnqueuedResults;
@@ -135,10 +139,15 @@ public class Synchronizer
                         // else it will try again, but it will skip updates that did succeed
                         var lastId = newItems.Last().Id;
                         await _monitor.AckNewServerData(server.ServerType, lastId);
+                        _monitor.HandledEventQueueItems.Remove(server.ServerType);
                         PerformanceLogger.Debug($"{nameof(_monitor.AckNewServerData)}:{sw.ElapsedMilliseconds}");
                         sw.Restart();
 
                         _addToLog($"{newItems.Count} new eventqueue items for {server.ServerType}, last id={lastId}.", server.ServerType.ToSource(), LogCategory.Server, Framework.Net5.Interfaces.LogLevel.Info, null);
+                    }
+                    else
+                    {
+                        _monitor.HandledEventQueueItems[server.ServerType] = handled.Union(batch.HandledItemIds).ToHashSet();
                     }
 
                     // Failed batches are added to the harvest too, so the caller sees every batch.

@@ -7,8 +7,7 @@ using BellaLin.Framework.Net5.Logging;
 namespace BellaLin.BCS.Net.Application.Net.Pagers
 {
   /// <summary>
-  /// Equality goes by Id alone, but GetHashCode is not overridden, so HashSet&lt;Pager&gt; still
-  /// keeps two instances with the same Id.
+  /// Equality goes by Id alone, so a HashSet&lt;Pager&gt; keeps one pager per Id.
   /// </summary>
   public class Pager : IEquatable<Pager>
   {
@@ -108,5 +107,7 @@ namespace BellaLin.BCS.Net.Application.Net.Pagers
       // A null other gives false, since Equals(null) on a string is false.
       return Id.Equals(other?.Id);
     }
+
+    public override int GetHashCode() => Id.GetHashCode();
   }
 }

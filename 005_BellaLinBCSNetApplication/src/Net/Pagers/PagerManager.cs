@@ -86,7 +86,6 @@ namespace BellaLin.BCS.Net.Application.Net.Pagers
     {
       DebugLogger.Debug($"Enter {System.Reflection.MethodBase.GetCurrentMethod()?.Name}");
       if (_usbPager == null) return;
-      // Removal uses the pager's reference equality, since Pager does not override GetHashCode.
       _pagers.Remove(_usbPager);
       _usbPager = null;
     }
