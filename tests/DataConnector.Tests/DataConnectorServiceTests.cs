@@ -20,6 +20,15 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
     public DataConnectorServiceTests(RunningService service) => this.service = service;
 
     [Fact]
+    public void ThePortTheServiceListensOnIsPublishedForBcs()
+    {
+        // the service keeps it under HKEY_CURRENT_USER: off Windows, a file of the config folder it was started with
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(service.DataHome, "config"));
+
+        Assert.Equal(new Uri(service.Url).Port, BcsDataConnectorHttpClient.PublishedLocalHttpPort);
+    }
+
+    [Fact]
     public async Task ScoringProgramDataIsReadAndAcceptedByBcs_AndBcsResultsReachTheScoringProgram()
     {
         await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Players, "S1", new[] { new PlayerDataDTO { SessionGuid = "S1", PlayerNumber = "12", LastName = "Smith" } });
@@ -35,6 +44,17 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
         Assert.Equal(ErrorType.NoError, (await bcs.SendResultsAsync([new ResultDTO { SessionGuid = "S1", SectionLetters = "A", BoardNumber = 3 }], "S1")).ErrorType);
         BcsResponse results = await service.ScoringProgram(ScoringProgramCommand.Get, DataConnectorResponseData.Results, "S1");
         Assert.Equal(3, Assert.Single(JsonSerializer.Deserialize<List<ResultDTO>>(results.SerializedData!)!).BoardNumber);
+    }
+
+    [Fact]
+    public async Task ConnectIsAcknowledged_AndPingAnsweredWithInfo()
+    {
+        // what BCS's readers of these replies (DataConnectorManager, DataConnectorViewmodel, Viewmodel) take as connected
+        BcsDataConnectorClient bcs = service.Bcs();
+        BcsResponse connect = await bcs.ConnectAsync();
+        Assert.Equal((DataConnectorCommandsFromBCS.Connect, DataConnectorResponseData.AcknowledgeConnection), (connect.RequestCommand, connect.DataType));
+        BcsResponse ping = await bcs.Ping();
+        Assert.Equal((DataConnectorCommandsFromBCS.Ping, DataConnectorResponseData.Info), (ping.RequestCommand, ping.DataType));
     }
 
     [Fact]
@@ -67,6 +87,25 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
         HttpResponseMessage unknown = await http.PostAsJsonAsync(service.Url + "/dc-bcs", new BcsRequest { Command = (DataConnectorCommandsFromBCS)999 });
         BcsResponse answer = JsonSerializer.Deserialize<BcsResponse>(await unknown.Content.ReadAsStringAsync())!;
         Assert.Equal(DataConnectorResponseData.ErrorOccurred, answer.DataType);
+    }
+
+    [Fact]
+    public async Task DataThatIsNotJsonIsRefused_AndLaterDataOfItsKindIsRead()
+    {
+        using HttpClient http = new();
+        foreach (string bad in new[] { "", "not json" })
+        {
+            HttpResponseMessage reply = await http.PostAsJsonAsync(service.Url + "/dc-scoringprogram", new ScoringProgramRequest
+            {
+                Command = ScoringProgramCommand.Put, DataType = DataConnectorResponseData.Players, SessionGuid = "S3", SerializedData = bad
+            });
+            Assert.Equal(DataConnectorResponseData.ErrorOccurred, JsonSerializer.Deserialize<BcsResponse>(await reply.Content.ReadAsStringAsync())!.DataType);
+        }
+        await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Players, "S3", new[] { new PlayerDataDTO { SessionGuid = "S3", LastName = "Jones" } });
+
+        BcsResponse players = await service.Bcs().PollForPlayerDataAsync("S3");
+        Assert.Equal(DataConnectorResponseData.Players, players.DataType);
+        Assert.Equal("Jones", Assert.Single(JsonSerializer.Deserialize<List<PlayerDataDTO>>(players.SerializedData!)!).LastName);
     }
 
     [Fact]
