@@ -5,9 +5,31 @@ using Windows.Graphics;
 
 namespace WinUIEx;
 
+/// <summary>The state of a window's presenter.</summary>
+public enum WindowState { Normal, Minimized, Maximized }
+
 /// <summary>A WinUI window, base of the windows declared as WindowEx in XAML.</summary>
 public class WindowEx : Window
 {
+    /// <summary>Minimizes, maximizes or restores the window through its overlapped presenter.</summary>
+    public WindowState WindowState
+    {
+        get => AppWindow.Presenter is OverlappedPresenter p
+            ? p.State switch { OverlappedPresenterState.Minimized => WindowState.Minimized, OverlappedPresenterState.Maximized => WindowState.Maximized, _ => WindowState.Normal }
+            : WindowState.Normal;
+        set
+        {
+            if (AppWindow.Presenter is not OverlappedPresenter p)
+                return;
+            switch (value)
+            {
+                case WindowState.Minimized: p.Minimize(); break;
+                case WindowState.Maximized: p.Maximize(); break;
+                default: p.Restore(); break;
+            }
+        }
+    }
+
     public double Width { get => AppWindow.Size.Width; set => AppWindow.Resize(new SizeInt32((int)value, AppWindow.Size.Height)); }
 
     public double Height { get => AppWindow.Size.Height; set => AppWindow.Resize(new SizeInt32(AppWindow.Size.Width, (int)value)); }
@@ -28,6 +50,9 @@ public static class WindowExtensions
 
     /// <summary>Sizes the window to the given width and height.</summary>
     public static void SetWindowSize(this Window window, double width, double height) => window.AppWindow.Resize(new SizeInt32((int)width, (int)height));
+
+    /// <summary>Sets the window's icon from an .ico file (relative to the program's folder).</summary>
+    public static void SetIcon(this Window window, string iconPath) => window.AppWindow.SetIcon(iconPath);
 
     /// <summary>Puts the window on top of the other windows.</summary>
     public static void BringToFront(this Window window) => window.AppWindow.MoveInZOrderAtTop();

@@ -96,7 +96,8 @@ namespace BellaLin.BCS.UI.Viewmodels
 
                 var databaseScoringGroups = new RangeObservableCollection<ObservableScoringGroup>();
                 var databaseSessionsList = ObservableSession
-                   .GetObservableSessions(CachedEventData, B3I_Source.Database, RefreshMonitors, true, DebugLogger, ErrorLogger, PerformanceLogger, ScoreReader, () => HandRecordReader, this, this)
+                   .GetObservableSessions(CachedEventData, B3I_Source.Database, RefreshMonitors, true, DebugLogger, ErrorLogger, PerformanceLogger, ScoreReader, () => HandRecordReader, this, this,
+                       true, true, true, true, true, true)
                    .ToList();
                 performanceSteps.Step("GetObservableSessions");
 

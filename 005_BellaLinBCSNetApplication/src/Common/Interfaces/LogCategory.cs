@@ -24,6 +24,6 @@ namespace BellaLin.BCS.Net.Application.Common.Interfaces
         Communication, Cloud, MockServer, Deal, Draw, BcsOther, Local, Keyboard, System,
         // The categories the main program's Viewmodel logs under.
         ProgramFlow, Data, Other, SCLiveResults, SeatAssignment, Monitoring, Table, Normal, Warning, Results, DeviceConnection,
-        ProblemInDataFlow, DataHandling, Access, BcsUserAction, UI, BoardMovement, Events
+        ProblemInDataFlow, DataHandling, Access, BcsUserAction, UI, BoardMovement, Events, HostUI
     }
 }
