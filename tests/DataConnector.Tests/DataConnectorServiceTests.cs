@@ -47,6 +47,17 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
     }
 
     [Fact]
+    public async Task ConnectIsAcknowledged_AndPingAnsweredWithInfo()
+    {
+        // what BCS's readers of these replies (DataConnectorManager, DataConnectorViewmodel, Viewmodel) take as connected
+        BcsDataConnectorClient bcs = service.Bcs();
+        BcsResponse connect = await bcs.ConnectAsync();
+        Assert.Equal((DataConnectorCommandsFromBCS.Connect, DataConnectorResponseData.AcknowledgeConnection), (connect.RequestCommand, connect.DataType));
+        BcsResponse ping = await bcs.Ping();
+        Assert.Equal((DataConnectorCommandsFromBCS.Ping, DataConnectorResponseData.Info), (ping.RequestCommand, ping.DataType));
+    }
+
+    [Fact]
     public async Task CloseRequestIsAnsweredOnce()
     {
         await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.CloseRequest, null!, "close");
@@ -76,6 +87,25 @@ public class DataConnectorServiceTests : IClassFixture<RunningService>
         HttpResponseMessage unknown = await http.PostAsJsonAsync(service.Url + "/dc-bcs", new BcsRequest { Command = (DataConnectorCommandsFromBCS)999 });
         BcsResponse answer = JsonSerializer.Deserialize<BcsResponse>(await unknown.Content.ReadAsStringAsync())!;
         Assert.Equal(DataConnectorResponseData.ErrorOccurred, answer.DataType);
+    }
+
+    [Fact]
+    public async Task DataThatIsNotJsonIsRefused_AndLaterDataOfItsKindIsRead()
+    {
+        using HttpClient http = new();
+        foreach (string bad in new[] { "", "not json" })
+        {
+            HttpResponseMessage reply = await http.PostAsJsonAsync(service.Url + "/dc-scoringprogram", new ScoringProgramRequest
+            {
+                Command = ScoringProgramCommand.Put, DataType = DataConnectorResponseData.Players, SessionGuid = "S3", SerializedData = bad
+            });
+            Assert.Equal(DataConnectorResponseData.ErrorOccurred, JsonSerializer.Deserialize<BcsResponse>(await reply.Content.ReadAsStringAsync())!.DataType);
+        }
+        await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Players, "S3", new[] { new PlayerDataDTO { SessionGuid = "S3", LastName = "Jones" } });
+
+        BcsResponse players = await service.Bcs().PollForPlayerDataAsync("S3");
+        Assert.Equal(DataConnectorResponseData.Players, players.DataType);
+        Assert.Equal("Jones", Assert.Single(JsonSerializer.Deserialize<List<PlayerDataDTO>>(players.SerializedData!)!).LastName);
     }
 
     [Fact]
