@@ -1,9 +1,12 @@
 // Stands in for the USB identity of the Bridgemate 3 server device (its vendor and product id, first and second
-// generation). The stand-in answers to the one id the main program's device probing names itself (04C0:08FE).
+// generation) and for its bar menu. The stand-in answers to the one id the main program's device probing names itself
+// (04C0:08FE); it keeps the bar menu it was last given.
 namespace BellaLin.Bridgemate3.Client;
 
 public partial class Bm3USBDotNetService
 {
     public const int USB_VIDv1 = 0x04C0, USB_PIDv1 = 0x08FE;
     public const int USB_VIDv2 = 0x04C0, USB_PIDv2 = 0x08FE;
+
+    private List<(string Category, string ItemName, decimal Price)> _barMenu = new();
 }

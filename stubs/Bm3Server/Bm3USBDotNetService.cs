@@ -204,6 +204,8 @@ public partial class Bm3USBDotNetService : IBm3Services
                 return new BridgemateSettingsListModel(Get<BridgemateSettingsModel>(Seat(a)).Where(s => string.IsNullOrEmpty((string)a[3]) || s.Settings.ContainsKey((string)a[3])));
             case "DeleteBridgemateSettingsAsync": Remove(Seat(a), nameof(BridgemateSettingsModel)); return Ok;
             case "SetBarOrderingAsync": _variables["barOrdering"] = a[0].ToString(); return Ok;
+            case "PutBarMenuAsync": _barMenu = new((List<(string, string, decimal)>)a[0]); return Ok;
+            case "GetBarMenuAsync": return (CommunicationResult.Success, "", new List<(string, string, decimal)>(_barMenu));
 
             // Movements, boards, results
             case "PutMovementAsync":

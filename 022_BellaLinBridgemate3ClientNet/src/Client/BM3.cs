@@ -16,7 +16,7 @@ public interface IBm3Services
 }
 
 /// <summary>The commands of a Bridgemate 3 server, each sent through the service under its own name.</summary>
-public class BM3
+public partial class BM3
 {
     private readonly IBm3Services _service;
 
