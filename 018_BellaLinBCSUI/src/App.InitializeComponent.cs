@@ -6,5 +6,5 @@ namespace BellaLin.BCS.UI;
 
 public partial class App
 {
-    void InitializeComponent() => LoadComponent(this, new Uri("ms-appx:///src/App.xaml"));
+    void InitializeComponent() => LoadComponent(this, new Uri("ms-appx:///App.xaml"));
 }

@@ -14,7 +14,7 @@ public sealed partial class MainWindow
 
     void InitializeComponent()
     {
-        Application.LoadComponent(this, new Uri("ms-appx:///src/MainWindow.xaml"));
+        Application.LoadComponent(this, new Uri("ms-appx:///MainWindow.xaml"));
         var root = (FrameworkElement)Content;
         AppTitleBar = (Grid)root.FindName(nameof(AppTitleBar));
         mainUI = (Controls.MainUI)root.FindName(nameof(mainUI));

@@ -15,7 +15,7 @@ public sealed partial class SplashWindow
 
     void InitializeComponent()
     {
-        Application.LoadComponent(this, new Uri("ms-appx:///src/BellaLin/FENRATRA/UI/SplashWindow.xaml"));
+        Application.LoadComponent(this, new Uri("ms-appx:///BellaLin/FENRATRA/UI/SplashWindow.xaml"));
         RootGrid = (Grid)Content;
         SplashImage = (Image)RootGrid.FindName(nameof(SplashImage));
         VersionText = (TextBlock)RootGrid.FindName(nameof(VersionText));
