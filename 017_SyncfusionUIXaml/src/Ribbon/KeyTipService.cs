@@ -661,7 +661,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
                             };
 
                             menuFlyout.Opened += menuFlyoutEventHandler;
-                            EventHandler<object> flyoutClosingEventHandler = null;
+                            Windows.Foundation.TypedEventHandler<FlyoutBase, FlyoutBaseClosingEventArgs> flyoutClosingEventHandler = null;
                             flyoutClosingEventHandler = (sender, e) =>
                             {
                                 // On an Escape close the previous layer is restored and the flag
@@ -785,7 +785,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
                     flyout.Opened -= flyoutOpenedEventHandler;
                 };
                 flyout.Opened += flyoutOpenedEventHandler;
-                EventHandler<object> flyoutClosingEventHandler = null;
+                Windows.Foundation.TypedEventHandler<FlyoutBase, FlyoutBaseClosingEventArgs> flyoutClosingEventHandler = null;
                 flyoutClosingEventHandler = (sender, e) =>
                 {
                     if (this.isEscKeyPressed)

@@ -446,7 +446,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
             {
                 contentGrid!.Height = 40;
             }
-            if (this.RibbonView.ActiveLayoutMode == LayoutMode.Classic && Position == QATPosition.AboveRibbon)
+            if (this.RibbonView.ActiveLayoutMode == LayoutMode.Normal && Position == QATPosition.AboveRibbon)
             {
                 contentGrid!.Height = 148;
             }

@@ -518,10 +518,10 @@ namespace Syncfusion.UI.Xaml.Ribbon
         void OnActiveLayoutModePropertyChanged(
             DependencyObject sender, DependencyProperty dp)
         {
-            // The large layout gives the gallery a height of 104; every other layout mode gives
+            // The normal layout gives the gallery a height of 104; every other layout mode gives
             // 36.
             LayoutMode layoutMode = (sender as SfRibbon).ActiveLayoutMode;
-            Height = (layoutMode == LayoutMode.Large) ? LARGEMODEHEIGHT : SMALLMODEHEIGHT;
+            Height = (layoutMode == LayoutMode.Normal) ? LARGEMODEHEIGHT : SMALLMODEHEIGHT;
         }
 
         private static void OnItemSizePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

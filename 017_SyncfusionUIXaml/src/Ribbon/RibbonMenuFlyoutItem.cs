@@ -57,7 +57,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
 		/// Initializes new instance of <see cref="RibbonMenuFlyoutItem"/> class.
 		/// </summary>
 		/// <param name="isDropDownButton"></param>
-		public RibbonMenuFlyoutItem(bool? isDropDownButton)
+		public RibbonMenuFlyoutItem(bool? isDropDownButton = null)
 		{
 			// The mode is fixed at construction; nothing else in this class assigns it, so the
 			// visual state chosen on load never changes afterwards.
