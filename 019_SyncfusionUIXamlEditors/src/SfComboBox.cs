@@ -16,6 +16,7 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Markup;
 using Microsoft.UI.Xaml.Media;
 using Syncfusion.UI.Xaml.Automation.Peers;
+using ComboBoxAutomationPeer = Syncfusion.UI.Xaml.Automation.Peers.ComboBoxAutomationPeer;
 using Syncfusion.UI.Xaml.Core;
 using Windows.UI;
 
@@ -807,11 +808,11 @@ namespace Syncfusion.UI.Xaml.Editors
                 // StartsWith.
                 if (this.TextSearchMode == ComboBoxTextSearchMode.Contains)
                 {
-                    return this.Contains;
+                    return Contains;
                 }
                 else
                 {
-                    return this.StartsWith;
+                    return StartsWith;
                 }
             }
         }

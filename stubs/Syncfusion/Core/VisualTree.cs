@@ -21,6 +21,16 @@ namespace Syncfusion.UI.Xaml.Core
         public static T? FindAscendant<T>(this DependencyObject element) where T : DependencyObject =>
             (T?)FindAscendant(element, typeof(T));
 
+        /// <summary>The element's visual ancestors, nearest first.</summary>
+        public static IEnumerable<DependencyObject> FindAscendants(DependencyObject element)
+        {
+            for (var parent = VisualTreeHelper.GetParent(element); parent != null; parent = VisualTreeHelper.GetParent(parent))
+                yield return parent;
+        }
+
+        public static DependencyObject? FindDescendant(DependencyObject element, Type type) =>
+            FindDescendants<DependencyObject>(element).FirstOrDefault(type.IsInstanceOfType);
+
         /// <summary>The first visual descendant of the given type (depth first), or null.</summary>
         public static T? FindDescendant<T>(DependencyObject element) where T : DependencyObject =>
             FindDescendants<T>(element).FirstOrDefault();
