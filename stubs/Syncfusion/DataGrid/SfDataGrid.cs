@@ -129,7 +129,7 @@ namespace Syncfusion.UI.Xaml.DataGrid
         {
             if (CurrentCell is null || CurrentCell.IsEditing)
                 return false;
-            var args = new CurrentCellBeginEditEventArgs(CurrentCell.RowColumnIndex, CurrentCell.GridColumn);
+            var args = new CurrentCellBeginEditEventArgs(CurrentCell.RowColumnIndex);
             _grid.RaiseCurrentCellBeginEdit(args);
             if (args.Cancel)
                 return false;
@@ -176,14 +176,12 @@ namespace Syncfusion.UI.Xaml.DataGrid
 
     public class CurrentCellBeginEditEventArgs : EventArgs
     {
-        internal CurrentCellBeginEditEventArgs(RowColumnIndex rowColumnIndex, GridColumn? column)
+        internal CurrentCellBeginEditEventArgs(RowColumnIndex rowColumnIndex)
         {
             RowColumnIndex = rowColumnIndex;
-            Column = column;
         }
 
         public RowColumnIndex RowColumnIndex { get; }
-        public GridColumn? Column { get; }
         public bool Cancel { get; set; }
     }
 
