@@ -19,10 +19,30 @@ namespace Syncfusion.UI.Xaml.Editors
     public class DropDownFlyout : Flyout
     {
         private DropDownFlyoutPresenter? _presenter;
+        private double _height = double.NaN;
+        private bool _showSubmitButtons;
 
-        public double Height { get; set; } = double.NaN;
+        public double Height
+        {
+            get => _height;
+            set
+            {
+                _height = value;
+                if (_presenter != null)
+                    _presenter.Height = value;
+            }
+        }
 
-        public bool ShowSubmitButtons { get; set; }
+        public bool ShowSubmitButtons
+        {
+            get => _showSubmitButtons;
+            set
+            {
+                _showSubmitButtons = value;
+                if (_presenter != null)
+                    _presenter.ShowSubmitButtons = value;
+            }
+        }
 
         /// <summary>The presenter the flyout shows its content in (made when the flyout first opens).</summary>
         public DropDownFlyoutPresenter? GetChild() => _presenter;
@@ -34,30 +54,42 @@ namespace Syncfusion.UI.Xaml.Editors
         }
     }
 
-    /// <summary>Shows the flyout's content and, with <see cref="ShowSubmitButtons"/>, an accept and a decline button under it.</summary>
+    /// <summary>Shows the flyout's content with an accept and a decline button under it, shown while <see cref="ShowSubmitButtons"/>.</summary>
     public class DropDownFlyoutPresenter : FlyoutPresenter
     {
-        public event EventHandler? AcceptButtonClicked;
-        public event EventHandler? DeclineButtonClicked;
+        private readonly StackPanel _buttons;
 
-        public bool ShowSubmitButtons { get; set; }
-
-        protected override void OnContentChanged(object oldContent, object newContent)
+        public DropDownFlyoutPresenter()
         {
-            base.OnContentChanged(oldContent, newContent);
-            if (!ShowSubmitButtons || newContent is not UIElement content || content is Grid { Tag: DropDownFlyoutPresenter })
-                return;
-
-            var accept = new Button { Content = "\u2713", HorizontalAlignment = HorizontalAlignment.Right };
+            var accept = new Button { Content = "\u2713" };
             var decline = new Button { Content = "\u2715" };
             accept.Click += (_, _) => AcceptButtonClicked?.Invoke(this, EventArgs.Empty);
             decline.Click += (_, _) => DeclineButtonClicked?.Invoke(this, EventArgs.Empty);
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Children = { accept, decline } };
-            var layout = new Grid { Tag = this, RowDefinitions = { new RowDefinition(), new RowDefinition { Height = GridLength.Auto } } };
+            _buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Visibility = Visibility.Collapsed, Children = { accept, decline } };
+            Grid.SetRow(_buttons, 1);
+        }
+
+        public event EventHandler? AcceptButtonClicked;
+        public event EventHandler? DeclineButtonClicked;
+
+        public bool ShowSubmitButtons
+        {
+            get => _buttons.Visibility == Visibility.Visible;
+            set => _buttons.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        // The flyout's content is put in a grid above the buttons.
+        protected override void OnContentChanged(object oldContent, object newContent)
+        {
+            base.OnContentChanged(oldContent, newContent);
+            if (newContent is not UIElement content || content is Grid { Tag: DropDownFlyoutPresenter })
+                return;
             Content = null;
-            Grid.SetRow(buttons, 1);
+            ((content as FrameworkElement)?.Parent as Panel)?.Children.Remove(content);
+            (_buttons.Parent as Grid)?.Children.Remove(_buttons);
+            var layout = new Grid { Tag = this, RowDefinitions = { new RowDefinition(), new RowDefinition { Height = GridLength.Auto } } };
             layout.Children.Add(content);
-            layout.Children.Add(buttons);
+            layout.Children.Add(_buttons);
             Content = layout;
         }
     }
