@@ -11,7 +11,6 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Animation;
-using Syncfusion.UI.Xaml.Utility;
 using System.Collections.Specialized;
 using Windows.Globalization;
 using Microsoft.UI.Xaml.Input;

@@ -32,7 +32,7 @@ namespace Syncfusion.UI.Xaml.Core
             FindDescendants<DependencyObject>(element).FirstOrDefault(type.IsInstanceOfType);
 
         /// <summary>The first visual descendant of the given type (depth first), or null.</summary>
-        public static T? FindDescendant<T>(DependencyObject element) where T : DependencyObject =>
+        public static T? FindDescendant<T>(this DependencyObject element) where T : DependencyObject =>
             FindDescendants<T>(element).FirstOrDefault();
 
         /// <summary>All visual descendants of the given type, depth first.</summary>

@@ -1,5 +1,5 @@
 // Stands in for the drop-down flyout, colour palette, key helper and automation peers of the Syncfusion WinUI editors
-// library (Syncfusion.UI.Xaml.Editors DropDownFlyout, DropDownFlyoutPresenter, SfColorPalette, DateTimeHandler;
+// library (Syncfusion.UI.Xaml.Editors DropDownFlyout, DropDownFlyoutPresenter, SfColorPalette, DateTimeHandler, DateTimePickerBase;
 // Syncfusion.UI.Xaml.Automation.Peers) that 019's drop-downs name; the library needs a paid licence and is not served.
 // Compiled into 019 (see EditorsTypes.cs).
 using Microsoft.UI.Input;
@@ -49,9 +49,14 @@ namespace Syncfusion.UI.Xaml.Editors
 
         protected override Control CreatePresenter()
         {
-            _presenter = new DropDownFlyoutPresenter { Height = Height, ShowSubmitButtons = ShowSubmitButtons };
+            _presenter = NewPresenter();
+            _presenter.Height = Height;
+            _presenter.ShowSubmitButtons = ShowSubmitButtons;
             return _presenter;
         }
+
+        /// <summary>Makes the presenter; a flyout that shows its own kind of presenter makes that here.</summary>
+        protected virtual DropDownFlyoutPresenter NewPresenter() => new DropDownFlyoutPresenter();
     }
 
     /// <summary>Shows the flyout's content with an accept and a decline button under it, shown while <see cref="ShowSubmitButtons"/>.</summary>
@@ -120,9 +125,51 @@ namespace Syncfusion.UI.Xaml.Editors
         }
     }
 
-    /// <summary>Reads the keyboard for the editors: key states and the character a key types.</summary>
+    /// <summary>
+    /// Reads the keyboard for the editors (key states and the character a key types) and keeps a date editor's text: the
+    /// mask text shows the editor's format with the date pattern of its language in place of the dates.
+    /// </summary>
     public class DateTimeHandler
     {
+        public string? Language { get; set; }
+        public string? CalendarIdentifier { get; set; }
+        public string? ClockIdentifier { get; set; }
+        public string? FormatString { get; set; }
+        public bool AllowNullValue { get; set; }
+        public DateTimeOffset MinDate { get; set; } = DateTimeOffset.MinValue;
+        public DateTimeOffset MaxDate { get; set; } = DateTimeOffset.MaxValue;
+        public int SelectionStart { get; set; }
+        public string? SelectedText { get; set; }
+        public bool IsReadOnly { get; set; }
+        public string? MaskText { get; set; }
+
+        /// <summary>The format with the short date pattern of the language in place of each date, e.g. "M/d/yyyy - M/d/yyyy".</summary>
+        public string CreateDisplayText(string? language)
+        {
+            var culture = string.IsNullOrEmpty(language) ? System.Globalization.CultureInfo.CurrentUICulture : new System.Globalization.CultureInfo(language);
+            var pattern = culture.DateTimeFormat.ShortDatePattern;
+            try
+            {
+                return string.Format(culture, FormatString ?? "{0}", pattern, pattern);
+            }
+            catch (FormatException)
+            {
+                return FormatString ?? string.Empty;
+            }
+        }
+
+        /// <summary>Makes the mask text again from the current format and language.</summary>
+        public void UpdateDisplayText() => MaskText = CreateDisplayText(Language);
+
+        /// <summary>Reads a date from the text: { true, the date } when it is one between MinDate and MaxDate, else { false, null }.</summary>
+        public object?[] IsValidDate(string text)
+        {
+            if (DateTimeOffset.TryParse(text, System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.DateTimeStyles.AssumeLocal, out var date)
+                && date >= MinDate && date <= MaxDate)
+                return new object?[] { true, date };
+            return new object?[] { false, null };
+        }
+
         public static CoreVirtualKeyStates GetVirtualKeyStates(VirtualKey key) => InputKeyboardSource.GetKeyStateForCurrentThread(key);
 
         /// <summary>The character the virtual key types (letters, digits, space) and whether it types one: { char, bool }.</summary>
@@ -169,6 +216,19 @@ namespace Syncfusion.UI.Xaml.Automation.Peers
     {
         public DropDownColorPaletteAutomationPeer(SfDropDownColorPalette owner) : base(owner)
         {
+        }
+    }
+}
+
+namespace Syncfusion.UI.Xaml.Editors
+{
+    /// <summary>What the editors' date and time pickers share: showing the header only when there is one.</summary>
+    public static class DateTimePickerBase
+    {
+        public static void UpdateHeaderPresenterState(ContentPresenter? headerPresenter, DataTemplate? headerTemplate, object? header)
+        {
+            if (headerPresenter != null)
+                headerPresenter.Visibility = header != null || headerTemplate != null ? Visibility.Visible : Visibility.Collapsed;
         }
     }
 }
