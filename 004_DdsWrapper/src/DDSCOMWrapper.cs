@@ -192,12 +192,14 @@ namespace DdsWrapper
             // Off Windows, dds64.dll is the system's DDS solver (libdds.so.0), opened once by its own name. Opened
             // after start, its own exit code would run after its static data is gone, so it is closed at process
             // exit; that needs its thread library (the one Debian 12's libdds0 links) opened first, which would
-            // otherwise keep it loaded.
+            // otherwise keep it loaded, and its OpenMP library too, whose idle threads would otherwise run on in
+            // unmapped code.
             static DDS64Wrapper()
             {
                 if (OperatingSystem.IsWindows())
                     return;
                 NativeLibrary.TryLoad("libboost_thread.so.1.74.0", out _);
+                NativeLibrary.TryLoad("libgomp.so.1", out _);
                 if (!NativeLibrary.TryLoad("libdds.so.0", out Library))
                     return;
                 NativeLibrary.SetDllImportResolver(typeof(DDS64Wrapper).Assembly, (name, assembly, path) => name == "dds64.dll" ? Library : IntPtr.Zero);
