@@ -475,7 +475,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
                     BM3ScoreColumn,
                     BM3ViewHandrecord,
                     BM3EnterHandrecord,
-                        BM3StartingPositions,
+                    BM3StartingPositions,
                     BM3PlayerView,
                     BM3PlayerNumberEntryMandatory,
                     BM3SessionSummary
