@@ -1052,10 +1052,10 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 		{
 			var missingPair = sectionModel.MissingPair;
 			var movementModel = new MovementModel(sectionModel.SectionLetterId, tableModel.TableNumberId, roundDatum.Round, B3I_Moment.ViewingBoards);
-			if (sectionModel.Winners == WinnersType.EastWest)
+			if (sectionModel.Winners == WinnersType.TwoWinners)
 			{
 				movementModel.PairNorthSouth = roundDatum.NSPair == missingPair ? 0 : roundDatum.NSPair;
-				// When Winners is EastWest, the missing-pair marker is compared on the EW side
+				// With two winners, the missing-pair marker is compared on the EW side
 				// with its sign flipped; an empty seat reads as pair 0.
 				movementModel.PairEastWest = roundDatum.EWPair == -1 * missingPair ? 0 : roundDatum.EWPair;
 			}

@@ -140,11 +140,15 @@ public class EventTests
     public void SectionWithTwoWinnersIsRankedInTwoFields()
     {
         using var file = new BwsFile();
+        BwsFile.Sql(file.Path, "UPDATE Section SET MissingPair = -2"); // the missing pair of a two-winner section is an east-west pair
         var bws = BwsFile.Open(file.Path);
 
-        var section = Assert.Single(Assert.Single(bws.GetFullSessions().Sessions).Sections);
+        var eventData = bws.GetFullSessions();
+        var section = Assert.Single(Assert.Single(eventData.Sessions).Sections);
         Assert.Equal((WinnersType.TwoWinners, WinnersType.TwoWinners), (section.Winners, bws.GetWinnersForSection("A")));
         Assert.Equal(2, Bm3ToBm2Converter.ConvertFromWinners(section.Winners));
+        var movement = Assert.Single(eventData.GetRounds()).GetMovement();
+        Assert.Equal((1, 0), (movement.PairNorthSouth, movement.PairEastWest));
     }
 
     [Fact]
