@@ -32,8 +32,6 @@ public class Bm3USBDotNetService : IBm3Services
     private int? _downloaded;
     public string SerialNumber { get; set; } = "BM3-STANDIN";
     public string Build { get; set; } = "stand-in";
-    public int CommandVersion { get; set; } = 3;
-    public Version HardwareVersion { get; set; } = new(1, 0);
 
     /// <summary>The Wi-Fi networks in range: name, signal quality and password ("" for an open network).</summary>
     public List<(string Ssid, int Quality, string Password)> Networks { get; } = new();
@@ -99,7 +97,7 @@ public class Bm3USBDotNetService : IBm3Services
             case "HeartbeatAsync": return _connected ? Ok : (CommunicationResult.NotConnected, "not connected");
             case "AckAsync": return Ok;
             case "GetServerInfoAsync":
-                return (Get<SessionModel>().Count(), CommandVersion, HardwareVersion, new Dictionary<string, string> { ["Build"] = Build, ["Serial"] = SerialNumber }, "");
+                return (Get<SessionModel>().Count(), 3, new Version(1, 0), new Dictionary<string, string> { ["Build"] = Build, ["Serial"] = SerialNumber }, "");
             case "SetDateTime": return Ok;
             case "RebootServerAsync": _connected = false; return Ok;
             case "RebootServerWithFullDataWipeAsync": _store.Clear(); _variables.Clear(); _queue.Clear(); _connected = false; return Ok;
