@@ -41,7 +41,8 @@ public class MonitoringTests
             new Bridgemate3SettingsProvider(() => bws, RegistryBridgemate3SettingsManager.Instance, () => false), new EmptyApplicationSettings(), CancellationToken.None);
         var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => bws, () => bws, new ServerCommunicator(), ScoreSettingsManager.Instance);
         monitor.AddCommunicator(bm3);
-        await monitor.InitializeConnectedServersAsync(true, true, false, null, null, bws.GetFullSessions(true));
+        var (results, _, _) = await monitor.InitializeConnectedServersAsync(true, true, false, null, null, bws.GetFullSessions(true));
+        Assert.Equal(ResultCode.Success, Assert.Single(results).ResultCode);
         return (monitor, bm3, device);
     }
 

@@ -1,11 +1,6 @@
 using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Settings;
-using BellaLin.BCS.Net.Application.Net.Bridgemates;
-using BellaLin.Bridgemate3.Client;
-using BellaLin.Bridgemate3.Client.Net;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
-using BM3Infrastructure.Enums;
-using Bws.Tests;
 using Xunit;
 
 namespace Application.Tests;
@@ -34,20 +29,5 @@ public class RegistrySettingsTests
         ScoreSettingsManager.Instance.OmitPercentage = 25;
 
         Assert.Equal(25, ScoreSettingsManager.Instance.OmitPercentage);
-    }
-
-    [Fact]
-    public async Task ServersAreInitialisedWithTheStoredBridgemate3Settings()
-    {
-        using var file = new BwsFile();
-        var bws = BwsFile.Open(file.Path);
-        var bm3 = new Bridgemate3Communicator(new Bm3USBDotNetService(), () => bws, () => bws,
-            new Bridgemate3SettingsProvider(() => bws, RegistryBridgemate3SettingsManager.Instance, () => false), new EmptyApplicationSettings(), CancellationToken.None);
-        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => bws, () => bws, bm3);
-
-        // as the monitor initialises again after a reconnect (the scoring file's update requests left as they are)
-        var (results, _, _) = await monitor.InitializeConnectedServersAsync(includeResults: false, resetUpdateRequest: false);
-
-        Assert.Equal(ResultCode.Success, Assert.Single(results).ResultCode);
     }
 }
