@@ -1,4 +1,4 @@
-// Owned by the "infrastructure" helper: the Bridgemate II/3 option enums (namespace of the infrastructure interfaces),
+// The Bridgemate II/3 option enums (namespace of the infrastructure interfaces),
 // kept in this assembly because the settings DTOs here are typed with them. Names spelled two ways share one value.
 namespace BellaLin.Bridgemate3.Infrastructure.Interfaces;
 
