@@ -179,11 +179,12 @@ public class BridgemateSettingsModel
 public class TimerStateModel
 {
     public string SectionLetterId { get; set; }
-    public int RoundId { get; set; }
-    public bool Running { get; set; }
-    public bool Break { get; set; }
+    /// <summary>Null while a server has not reported it (the main program reads every field of the state as optional).</summary>
+    public int? RoundId { get; set; }
+    public bool? Running { get; set; }
+    public bool? Break { get; set; }
     /// <summary>Seconds left in the round.</summary>
-    public int RemainingTime { get; set; }
+    public int? RemainingTime { get; set; }
 }
 
 /// <summary>The round timer settings of a section, in minutes.</summary>
