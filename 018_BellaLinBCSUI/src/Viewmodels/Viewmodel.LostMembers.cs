@@ -42,10 +42,13 @@ public partial class Viewmodel
     #endregion
 
     #region Devices
-    /// <summary>Connects the servers of the types a USB probe found and adds one ObservableServer per answering server.</summary>
-    private Task ConnectToServersAsync(List<ObservableServer> servers,
+    /// <summary>Logs what a USB probe found, then connects the servers of the probed types and adds one ObservableServer per answering server.</summary>
+    private async Task ConnectToServersAsync(List<ObservableServer> servers,
         (ConnectionProbingResult Result, string FtdiId, string PhysicalId, string LocationId) probe, List<BridgemateServerType> serverTypes)
-        => AddBridgematesToPortsAsync(serverTypes, probe, servers);
+    {
+        LogServerConnectionEvent(probe.Result);
+        await AddBridgematesToPortsAsync(serverTypes, probe, servers);
+    }
 
     /// <summary>The port a device was found on, as the start-up status shows it.</summary>
     private static string GetPortDescription(string commPort) => string.IsNullOrWhiteSpace(commPort) ? "USB" : commPort;
