@@ -84,10 +84,16 @@ public partial class Bm3USBDotNetService : IBm3Services
     private static readonly string[] TableData = RoundData.Concat(new[] { nameof(BridgeTableModel), nameof(BridgemateModel), nameof(BridgemateSettingsModel) }).ToArray();
     private static readonly string[] SectionData = TableData.Concat(new[] { nameof(SectionModel), nameof(TimerStateModel) }).ToArray();
 
+    private static readonly BellaLin.Framework.Net5.Interfaces.ILoggingService ByteLogger = BellaLin.Framework.Net5.Logging.LoggingProvider.GetLogger("BM3ByteLogger");
+
     public Task<object> RequestAsync(string command, object[] a)
     {
+        object answer;
         lock (_store)
-            return Task.FromResult(Handle(command, a));
+            answer = Handle(command, a);
+        if (BM3.LogBytes)
+            ByteLogger.Debug($"{command}({string.Join(", ", a ?? [])}) -> {answer}");
+        return Task.FromResult(answer);
     }
 
     private object Handle(string command, object[] a)
