@@ -13,7 +13,9 @@ namespace BellaLin.BCS.UI.Controls;
 /// viewmodel.</remarks>
 public sealed partial class OptionsDialogControl : UserControl
 {
+#if false // repeats Viewmodel of OptionsDialogControl.xaml.cs
     public Viewmodel Viewmodel { get; set; }
+#endif
 
     public static readonly DependencyProperty ViewmodelProperty = DependencyProperty.Register(nameof(Viewmodel), typeof(Viewmodel), typeof(OptionsDialogControl),
         new PropertyMetadata(null, OnViewmodelChanged));
@@ -36,7 +38,7 @@ public sealed partial class OptionsDialogControl : UserControl
     }
 
     // Server hooking helper
-    private void OnSelectedServerChanged(ObservableServer? current, ref ObservableServer? hooked)
+    private void Hook(ObservableServer? current, ref ObservableServer? hooked)
     {
         // Returns early when the same server (or null twice) is passed, so a handler is never
         // detached and attached again or added twice.

@@ -341,7 +341,6 @@ namespace BellaLin.BCS.UI.Controls
         [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BridgematesControl_BridgematesControl_obj5_BindingsWinRTTypeDetails))]
         private class OptionsDialogControl_obj79_Bindings: global::Microsoft.UI.Xaml.IDataTemplateExtension, global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent, global::Microsoft.UI.Xaml.Markup.IComponentConnector, IOptionsDialogControl_Bindings
         {
             private global::BellaLin.Framework.WinUI.Viewmodels.SettingsProfileViewmodel dataRoot;
@@ -359,7 +358,6 @@ namespace BellaLin.BCS.UI.Controls
             private global::Microsoft.UI.Xaml.Controls.FontIcon obj82;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
-            [global::System.Diagnostics.DebuggerNonUserCode]
             private OptionsDialogControl_obj79_BindingsTracking bindingsTracking;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
@@ -683,13 +681,13 @@ namespace BellaLin.BCS.UI.Controls
             }
         };
 
+#if false // the obj1 binding class: its tracking class lacks its core (constructor, TryGetBindingObject, the cache fields, the Viewmodel listeners), which only the XAML compiler writes and no file of the repo holds
         /// <summary>
         /// OptionsDialogControl.OptionsDialogControl_obj1_Bindings
         /// </summary>
         [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.Markup.IComponentConnector")]
-        [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.VeldaNiaVtableClasses.BellaLin_BCS_UI_Controls_BcsRibbon_BcsRibbon_obj1_BindingsWinRTTypeDetails))]
         private partial class OptionsDialogControl_obj1_Bindings: global::Microsoft.UI.Xaml.Markup.IComponentConnector, IOptionsDialogControl_Bindings
         {
             private OptionsDialogControl dataRoot;
@@ -737,7 +735,6 @@ namespace BellaLin.BCS.UI.Controls
             private global::Microsoft.UI.Xaml.Controls.MenuFlyoutItem obj76;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
-            [global::System.Diagnostics.DebuggerNonUserCode]
             private OptionsDialogControl_obj1_BindingsTracking bindingsTracking;
 
             [global::System.CodeDom.Compiler.GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2606")]
@@ -747,6 +744,7 @@ namespace BellaLin.BCS.UI.Controls
                 bindingsTracking = new OptionsDialogControl_obj1_BindingsTracking(this);
             }
         };
+#endif
     }
 }
 
