@@ -483,7 +483,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         // Only keep records that have a valid player number
         // and that position still exists in the current positions model.
         var sectionTables = GetSections()
-            .SelectMany(section => section.PositionRefs)
+            .SelectMany(section => section.Tables.Select(table => (section.SectionLetterId, table.TableNumberId)))
             .ToHashSet();
 
         var recordsToAdd = new List<ObservableSeat>();
@@ -491,13 +491,13 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         // Records with no positive player number, or whose section and table pair is not among the
         // current sections' positions, are dropped without notice.
         foreach (var newRecord in newRecords.Where(record =>
-                     record.PlayerNumberAsNumber > 0 && sectionTables.Contains((record.SectionLetters, record.TableNumber))))
+                     record.PlayerNumber.ToInteger() > 0 && sectionTables.Contains((record.SectionLetters, record.TableNumber))))
         {
             // A seat matches only on the same table, seat and player number; the section letters
             // are not compared, so equal table and seat numbers in two sections count as one seat.
             var match = Seats.FirstOrDefault(record =>
                 record.TableNumber == newRecord.TableNumber &&
-                record.SeatNumber == newRecord.SeatNumber &&
+                record.Position == newRecord.Position &&
                 record.PlayerNumber == newRecord.PlayerNumber);
 
             if (match is not null)
