@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.WinUI.Interfaces;
 using BM3Infrastructure.Enums;
@@ -57,5 +58,42 @@ public partial class Viewmodel
     #region Start
     /// <summary>The start's last step on the Viewmodel: the start-up options applied to the event, timers and data connector.</summary>
     public Task Initialize(CommandLineOptions options) => HandleStartupParameters(options);
+    #endregion
+
+    #region Tables
+    /// <summary>
+    /// Logs off the tables in the sections with these letters: a server's sections through their server, the database's
+    /// once through the writer. The database sections are not asked themselves, as they hand the request to this Viewmodel.
+    /// </summary>
+    private async Task LogOffTablesInSectionsAsync(IEnumerable<ObservableSection> sections, string sectionLetters, IEnumerable<int> tableNumbers)
+    {
+        List<ObservableSection> matching = sections.Where(section => section.Letter == sectionLetters).ToList();
+        foreach (ObservableSection section in matching.Where(section => section.Source != B3I_Source.Database))
+        {
+            section.SelectTables(tableNumbers, true);
+            await section.LogOffTablesAsync();
+        }
+
+        if (matching.Any(section => section.Source == B3I_Source.Database) && _writer is ITableManagement tableManagement)
+        {
+            await tableManagement.LogOffTablesAsync(sectionLetters, tableNumbers);
+        }
+    }
+
+    /// <summary>Resets the Bridgemates of the tables in the sections with these letters, as <see cref="LogOffTablesInSectionsAsync"/> logs them off.</summary>
+    private async Task ResetBridgematesInSectionsAsync(IEnumerable<ObservableSection> sections, string sectionLetters, IEnumerable<int> tableNumbers)
+    {
+        List<ObservableSection> matching = sections.Where(section => section.Letter == sectionLetters).ToList();
+        foreach (ObservableSection section in matching.Where(section => section.Source != B3I_Source.Database))
+        {
+            section.SelectTables(tableNumbers, true);
+            await section.ResetBridgematesAsync();
+        }
+
+        if (matching.Any(section => section.Source == B3I_Source.Database) && _writer is ITableManagement tableManagement)
+        {
+            await tableManagement.ResetBridgematesAsync(sectionLetters, tableNumbers);
+        }
+    }
     #endregion
 }
