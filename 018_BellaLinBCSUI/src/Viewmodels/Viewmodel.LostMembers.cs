@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
+using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.WinUI.Interfaces;
 using BM3Infrastructure.Enums;
 using static BellaLin.BCS.Net.WinUI.BCSDeviceConnectionManager;
@@ -95,5 +97,67 @@ public partial class Viewmodel
             await tableManagement.ResetBridgematesAsync(sectionLetters, tableNumbers);
         }
     }
+    #endregion
+
+    #region Seats
+    private static readonly B3I_Direction[] SeatPositions = [B3I_Direction.North, B3I_Direction.East, B3I_Direction.South, B3I_Direction.West];
+
+    /// <summary>
+    /// The seat rows of the event from round <paramref name="fromRound"/> on: in round 1 every position of every table, with
+    /// the player the event seats there; in later rounds the seated players of the sections that keep players per round.
+    /// </summary>
+    private List<ObservableSeat> BuildSeatRecords(ModelBasedEventData eventData, int fromRound, IReadOnlySet<string> sectionsWithPlayersPerRound)
+    {
+        List<ObservableSeat> seats = new();
+        if (eventData is null)
+            return seats;
+
+        foreach (SectionModel section in eventData.GetSections())
+        {
+            List<ParticipationModel> participations = eventData.GetParticipationsForSection(section.SectionLetterId, fromRound, false);
+            if (fromRound <= 1)
+            {
+                foreach (BridgeTableModel table in section.Tables.OrderBy(table => table.TableNumberId))
+                    foreach (B3I_Direction position in SeatPositions)
+                        seats.Add(NewSeat(section.SectionLetterId, table.TableNumberId, 1, position,
+                            participations.FirstOrDefault(p => p.RoundId == 1 && p.TableNumberId == table.TableNumberId && p.Position == position)));
+            }
+
+            if (!sectionsWithPlayersPerRound.Contains(section.SectionLetterId))
+                continue;
+            foreach (ParticipationModel participation in participations.Where(p => p.RoundId > 1))
+                seats.Add(NewSeat(section.SectionLetterId, participation.TableNumberId, participation.RoundId, participation.Position, participation));
+        }
+
+        return seats;
+    }
+
+    private static ObservableSeat NewSeat(string sectionLetters, int tableNumber, int roundNumber, B3I_Direction position, ParticipationModel participation)
+        => new(new PlayerRegistrationRecord
+        {
+            SectionLetters = sectionLetters,
+            TableNumber = tableNumber,
+            RoundNumber = roundNumber,
+            Position = position,
+            PlayerNumber = participation?.PlayerNumberId ?? string.Empty,
+            FirstName = participation?.PlayerFirstName ?? string.Empty,
+            LastName = participation?.PlayerLastName ?? string.Empty,
+            Source = participation?.Source ?? B3I_Source.Database,
+            DateTime = DateTime.Now,
+        });
+
+    /// <summary>Who sits on a seat, as the seating log shows it: number and name.</summary>
+    private static string AuditedIdentity(ObservableSeat seat) => $"{seat.PlayerNumber} {seat.FirstName} {seat.LastName}".Trim();
+
+    /// <summary>True when both seats hold the same player (number and name, regardless of case and spacing).</summary>
+    private static bool AuditedIdentityMatches(ObservableSeat a, ObservableSeat b)
+        => string.Equals(AuditedIdentity(a), AuditedIdentity(b), StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>The occupied seats of each section: table, round and position of every seat that holds a player.</summary>
+    private Dictionary<string, HashSet<(int Table, int Round, B3I_Direction Position, int? TrimIndex)>> SeatsBySection()
+        => Seats.Where(seat => !AuditedIdentity(seat).IsNullOrWhiteSpace())
+            .GroupBy(seat => seat.SectionLetters)
+            .ToDictionary(group => group.Key,
+                group => group.Select(seat => (seat.TableNumber, seat.RoundNumber, seat.Position, (int?)null)).ToHashSet());
     #endregion
 }
