@@ -3,6 +3,7 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using BellaLin.Framework.Net5.Interfaces;
+using BellaLin.Framework.Net5.Logging;
 using BellaLin.Framework.WinUI.Commands;
 using BellaLin.Framework.WinUI.Helpers;
 using BellaLin.Framework.WinUI.Interfaces;
@@ -37,8 +38,22 @@ public class SelectableEventViewmodel : NotifyingObjectWithLogging {
         DeleteCommand  = CommandManager.CreateAsyncCommand(Delete, CanDelete, AsyncCommandErrorHandler, true, "", SafeResourceLoader.Instance.GetString ("Common_Delete"), SafeResourceLoader.Instance.GetString ("Events_Confirm_Delete") + Environment.NewLine + SafeResourceLoader.Instance.GetString ("Common_ClickAgainToProceed"));
     }
 
+    /// <summary>An event of the data connector's list, described by its name and the session names the scoring program gave.</summary>
+    public SelectableEventViewmodel ()
+        : this (string.Empty, [], () => null, LoggingProvider.GetLogger ("DebugLogger"), LoggingProvider.GetLogger ("ErrorLogger"), LoggingProvider.GetLogger ("PerformanceLogger")) {
+    }
+
     public string EventGuid { get; set; }
     public string FullFilename { get; set; }
+    public List<string> BrowserySessionNames { get; set; } = [];
+    public string ClubName { get; set; } = string.Empty;
+    /// <summary>True for the event whose session is open.</summary>
+    public bool IsCurrentEvent { get; set; }
+    public string LocationName { get; set; } = string.Empty;
+    public DateTime? StartTime { get; set; }
+    public List<string> SessionNames { get; set; } = [];
+    /// <summary>The latest session date, for ordering the list.</summary>
+    public DateTime SessionDateTime => Sessions.Select (ses => ses.EventDate).DefaultIfEmpty ().Max ();
 
     public string Name {
         // Without an explicit name, session names are joined with dashes, for example "Mon-Tue";
@@ -55,7 +70,9 @@ public class SelectableEventViewmodel : NotifyingObjectWithLogging {
     /// Gives the most recent LastOpened value, or default(DateTime) when there are no sessions.
     /// </summary>
     public DateTime LastOpened => Sessions.Select (ses => ses.LastOpened).OrderDescending().DefaultIfEmpty().FirstOrDefault ();
-    public string Description => EventDate + " (" + EventGuid + ")";
+    private string _description;
+    /// <summary>The earliest session date with the event's guid, unless a description is given.</summary>
+    public string Description { get => _description ?? EventDate + " (" + EventGuid + ")"; set => _description = value; }
     public List<SessionModel> Sessions { get; set; }
     public AsyncCommand DeleteCommand { get; set; }
 

@@ -154,7 +154,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             }
             // The clone keeps its structure but loses the data that the queue will deliver, so
             // replay fills the event the way live play would.
-            foreach (var movement in source.GetMovements(null))
+            foreach (var movement in source.GetMovements())
             {
                 movement.Participations.Clear();
             }

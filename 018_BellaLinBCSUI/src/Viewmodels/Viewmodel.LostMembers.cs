@@ -29,6 +29,9 @@ public partial class Viewmodel
     #endregion
 
     #region Event data
+    /// <summary>The first session of the open event; an empty one while no event is open.</summary>
+    private SessionModel Session => CachedEventData?.Sessions.FirstOrDefault() ?? new SessionModel();
+
     /// <summary>The sessions of the open event, as read from its database.</summary>
     private IEnumerable<ObservableSession> Events => DatabaseSessions;
 
