@@ -143,6 +143,10 @@ public class BridgeHandrecord
                 .Select(card => (Key: (suit, card), Seat: seat))))
             .ToDictionary(owner => owner.Key, owner => owner.Seat);
 
+    /// <summary>Every card of the deal with the seat that holds it, suit by suit.</summary>
+    public IEnumerable<DomainTypes.BridgeCards> NextSuitOfCards() =>
+        GetOwnerForCards().Select(owner => new DomainTypes.BridgeCards(owner.Value, owner.Key.Suit, Extensions.CardFlagsExtensions.ToCardNumber(owner.Key.Card)));
+
     /// <summary>High-card points per seat: ace 4, king 3, queen 2, jack 1.</summary>
     public Dictionary<PlayerDirection, int> GetHonourCountPointsDictionary() =>
         Seats.ToDictionary(seat => seat, seat => Suits.Sum(suit =>

@@ -107,12 +107,12 @@ public sealed partial class MainUI : Microsoft.UI.Xaml.Controls.UserControl
         grid.SortComparers.Add(new SortComparer
         {
             Comparer = RankComparer.Instance,
-            PropertyName = nameof(ObservableRanking.Rank),
+            PropertyName = nameof(ObservablePair.Rank),
         });
         grid.SortColumnDescriptions.Clear();
         grid.SortColumnDescriptions.Add(new SortColumnDescription
         {
-            ColumnName = nameof(ObservableRanking.Rank),
+            ColumnName = nameof(ObservablePair.Rank),
             SortDirection = Syncfusion.UI.Xaml.Data.SortDirection.Ascending,
         });
 
@@ -124,7 +124,7 @@ public sealed partial class MainUI : Microsoft.UI.Xaml.Controls.UserControl
         {
             grid.GroupColumnDescriptions.Add(new GroupColumnDescription
             {
-                ColumnName = nameof(ObservableRanking.ContestantKind),
+                ColumnName = nameof(ObservablePair.ContestantKind),
             });
         }
     }

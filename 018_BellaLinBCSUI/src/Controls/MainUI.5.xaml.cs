@@ -83,18 +83,18 @@ namespace BellaLin.BCS.UI.Controls
                 new PropertyMetadata(false));
 
         /// <summary>
-        /// Property names of BoardResultsViewModel, taken with nameof so a rename of a member stays
+        /// Property names of the board results (ObservableEventQueueLogItem), taken with nameof so a rename of a member stays
         /// in step with the grid columns.
         /// </summary>
         private static readonly string[] BoardResultColumns =
         [
-            nameof(BoardResultsViewModel.BoardNumber),
-            nameof(BoardResultsViewModel.PairNS),
-            nameof(BoardResultsViewModel.PairEW),
-            nameof(BoardResultsViewModel.Contract),
-            nameof(BoardResultsViewModel.DeclarerOrDeclaringSide),
-            nameof(BoardResultsViewModel.HasSuspiciousResult),
-            nameof(BoardResultsViewModel.Lead),
+            nameof(ObservableEventQueueLogItem.BoardNumber),
+            nameof(ObservableEventQueueLogItem.PairNS),
+            nameof(ObservableEventQueueLogItem.PairEW),
+            nameof(ObservableEventQueueLogItem.Contract),
+            nameof(ObservableEventQueueLogItem.Contract.DeclarerOrDeclaringSide),
+            nameof(ObservableEventQueueLogItem.HasSuspiciousResult),
+            nameof(ObservableEventQueueLogItem.Lead),
         ];
 
         /// <summary>
@@ -127,15 +127,15 @@ namespace BellaLin.BCS.UI.Controls
         }
 
         /// <summary>
-        /// Property names of PlayerScopeViewModel for the player grid; nameof keeps them tied to
+        /// Property names of the player records (ObservableEventQueueLogItem) for the player grid; nameof keeps them tied to
         /// the members.
         /// </summary>
         private static readonly string[] PlayerColumns =
         [
-            nameof(PlayerScopeViewModel.PlayerPositionDescription),
-            nameof(PlayerScopeViewModel.PlayerNumber),
-            nameof(PlayerScopeViewModel.PlayerName),
-            nameof(PlayerScopeViewModel.ScopeDescription),
+            nameof(ObservableEventQueueLogItem.PlayerPositionDescription),
+            nameof(ObservableEventQueueLogItem.PlayerNumber),
+            nameof(ObservableEventQueueLogItem.PlayerName),
+            nameof(ObservableEventQueueLogItem.ScopeDescription),
         ];
 
         public static readonly DependencyProperty ShowPlayersGridProperty =

@@ -177,13 +177,13 @@ public sealed partial class MainUI : UserControl
 		try
 		{
 			await ReleaseNotesWebView.EnsureCoreWebView2Async();
-			ReleaseNotesWebView.NavigateToString(Viewmodel.UpdaterViewmodel.ReleaseNotesHtml);
+			ReleaseNotesWebView.NavigateToString(Viewmodel.UpdateReleaseNotes);
 		}
 		catch (Exception ex)
 		{
 			// A failure is shown in the main status text instead of the flyout, so opening the
 			// flyout never throws.
-			ctMainUIText.Text = $"Release notes unavailable: {ex.Message}";
+			ctMainUIText.BusyText = $"Release notes unavailable: {ex.Message}";
 		}
 	}
 
@@ -191,7 +191,7 @@ public sealed partial class MainUI : UserControl
 	{
 		try
 		{
-			await Viewmodel.UpdaterViewmodel.DownloadCommand.ExecuteAsync();
+			await Viewmodel.UpdateActionCommand!.ExecuteAsync();
 		}
 		catch (Exception ex)
 		{
@@ -210,7 +210,7 @@ public sealed partial class MainUI : UserControl
 	{
 		try
 		{
-			await Viewmodel.UpdaterViewmodel.OpenDownloadFolderCommand.ExecuteAsync();
+			await Launcher.LaunchFolderPathAsync(Viewmodel.UpdateDownloadLocation);
 		}
 		catch (Exception ex)
 		{

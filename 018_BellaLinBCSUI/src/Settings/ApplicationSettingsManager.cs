@@ -107,6 +107,11 @@ namespace BellaLin.BCS.UI.Settings
             set => SaveStringSetting(nameof(ExternalPlayerDataFileLocation), value ?? string.Empty);
         }
 
+        /// <summary>Players come from a text file (.csv) instead of the player database.</summary>
+        public bool UseExternalPlayerDataCSV => GetBooleanSetting(nameof(UseExternalPlayerDataCSV), false);
+
+        public string UseExternalPlayerDataCSV_FileName => GetStringSetting(nameof(UseExternalPlayerDataCSV_FileName), string.Empty);
+
         public bool UsePagers
         {
             get => GetBooleanSetting(nameof(UsePagers), false);

@@ -26,6 +26,9 @@ public sealed class BoardResultsOverviewViewmodel : NotifyingObject
 
     public bool IsReadOnly { get; }
 
+    /// <summary>The board results under investigation, kept between refreshes.</summary>
+    public SuspiciousResultCache SuspiciousResultCache { get; } = new();
+
     /// <summary>
     /// Backing rows for the UI.
     /// </summary>

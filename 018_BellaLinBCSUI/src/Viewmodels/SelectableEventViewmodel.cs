@@ -43,6 +43,14 @@ public class SelectableEventViewmodel : NotifyingObjectWithLogging {
         : this (string.Empty, [], () => null, LoggingProvider.GetLogger ("DebugLogger"), LoggingProvider.GetLogger ("ErrorLogger"), LoggingProvider.GetLogger ("PerformanceLogger")) {
     }
 
+    /// <summary>An event of the mock sources, described by its start and name.</summary>
+    public SelectableEventViewmodel (string eventGuid, DateTime startTime, string name)
+        : this () {
+        EventGuid = eventGuid;
+        StartTime = startTime;
+        Name = name;
+    }
+
     public string EventGuid { get; set; }
     public string FullFilename { get; set; }
     public List<string> BrowserySessionNames { get; set; } = [];

@@ -177,9 +177,9 @@ namespace BellaLin.BCS.UI.Viewmodels
                 .GroupBy(s => s.EventGuid)
                 .Select(g => new SelectableEventViewmodel(g.Key ?? string.Empty,
                     TextExtensions.ConvertToDateTime(
-                        g.First().GetSessionInfoItem(SessionInfoName.StartDateTimeLocal).Value) ?? DateTime.Now,
-                    g.First().GetSessionInfoItem(SessionInfoName.EventName).Value))
-                .OrderByDescending(s => s.StartDateTimeLocal)
+                        g.First().StartTimeIso) ?? DateTime.Now,
+                    g.First().EventName))
+                .OrderByDescending(s => s.StartTime)
                 .ToList();
 
             MockEventSelectionViewmodel = new EventSelectionViewmodel(mockOptions,

@@ -28,6 +28,44 @@ public partial class Viewmodel
         => Notifier.AskInput(defaultInput, title, maxLength);
     #endregion
 
+    #region External player data
+    /// <summary>The external players come from a text file, which the folder picker finds by its file name.</summary>
+    public bool UseExternalPlayerDataCSV => _applicationSettings.UseExternalPlayerDataCSV;
+
+    public string UseExternalPlayerDataCSV_FileName => _applicationSettings.UseExternalPlayerDataCSV_FileName;
+    #endregion
+
+    #region Suspicious results
+    /// <summary>
+    /// Takes the suspicion of the refreshed boards (calculated or accepted unlikely contracts) into the cache and
+    /// shows it again on their board results in the log.
+    /// </summary>
+    private void ApplyOutstandingInvestigationToSuspiciousResultCacheOnBoardNumber(ISet<int> boardNumbers)
+    {
+        var cache = BoardResultsOverview.SuspiciousResultCache;
+        foreach (var board in DatabaseSessions.SelectMany(session => session.Sections).SelectMany(section => section.Boards).Where(board => boardNumbers.Contains(board.BoardNumber)))
+        {
+            var level = board.HasUnlikelyContract ? SuspicionLevel.Calculated : board.HasAcceptedUnlikelyContract ? SuspicionLevel.Accepted : SuspicionLevel.None;
+            var key = (board.SectionLetters, board.TableNumber, board.RoundNumber, board.BoardNumber);
+            if (level == SuspicionLevel.None)
+            {
+                cache.Remove(key);
+            }
+            else
+            {
+                cache[key] = level;
+            }
+        }
+        foreach (var item in EventQueueLog.Where(item => !item.Erased && item.IsBoardResult))
+        {
+            if (cache.TryGetValue((item.SectionLetters, item.TableNumber, item.RoundNumber, item.BoardNumber), out var level))
+            {
+                item.SuspicionLevel = level;
+            }
+        }
+    }
+    #endregion
+
     #region Event data
     /// <summary>The first session of the open event; an empty one while no event is open.</summary>
     private SessionModel Session => CachedEventData?.Sessions.FirstOrDefault() ?? new SessionModel();
