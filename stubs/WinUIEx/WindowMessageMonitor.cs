@@ -15,11 +15,6 @@ public class WindowMessageEventArgs : EventArgs
     public WindowMessageEventArgs(Message message) => Message = message;
 
     public Message Message { get; }
-
-    /// <summary>Set to stop the message from reaching the window.</summary>
-    public bool Handled { get; set; }
-
-    public nint Result { get; set; }
 }
 
 /// <summary>Raises <see cref="WindowMessageReceived"/> for every message the window gets.</summary>
@@ -67,7 +62,7 @@ public sealed class WindowMessageMonitor : IDisposable
     {
         var args = new WindowMessageEventArgs(new Message(hWnd, uMsg, wParam, lParam));
         _windowMessageReceived?.Invoke(this, args);
-        return args.Handled ? args.Result : DefSubclassProc(hWnd, uMsg, wParam, lParam);
+        return DefSubclassProc(hWnd, uMsg, wParam, lParam);
     }
 
     public void Dispose()

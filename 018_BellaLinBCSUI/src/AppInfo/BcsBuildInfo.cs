@@ -1,5 +1,6 @@
 using System;
-using System.IO;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using BellaLin.Framework.WinUI.Helpers;
 
@@ -19,8 +20,15 @@ public static class BcsBuildInfo
 
     public static bool HasExpiry => IsBeta;
 
-    /// <summary>The day after which a beta no longer starts: its build date plus the beta lifetime.</summary>
-    public static DateTime ExpiryDate => File.GetLastWriteTime(Assembly.Location).Date.AddDays(BetaLifetimeDays);
+    /// <summary>
+    /// The day after which a beta no longer starts: its build date (stamped into the assembly when it is built) plus the
+    /// beta lifetime. A build without that date has expired.
+    /// </summary>
+    public static DateTime ExpiryDate =>
+        DateTime.TryParseExact(Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(a => a.Key == "BuildDate")?.Value,
+            "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var built)
+            ? built.AddDays(BetaLifetimeDays)
+            : DateTime.MinValue;
 
     public static string BetaBannerText =>
         string.Format(SafeResourceLoader.Instance.GetString("MainWindow_Text_BetaBanner"), ExpiryDate.ToShortDateString());

@@ -40,6 +40,7 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using QRCoder;
+using Syncfusion.Licensing;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -7,6 +7,7 @@ using BellaLin.Bridge.Net5;
 using BellaLin.Bridge.Net5.ScoreCalculation;
 using BellaLin.Bridgemate.DataConnector.ScoringProgramClient;
 using BellaLin.Bridgemate.EfSqLiteDataProvider;
+using BellaLin.Bridgemate.EfSqLiteDataProvider.Migrations;
 using BellaLin.Bridgemate2.Client;
 using BellaLin.Bridgemate3;
 using BellaLin.Bridgemate3.Client;

@@ -1,4 +1,5 @@
 using BellaLin.Bridge.Net5.Domain;
+using BellaLin.FENRATRA.UI.Controls;
 using BellaLin.BCS.UI.Viewmodels;
 using static BellaLin.Framework.WinUI.Viewmodels.NotifyingObject;
 

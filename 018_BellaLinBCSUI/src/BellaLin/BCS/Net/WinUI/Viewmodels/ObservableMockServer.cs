@@ -10,10 +10,10 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels;
 public class ObservableMockServer : ObservableServer
 {
     public ObservableMockServer(Viewmodel parent, ServerInfo info, IServerCommunication communicator, ApplicationSettingsManager applicationSettingsManager, 
-            Func<ServerInfo.BridgemateServerType, Task> action,
-            Func<Task> reportUpdate, BellaLin.Framework.Net5.Interfaces.IErrorHandler errorHandler,
+            Func<ServerInfo.BridgemateServerType, Task> reinitialize,
+            Func<Task> refreshAction, BellaLin.Framework.Net5.Interfaces.IErrorHandler errorHandler,
             Func<INotify?> getNotifier)
-        : base(parent, info, communicator, applicationSettingsManager, action, reportUpdate, errorHandler, getNotifier)
+        : base(parent, info, communicator, applicationSettingsManager, reinitialize, refreshAction, errorHandler, getNotifier)
     {
 
     }
