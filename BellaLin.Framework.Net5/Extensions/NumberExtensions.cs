@@ -7,8 +7,8 @@ namespace BellaLin.Framework.Net5.Extensions
     {
         public static int? ToNullable(this int value) => value;
 
-        /// <summary>The value, or 0 when there is none.</summary>
-        public static int ToInteger(this int? value) => value ?? 0;
+        /// <summary>The value, or <paramref name="defaultValue"/> (0 unless given) when there is none.</summary>
+        public static int ToInteger(this int? value, int defaultValue = 0) => value ?? defaultValue;
 
         /// <summary>The enum value's number, or 0 when there is none.</summary>
         public static int ToInteger<T>(this T? value) where T : struct, Enum => value is null ? 0 : Convert.ToInt32(value.Value);

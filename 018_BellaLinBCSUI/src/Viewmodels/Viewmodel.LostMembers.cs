@@ -95,7 +95,7 @@ public partial class Viewmodel
     }
 
     /// <summary>The port a device was found on, as the start-up status shows it.</summary>
-    private static string GetPortDescription(string commPort) => string.IsNullOrWhiteSpace(commPort) ? "USB" : commPort;
+    private static string GetPortDescription(string commPort) => ResolveMissingPort(commPort);
     #endregion
 
     #region Start
