@@ -1,6 +1,7 @@
 using System.Globalization;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using BellaLin.Bridgemate.EfSqLiteDataProvider.Entities;
+using BellaLin.Bridgemate3.Infrastructure.Extensions;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BM3Infrastructure.Enums;
 
@@ -102,15 +103,7 @@ internal static class DtoToEntityConverter
     };
 
     /// <summary>A deal goes to the scoring group it names, or else to the scoring group of its section.</summary>
-    public static HandRecordEntity ToEntity(HandrecordDTO handrecord, int scoringGroupId) => new()
-    {
-        ScoringGroupId = scoringGroupId, BoardNumber = handrecord.BoardNumber, Source = B3I_Source.ScoringProgram,
-        NorthSpades = handrecord.NorthSpades, NorthHearts = handrecord.NorthHearts, NorthDiamonds = handrecord.NorthDiamonds, NorthClubs = handrecord.NorthClubs,
-        EastSpades = handrecord.EastSpades, EastHearts = handrecord.EastHearts, EastDiamonds = handrecord.EastDiamonds, EastClubs = handrecord.EastClubs,
-        SouthSpades = handrecord.SouthSpades, SouthHearts = handrecord.SouthHearts, SouthDiamonds = handrecord.SouthDiamonds, SouthClubs = handrecord.SouthClubs,
-        WestSpades = handrecord.WestSpades, WestHearts = handrecord.WestHearts, WestDiamonds = handrecord.WestDiamonds, WestClubs = handrecord.WestClubs,
-        OptimalTricks = Enumerable.Repeat(BellaLin.Bridgemate3.Infrastructure.Models.HandRecordModel.NoTricks, ModelToEntityConverter.OptimalTrickOrder.Length).ToArray()
-    };
+    public static HandRecordEntity ToEntity(HandrecordDTO handrecord, int scoringGroupId) => ModelToEntityConverter.ToEntity(handrecord.ToHandrecordModel(), scoringGroupId);
 
     /// <summary>The Bridgemate II settings of a section under the names the scoring file gives them.</summary>
     public static IEnumerable<SettingEntity> ToEntities(Bridgemate2SettingsDTO settings) =>

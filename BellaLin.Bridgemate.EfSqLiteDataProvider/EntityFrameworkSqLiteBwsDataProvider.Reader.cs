@@ -1,6 +1,7 @@
 using BellaLin.Bridgemate.EfSqLiteDataProvider.Context;
 using BellaLin.Bridgemate.EfSqLiteDataProvider.Entities;
 using BellaLin.Bridgemate3.DapperGeneralSupport;
+using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Framework.Net5.Extensions;
 using BM3Infrastructure.Enums;
@@ -206,8 +207,13 @@ public partial class EntityFrameworkSqLiteBwsDataProvider
                 .OrderBy(h => h.BoardNumber).AsNoTracking().ToList();
         }).Select(EntityToModelConverter.ToModel).ToList();
 
-    /// <summary>Per section letters, the settings stored for its Bridgemate 3 devices (by the keys the server takes).</summary>
-    public Dictionary<string, Dictionary<string, string>> GetBridgemate3SettingsDictionary(IEnumerable<string>? ids = null) => Settings(SettingKind.Bridgemate3, ids);
+    /// <summary>Per section letters, the settings stored for its Bridgemate 3 devices (by the keys the server takes); a section without them answers the defaults.</summary>
+    public Dictionary<string, Dictionary<string, string>> GetBridgemate3SettingsDictionary(IEnumerable<string>? ids = null)
+    {
+        var stored = Settings(SettingKind.Bridgemate3, ids);
+        return (ids ?? Read(context => Rows<SectionEntity>(context).Select(s => s.SectionLetters).ToList())).Distinct()
+            .ToDictionary(letters => letters, letters => stored.GetValueOrDefault(letters) ?? new DefaultBridgemate3Options().GetBM3SettingsDictionary());
+    }
 
     /// <summary>Per section letters, the settings stored for its Bridgemate II devices (by the scoring file's names).</summary>
     public Dictionary<string, Dictionary<string, string>> GetBridgemate2SettingsDictionary(IEnumerable<string>? sectionLettersIds = null) => Settings(SettingKind.Bridgemate2, sectionLettersIds);

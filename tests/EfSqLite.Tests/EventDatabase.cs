@@ -6,7 +6,7 @@ using BellaLin.Bridgemate.EfSqLiteDataProvider.Context;
 
 namespace EfSqLite.Tests;
 
-/// <summary>An event database of its own in a temporary folder, with one event of section A: two tables, one round, boards 1 and 2.</summary>
+/// <summary>An event database of its own in a temporary folder, with one event of section A: two tables, one round, boards 1 and 2, the deal of board 2.</summary>
 public sealed class EventDatabase : IDisposable
 {
     public const string EventGuid = "E1";
@@ -50,7 +50,8 @@ public sealed class EventDatabase : IDisposable
     public static bool CreateEvent(string eventGuid = EventGuid, string name = "Monday")
         => Provider(eventGuid).CreateEvent([Session("S-" + eventGuid, name)], "",
             [new PlayerDataDTO { PlayerNumber = "1234", FirstName = "Ann", LastName = "Smith" }],
-            [new ParticipationDTO { SectionLetters = "A", TableNumber = 1, RoundNumber = 1, Direction = TableDirection.N, PlayerNumber = "1234", LastName = "Smith" }]);
+            [new ParticipationDTO { SectionLetters = "A", TableNumber = 1, RoundNumber = 1, Direction = TableDirection.N, PlayerNumber = "1234", LastName = "Smith" }],
+            [new HandrecordDTO { SectionLetters = "A", BoardNumber = 2, NorthClubs = "AT62" }]);
 
     public void Dispose()
     {

@@ -50,9 +50,11 @@ public class EventTests
             (result.NorthSouthResult.Level, result.NorthSouthResult.Denomination, result.NorthSouthResult.Tricks, result.NorthSouthResult.DeclarerDirection,
              result.NorthSouthResult.PairPlayer, result.NorthSouthResult.Opponent));
         Assert.Equal((B3I_ScoringSide.EW, 2, 1), (result.EastWestResult.ScoringSide, result.EastWestResult.PairPlayer, result.EastWestResult.Opponent));
-        var handrecord = Assert.Single(read.GetHandrecords());
-        Assert.Equal((1, BridgeHandrecord.AllCards, BridgeHandrecord.AllCards),
-            (handrecord.BoardNumberId, handrecord.GetHandrecord().EastHearts, handrecord.GetHandrecord().WestClubs));
+        var handrecords = read.GetHandrecords();
+        Assert.Equal(new[] { 1, 2 }, handrecords.Select(h => h.BoardNumberId));
+        Assert.Equal((BridgeHandrecord.AllCards, BridgeHandrecord.AllCards), (handrecords[0].GetHandrecord().EastHearts, handrecords[0].GetHandrecord().WestClubs));
+        // board 2 as the data connector sent it, its ten written T
+        Assert.Equal(CardFlags.Ace | CardFlags.Ten | CardFlags.Six | CardFlags.Two, handrecords[1].GetHandrecord().NorthClubs);
     }
 
     [Fact]
@@ -66,7 +68,11 @@ public class EventTests
 
         AssertHoldsResultDealAndPlayers(reader.GetFullSessions(true));
         Assert.Single(reader.GetUpdatedBoardResults(false));
-        Assert.Equal(1, Assert.Single(reader.GetHandrecordsForSection("A")).BoardNumberId);
+        Assert.Equal(new[] { 1, 2 }, reader.GetHandrecordsForSection("A").Select(h => h.BoardNumberId));
+        // the init data carried no Bridgemate 3 settings: the section answers the defaults
+        var settings = Assert.Single(reader.GetBridgemate3SettingsDictionary());
+        Assert.Equal("A", settings.Key);
+        Assert.Equal(new DefaultBridgemate3Options().GetBM3SettingsDictionary(), settings.Value);
     }
 
     [Fact]
