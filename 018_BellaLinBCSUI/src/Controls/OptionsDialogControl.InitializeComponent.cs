@@ -1,10 +1,12 @@
 // Stands in for the WinUI XAML compiler's output for OptionsDialogControl that is not in the repo (see XamlComponent.cs):
 // InitializeComponent, Connect (the named fields and the handlers, by the connection ids of OptionsDialogControl.xaml),
 // GetBindingConnector for the template binding classes that are in the repo, the fields of the obj61 template
-// binding class, and the binding setters. The generated binding classes that are in the repo do the rest.
+// binding class, and the binding setters. The generated binding classes that are in the repo do the rest; the page's
+// own bindings are set in code (OptionsDialogControl.4.xaml.cs), over the fields Connect sets here.
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
+using BellaLin.Framework.WinUI.Controls;
 
 namespace BellaLin.BCS.UI.Controls;
 
@@ -13,6 +15,22 @@ public sealed partial class OptionsDialogControl
     private ListView RailList, AdvancedTopicList, Bm3ProfileList, Bm2ProfileList;
     private Grid BridgemateAppPane, GeneralPane, DataConnectorPane, ScoringPane, SuspiciousPane, PagersPane, RoundTimersPane, LiveResultsPane, LoggingPane;
     private StackPanel Bm3Pane, Bm2Pane, AdvancedTopicsPanel, RoundTimerListPanel, Bm3ProfilesPanel, Bm2ProfilesPanel;
+    private BridgemateAppOptionsControl BridgemateAppOptions;
+    private GeneralOptionsControl GeneralOptions;
+    private DataConnectorOptionsControl DataConnectorOptions;
+    private StackedSettingsControl ScoringSettings, Bm3Settings, Bm2Settings;
+    private SuspiciousContractSettingsControl SuspiciousContractSettings;
+    private PagersControl PagersOptions;
+    private RoundTimersOptionsControl RoundTimersOptions;
+    private LiveResultsOptionsControl LiveResultsOptions;
+    private ApplicationSettingsControl LoggingOptions;
+    private Button Bm3PushSettingsButton, Bm2PushSettingsButton, AddRoundTimerButton, Bm3CopyProfileButton, Bm2CopyProfileButton, Bm3ImportProfileButton, Bm2ImportProfileButton;
+    private TextBlock Bm3PushSettingsText, Bm2PushSettingsText, Bm3ImportProfileText, Bm2ImportProfileText;
+    private RadioButton Bridgemate3ApplicationSettingsRadioButton, Bridgemate3ProfileSettingsRadioButton, Bridgemate2ApplicationSettingsRadioButton, Bridgemate2ProfileSettingsRadioButton;
+    private ListViewItem Bm2RailItem, Bm3RailItem;
+    private ListView RoundTimerList;
+    private Flyout Bm3ImportProfileFlyout, Bm2ImportProfileFlyout;
+    private MenuFlyoutItem Bm3ExportProfileMenuItem, Bm2ExportProfileMenuItem;
     private bool _contentLoaded;
 
 
@@ -29,8 +47,46 @@ public sealed partial class OptionsDialogControl
         switch (connectionId)
         {
             case 1: ((UIElement)target).KeyDown += Root_KeyDown; break;
-            case 28: case 29: case 33: case 34: ((RadioButton)target).Checked += ProfileModeRadio_Checked; break;
-            case 40: ((ListView)target).SelectionChanged += RoundTimerList_SelectionChanged; break;
+            case 16: BridgemateAppOptions = (BridgemateAppOptionsControl)target; break;
+            case 17: GeneralOptions = (GeneralOptionsControl)target; break;
+            case 18: DataConnectorOptions = (DataConnectorOptionsControl)target; break;
+            case 19: ScoringSettings = (StackedSettingsControl)target; break;
+            case 20: SuspiciousContractSettings = (SuspiciousContractSettingsControl)target; break;
+            case 21: PagersOptions = (PagersControl)target; break;
+            case 22: RoundTimersOptions = (RoundTimersOptionsControl)target; break;
+            case 23: LiveResultsOptions = (LiveResultsOptionsControl)target; break;
+            case 24: LoggingOptions = (ApplicationSettingsControl)target; break;
+            case 25: Bm3Settings = (StackedSettingsControl)target; break;
+            case 26: Bm3PushSettingsButton = (Button)target; break;
+            case 27: Bm3PushSettingsText = (TextBlock)target; break;
+            case 30: Bm2Settings = (StackedSettingsControl)target; break;
+            case 31: Bm2PushSettingsButton = (Button)target; break;
+            case 32: Bm2PushSettingsText = (TextBlock)target; break;
+            case 28: case 29: case 33: case 34:
+                var radio = (RadioButton)target;
+                if (connectionId == 28) Bridgemate3ApplicationSettingsRadioButton = radio;
+                else if (connectionId == 29) Bridgemate3ProfileSettingsRadioButton = radio;
+                else if (connectionId == 33) Bridgemate2ApplicationSettingsRadioButton = radio;
+                else Bridgemate2ProfileSettingsRadioButton = radio;
+                radio.Checked += ProfileModeRadio_Checked;
+                break;
+            case 35: Bm2RailItem = (ListViewItem)target; break;
+            case 36: Bm3RailItem = (ListViewItem)target; break;
+            case 40:
+                RoundTimerList = (ListView)target;
+                RoundTimerList.SelectionChanged += RoundTimerList_SelectionChanged;
+                break;
+            case 41: AddRoundTimerButton = (Button)target; break;
+            case 49: Bm3CopyProfileButton = (Button)target; break;
+            case 50: Bm3ImportProfileButton = (Button)target; break;
+            case 51: Bm3ImportProfileFlyout = (Flyout)target; break;
+            case 52: Bm3ImportProfileText = (TextBlock)target; break;
+            case 58: Bm3ExportProfileMenuItem = (MenuFlyoutItem)target; break;
+            case 67: Bm2CopyProfileButton = (Button)target; break;
+            case 68: Bm2ImportProfileButton = (Button)target; break;
+            case 69: Bm2ImportProfileFlyout = (Flyout)target; break;
+            case 70: Bm2ImportProfileText = (TextBlock)target; break;
+            case 76: Bm2ExportProfileMenuItem = (MenuFlyoutItem)target; break;
             case 48:
             case 66:
                 var profileList = (ListView)target;
