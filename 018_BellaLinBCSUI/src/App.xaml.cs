@@ -865,9 +865,9 @@ namespace BellaLin.BCS.UI
             {
                 var updateConfiguration = new UpdateConfiguration
                 {
-                    ServerBaseUrl = UpdateServerBaseUrl,
+                    ServerBaseUrl = Environment.GetEnvironmentVariable("BCS_UPDATE_SERVER") ?? UpdateServerBaseUrl,
                     AppIdentifier = UpdateAppIdentifier,
-                    ManifestFileName = UpdateManifestFileName,
+                    ManifestFileName = Environment.GetEnvironmentVariable("BCS_UPDATE_MANIFEST") ?? UpdateManifestFileName,
                     CurrentVersion = Version,
                     ConnectionCostProvider = new WindowsConnectionCostProvider(() => ApplicationSettingsManager.Instance.TreatWifiAsMetered)
                 };
