@@ -211,6 +211,8 @@ namespace BellaLin.Bridgemate2.Client
             }
         }
 
+        public override Task<(BridgemateServerType, ResultCode, string)> UpdateBoardResultsAsync(System.Collections.Generic.List<TwinnedBoardResult> twinnedResults) => InitializeBoardResultsAsync(twinnedResults);
+
         #endregion
     }
 }

@@ -165,7 +165,7 @@ namespace BellaLin.Bridgemate3.Client.Net
         #endregion
 
         #region IWebServerAccess
-        public async Task<(BridgemateServerType, ResultCode, string)> UpdateBoardResultsAsync(List<TwinnedBoardResult> boardResults)
+        public override async Task<(BridgemateServerType, ResultCode, string)> UpdateBoardResultsAsync(List<TwinnedBoardResult> boardResults)
         {
             DebugLogger.Trace($"Enter {nameof(UpdateBoardResultsAsync)} for {ServerType}");
 

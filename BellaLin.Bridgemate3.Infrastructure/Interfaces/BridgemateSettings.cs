@@ -118,7 +118,7 @@ public class Bridgemate2Settings : IBridgemate2Settings
         LeadCard = false, MemberNumbers = false, MemberNumbersNoBlankEntry = false, BoardOrderVerification = false, HandRecordValidation = false,
         BM2PINcode = "0000", BM2ConfirmNP = true, BM2RemainingBoards = false, BM2NextSeatings = true, BM2ScoreRecap = false,
         BM2AutoShowScoreRecap = false, BM2ScoreCorrection = true, BM2AutoBoardNumber = false, BM2FirstBoardManually = false,
-        BM2ValidateLeadCard = false, BM2ResultsOverview = Bm2ResultsOverviewOption.Traveler4Lines1Column, BM2ShowPlayerNames = Bm2ShowPlayerNamesOption.Default,
+        BM2ValidateLeadCard = false, BM2ResultsOverview = Bm2ResultsOverviewOption.IpPercentageMp, BM2ShowPlayerNames = Bm2ShowPlayerNamesOption.Default,
         BM2Ranking = Bm2ShowRankingOption.NoRanking, BM2GameSummary = false, BM2SummaryPoints = Bm2SummaryPointOption.MatchPoints,
         BM2PairNumberEntry = Bm2PairNumberEntryOption.NotNeeded, BM2ResetFunctionKey = false, BM2RecordBidding = false, BM2RecordPlay = false,
         BM2ValidateRecording = false, BM2ShowHands = false, BM2NumberEntryEachRound = false, NumberValidation = Bm2NumberValidationOption.Disabled,

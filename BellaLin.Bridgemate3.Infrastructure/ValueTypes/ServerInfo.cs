@@ -12,12 +12,14 @@ public class ServerInfo
         Bridgemate3, Bm3 = Bridgemate3, BestBM3Server,
         Bridgemate2, BmTwo = Bridgemate2, BridgemateII = Bridgemate2,
         MockServer, Mock = MockServer, BcsApp, App = BcsApp, AppServer = BcsApp, BridgemateApp = BcsApp, BridgemateAppServer = BcsApp, Cloud = BcsApp, Internal, ServerCommunicator,
-        Event, Fullsize, Viewer, AdminForUser, BmO, BridgematePro,
-        DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB, Bm2 = Bridgemate2, Bridgemate2Server = Bridgemate2, Bridgemate3Server = Bridgemate3
+        Event, Fullsize, Viewer, AdminForUser, BmO,
+        DatabasePresentationServer, Ftdi, PhysicalId, ScoringProgram, USB, Bm2 = Bridgemate2, Bridgemate2Server = Bridgemate2, Bridgemate3Server = Bridgemate3, BridgematePro = BcsApp
     }
 
     // The Bridgemate II base station stores the region as 1 = Europe, 2 = North America, 3 = Oceania, 4 = Israel.
-    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, Null = NotSet, Europe = 1, NorthAmerica = 2, USA = NorthAmerica, Oceania = 3, AuNZ = Oceania, Israel = 4, Japan, USB1, LOLIN2, NordicLan, NetworkLOLIN2, NetworkLOLIN, Network, NotApplicable, B }
+    // The names of the channel table (USB1 .. Network) are those regions in the same order, so that each channel plus its region's correction fits in a byte.
+    public enum Regions { NotSet = 0, None = NotSet, Unknown = NotSet, Null = NotSet, Europe = 1, NorthAmerica = 2, USA = NorthAmerica, Oceania = 3, AuNZ = Oceania, Israel = 4, Japan,
+        USB1 = NotSet, LOLIN2 = Europe, NordicLan = NorthAmerica, NetworkLOLIN2 = Oceania, NetworkLOLIN = Israel, Network = Japan, NotApplicable, B }
 
     public const int BatteryLevelUnknown = -1;
     public const Regions DefaultRegion = Regions.Europe;

@@ -19,7 +19,8 @@ public class DataConnectorTests
         var bws = BwsFile.Open(file.Path);
         var monitor = new ClientServerMonitor(() => "E1", () => bws, () => bws, MockServerCommunicator.Instance) { DataConnectorClient = service.Bcs() };
 
-        var players = await monitor.GetDataConnectorPlayerData(["S1"]);
+        // S0 has nothing put: its empty poll is passed over
+        var players = await monitor.GetDataConnectorPlayerData(["S0", "S1"]);
 
         Assert.Equal(("12", "Smith"), (Assert.Single(players).PlayerNumberId, players[0].LastName));
     }

@@ -59,7 +59,7 @@ public class Bridgemate2CommunicatorTests
             PairDirection.NorthSouth, PlayerDirection.South, false, Suit.None, CardFlags.None);
         var written = new BoardResultModel(1, 0, "A", 2, 2, 4, B3I_ScoringSide.NS, contract, B3I_Source.Ui, false);
 
-        var (_, code, message) = await bm2.InitializeBoardResultsAsync([TwinnedBoardResult.Create(written)]);
+        var (_, code, message) = await ((IServerCommunication)bm2).UpdateBoardResultsAsync([TwinnedBoardResult.Create(written)]);
         Assert.True(code == ResultCode.Success, message);
 
         var read = Assert.Single(await bm2.GetBoardResultsAsync("A", 2, 2, 4)).NorthSouthResult.ToContract();
@@ -144,11 +144,12 @@ public class Bridgemate2CommunicatorTests
     public async Task A_radio_channel_set_on_the_station_is_read_back()
     {
         var (bm2, _) = await ConnectAsync();
-        var (_, code, message) = await bm2.SetRegionChannelAsync(ServerInfo.Regions.NorthAmerica, 7);
+        // the top channel of a region of the program's channel table
+        var (_, code, message) = await bm2.SetRegionChannelAsync(ServerInfo.Regions.NordicLan, 127);
         Assert.True(code == ResultCode.Success, message);
 
         var (_, region, channel) = await bm2.GetRegionChannelAsync();
-        Assert.Equal((ServerInfo.Regions.NorthAmerica, 7), (region, channel));
+        Assert.Equal((ServerInfo.Regions.NordicLan, 127), (region, channel));
     }
 
     [Fact]

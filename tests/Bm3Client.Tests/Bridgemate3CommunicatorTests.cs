@@ -92,10 +92,10 @@ public class Bridgemate3CommunicatorTests
     }
 
     [Fact]
-    public async Task InitializeBoardResults_AreReadBackAsTwinnedResults()
+    public async Task UpdateBoardResults_AreReadBackAsTwinnedResults()
     {
         var ns = new BoardResultModel(1, 1, "A", 1, 1, 2, B3I_ScoringSide.NS, B3I_Source.Ui) { PairPlayer = 1, Opponent = 2 };
-        Assert.Equal(ResultCode.Success, (await _client.InitializeBoardResultsAsync(new List<TwinnedBoardResult> { TwinnedBoardResult.Create(ns) })).Item2);
+        Assert.Equal(ResultCode.Success, (await ((IServerCommunication)_client).UpdateBoardResultsAsync(new List<TwinnedBoardResult> { TwinnedBoardResult.Create(ns) })).Item2);
         var result = Assert.Single(await _client.GetBoardResultsAsync("A", 1, 1, 2));
         Assert.Equal((1, 2), (result.NorthSouthResult.PairPlayer, result.EastWestResult.PairPlayer));
     }

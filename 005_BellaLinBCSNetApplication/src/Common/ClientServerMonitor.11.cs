@@ -105,6 +105,10 @@ namespace BellaLin.BCS.Net.Application.Common
                     ErrorLogger.Warn($"Data Connector returned unexpected command: " +
                                                   $"'{response.RequestCommand}': '{response.SerializedData}' ");
                 }
+                else if (response.DataType == DataConnectorResponseData.NoResults)
+                {
+                    // A poll that found no results has no payload to read.
+                }
                 else if (response.DataType != DataConnectorResponseData.ResultsData || response.DataType == DataConnectorResponseData.NoResults)
                 {
                     ErrorLogger.Warn($"Data Connector returned {response.DataType}: " +

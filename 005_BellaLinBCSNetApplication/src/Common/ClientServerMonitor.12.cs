@@ -47,6 +47,12 @@ public partial class ClientServerMonitor
                     continue;
                 }
 
+                // A poll that found nothing has no payload to read.
+                if (response.DataType == DataConnectorResponseData.NoData)
+                {
+                    continue;
+                }
+
                 // The second condition never changes the result: None already differs from
                 // Players. When the data type is not Players, the payload is read as a JSON string
                 // message for the warning.
@@ -105,6 +111,12 @@ public partial class ClientServerMonitor
                 {
                     CompositeErrorLogger.Warn($"Dataconnector returned unexpected command: " +
                                               $"'{response.RequestCommand}': '{response.SerializedData}' ");
+                    continue;
+                }
+
+                // A poll that found nothing has no payload to read.
+                if (response.DataType == DataConnectorResponseData.NoData)
+                {
                     continue;
                 }
 
