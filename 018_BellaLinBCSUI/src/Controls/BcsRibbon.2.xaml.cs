@@ -11,12 +11,12 @@ public sealed partial class BcsRibbon : UserControl
     private const string BoolToVisibilityConverterKey = "BVP";
 
     /// <summary>
-    /// Three panels per group, each made visible by the same view model flag through
-    /// BindVisibility.
+    /// Three elements per group (its border, its ribbon group and its tab), each made visible by the
+    /// same view model flag through BindVisibility.
     /// </summary>
-    private readonly StackPanel[] debugToolsPanels = [new(), new(), new()];
-    private readonly StackPanel[] bridgemate3ServerPanels = [new(), new(), new()];
-    private readonly StackPanel[] bridgemate2ServerPanels = [new(), new(), new()];
+    private UIElement[] debugToolsPanels => [debugToolsBorder, debugToolsGroup, TabDebug];
+    private UIElement[] bridgemate3ServerPanels => [bridgemate3ServerBorder, bridgemate3ServerGroup, TabBm3];
+    private UIElement[] bridgemate2ServerPanels => [bridgemate2ServerBorder, bridgemate2ServerGroup, TabBm2];
 
     private RibbonToggleButton deviceFirmwareUpdateToggle = null!;
     private TextBlock resetAndRebootDescription = null!;
@@ -24,7 +24,6 @@ public sealed partial class BcsRibbon : UserControl
     private RibbonToggleButton enableMtpToggle = null!;
     private RibbonToggleButton permanentMtpStateToggle = null!;
     private RibbonToggleButton simulateServerUpdateToggle = null!;
-    private RibbonToggleButton notMonitoringToggle = null!;
     private RibbonToggleButton productionEndpointToggle = null!;
     private RibbonToggleButton testEndpointToggle = null!;
     private RibbonToggleButton developEndpointToggle = null!;
@@ -47,153 +46,109 @@ public sealed partial class BcsRibbon : UserControl
     private RibbonToggleButton channelControlToggle = null!;
     private RibbonToggleButton wifiControlToggle = null!;
     private RibbonToggleButton useAppServerToggle = null!;
-    private RibbonButton resetNetworkButton = null!;
 
     /// <summary>
-    /// Must run before the fields are used, since they are declared non-null but start as null. The
+    /// Runs when the ribbon loads, after Connect has set the fields to the elements of the XAML. The
     /// visibility bindings need the converter resource to be available when this runs.
     /// </summary>
     private void CreateServerRibbonBindings()
     {
-        this.deviceFirmwareUpdateToggle = this.CreateToggle("Viewmodel.Bridgemate2Server.ShowDeviceFirmwareUpdateControl");
-        this.resetAndRebootDescription = this.CreateDescription("Viewmodel.Bridgemate2Server.ResetAndRebootCommand.CurrentCommandDescription");
-        this.bridgemate2InitializeDescription = this.CreateDescription("Viewmodel.Bridgemate2Server.InitializeCommand.CurrentCommandDescription");
+        this.BindToggle(this.deviceFirmwareUpdateToggle, "Viewmodel.Bridgemate2Server.ShowDeviceFirmwareUpdateControl");
+        this.BindDescription(this.resetAndRebootDescription, "Viewmodel.Bridgemate2Server.ResetAndRebootCommand.CurrentCommandDescription");
+        this.BindDescription(this.bridgemate2InitializeDescription, "Viewmodel.Bridgemate2Server.InitializeCommand.CurrentCommandDescription");
 
         // Debug panels are visible only while Viewmodel.ShowDebugTools is true.
         this.BindVisibility(this.debugToolsPanels, "Viewmodel.ShowDebugTools");
 
-        this.enableMtpToggle = this.CreateMonitoringToggle("Viewmodel.Bridgemate3Server.EnableMTP");
-        this.permanentMtpStateToggle = this.CreateMonitoringToggle("Viewmodel.Bridgemate3Server.PermanentMtpState");
-        this.simulateServerUpdateToggle = this.CreateMonitoringToggle("Viewmodel.Bridgemate3Server.SimulateServerUpdate");
-        this.notMonitoringToggle = this.CreateToggle("Viewmodel.IsNotMonitoring");
+        this.BindMonitoringToggle(this.enableMtpToggle, "Viewmodel.Bridgemate3Server.EnableMTP");
+        this.BindMonitoringToggle(this.permanentMtpStateToggle, "Viewmodel.Bridgemate3Server.PermanentMtpState");
+        this.BindMonitoringToggle(this.simulateServerUpdateToggle, "Viewmodel.Bridgemate3Server.SimulateServerUpdate");
 
-        this.productionEndpointToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.IsConfiguredForProductionEndpoint");
-        this.testEndpointToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.IsConfiguredForTestEndpoint");
-        this.developEndpointToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.IsConfiguredForDevelopEndpoint");
-        this.resultsPerTableToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.ShowResultsPerTable");
-        this.handrecordsToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.ShowHandrecords");
+        this.BindToggle(this.productionEndpointToggle, "Viewmodel.Bridgemate3Server.IsConfiguredForProductionEndpoint");
+        this.BindToggle(this.testEndpointToggle, "Viewmodel.Bridgemate3Server.IsConfiguredForTestEndpoint");
+        this.BindToggle(this.developEndpointToggle, "Viewmodel.Bridgemate3Server.IsConfiguredForDevelopEndpoint");
+        this.BindToggle(this.resultsPerTableToggle, "Viewmodel.Bridgemate3Server.ShowResultsPerTable");
+        this.BindToggle(this.handrecordsToggle, "Viewmodel.Bridgemate3Server.ShowHandrecords");
 
-        // Bound to the command only, unlike CreateCommandButton, so this button shows no
-        // confirmation state and no description tooltip.
-        this.checkForServerUpdateButton = new RibbonButton();
-        this.checkForServerUpdateButton.SetBinding(ButtonBase.CommandProperty,
-            this.ViewmodelBinding("Viewmodel.Bridgemate3Server.CheckForServerUpdateCommand"));
-        this.updateServerButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.UpdateServerCommand");
+        // Bound to the command only, unlike BindCommandButton, so this button shows no
+        // confirmation state and no description.
+        this.BindElement(this.checkForServerUpdateButton, ButtonBase.CommandProperty,
+            "Viewmodel.Bridgemate3Server.CheckForServerUpdateCommand");
+        this.BindCommandButton(this.updateServerButton, this.updateServerDescription, "Viewmodel.Bridgemate3Server.UpdateServerCommand");
 
-        this.barOrdersControlToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.ShowBarOrdersControl");
-        this.showPlayerDataButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.ShowPlayerDataCommand");
-        this.uploadPlayersButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.UploadPlayersCommand");
-        this.deleteAllPlayersButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.DeleteAllPlayersCommand");
+        this.BindToggle(this.barOrdersControlToggle, "Viewmodel.Bridgemate3Server.ShowBarOrdersControl");
+        this.BindCommandButton(this.showPlayerDataButton, this.showPlayerDataDescription, "Viewmodel.Bridgemate3Server.ShowPlayerDataCommand");
+        this.BindCommandButton(this.uploadPlayersButton, this.uploadPlayersDescription, "Viewmodel.Bridgemate3Server.UploadPlayersCommand");
+        this.BindCommandButton(this.deleteAllPlayersButton, this.deleteAllPlayersDescription, "Viewmodel.Bridgemate3Server.DeleteAllPlayersCommand");
 
-        this.softResetServerButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.SoftResetServerCommand");
-        this.softResetDropBarItemsToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.SoftResetDropBarItems");
-        this.softResetDropBarOrdersToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.SoftResetDropBarOrders");
+        this.BindCommandButton(this.softResetServerButton, this.softResetServerDescription, "Viewmodel.Bridgemate3Server.SoftResetServerCommand");
+        this.BindToggle(this.softResetDropBarItemsToggle, "Viewmodel.Bridgemate3Server.SoftResetDropBarItems");
+        this.BindToggle(this.softResetDropBarOrdersToggle, "Viewmodel.Bridgemate3Server.SoftResetDropBarOrders");
         // Bar-order dropping is editable only when the view model allows it, independent of the
         // monitoring state that gates other toggles.
-        this.softResetDropBarOrdersToggle.SetBinding(RibbonToggleButton.IsCommandAvailableProperty,
-            this.ViewmodelBinding("Viewmodel.Bridgemate3Server.CanEditSoftResetDropBarOrders"));
-        this.softResetDropPlayersToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.SoftResetDropPlayers");
+        this.BindElement(this.softResetDropBarOrdersToggle, RibbonToggleButton.IsCommandAvailableProperty,
+            "Viewmodel.Bridgemate3Server.CanEditSoftResetDropBarOrders");
+        this.BindToggle(this.softResetDropPlayersToggle, "Viewmodel.Bridgemate3Server.SoftResetDropPlayers");
 
-        this.initializeServerButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.InitializeCommand");
-        this.rebootServerButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.RebootServerCommand");
+        this.BindCommandButton(this.initializeServerButton, this.initializeServerDescription, "Viewmodel.Bridgemate3Server.InitializeCommand");
+        this.BindCommandButton(this.rebootServerButton, this.rebootServerDescription, "Viewmodel.Bridgemate3Server.RebootServerCommand");
         // The reboot command receives the current EnableMTP value as its parameter; since the
         // binding is one-way, a later change to EnableMTP updates the parameter passed on the next
         // click.
-        this.rebootServerButton.SetBinding(ButtonBase.CommandParameterProperty,
-            this.ViewmodelBinding("Viewmodel.Bridgemate3Server.EnableMTP"));
-        this.fullyCleanupServerButton = this.CreateCommandButton("Viewmodel.Bridgemate3Server.FullyCleanupServerCommand");
+        this.BindElement(this.rebootServerButton, ButtonBase.CommandParameterProperty,
+            "Viewmodel.Bridgemate3Server.EnableMTP");
+        this.BindCommandButton(this.fullyCleanupServerButton, this.fullyCleanupServerDescription, "Viewmodel.Bridgemate3Server.FullyCleanupServerCommand");
 
-        this.registrationControlToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.ShowRegistrationControl");
-        this.channelControlToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.ShowChannelControl");
-        this.wifiControlToggle = this.CreateToggle("Viewmodel.Bridgemate3Server.ShowWifiControl");
+        this.BindToggle(this.registrationControlToggle, "Viewmodel.Bridgemate3Server.ShowRegistrationControl");
+        this.BindToggle(this.channelControlToggle, "Viewmodel.Bridgemate3Server.ShowChannelControl");
+        this.BindToggle(this.wifiControlToggle, "Viewmodel.Bridgemate3Server.ShowWifiControl");
 
         // The Bridgemate 3 and Bridgemate 2 panel sets are driven by separate flags, so either,
         // both or neither may be visible.
         this.BindVisibility(this.bridgemate3ServerPanels, "Viewmodel.HasBridgemate3Server");
         this.BindVisibility(this.bridgemate2ServerPanels, "Viewmodel.HasBridgemate2Server");
 
-        this.useAppServerToggle = this.CreateToggle("Viewmodel.UseAppServer");
-
-        // Like the update check, this button binds only the command, with no confirmation state or
-        // tooltip.
-        this.resetNetworkButton = new RibbonButton();
-        this.resetNetworkButton.SetBinding(ButtonBase.CommandProperty,
-            this.ViewmodelBinding("Viewmodel.Bridgemate2Server.ResetNetworkCommand"));
+        this.BindToggle(this.useAppServerToggle, "Viewmodel.UseAppServer");
     }
 
     /// <summary>
-    /// Every binding uses this control as its source, so each path must start from a property on
-    /// the control itself, here "Viewmodel". Bindings are one-way: toggles display view model state
-    /// but a click does not write IsChecked back through the binding.
+    /// Toggles write a click back to the view model, so their bindings are two-way.
     /// </summary>
-    private Binding ViewmodelBinding(string path, IValueConverter? converter = null) =>
-        new()
-        {
-            Source = this,
-            Path = new PropertyPath(path),
-            Mode = BindingMode.OneWay,
-            Converter = converter,
-        };
-
-    private RibbonToggleButton CreateToggle(string isCheckedPath)
-    {
-        var toggle = new RibbonToggleButton();
-        toggle.SetBinding(ToggleButton.IsCheckedProperty, this.ViewmodelBinding(isCheckedPath));
-        return toggle;
-    }
+    private void BindToggle(ToggleButton toggle, string isCheckedPath) =>
+        this.BindElement(toggle, ToggleButton.IsCheckedProperty, isCheckedPath, mode: BindingMode.TwoWay);
 
     /// <summary>
     /// Monitoring toggles are available only while Viewmodel.IsNotMonitoring is true, so they
     /// cannot be changed during monitoring.
     /// </summary>
-    private RibbonToggleButton CreateMonitoringToggle(string isCheckedPath)
+    private void BindMonitoringToggle(RibbonToggleButton toggle, string isCheckedPath)
     {
-        var toggle = this.CreateToggle(isCheckedPath);
-        toggle.SetBinding(RibbonToggleButton.IsCommandAvailableProperty, this.ViewmodelBinding("Viewmodel.IsNotMonitoring"));
-        return toggle;
+        this.BindToggle(toggle, isCheckedPath);
+        this.BindElement(toggle, RibbonToggleButton.IsCommandAvailableProperty, "Viewmodel.IsNotMonitoring");
     }
 
-    private TextBlock CreateDescription(string textPath)
-    {
-        var description = new TextBlock();
-        description.SetBinding(TextBlock.TextProperty, this.ViewmodelBinding(textPath));
-        return description;
-    }
+    private void BindDescription(TextBlock description, string textPath) =>
+        this.BindElement(description, TextBlock.TextProperty, textPath);
 
-    private RibbonButton CreateCommandButton(string commandPath)
+    private void BindCommandButton(RibbonButton button, TextBlock description, string commandPath)
     {
-        var button = new RibbonButton();
-        button.SetBinding(ButtonBase.CommandProperty, this.ViewmodelBinding(commandPath));
+        this.BindElement(button, ButtonBase.CommandProperty, commandPath);
         // Assumes the command object exposes AwaitsConfirmation and CurrentCommandDescription; if
         // a path does not resolve, the binding yields no value rather than throwing.
-        button.SetBinding(RibbonButton.AwaitsConfirmationProperty, this.ViewmodelBinding(commandPath + ".AwaitsConfirmation"));
-        // The tooltip is a bound TextBlock, so the description follows command state, for example
-        // after a first click that awaits confirmation.
-        ToolTipService.SetToolTip(button, this.CreateDescription(commandPath + ".CurrentCommandDescription"));
-        return button;
+        this.BindElement(button, RibbonButton.AwaitsConfirmationProperty, commandPath + ".AwaitsConfirmation");
+        // The description in the button's flyout follows command state, for example after a first
+        // click that awaits confirmation.
+        this.BindDescription(description, commandPath + ".CurrentCommandDescription");
     }
 
     /// <summary>
-    /// One binding is created per panel because an element instance can belong to only one parent,
-    /// so each ribbon group needs its own panel with its own binding.
+    /// One binding is created per element, so each element of a group follows the flag on its own.
     /// </summary>
-    private void BindVisibility(StackPanel[] panels, string path)
+    private void BindVisibility(UIElement[] panels, string path)
     {
-        // The converter is looked up once per call and shared by all panels in the array.
-        var converter = this.FindConverter(BoolToVisibilityConverterKey);
         foreach (var panel in panels)
         {
-            panel.SetBinding(UIElement.VisibilityProperty, this.ViewmodelBinding(path, converter));
+            this.BindElement(panel, UIElement.VisibilityProperty, path, BoolToVisibilityConverterKey);
         }
     }
-
-    /// <summary>
-    /// Resources on this control take precedence over application resources. If neither holds the
-    /// key, the application indexer throws, and a resource that is not an IValueConverter makes the
-    /// cast throw.
-    /// </summary>
-    private IValueConverter FindConverter(string key) =>
-        (IValueConverter)(this.Resources.TryGetValue(key, out var converter)
-            ? converter
-            : Application.Current.Resources[key]);
 }
