@@ -27,16 +27,28 @@ public sealed partial class MainUI : UserControl
         set => SetValue(ShowResultBoardDetailProperty, value);
     }
 
+    // HandrecordImportControl.Viewmodel and the grid stand-in's SelectedItem are plain properties, which a binding can't set:
+    // each binds a private property of this control instead, as ShowResultBoardDetail does, which hands the value on.
+    private static readonly DependencyProperty ImportHandrecordsViewModelProperty =
+        DependencyProperty.Register("ImportHandrecordsViewModel", typeof(object), typeof(MainUI),
+            new PropertyMetadata(null, (d, e) => ((MainUI)d).handrecordImportControl.Viewmodel = (ImportHandrecordsViewmodel)e.NewValue));
+    private static readonly DependencyProperty SelectedLogRecordProperty =
+        DependencyProperty.Register("SelectedLogRecord", typeof(object), typeof(MainUI),
+            new PropertyMetadata(null, (d, e) => ((MainUI)d).dgLogs.SelectedItem = e.NewValue));
+    private static readonly DependencyProperty SelectedEventqeueItemProperty =
+        DependencyProperty.Register("SelectedEventqeueItem", typeof(object), typeof(MainUI),
+            new PropertyMetadata(null, (d, e) => ((MainUI)d).grdResults.SelectedItem = e.NewValue));
+
     private void SetupViewmodelBindings()
     {
-        Bind(ribbon, BcsRibbon.ViewmodelProperty, "Viewmodel");
-        Bind(ribbon, BcsRibbon.SelectedTabIndexProperty, "SelectedRibbonTabIndex");
+        Bind(bcsRibbon, BcsRibbon.ViewmodelProperty, "Viewmodel");
+        Bind(bcsRibbon, BcsRibbon.SelectedTabIndexProperty, "SelectedRibbonTabIndex", twoWay: true);
         // Each tab panel gets the selected index and its own number as the converter parameter, so
         // the converter can show only the panel whose number matches.
-        Bind(tabPanel0, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "0");
-        Bind(tabPanel1, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "1");
-        Bind(tabPanel2, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "2");
-        Bind(tabPanel3, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "3");
+        Bind(grdData, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "0");
+        Bind(grdBM3, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "1");
+        Bind(grdBM2, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "2");
+        Bind(grdApp, UIElement.VisibilityProperty, "SelectedRibbonTabIndex", "NumberToVisibilityConverter", "3");
 
         Bind(this, ShowResultBoardDetailProperty, "Viewmodel.ShowResultBoardDetail");
 
@@ -44,10 +56,10 @@ public sealed partial class MainUI : UserControl
         Bind(statusBannerTextBlock, TextBlock.TextProperty, "Viewmodel.StatusBannerText");
         Bind(statusBannerTextBlock, UIElement.VisibilityProperty, "Viewmodel.IsStatusBannerVisible", "BVP");
 
-        Bind(updateNotificationButton, ToolTipService.ToolTipProperty, "Viewmodel.UpdateNotificationTooltip");
-        Bind(updateNotificationButton, Control.IsEnabledProperty, "Viewmodel.CanNewVersionUpdateBeExecuted");
+        Bind(UpdateNotificationButton, ToolTipService.ToolTipProperty, "Viewmodel.UpdateNotificationTooltip");
+        Bind(UpdateNotificationButton, Control.IsEnabledProperty, "Viewmodel.CanNewVersionUpdateBeExecuted");
         Bind(updateNotificationIcon, UIElement.OpacityProperty, "Viewmodel.CanNewVersionUpdateBeExecuted", "BoolToOpacityConverter");
-        Bind(updateNotificationButton, UIElement.VisibilityProperty, "Viewmodel.IsUpdateNotificationVisible", "BVP");
+        Bind(UpdateNotificationButton, UIElement.VisibilityProperty, "Viewmodel.IsUpdateNotificationVisible", "BVP");
         Bind(updateNotificationIcon, IconElement.ForegroundProperty, "Viewmodel.UpdateHasDownloaded", "UpdateNotificationColorConverter");
         Bind(updateDownloadedIcon, UIElement.VisibilityProperty, "Viewmodel.UpdateHasDownloaded", "BVP");
         Bind(updateDownloadedTextBlock, UIElement.VisibilityProperty, "Viewmodel.UpdateHasDownloaded", "BVP");
@@ -56,26 +68,28 @@ public sealed partial class MainUI : UserControl
         Bind(updateNotificationTextBlock, TextBlock.TextProperty, "Viewmodel.UpdateNotificationText");
         Bind(updateDownloadLocationTextBlock, TextBlock.TextProperty, "Viewmodel.UpdateDownloadLocationText");
         Bind(updateDownloadLocationTextBlock, UIElement.VisibilityProperty, "Viewmodel.HasUpdateDownloadLocation", "BVP");
-        Bind(releaseNotesPanel, UIElement.VisibilityProperty, "Viewmodel.HasReleaseNotes", "BVP");
-        Bind(releaseNotesLink, UIElement.VisibilityProperty, "Viewmodel.HasReleaseNotesUrl", "BVP");
+        Bind(ReleaseNotesWebView, UIElement.VisibilityProperty, "Viewmodel.HasReleaseNotes", "BVP");
+        Bind(ReleaseNotesLink, UIElement.VisibilityProperty, "Viewmodel.HasReleaseNotesUrl", "BVP");
         Bind(updateActionButton, ToolTipService.ToolTipProperty, "Viewmodel.UpdateNotificationButtonTooltip");
         Bind(updateActionButton, ButtonBase.CommandProperty, "Viewmodel.UpdateActionCommand");
         Bind(updateActionButtonTextBlock, TextBlock.TextProperty, "Viewmodel.UpdateNotificationButtonText");
 
-        Bind(handrecordsOverlay, UIElement.VisibilityProperty, "Viewmodel.ImportExportHandrecordsVisible", "BVP");
-        Bind(notificationBusyControl, UIElement.VisibilityProperty, "IsNotificationVisible", "BVP");
+        Bind(grdImportExport, UIElement.VisibilityProperty, "Viewmodel.ImportExportHandrecordsVisible", "BVP");
+        Bind(ctMainUIText, UIElement.VisibilityProperty, "IsNotificationVisible", "BVP");
         // One source value drives both visibility and IsBusy, so the overlay is never shown
         // without being busy, or busy while hidden.
-        Bind(notificationBusyControl, IsBusyControl.IsBusyProperty, "IsNotificationVisible");
-        Bind(notificationBusyControl, IsBusyControl.BusyTextProperty, "Viewmodel.MainUIText");
-        Bind(notificationBusyControl, IsBusyControl.OverlayColorProperty, "Viewmodel.MainUITextInfoLevel", "InfoLevelToColorConverter");
+        Bind(ctMainUIText, IsBusyControl.IsBusyProperty, "IsNotificationVisible");
+        Bind(ctMainUIText, IsBusyControl.BusyTextProperty, "Viewmodel.MainUIText");
+        Bind(ctMainUIText, IsBusyControl.OverlayColorProperty, "Viewmodel.MainUITextInfoLevel", "InfoLevelToColorConverter");
         Bind(importHandrecordsPanel, UIElement.VisibilityProperty, "Viewmodel.ImportHandrecordsVisible", "BVP");
         Bind(exportHandrecordsPanel, UIElement.VisibilityProperty, "Viewmodel.ExportHandrecordsVisible", "BVP");
         Bind(handrecordExportControl, HandrecordExportControl.ViewmodelProperty, "Viewmodel.ExportHandrecordsViewModel");
-        Bind(handrecordImportControl, HandrecordImportControl.ViewmodelProperty, "Viewmodel.ImportHandrecordsViewModel");
+        Bind(this, ImportHandrecordsViewModelProperty, "Viewmodel.ImportHandrecordsViewModel");
 
         Bind(appServerPanel, UIElement.VisibilityProperty, "Viewmodel.HasAppServer", "BVP");
+#if false // MainUI's XAML has no such button: its generated bindings set IsEnabled on no server button
         Bind(appServerButton, Control.IsEnabledProperty, "Viewmodel.HasAppServer");
+#endif
         // If Viewmodel.AppServer is null, this path does not resolve and the target keeps its
         // default value.
         Bind(bridgematePlayPanel, UIElement.VisibilityProperty, "Viewmodel.AppServer.ShowBridgematePlayControl", "BVP");
@@ -83,14 +97,18 @@ public sealed partial class MainUI : UserControl
 
         Bind(bridgemate2ServerDetail, ServerDetailPageControl.ObservableServerProperty, "Viewmodel.Bridgemate2Server");
         Bind(bridgemate2ServerDetail, UIElement.VisibilityProperty, "Viewmodel.HasBridgemate2Server", "BVP");
+#if false // MainUI's XAML has no such button: its generated bindings set IsEnabled on no server button
         Bind(bridgemate2ServerButton, Control.IsEnabledProperty, "Viewmodel.HasBridgemate2Server");
+#endif
 
         Bind(bridgemate3ServerDetail, ServerDetailPageControl.ObservableServerProperty, "Viewmodel.Bridgemate3Server");
         Bind(bridgemate3ServerDetail, UIElement.VisibilityProperty, "Viewmodel.HasBridgemate3Server", "BVP");
+#if false // MainUI's XAML has no such button: its generated bindings set IsEnabled on no server button
         Bind(bridgemate3ServerButton, Control.IsEnabledProperty, "Viewmodel.HasBridgemate3Server");
+#endif
         // Paths through Bridgemate3Server also fail to resolve while no such server exists,
         // leaving these targets at their defaults.
-        Bind(playerDataPanel, UIElement.VisibilityProperty, "Viewmodel.Bridgemate3Server.DoShowPlayerData", "BVP");
+        Bind(grdPlayers, UIElement.VisibilityProperty, "Viewmodel.Bridgemate3Server.DoShowPlayerData", "BVP");
         // This visibility uses "BoolToVisConverter" where the others use "BVP".
         Bind(playerExportControl, UIElement.VisibilityProperty, "Viewmodel.Bridgemate3Server.ShowPlayerExportControl", "BoolToVisConverter");
         Bind(playerExportControl, PlayerExportControl.ViewmodelProperty, "Viewmodel.Bridgemate3Server.PlayerExportViewmodel");
@@ -102,6 +120,74 @@ public sealed partial class MainUI : UserControl
         // changes to the grid.
         playerFilterChipBar.Source = dgPlayers;
         Bind(activeServersItemsControl, ItemsControl.ItemsSourceProperty, "Viewmodel.Bridgemate3Server.ActiveServers");
+        Bind(updatePlayersInOtherServersButton, ButtonBase.CommandProperty, "Viewmodel.Bridgemate3Server.UpdatePlayersInOtherServersCommand");
+        Bind(updatePlayersInOtherServersButton, AnimatedButton.CommandHasExecutedProperty, "Viewmodel.Bridgemate3Server.UpdatePlayersInOtherServersCommand.HasBeenExecuted");
+        Bind(exportSelectedPlayersButton, ButtonBase.CommandProperty, "Viewmodel.Bridgemate3Server.ExportSelectedPlayersCommand");
+        Bind(exportSelectedPlayersButton, AnimatedButton.CommandHasExecutedProperty, "Viewmodel.Bridgemate3Server.ExportSelectedPlayersCommand.HasBeenExecuted");
+        Bind(deleteSelectedPlayersButton, ButtonBase.CommandProperty, "Viewmodel.Bridgemate3Server.DeleteSelectedPlayersCommand");
+        Bind(deleteSelectedPlayersButton, AnimatedButton.CommandHasExecutedProperty, "Viewmodel.Bridgemate3Server.DeleteSelectedPlayersCommand.HasBeenExecuted");
+        Bind(deleteSelectedPlayersConfirmationTextBlock, TextBlock.TextProperty, "Viewmodel.Bridgemate3Server.DeleteSelectedPlayersCommand.ConfirmationDescription");
+        Bind(deleteSelectedPlayersConfirmationBrush, SolidColorBrush.ColorProperty, "Viewmodel.Bridgemate3Server.DeleteSelectedPlayersCommand.AwaitsConfirmation", "BoolToColorConverter");
+        Bind(numberOfPlayersTextBlock, TextBlock.TextProperty, "Viewmodel.Bridgemate3Server.NumberOfPlayers");
+        Bind(numberOfSelectedPlayersTextBlock, TextBlock.TextProperty, "Viewmodel.Bridgemate3Server.NumberOfSelectedPlayers");
+        Bind(updateInOtherServersTextBlock, UIElement.OpacityProperty, "Viewmodel.Bridgemate3Server.CanUpdateInOtherServers", "BoolToOpacityConverter");
+        Bind(updatedPlayersCountTextBlock, UIElement.OpacityProperty, "Viewmodel.Bridgemate3Server.CanUpdateInOtherServers", "BoolToOpacityConverter");
+        Bind(updatedPlayersCountTextBlock, TextBlock.TextProperty, "Viewmodel.Bridgemate3Server.UpdatedPlayers.Count");
+
+        Bind(debugTabViewItem, UIElement.VisibilityProperty, "Viewmodel.ShowDebugTools", "BVP");
+        Bind(dgLogs, Syncfusion.UI.Xaml.DataGrid.SfDataGrid.ItemsSourceProperty, "Viewmodel.VeldaNiaLogs");
+        // A selection made in the grid is set on the two-way bound property, which writes it back to the viewmodel.
+        Bind(this, SelectedLogRecordProperty, "Viewmodel.SelectedLogRecord", twoWay: true);
+        dgLogs.SelectionChanged += (_, _) => SetValue(SelectedLogRecordProperty, dgLogs.SelectedItem);
+        Bind(btnInfoFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnInfoPlus", twoWay: true);
+        Bind(btnDebugFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnDebug", twoWay: true);
+        Bind(btnTraceFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnTrace", twoWay: true);
+        Bind(btnBcsFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnBCS", twoWay: true);
+        Bind(btnBm3Filter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnBM3", twoWay: true);
+        Bind(btnBm2Filter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnBM2", twoWay: true);
+        Bind(btnAppFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnApp", twoWay: true);
+        Bind(btnMockFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnMock", twoWay: true);
+        Bind(btnMockFilter, UIElement.VisibilityProperty, "Viewmodel.IsMockServerActive", "BoolToVisConverter");
+        resultsFilterChipBar.Source = grdResults;
+        Bind(this, SelectedEventqeueItemProperty, "Viewmodel.SelectedEventqeueItem", twoWay: true);
+        grdResults.SelectionChanged += (_, _) => SetValue(SelectedEventqeueItemProperty, grdResults.SelectedItem);
+
+        Bind(bridgeTimerWrappersItemsControl, ItemsControl.ItemsSourceProperty, "Viewmodel.BridgeTimerWrapperViewmodels");
+        Bind(addBridgeTimerButton, ButtonBase.CommandProperty, "Viewmodel.AddBridgeTimerCommand");
+        Bind(startBridgeTimersButton, ButtonBase.CommandProperty, "Viewmodel.StartBridgeTimersCommand");
+        Bind(pauseBridgeTimersButton, ButtonBase.CommandProperty, "Viewmodel.PauseBridgeTimersCommand");
+        Bind(resetBridgeTimersButton, ButtonBase.CommandProperty, "Viewmodel.ResetBridgeTimersCommand");
+        Bind(adjustTimeForAllBridgematesButton1, ButtonBase.CommandProperty, "Viewmodel.AdjustTimeForAllBridgematesCommand");
+        Bind(adjustTimeForAllBridgematesButton2, ButtonBase.CommandProperty, "Viewmodel.AdjustTimeForAllBridgematesCommand");
+        Bind(resetBridgeTimersConfirmationTextBlock, TextBlock.TextProperty, "Viewmodel.ResetBridgeTimersCommand.ConfirmationDescription");
+        Bind(resetBridgeTimersConfirmationBrush, SolidColorBrush.ColorProperty, "Viewmodel.ResetBridgeTimersCommand.AwaitsConfirmation", "BoolToColorConverter");
+        Bind(handrecordsControl, HandrecordsControl.ScoringGroupsProperty, "Viewmodel.DatabaseScoringGroups");
+
+        Bind(icRankingSessions, ItemsControl.ItemsSourceProperty, "Viewmodel.DatabaseSessions");
+        Bind(recalculateButton, ButtonBase.CommandProperty, "Viewmodel.RecalculateCommand");
+        Bind(printRankingsButton, ButtonBase.CommandProperty, "Viewmodel.PrintRankingsCommand");
+        Bind(toggleLiveRankingsButton, ButtonBase.CommandProperty, "Viewmodel.ToggleLiveRankingsCommand");
+        Bind(liveRankingsPanel, UIElement.VisibilityProperty, "Viewmodel.IsLiveRankingsRunning", "BoolToVisConverter");
+        Bind(liveRankingsUrlTextBox, TextBox.TextProperty, "Viewmodel.LiveRankingsUrl");
+        Bind(liveRankingsShareOverLanButton, UIElement.VisibilityProperty, "Viewmodel.LiveRankingsShareOverLan", "BoolToVisConverter");
+        Bind(liveRankingsQrImage, Image.SourceProperty, "Viewmodel.LiveRankingsQrImage");
+        Bind(liveRankingsUrlTextBlock, TextBlock.TextProperty, "Viewmodel.LiveRankingsUrl");
+        Bind(liveRankingsButtonTextBlock, TextBlock.TextProperty, "Viewmodel.LiveRankingsButtonText");
+
+        Bind(pushToLaterRoundsCheckBox, ToggleButton.IsCheckedProperty, "Viewmodel.PushToLaterRounds", twoWay: true);
+        Bind(playerRoundPillBar, PillBar.ItemsSourceProperty, "Viewmodel.PlayerRoundPills");
+        Bind(ctBoardResultsOverview, BoardResultsOverviewControl.ViewmodelProperty, "Viewmodel.BoardResultsOverview");
+        Bind(grdTimers, UIElement.VisibilityProperty, "Viewmodel.HasActiveTimers", "BVP");
+        Bind(bridgeTimersItemsControl, ItemsControl.ItemsSourceProperty, "Viewmodel.BridgeTimerViewmodels");
+        Bind(bridgematesControl, BridgematesControl.ViewmodelProperty, "Viewmodel.BridgematesViewmodel");
+        Bind(bridgematesControl, BridgematesControl.CanUseBridgematesInOfflineModeProperty, "Viewmodel.UseOfflineModeForBridgemates");
+        Bind(bridgematesControl, BridgematesControl.CannotActivatePagerCallsProperty, "Viewmodel.PagersViewmodel.UsePagers", "NotConverter");
+        Bind(bridgematesControl, BridgematesControl.CanSelectAllProperty, "Viewmodel.HasEventBeenLoaded");
+        Bind(serversItemsControl, ItemsControl.ItemsSourceProperty, "Viewmodel.Servers");
+        Bind(pagerCallsButton, UIElement.VisibilityProperty, "Viewmodel.PagersViewmodel.UsePagers", "BVP");
+        Bind(pagerCallsButton, Control.IsEnabledProperty, "Viewmodel.PagersViewmodel.HasCalls");
+        Bind(pagerActivityStatusDot, StatusDot.StatusProperty, "Viewmodel.PagersViewmodel.Activity");
+        Bind(tdCallsItemsControl, ItemsControl.ItemsSourceProperty, "Viewmodel.PagersViewmodel.CurrentTdCalls");
     }
 
     /// <summary>
@@ -133,10 +219,10 @@ public sealed partial class MainUI : UserControl
     }
 
     /// <summary>
-    /// All bindings are one-way from source to target; converterParameter is applied only when a
-    /// converterKey is given.
+    /// Bindings are one-way from source to target, or with twoWay also write the target's changes back
+    /// to the source; converterParameter is applied only when a converterKey is given.
     /// </summary>
-    private void Bind(DependencyObject target, DependencyProperty property, string path, string converterKey = null, string converterParameter = null)
+    private void Bind(DependencyObject target, DependencyProperty property, string path, string converterKey = null, string converterParameter = null, bool twoWay = false)
     {
         // Every path is resolved against this control, so "Viewmodel.X" reads the Viewmodel
         // property of MainUI and plain names such as "IsNotificationVisible" read MainUI members
@@ -145,7 +231,7 @@ public sealed partial class MainUI : UserControl
         {
             Source = this,
             Path = new PropertyPath(path),
-            Mode = BindingMode.OneWay
+            Mode = twoWay ? BindingMode.TwoWay : BindingMode.OneWay
         };
         if (converterKey != null)
         {

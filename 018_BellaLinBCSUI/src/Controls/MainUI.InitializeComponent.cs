@@ -1,5 +1,6 @@
 // Stands in for the WinUI XAML compiler's output for MainUI that is not in the repo (see XamlComponent.cs);
-// the generated code that is in the repo (Connect, the binding classes) does the rest.
+// the generated code that is in the repo (Connect, the template binding classes) and the page bindings in code
+// (SetupViewmodelBindings, MainUI.9.xaml.cs) do the rest.
 namespace BellaLin.BCS.UI.Controls;
 
 public sealed partial class MainUI
@@ -55,6 +56,69 @@ public sealed partial class MainUI
     private global::Microsoft.UI.Xaml.Controls.Grid grdConnections;
     private global::Microsoft.UI.Xaml.Controls.Grid grdBridgematesZone;
     private global::Microsoft.UI.Xaml.Controls.Grid grdTimers;
+    // the names that only the page bindings (SetupViewmodelBindings, MainUI.9.xaml.cs) use; Connect sets none of them
+    private global::BellaLin.BCS.UI.Controls.BoardDetailControl resultBoardDetailControl;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock statusTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock statusBannerTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.FontIcon updateNotificationIcon;
+    private global::Microsoft.UI.Xaml.Media.SolidColorBrush updateNotificationBackgroundBrush;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updateRequiredIndicator;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updateNotificationTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updateDownloadLocationTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.Button updateActionButton;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updateActionButtonTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.Button updateDownloadedIcon;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updateDownloadedTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.ScrollViewer importHandrecordsPanel;
+    private global::Microsoft.UI.Xaml.Controls.ScrollViewer exportHandrecordsPanel;
+    private global::BellaLin.BCS.UI.Controls.HandrecordExportControl handrecordExportControl;
+    private global::BellaLin.BCS.UI.Controls.HandrecordImportControl handrecordImportControl;
+    private global::Microsoft.UI.Xaml.Controls.Grid appServerPanel;
+    private global::Microsoft.UI.Xaml.Controls.Grid bridgematePlayPanel;
+    private global::BellaLin.BCS.UI.Controls.BridgematePlayControl bridgematePlayControl;
+    private global::BellaLin.BCS.UI.Controls.ServerDetailPageControl bridgemate2ServerDetail;
+    private global::BellaLin.BCS.UI.Controls.PlayerExportControl playerExportControl;
+    private global::BellaLin.BCS.UI.Controls.ServerDetailPageControl bridgemate3ServerDetail;
+    private global::BellaLin.BCS.UI.Controls.FilterChipBar playerFilterChipBar;
+    private global::Microsoft.UI.Xaml.Controls.ItemsControl activeServersItemsControl;
+    private global::BellaLin.Framework.WinUI.Controls.AnimatedButton updatePlayersInOtherServersButton;
+    private global::BellaLin.Framework.WinUI.Controls.AnimatedButton exportSelectedPlayersButton;
+    private global::BellaLin.Framework.WinUI.Controls.AnimatedButton deleteSelectedPlayersButton;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock deleteSelectedPlayersConfirmationTextBlock;
+    private global::Microsoft.UI.Xaml.Media.SolidColorBrush deleteSelectedPlayersConfirmationBrush;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock numberOfPlayersTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock numberOfSelectedPlayersTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updateInOtherServersTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock updatedPlayersCountTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TabViewItem debugTabViewItem;
+    private global::BellaLin.BCS.UI.Controls.FilterChipBar resultsFilterChipBar;
+    private global::Microsoft.UI.Xaml.Controls.ItemsControl bridgeTimerWrappersItemsControl;
+    private global::Microsoft.UI.Xaml.Controls.Button addBridgeTimerButton;
+    private global::Microsoft.UI.Xaml.Controls.Button startBridgeTimersButton;
+    private global::Microsoft.UI.Xaml.Controls.Button pauseBridgeTimersButton;
+    private global::Microsoft.UI.Xaml.Controls.Button resetBridgeTimersButton;
+    private global::Microsoft.UI.Xaml.Controls.Button adjustTimeForAllBridgematesButton1;
+    private global::Microsoft.UI.Xaml.Controls.Button adjustTimeForAllBridgematesButton2;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock resetBridgeTimersConfirmationTextBlock;
+    private global::Microsoft.UI.Xaml.Media.SolidColorBrush resetBridgeTimersConfirmationBrush;
+    private global::BellaLin.BCS.UI.Controls.HandrecordsControl handrecordsControl;
+    private global::Microsoft.UI.Xaml.Controls.Button recalculateButton;
+    private global::Microsoft.UI.Xaml.Controls.Button printRankingsButton;
+    private global::Microsoft.UI.Xaml.Controls.Button toggleLiveRankingsButton;
+    private global::Microsoft.UI.Xaml.Controls.StackPanel liveRankingsPanel;
+    private global::Microsoft.UI.Xaml.Controls.TextBox liveRankingsUrlTextBox;
+    private global::Microsoft.UI.Xaml.Controls.Button liveRankingsShareOverLanButton;
+    private global::Microsoft.UI.Xaml.Controls.Image liveRankingsQrImage;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock liveRankingsUrlTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.TextBlock liveRankingsButtonTextBlock;
+    private global::Microsoft.UI.Xaml.Controls.CheckBox pushToLaterRoundsCheckBox;
+    private global::BellaLin.BCS.UI.Controls.PillBar playerRoundPillBar;
+    private global::Microsoft.UI.Xaml.Controls.ItemsControl bridgeTimersItemsControl;
+    private global::BellaLin.BCS.UI.Controls.BridgematesControl bridgematesControl;
+    private global::Microsoft.UI.Xaml.Controls.ItemsControl serversItemsControl;
+    private global::Microsoft.UI.Xaml.Controls.Button pagerCallsButton;
+    private global::BellaLin.BCS.UI.Controls.StatusDot pagerActivityStatusDot;
+    private global::Microsoft.UI.Xaml.Controls.ItemsControl tdCallsItemsControl;
 
     private interface IMainUI_Bindings
     {
@@ -71,7 +135,82 @@ public sealed partial class MainUI
             return;
         _contentLoaded = true;
         XamlComponent.Load(this, nameof(MainUI));
+        // The names of the page bindings, which Connect doesn't set, are taken from the loaded XAML.
+        resultBoardDetailControl = (global::BellaLin.BCS.UI.Controls.BoardDetailControl)FindName(nameof(resultBoardDetailControl));
+        statusTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(statusTextBlock));
+        statusBannerTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(statusBannerTextBlock));
+        updateNotificationIcon = (global::Microsoft.UI.Xaml.Controls.FontIcon)FindName(nameof(updateNotificationIcon));
+        updateNotificationBackgroundBrush = (global::Microsoft.UI.Xaml.Media.SolidColorBrush)FindName(nameof(updateNotificationBackgroundBrush));
+        updateRequiredIndicator = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updateRequiredIndicator));
+        updateNotificationTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updateNotificationTextBlock));
+        updateDownloadLocationTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updateDownloadLocationTextBlock));
+        updateActionButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(updateActionButton));
+        updateActionButtonTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updateActionButtonTextBlock));
+        updateDownloadedIcon = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(updateDownloadedIcon));
+        updateDownloadedTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updateDownloadedTextBlock));
+        importHandrecordsPanel = (global::Microsoft.UI.Xaml.Controls.ScrollViewer)FindName(nameof(importHandrecordsPanel));
+        exportHandrecordsPanel = (global::Microsoft.UI.Xaml.Controls.ScrollViewer)FindName(nameof(exportHandrecordsPanel));
+        handrecordExportControl = (global::BellaLin.BCS.UI.Controls.HandrecordExportControl)FindName(nameof(handrecordExportControl));
+        handrecordImportControl = (global::BellaLin.BCS.UI.Controls.HandrecordImportControl)FindName(nameof(handrecordImportControl));
+        appServerPanel = (global::Microsoft.UI.Xaml.Controls.Grid)FindName(nameof(appServerPanel));
+        bridgematePlayPanel = (global::Microsoft.UI.Xaml.Controls.Grid)FindName(nameof(bridgematePlayPanel));
+        bridgematePlayControl = (global::BellaLin.BCS.UI.Controls.BridgematePlayControl)FindName(nameof(bridgematePlayControl));
+        bridgemate2ServerDetail = (global::BellaLin.BCS.UI.Controls.ServerDetailPageControl)FindName(nameof(bridgemate2ServerDetail));
+        playerExportControl = (global::BellaLin.BCS.UI.Controls.PlayerExportControl)FindName(nameof(playerExportControl));
+        bridgemate3ServerDetail = (global::BellaLin.BCS.UI.Controls.ServerDetailPageControl)FindName(nameof(bridgemate3ServerDetail));
+        playerFilterChipBar = (global::BellaLin.BCS.UI.Controls.FilterChipBar)FindName(nameof(playerFilterChipBar));
+        activeServersItemsControl = (global::Microsoft.UI.Xaml.Controls.ItemsControl)FindName(nameof(activeServersItemsControl));
+        updatePlayersInOtherServersButton = (global::BellaLin.Framework.WinUI.Controls.AnimatedButton)FindName(nameof(updatePlayersInOtherServersButton));
+        exportSelectedPlayersButton = (global::BellaLin.Framework.WinUI.Controls.AnimatedButton)FindName(nameof(exportSelectedPlayersButton));
+        deleteSelectedPlayersButton = (global::BellaLin.Framework.WinUI.Controls.AnimatedButton)FindName(nameof(deleteSelectedPlayersButton));
+        deleteSelectedPlayersConfirmationTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(deleteSelectedPlayersConfirmationTextBlock));
+        deleteSelectedPlayersConfirmationBrush = (global::Microsoft.UI.Xaml.Media.SolidColorBrush)FindName(nameof(deleteSelectedPlayersConfirmationBrush));
+        numberOfPlayersTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(numberOfPlayersTextBlock));
+        numberOfSelectedPlayersTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(numberOfSelectedPlayersTextBlock));
+        updateInOtherServersTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updateInOtherServersTextBlock));
+        updatedPlayersCountTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(updatedPlayersCountTextBlock));
+        debugTabViewItem = (global::Microsoft.UI.Xaml.Controls.TabViewItem)FindName(nameof(debugTabViewItem));
+        resultsFilterChipBar = (global::BellaLin.BCS.UI.Controls.FilterChipBar)FindName(nameof(resultsFilterChipBar));
+        bridgeTimerWrappersItemsControl = (global::Microsoft.UI.Xaml.Controls.ItemsControl)FindName(nameof(bridgeTimerWrappersItemsControl));
+        addBridgeTimerButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(addBridgeTimerButton));
+        startBridgeTimersButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(startBridgeTimersButton));
+        pauseBridgeTimersButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(pauseBridgeTimersButton));
+        resetBridgeTimersButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(resetBridgeTimersButton));
+        adjustTimeForAllBridgematesButton1 = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(adjustTimeForAllBridgematesButton1));
+        adjustTimeForAllBridgematesButton2 = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(adjustTimeForAllBridgematesButton2));
+        resetBridgeTimersConfirmationTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(resetBridgeTimersConfirmationTextBlock));
+        resetBridgeTimersConfirmationBrush = (global::Microsoft.UI.Xaml.Media.SolidColorBrush)FindName(nameof(resetBridgeTimersConfirmationBrush));
+        handrecordsControl = (global::BellaLin.BCS.UI.Controls.HandrecordsControl)FindName(nameof(handrecordsControl));
+        recalculateButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(recalculateButton));
+        printRankingsButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(printRankingsButton));
+        toggleLiveRankingsButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(toggleLiveRankingsButton));
+        liveRankingsPanel = (global::Microsoft.UI.Xaml.Controls.StackPanel)FindName(nameof(liveRankingsPanel));
+        liveRankingsUrlTextBox = (global::Microsoft.UI.Xaml.Controls.TextBox)FindName(nameof(liveRankingsUrlTextBox));
+        liveRankingsShareOverLanButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(liveRankingsShareOverLanButton));
+        liveRankingsQrImage = (global::Microsoft.UI.Xaml.Controls.Image)FindName(nameof(liveRankingsQrImage));
+        liveRankingsUrlTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(liveRankingsUrlTextBlock));
+        liveRankingsButtonTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(liveRankingsButtonTextBlock));
+        pushToLaterRoundsCheckBox = (global::Microsoft.UI.Xaml.Controls.CheckBox)FindName(nameof(pushToLaterRoundsCheckBox));
+        playerRoundPillBar = (global::BellaLin.BCS.UI.Controls.PillBar)FindName(nameof(playerRoundPillBar));
+        bridgeTimersItemsControl = (global::Microsoft.UI.Xaml.Controls.ItemsControl)FindName(nameof(bridgeTimersItemsControl));
+        bridgematesControl = (global::BellaLin.BCS.UI.Controls.BridgematesControl)FindName(nameof(bridgematesControl));
+        serversItemsControl = (global::Microsoft.UI.Xaml.Controls.ItemsControl)FindName(nameof(serversItemsControl));
+        pagerCallsButton = (global::Microsoft.UI.Xaml.Controls.Button)FindName(nameof(pagerCallsButton));
+        pagerActivityStatusDot = (global::BellaLin.BCS.UI.Controls.StatusDot)FindName(nameof(pagerActivityStatusDot));
+        tdCallsItemsControl = (global::Microsoft.UI.Xaml.Controls.ItemsControl)FindName(nameof(tdCallsItemsControl));
+        // The page bindings start where the XAML compiler's Initialize would: on the control's first Loading.
+        Loading += SetupViewmodelBindingsOnLoading;
     }
+
+    private void SetupViewmodelBindingsOnLoading(global::Microsoft.UI.Xaml.FrameworkElement sender, object args)
+    {
+        Loading -= SetupViewmodelBindingsOnLoading;
+        SetupViewmodelBindings();
+    }
+
+    // The XAML compiler's UnloadObject, which the board-detail overlay of the page bindings calls.
+    private void UnloadObject(global::Microsoft.UI.Xaml.DependencyObject unloadableObject) =>
+        global::Microsoft.UI.Xaml.Markup.XamlMarkupHelper.UnloadObject(unloadableObject);
 
     public global::Microsoft.UI.Xaml.Markup.IComponentConnector GetBindingConnector(int connectionId, object target)
     {
