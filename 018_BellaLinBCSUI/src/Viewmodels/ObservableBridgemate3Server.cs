@@ -247,6 +247,7 @@ public class ObservableBridgemate3Server : ObservableServer
     if (result.Item2 == Bm3Enums.ResultCode.ResetAndRebootGood)
     {
       PlayerData.Clear();
+      SyncStatus = Bm3Enums.ServerSyncStatus.Unknown;
       Parent.AddToLog("Serverdata was fully wiped; rebooted");
     }
     else

@@ -131,7 +131,7 @@ public partial class Viewmodel : NotifyingObject, IStoreBoardResultInDatabase
     }
 
     /// <summary>
-    /// Restores pager and Bridgemate td-call state from the cached event data,
+    /// Restores pager and Bridgemate td-call state from the open event's reader,
     /// after a database refresh.
     /// </summary>
     private void ApplyOutstandingTdCallsToBridgemates(ModelBasedEventData cachedEventData, List<BridgemateViewmodel> oldBridgemates)
@@ -139,7 +139,7 @@ public partial class Viewmodel : NotifyingObject, IStoreBoardResultInDatabase
         if (BridgematesViewmodel is null)
             return;
 
-        List<TDCallModel> outstandingTdCalls = [.. ((IBwsReader)cachedEventData).GetTDCallsFromId().Where(c => c.Status != TDCallStatus.None)];
+        List<TDCallModel> outstandingTdCalls = [.. _reader.GetTDCallsFromId().Where(c => c.Status != TDCallStatus.None)];
         var bridgemateTdCalls = outstandingTdCalls.GroupBy(c => new { c.SectionLetterId, c.TableNumberId, c.RoundId });
         foreach (var group in bridgemateTdCalls)
         {
@@ -153,7 +153,7 @@ public partial class Viewmodel : NotifyingObject, IStoreBoardResultInDatabase
                 PagersViewmodel!.LaunchPager(latest.SectionLetterId, latest.TableNumberId, latest.RoundId);
         }
 
-        // When the cached data holds no outstanding calls, the calls shown on the Bridgemates
+        // When the event holds no outstanding calls, the calls shown on the Bridgemates
         // before the refresh are put back, so a refresh alone does not clear them.
         if (outstandingTdCalls.Count == 0)
         {

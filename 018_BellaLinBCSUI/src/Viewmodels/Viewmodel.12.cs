@@ -486,6 +486,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             // file-based path resets it here.
             if(!UseDataConnector)
                 ResetMainUIText();
+            IsInitializing = false;
         }
     }
 }

@@ -881,6 +881,8 @@ namespace BellaLin.BCS.UI.Viewmodels
             var list = groupedSessions.Select(group => new SelectableEventViewmodel
                 {
                 Description = group.Key,
+                EventGuid = group.Select(s => s.EventGuid).FirstOrDefault() ?? string.Empty,
+                FullFilename = group.Select(s => s.FullFilename).FirstOrDefault() ?? string.Empty,
                 BrowserySessionNames = group.Select(s => s.BrowserySessionName).ToList(),
                 ClubName = group.Select(s => s.ClubName).FirstOrDefault() ?? string.Empty,
                 IsCurrentEvent = group.Select(s => s.BrowserySessionName).Contains(Session.BrowserySessionName),

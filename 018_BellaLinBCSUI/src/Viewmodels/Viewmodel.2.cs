@@ -262,6 +262,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                 // skipped in that case.
                 this.BridgematesViewmodel?.UpdatePagerUse();
             };
+            PagerAdded += (s, e) => OnPagerAdded(e.Pager);
 
             MonitoringErrors = new MonitoringErrorsViewmodel(sessionGuid =>
             {

@@ -264,7 +264,7 @@ namespace BellaLin.BCS.UI.Viewmodels
                     this.BridgematesViewmodel.TdCallChanged -= OnTdCallChanged;
                 }
 
-                this.BridgematesViewmodel = new BridgematesViewmodel(newBridgemates, ((IBwsReader)CachedEventData).GetSectionMapping(true), () => DatabaseSessions, () => Bridgemate3Server?.UseBridgematesInOfflineMode ?? false, () => UseOfflineModeForBridgemates, () => _applicationSettings.UsePagers, this, DebugLogger, ErrorLogger, PerformanceLogger);
+                this.BridgematesViewmodel = new BridgematesViewmodel(newBridgemates, _reader.GetSectionMapping(true), () => DatabaseSessions, () => Bridgemate3Server?.UseBridgematesInOfflineMode ?? false, () => UseOfflineModeForBridgemates, () => _applicationSettings.UsePagers, this, DebugLogger, ErrorLogger, PerformanceLogger);
                 if (this.BridgematesViewmodel != null)
                 {
                     this.BridgematesViewmodel.TdCallChanged += OnTdCallChanged;

@@ -76,7 +76,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
         // If a file is given , it must exist
         if( !File.Exists( fullPath ) )
           { throw new FileNotFoundException( fullPath ); }
-        await SelectEventAsync( reset , fullPath );
+        await SelectEventAsync( reset , fullPath , completeInitialization: false );
         }
       steps.Step( "SelectEventAsync (file only)" );
       if( showInApp )
