@@ -100,6 +100,7 @@ namespace BellaLin.BCS.UI.Support
             {
                 EventGuid = EventGuid,
                 Name = EventName,
+                EventName = EventName,
                 EventDate = EventDate,
                 FullFilename = DataConnectorUsed ? "" : FullFileName,
             };
