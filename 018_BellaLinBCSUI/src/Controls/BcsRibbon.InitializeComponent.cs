@@ -176,12 +176,19 @@ public sealed partial class BcsRibbon
             case 128: resetBridgemate2NetworkFlyout = (Flyout)target; break;
             case 129: resetBridgemate2NetworkDescription = (TextBlock)target; break;
             case 130: offlineModeToggle = (RibbonToggleButton)target; break;
-            case 131: wifiManagementToggle = (RibbonToggleButton)target; break;
+            case 131:
+                wifiManagementToggle = (RibbonToggleButton)target;
+                wifiManagementToggle.Checked += WifiMgmt_Checked;
+                break;
             case 132: refreshBridgemate3ServerButton = (RibbonButton)target; break;
             case 133: showSessionsInAppToggle = (RibbonToggleButton)target; break;
             case 134: acceptBackupScoresToggle = (RibbonToggleButton)target; break;
             case 135: pushBackupScoresToggle = (RibbonToggleButton)target; break;
-            case 136: dataConnectorStatusPanel = (StackPanel)target; break;
+            case 136:
+                dataConnectorStatusPanel = (StackPanel)target;
+                dataConnectorStatusPanel.PointerEntered += DataConnectorStatus_PointerEntered;
+                dataConnectorStatusPanel.Tapped += DataConnectorStatus_Tapped;
+                break;
             case 137: changeDataExchangeButton = (RibbonButton)target; break;
             case 138: pollInitDataButton = (RibbonButton)target; break;
             case 139: pollContinueDataButton = (RibbonButton)target; break;
@@ -205,33 +212,19 @@ public sealed partial class BcsRibbon
             case 168: importHandrecordsToggle = (RibbonToggleButton)target; break;
             case 169: exportHandrecordsToggle = (RibbonToggleButton)target; break;
             case 170: deleteHandrecordsButton = (RibbonButton)target; break;
-            case 171:
-                deleteHandrecordsFlyout = (Flyout)target;
-                deleteHandrecordsFlyout.Opening += DataConnectorFlyout_Opening;
-                break;
+            case 171: deleteHandrecordsFlyout = (Flyout)target; break;
             case 172: deleteHandrecordsDescription = (TextBlock)target; break;
-            case 173:
-                monitoringIndicator = (Button)target;
-                monitoringIndicator.Click += CopyLanAddress_Click;
-                break;
+            case 173: monitoringIndicator = (Button)target; break;
             case 174: startMonitoringButton = (RibbonToggleButton)target; break;
             case 175: stopMonitoringButton = (RibbonToggleButton)target; break;
-            case 176:
-                monitoringStatusDot = (StatusDot)target;
-                monitoringStatusDot.PointerEntered += DataConnectorStatus_PointerEntered;
-                monitoringStatusDot.Tapped += DataConnectorStatus_Tapped;
-                break;
+            case 176: monitoringStatusDot = (StatusDot)target; break;
             case 177: monitoringStatusText = (TextBlock)target; break;
             case 178: blockingErrorsPanel = (TextBlock)target; break;
             case 179: monitoringErrorsList = (ItemsControl)target; break;
             case 193: noEventLoadedButton = (RibbonButton)target; break;
             case 194: closeEventButton = (RibbonButton)target; break;
             case 196: userGuideButton = (RibbonButton)target; break;
-            case 197:
-                closeEventFlyout = (Flyout)target;
-                closeEventFlyout.Opened += AboutFlyout_Opened;
-                closeEventFlyout.Closed += AboutFlyout_Closed;
-                break;
+            case 197: closeEventFlyout = (Flyout)target; break;
             case 198: closeEventDescription = (TextBlock)target; break;
             case 199:
                 OpenEventFlyout = (Flyout)target;
@@ -253,7 +246,6 @@ public sealed partial class BcsRibbon
             case 209: TabApp = (RadioButton)target; TabApp.Checked += Tab_Checked; break;
             case 211: TabDebug = (RadioButton)target; TabDebug.Checked += Tab_Checked; break;
             case 302: ((Button)target).Click += UseMockSource_Click; break;
-            case 303: ((RibbonToggleButton)target).Checked += WifiMgmt_Checked; break;
             case 304: ((RibbonButton)target).Click += OptionsButton_Click; break;
             case 305: TabEvent = (RadioButton)target; TabEvent.Checked += Tab_Checked; break;
             case 306: TabAdvanced = (RadioButton)target; TabAdvanced.Checked += Tab_Checked; break;
@@ -280,6 +272,12 @@ public sealed partial class BcsRibbon
             case 320: MockSourceFlyoutRoot = (Grid)target; break;
             case 321: MockFillFlyoutRoot = (Grid)target; break;
             case 322: RibbonRoot = (Grid)target; break;
+            case 323: ((Flyout)target).Opening += DataConnectorFlyout_Opening; break;
+            case 324: ((Button)target).Click += CopyLanAddress_Click; break;
+            case 325:
+                ((Flyout)target).Opened += AboutFlyout_Opened;
+                ((Flyout)target).Closed += AboutFlyout_Closed;
+                break;
         }
     }
 
