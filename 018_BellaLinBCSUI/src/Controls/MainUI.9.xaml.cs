@@ -37,7 +37,7 @@ public sealed partial class MainUI : UserControl
             new PropertyMetadata(null, (d, e) => ((MainUI)d).dgLogs.SelectedItem = e.NewValue));
     private static readonly DependencyProperty SelectedEventqeueItemProperty =
         DependencyProperty.Register("SelectedEventqeueItem", typeof(object), typeof(MainUI),
-            new PropertyMetadata(null, (d, e) => ((MainUI)d).grdResults.SelectedItem = e.NewValue));
+            new PropertyMetadata(null, (d, e) => ((MainUI)d).grdResults?.SelectedItem = e.NewValue));
 
     private void SetupViewmodelBindings()
     {
@@ -148,9 +148,15 @@ public sealed partial class MainUI : UserControl
         Bind(btnAppFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnApp", twoWay: true);
         Bind(btnMockFilter, ToggleButton.IsCheckedProperty, "Viewmodel.FilterOnMock", twoWay: true);
         Bind(btnMockFilter, UIElement.VisibilityProperty, "Viewmodel.IsMockServerActive", "BoolToVisConverter");
-        resultsFilterChipBar.Source = grdResults;
         Bind(this, SelectedEventqeueItemProperty, "Viewmodel.SelectedEventqeueItem", twoWay: true);
-        grdResults.SelectionChanged += (_, _) => SetValue(SelectedEventqeueItemProperty, grdResults.SelectedItem);
+        // The results, rankings and players grids are deferred (x:Load) and follow the flags the Data tabs set, as in the
+        // generated page bindings; what binds a grid is set on it once it is realized.
+        RegisterPropertyChangedCallback(ShowResultsGridProperty, (_, _) => LoadDeferred(ShowResultsGrid, nameof(grdResults), grdResults, () =>
+        {
+            resultsFilterChipBar.Source = grdResults;
+            grdResults.SelectedItem = GetValue(SelectedEventqeueItemProperty);
+            grdResults.SelectionChanged += (_, _) => SetValue(SelectedEventqeueItemProperty, grdResults.SelectedItem);
+        }));
 
         Bind(bridgeTimerWrappersItemsControl, ItemsControl.ItemsSourceProperty, "Viewmodel.BridgeTimerWrapperViewmodels");
         Bind(addBridgeTimerButton, ButtonBase.CommandProperty, "Viewmodel.AddBridgeTimerCommand");
@@ -163,7 +169,8 @@ public sealed partial class MainUI : UserControl
         Bind(resetBridgeTimersConfirmationBrush, SolidColorBrush.ColorProperty, "Viewmodel.ResetBridgeTimersCommand.AwaitsConfirmation", "BoolToColorConverter");
         Bind(handrecordsControl, HandrecordsControl.ScoringGroupsProperty, "Viewmodel.DatabaseScoringGroups");
 
-        Bind(icRankingSessions, ItemsControl.ItemsSourceProperty, "Viewmodel.DatabaseSessions");
+        RegisterPropertyChangedCallback(ShowRankingsGridsProperty, (_, _) => LoadDeferred(ShowRankingsGrids, nameof(icRankingSessions), icRankingSessions,
+            () => Bind(icRankingSessions, ItemsControl.ItemsSourceProperty, "Viewmodel.DatabaseSessions")));
         Bind(recalculateButton, ButtonBase.CommandProperty, "Viewmodel.RecalculateCommand");
         Bind(printRankingsButton, ButtonBase.CommandProperty, "Viewmodel.PrintRankingsCommand");
         Bind(toggleLiveRankingsButton, ButtonBase.CommandProperty, "Viewmodel.ToggleLiveRankingsCommand");
@@ -174,6 +181,7 @@ public sealed partial class MainUI : UserControl
         Bind(liveRankingsUrlTextBlock, TextBlock.TextProperty, "Viewmodel.LiveRankingsUrl");
         Bind(liveRankingsButtonTextBlock, TextBlock.TextProperty, "Viewmodel.LiveRankingsButtonText");
 
+        RegisterPropertyChangedCallback(ShowPlayersGridProperty, (_, _) => LoadDeferred(ShowPlayersGrid, nameof(dgEventPlayers), dgEventPlayers, null));
         Bind(pushToLaterRoundsCheckBox, ToggleButton.IsCheckedProperty, "Viewmodel.PushToLaterRounds", twoWay: true);
         Bind(playerRoundPillBar, PillBar.ItemsSourceProperty, "Viewmodel.PlayerRoundPills");
         Bind(ctBoardResultsOverview, BoardResultsOverviewControl.ViewmodelProperty, "Viewmodel.BoardResultsOverview");
@@ -199,9 +207,10 @@ public sealed partial class MainUI : UserControl
         var mainUI = (MainUI)d;
         if ((bool)e.NewValue)
         {
-            // FindName realizes the deferred overlay on first request, which also creates
-            // resultBoardDetailControl; before this call both fields are null.
+            // FindName realizes the deferred overlay (x:Load="False"), afresh after each unload; Connect sets the overlay's
+            // field, and the detail control inside it is found by its name.
             mainUI.FindName("resultBoardDetailOverlay");
+            mainUI.resultBoardDetailControl = (BoardDetailControl)mainUI.FindName(nameof(resultBoardDetailControl));
             // The control exists only after the overlay is realized, so the binding is attached
             // here rather than in SetupViewmodelBindings, where the target would still be null.
             if (mainUI.resultBoardDetailControl != null)
@@ -215,6 +224,23 @@ public sealed partial class MainUI : UserControl
         if (mainUI.resultBoardDetailOverlay != null)
         {
             mainUI.UnloadObject(mainUI.resultBoardDetailOverlay);
+        }
+    }
+
+    /// <summary>
+    /// The x:Load of the generated page bindings: the deferred element is realized by its name (FindName, which connects
+    /// it) when its flag turns true, and then <paramref name="realized"/> runs; it is unloaded when the flag turns false.
+    /// </summary>
+    private void LoadDeferred(bool load, string name, DependencyObject element, Action realized)
+    {
+        if (load)
+        {
+            FindName(name);
+            realized?.Invoke();
+        }
+        else if (element != null)
+        {
+            UnloadObject(element);
         }
     }
 

@@ -136,7 +136,6 @@ public sealed partial class MainUI
         _contentLoaded = true;
         XamlComponent.Load(this, nameof(MainUI));
         // The names of the page bindings, which Connect doesn't set, are taken from the loaded XAML.
-        resultBoardDetailControl = (global::BellaLin.BCS.UI.Controls.BoardDetailControl)FindName(nameof(resultBoardDetailControl));
         statusTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(statusTextBlock));
         statusBannerTextBlock = (global::Microsoft.UI.Xaml.Controls.TextBlock)FindName(nameof(statusBannerTextBlock));
         updateNotificationIcon = (global::Microsoft.UI.Xaml.Controls.FontIcon)FindName(nameof(updateNotificationIcon));
@@ -208,7 +207,7 @@ public sealed partial class MainUI
         SetupViewmodelBindings();
     }
 
-    // The XAML compiler's UnloadObject, which the board-detail overlay of the page bindings calls.
+    // The XAML compiler's UnloadObject, which the deferred elements of the page bindings (x:Load) call.
     private void UnloadObject(global::Microsoft.UI.Xaml.DependencyObject unloadableObject) =>
         global::Microsoft.UI.Xaml.Markup.XamlMarkupHelper.UnloadObject(unloadableObject);
 
