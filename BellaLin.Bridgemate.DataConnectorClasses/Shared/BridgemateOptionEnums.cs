@@ -1,5 +1,6 @@
 // The Bridgemate II/3 option enums (namespace of the infrastructure interfaces),
-// kept in this assembly because the settings DTOs here are typed with them. Names spelled two ways share one value.
+// kept in this assembly because the settings DTOs here are typed with them. Names spelled two ways share one value, and so
+// do the names that a settings page, its descriptions and the Bridgemate II client give one option.
 namespace BellaLin.Bridgemate3.Infrastructure.Interfaces;
 
 public enum Bm2PointScorePerspectiveOption { NorthSouth = 0, North_South = NorthSouth, Declarer = 1 }
@@ -8,15 +9,17 @@ public enum Bm2ContractRepresentationOption { Symbols = 0, Text = 1, Letters = T
 public enum Bm2ResultsOverviewOption
 {
     Traveler4Lines1Column = 0, Traveler6Lines1Column, Traveler6Lines2Columns, Frequency4Lines1Column, Frequency6Lines2Columns, Frequency6Lines2ColumnsNoOwnScore,
-    ByContractLevel, ByContractLevelAndResult, ByContractStake, ByContractStakeAndValue, ByContractStakeResult, ByContractStakeValueResult,
-    DirectionIp, DirectionMp, IpPercentageIp, IpPercentageMp, PointsIp, TableResultAndTrendMp
+    IpPercentageMp = Frequency6Lines2ColumnsNoOwnScore, ByContractLevel = IpPercentageMp, TableResultAndTrendMp = Frequency6Lines2Columns, ByContractStakeAndValue = TableResultAndTrendMp,
+    DirectionMp = Frequency4Lines1Column, ByContractStake = DirectionMp, IpPercentageIp = Traveler6Lines1Column, ByContractLevelAndResult = IpPercentageIp,
+    DirectionIp = Traveler6Lines2Columns, ByContractStakeValueResult = DirectionIp, PointsIp = Traveler4Lines1Column, ByContractStakeResult = PointsIp
 }
-public enum Bm2ShowPlayerNamesOption { Default = 0, NoNames, DontShowNames = NoNames, FirstHand, EveryHand, EachRound, FirstRoundOnly }
+public enum Bm2ShowPlayerNamesOption { Default = 0, NoNames = Default, DontShowNames = NoNames, FirstHand, FirstRoundOnly = FirstHand, EveryHand, EachRound = EveryHand }
 public enum Bm2ShowRankingOption
 {
-    NoRanking = 0, DoNotShow = NoRanking, Continuously, ShowAfterEachRound = Continuously, EndOfSession, ShowAfterLastRoundOnly = EndOfSession, Ranking, RankingSimple
+    NoRanking = 0, DoNotShow = NoRanking, Continuously, ShowAfterEachRound = Continuously, Ranking = Continuously, EndOfSession, ShowAfterLastRoundOnly = EndOfSession,
+    RankingSimple = EndOfSession
 }
-public enum Bm2SummaryPointOption { MatchPoints = 0, Matchpoints = MatchPoints, ImpPoints = 1, NoSummary, NorthSouth, Percentage, TableResult }
+public enum Bm2SummaryPointOption { MatchPoints = 0, NorthSouth = MatchPoints, Percentage = MatchPoints, ImpPoints = 1, TableResult = ImpPoints, Matchpoints = ImpPoints, NoSummary }
 public enum Bm2PairNumberEntryOption { NotNeeded = 0, NoEntry = NotNeeded, Optional, ObligatoryToStart, EntryRequired = ObligatoryToStart }
 public enum Bm2NumberValidationOption { Disabled = 0, Enabled = 1 }
 public enum Bm2NameSource { Disabled = 0, Enabled = 1 }

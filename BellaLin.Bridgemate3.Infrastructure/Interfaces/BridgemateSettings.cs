@@ -123,7 +123,7 @@ public class Bridgemate2Settings : IBridgemate2Settings
         BM2PairNumberEntry = Bm2PairNumberEntryOption.NotNeeded, BM2ResetFunctionKey = false, BM2RecordBidding = false, BM2RecordPlay = false,
         BM2ValidateRecording = false, BM2ShowHands = false, BM2NumberEntryEachRound = false, NumberValidation = Bm2NumberValidationOption.Disabled,
         BM2NumberEntryPreloadValues = false, BM2NameSource = Bm2NameSource.Disabled, BM2ViewHandRecord = false, BM2EnterHandRecord = false,
-        BM2EnterHandRecordWhen = Bm2EnterHandrecordWhenOption.EveryRound, BM2TextBasedNumber = false, BM2TDCall = true,
+        BM2EnterHandRecordWhen = Bm2EnterHandrecordWhenOption.DoNotEnter, BM2TextBasedNumber = false, BM2TDCall = true,
         AutoShutDownBPC = false, ScoreRecapOption = Bm2ScoreRecapOption.Disabled, HasTeamImpScoring = false, WaitForNewRoundInfo = false
     };
 
