@@ -215,8 +215,13 @@ public partial class EntityFrameworkSqLiteBwsDataProvider
             .ToDictionary(letters => letters, letters => stored.GetValueOrDefault(letters) ?? new DefaultBridgemate3Options().GetBM3SettingsDictionary());
     }
 
-    /// <summary>Per section letters, the settings stored for its Bridgemate II devices (by the scoring file's names).</summary>
-    public Dictionary<string, Dictionary<string, string>> GetBridgemate2SettingsDictionary(IEnumerable<string>? sectionLettersIds = null) => Settings(SettingKind.Bridgemate2, sectionLettersIds);
+    /// <summary>Per section letters, the settings stored for its Bridgemate II devices (by the scoring file's names); a section without them answers an empty entry, as the scoring file does.</summary>
+    public Dictionary<string, Dictionary<string, string>> GetBridgemate2SettingsDictionary(IEnumerable<string>? sectionLettersIds = null)
+    {
+        var stored = Settings(SettingKind.Bridgemate2, sectionLettersIds);
+        return (sectionLettersIds ?? Read(context => Rows<SectionEntity>(context).Select(s => s.SectionLetters).ToList())).Distinct()
+            .ToDictionary(letters => letters, letters => stored.GetValueOrDefault(letters) ?? new Dictionary<string, string>());
+    }
 
     private Dictionary<string, Dictionary<string, string>> Settings(SettingKind kind, IEnumerable<string>? sectionLetters)
     {

@@ -73,6 +73,9 @@ public class EventTests
         var settings = Assert.Single(reader.GetBridgemate3SettingsDictionary());
         Assert.Equal("A", settings.Key);
         Assert.Equal(new DefaultBridgemate3Options().GetBM3SettingsDictionary(), settings.Value);
+        // nor Bridgemate II settings: the section answers an empty entry, as the scoring file does
+        var bm2Settings = Assert.Single(reader.GetBridgemate2SettingsDictionary());
+        Assert.Equal(("A", 0), (bm2Settings.Key, bm2Settings.Value.Count));
     }
 
     [Fact]
