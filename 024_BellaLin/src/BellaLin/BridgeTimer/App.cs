@@ -19,6 +19,9 @@ public partial class App : Application, ITimeProvision
     public static int TimeHostPortNumber { get; set; }
     public static string TimeHostName { get; set; } = "";
 
+    /// <summary>The program's resources (App.xaml), which the timer's controls look up by key.</summary>
+    public App() => InitializeComponent();
+
     public DateTime GetCurrentTime() => DateTime.Now;
 
     protected override void OnLaunched(LaunchActivatedEventArgs args)
