@@ -354,7 +354,7 @@ namespace BellaLin.BCS.Net.UI
             var playerSettings = new List<SettingOption>
             {
                 new( Bm3PlayerRegistrationOption.RegistrationDisabled, typeof(Bm3PlayerRegistrationOption), playerRegistrationOptions.GetDescription( Bm3PlayerRegistrationOption.RegistrationDisabled ), false, "PlayerRegistration" ),
-                new( Bm3PlayerRegistrationOption.EnterBeforeXchg, typeof(Bm3ViewResultsOption), playerRegistrationOptions.GetDescription( Bm3PlayerRegistrationOption.EnterBeforeXchg ), false, "PlayerRegistration" ),
+                new( Bm3PlayerRegistrationOption.EnterBeforeXchg, typeof(Bm3PlayerRegistrationOption), playerRegistrationOptions.GetDescription( Bm3PlayerRegistrationOption.EnterBeforeXchg ), false, "PlayerRegistration" ),
                 new( Bm3PlayerRegistrationOption.EnterAfterXchg, typeof(Bm3PlayerRegistrationOption), playerRegistrationOptions.GetDescription( Bm3PlayerRegistrationOption.EnterAfterXchg ), false, "PlayerRegistration" )
             };
 
