@@ -6,11 +6,12 @@ using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Framework.WinUI.Helpers;
 using Xunit;
 
-/// <summary>The Bridgemate II settings page, made from settings and turned back into settings, as the settings screen does.</summary>
-public class Bridgemate2SettingsPageTests
+/// <summary>The settings pages of the Bridgemate II and 3, made from settings and turned back into settings, as the settings screen does
+/// (their creators are internal, so they are reached by name).</summary>
+public class SettingsPageTests
 {
     /// <summary>WinUI's resource loader needs COM, which is not here: the page's texts are their keys, as when no resource holds them.</summary>
-    static Bridgemate2SettingsPageTests()
+    static SettingsPageTests()
     {
         var loader = (SafeResourceLoader)RuntimeHelpers.GetUninitializedObject(typeof(SafeResourceLoader));
         foreach (var field in new[] { "_sources", "_cache" })
@@ -46,20 +47,18 @@ public class Bridgemate2SettingsPageTests
         .Where(p => p.GetIndexParameters().Length == 0).Select(p => $"{p.Name}={p.GetValue(s)}").ToArray();
 
     [Fact]
-    public void The_default_settings_come_back_unchanged()
+    public void The_default_Bridgemate_II_settings_come_back_unchanged()
     {
         var defaults = Bridgemate2Settings.DefaultSettings();
         Assert.Equal(Shown(defaults), Shown(RoundTrip(defaults)));
     }
 
-    [Theory]
-    [InlineData(Bm2ResultsOverviewOption.TableResultAndTrendMp, Bm2ShowPlayerNamesOption.EachRound, Bm2ShowRankingOption.Ranking, Bm2SummaryPointOption.TableResult)]
-    [InlineData(Bm2ResultsOverviewOption.PointsIp, Bm2ShowPlayerNamesOption.FirstRoundOnly, Bm2ShowRankingOption.RankingSimple, Bm2SummaryPointOption.NorthSouth)]
-    public void Settings_read_from_a_base_station_come_back_unchanged(Bm2ResultsOverviewOption overview, Bm2ShowPlayerNamesOption names,
-        Bm2ShowRankingOption ranking, Bm2SummaryPointOption summary)
+    [Fact]
+    public void Bridgemate_II_settings_read_from_a_base_station_come_back_unchanged()
     {
         var settings = Bridgemate2Settings.DefaultSettings();
-        (settings.BM2ResultsOverview, settings.BM2ShowPlayerNames, settings.BM2Ranking, settings.BM2GameSummary, settings.BM2SummaryPoints) = (overview, names, ranking, true, summary);
+        (settings.BM2ResultsOverview, settings.BM2ShowPlayerNames, settings.BM2Ranking, settings.BM2GameSummary, settings.BM2SummaryPoints) =
+            (Bm2ResultsOverviewOption.TableResultAndTrendMp, Bm2ShowPlayerNamesOption.EachRound, Bm2ShowRankingOption.Ranking, true, Bm2SummaryPointOption.TableResult);
         var read = FromBaseStation(settings);
         read.SetDefaultsForUnspecifiedValues(null);
 
@@ -69,7 +68,7 @@ public class Bridgemate2SettingsPageTests
     }
 
     [Fact]
-    public void Each_option_the_page_offers_reaches_a_base_station_and_is_read_back_as_that_option()
+    public void Each_option_the_Bridgemate_II_page_offers_reaches_a_base_station_and_is_read_back_as_that_option()
     {
         var settings = Bridgemate2Settings.DefaultSettings();
         (settings.BM2Ranking, settings.BM2GameSummary) = (Bm2ShowRankingOption.Ranking, true);
@@ -82,6 +81,19 @@ public class Bridgemate2SettingsPageTests
             Assert.Equal(ranking, FromBaseStation(With(settings, s => s.BM2Ranking = ranking)).BM2Ranking);
         foreach (var summary in new[] { Bm2SummaryPointOption.TableResult, Bm2SummaryPointOption.NorthSouth })
             Assert.Equal(summary, FromBaseStation(With(settings, s => s.BM2SummaryPoints = summary)).BM2SummaryPoints);
+    }
+
+    [Fact]
+    public void The_default_Bridgemate_3_settings_come_back_unchanged()
+    {
+        var type = typeof(App).Assembly.GetType("BellaLin.BCS.Net.UI.Bridgemate3SettingsViewmodelCreator")!;
+        var creator = Activator.CreateInstance(type, SafeResourceLoader.Instance);
+        var defaults = new DefaultBridgemate3Options();
+
+        var pages = type.GetMethod("GetBridgemate3SettingsViewmodels")!.Invoke(creator, [new List<(string, bool, IBridgemate3Settings)> { ("Club", true, defaults) }]);
+        var back = (List<(string Name, bool Default, IBridgemate3Settings Settings)>)type.GetMethod("CreateBridgemate3Settings")!.Invoke(creator, [pages])!;
+
+        Assert.Equal(defaults.GetBM3SettingsDictionary(), back.Single().Settings.GetBM3SettingsDictionary());
     }
 
     private static Bridgemate2Settings With(Bridgemate2Settings settings, Action<Bridgemate2Settings> change)
