@@ -209,27 +209,22 @@ public partial class EntityFrameworkSqLiteBwsDataProvider
 
     /// <summary>Per section letters, the settings stored for its Bridgemate 3 devices (by the keys the server takes); a section without them answers the defaults.</summary>
     public Dictionary<string, Dictionary<string, string>> GetBridgemate3SettingsDictionary(IEnumerable<string>? ids = null)
-    {
-        var stored = Settings(SettingKind.Bridgemate3, ids);
-        return (ids ?? Read(context => Rows<SectionEntity>(context).Select(s => s.SectionLetters).ToList())).Distinct()
-            .ToDictionary(letters => letters, letters => stored.GetValueOrDefault(letters) ?? new DefaultBridgemate3Options().GetBM3SettingsDictionary());
-    }
+        => Settings(SettingKind.Bridgemate3, ids, () => new DefaultBridgemate3Options().GetBM3SettingsDictionary());
 
     /// <summary>Per section letters, the settings stored for its Bridgemate II devices (by the scoring file's names); a section without them answers an empty entry, as the scoring file does.</summary>
     public Dictionary<string, Dictionary<string, string>> GetBridgemate2SettingsDictionary(IEnumerable<string>? sectionLettersIds = null)
-    {
-        var stored = Settings(SettingKind.Bridgemate2, sectionLettersIds);
-        return (sectionLettersIds ?? Read(context => Rows<SectionEntity>(context).Select(s => s.SectionLetters).ToList())).Distinct()
-            .ToDictionary(letters => letters, letters => stored.GetValueOrDefault(letters) ?? new Dictionary<string, string>());
-    }
+        => Settings(SettingKind.Bridgemate2, sectionLettersIds, () => new Dictionary<string, string>());
 
-    private Dictionary<string, Dictionary<string, string>> Settings(SettingKind kind, IEnumerable<string>? sectionLetters)
+    /// <summary>An entry for each of the sections (all of the event's when none are given): its stored settings, else the fallback's.</summary>
+    private Dictionary<string, Dictionary<string, string>> Settings(SettingKind kind, IEnumerable<string>? sectionLetters, Func<Dictionary<string, string>> fallback)
     {
         var letters = sectionLetters?.ToHashSet();
-        return Read(context => Rows<SettingEntity>(context).Where(s => s.Kind == kind).AsNoTracking().ToList())
+        var stored = Read(context => Rows<SettingEntity>(context).Where(s => s.Kind == kind).AsNoTracking().ToList())
             .Where(s => letters == null || letters.Contains(s.SectionLetters))
             .GroupBy(s => s.SectionLetters)
             .ToDictionary(section => section.Key, section => section.GroupBy(s => s.Name).ToDictionary(s => s.Key, s => s.Last().Value));
+        return (sectionLetters ?? Read(context => Rows<SectionEntity>(context).Select(s => s.SectionLetters).ToList())).Distinct()
+            .ToDictionary(section => section, section => stored.GetValueOrDefault(section) ?? fallback());
     }
 
     public Dictionary<string, Dictionary<string, string>> GetAllTableServerSettingsMapping() => GetBridgemate3SettingsDictionary();
