@@ -54,7 +54,13 @@ public class Bridgemate2Settings : IBridgemate2Settings
     public bool? WaitForNewRoundInfo { get; set; }
     public DateTime LastUpdated { get; set; }
     public bool? AutoShutDownBPC { get; set; }
-    public Bm2ScoreRecapOption? ScoreRecapOption { get; set; }
+    /// <summary>Held in BM2ScoreRecap and BM2AutoShowScoreRecap: auto-show gives AutoScoreRecap, the recap alone Enabled, a false flag Disabled; none when both are unset.</summary>
+    public Bm2ScoreRecapOption? ScoreRecapOption
+    {
+        get => BM2AutoShowScoreRecap == true ? Bm2ScoreRecapOption.AutoScoreRecap : BM2ScoreRecap == true ? Bm2ScoreRecapOption.Enabled
+            : BM2ScoreRecap == false || BM2AutoShowScoreRecap == false ? Bm2ScoreRecapOption.Disabled : null;
+        set { if (value is Bm2ScoreRecapOption.Disabled or Bm2ScoreRecapOption.Enabled or Bm2ScoreRecapOption.AutoScoreRecap) (BM2ScoreRecap, BM2AutoShowScoreRecap) = (value != Bm2ScoreRecapOption.Disabled, value == Bm2ScoreRecapOption.AutoScoreRecap); }
+    }
     public bool? ShowResults { get; set; }
     public bool? ShowOwnResult { get; set; }
     public bool? RepeatResults { get; set; }

@@ -81,6 +81,8 @@ public class SettingsPageTests
             Assert.Equal(ranking, FromBaseStation(With(settings, s => s.BM2Ranking = ranking)).BM2Ranking);
         foreach (var summary in new[] { Bm2SummaryPointOption.TableResult, Bm2SummaryPointOption.NorthSouth })
             Assert.Equal(summary, FromBaseStation(With(settings, s => s.BM2SummaryPoints = summary)).BM2SummaryPoints);
+        foreach (var recap in new[] { Bm2ScoreRecapOption.NoScoreRecap, Bm2ScoreRecapOption.ScoreRecap, Bm2ScoreRecapOption.Automatic })
+            Assert.Equal(recap, FromBaseStation(With(settings, s => s.ScoreRecapOption = recap)).ScoreRecapOption);
     }
 
     [Fact]
