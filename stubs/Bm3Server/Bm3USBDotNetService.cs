@@ -210,6 +210,7 @@ public partial class Bm3USBDotNetService : IBm3Services
             case "SetBarOrderingAsync": _variables["barOrdering"] = a[0].ToString(); return Ok;
             case "PutBarMenuAsync": _barMenu = new((List<(string, string, decimal)>)a[0]); return Ok;
             case "GetBarMenuAsync": return (CommunicationResult.Success, "", new List<(string, string, decimal)>(_barMenu));
+            case "DeleteBarOrdersAsync": BarOrders.RemoveAll(o => o.Processed || !(bool)a[0]); return Ok;
 
             // Movements, boards, results
             case "PutMovementAsync":

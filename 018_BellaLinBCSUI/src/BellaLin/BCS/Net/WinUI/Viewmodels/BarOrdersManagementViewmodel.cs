@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Globalization;
+using System.Text.Json;
 using BellaLin.BCS.UI.Pickers;
 using BellaLin.Bridgemate3.Client;
 using BellaLin.Bridgemate3.Infrastructure.Models;
@@ -12,10 +14,15 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels;
 /// <summary>
 /// The bar menu of a Bridgemate 3 server: its categories and their items with prices. The menu is read from the
 /// server, and every change is written back to it. A category shows only while it holds items or was added here.
+/// The menu is saved to and loaded from a file (its items as JSON), and the server's bar orders are deleted here.
 /// </summary>
 public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
 {
+    private static readonly JsonSerializerOptions MenuFile = new() { IncludeFields = true };
+    private const string MenuFileExtension = ".json";
     private readonly BM3 _bm3;
+    private readonly Func<Func<PickFileOptions, Task<string>>> _getPickFile;
+    private readonly Func<Func<PickSaveOptions, Task<string>>> _getPickSaveFile;
     private readonly List<(string Category, string ItemName, decimal Price)> _menu = new();
     private string _selectedCategory;
     private BarItemRow _selectedItem;
@@ -24,6 +31,7 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
     private string _editItemPriceText = "";
     private string _statusMessage = "";
     private bool _isStatusError;
+    private bool _deleteProcessedOrdersOnly;
 
     /// <summary>The pickers are those of the main window; they are handed over for the menu files of the screen.</summary>
     public BarOrdersManagementViewmodel(BM3 bm3, Func<Func<PickFileOptions, Task<string>>> getPickFile,
@@ -32,6 +40,8 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
         : base(debugLogger, errorLogger, performanceLogger)
     {
         _bm3 = bm3 ?? throw new ArgumentNullException(nameof(bm3));
+        _getPickFile = getPickFile;
+        _getPickSaveFile = getPickSaveFile;
         RefreshCommand = CommandManager.CreateAsyncCommand(RefreshAsync, () => true, AsyncCommandErrorHandler);
         CommitAddCategoryCommand = CommandManager.CreateAsyncCommand(CommitAddCategoryAsync,
             () => IsNewCategoryName(EditCategoryName), AsyncCommandErrorHandler);
@@ -41,6 +51,28 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
             () => SelectedCategory != null && IsNewItemName(EditItemName, null) && TryGetPrice(out _), AsyncCommandErrorHandler);
         CommitEditItemCommand = CommandManager.CreateAsyncCommand(CommitEditItemAsync,
             () => SelectedItem != null && IsNewItemName(EditItemName, SelectedItem.Model.ItemName) && TryGetPrice(out _), AsyncCommandErrorHandler);
+        DeleteCategoryCommand = CommandManager.CreateAsyncCommand(DeleteCategoryAsync, () => HasSelectedCategory, AsyncCommandErrorHandler, true, "",
+            "Delete the category and its items");
+        DeleteItemCommand = CommandManager.CreateAsyncCommand(DeleteItemAsync, () => HasSelectedItem, AsyncCommandErrorHandler, true, "",
+            "Delete the item");
+        MoveCategoryUpCommand = CommandManager.CreateAsyncCommand(() => MoveCategoryAsync(-1), () => CanMove(Categories, SelectedCategory, -1),
+            AsyncCommandErrorHandler);
+        MoveCategoryDownCommand = CommandManager.CreateAsyncCommand(() => MoveCategoryAsync(1), () => CanMove(Categories, SelectedCategory, 1),
+            AsyncCommandErrorHandler);
+        MoveItemUpCommand = CommandManager.CreateAsyncCommand(() => MoveItemAsync(-1), () => CanMove(ItemsOfSelectedCategory, SelectedItem, -1),
+            AsyncCommandErrorHandler);
+        MoveItemDownCommand = CommandManager.CreateAsyncCommand(() => MoveItemAsync(1), () => CanMove(ItemsOfSelectedCategory, SelectedItem, 1),
+            AsyncCommandErrorHandler);
+        SaveMenuCommand = CommandManager.CreateAsyncCommand(SaveMenuAsync, () => true, AsyncCommandErrorHandler);
+        LoadMenuCommand = CommandManager.CreateAsyncCommand(LoadMenuAsync, () => true, AsyncCommandErrorHandler, true, "",
+            "Load a menu from a file in place of the server's");
+        DeleteOrdersCommand = CommandManager.CreateAsyncCommand(DeleteOrdersAsync, () => true, AsyncCommandErrorHandler, true, "",
+            "Delete the server's bar orders");
+        Categories.CollectionChanged += (_, _) =>
+        {
+            OnPropertyChanged(nameof(HasNoCategories));
+            RaiseCommandStates();
+        };
     }
 
     public AsyncCommand RefreshCommand { get; }
@@ -48,6 +80,15 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
     public AsyncCommand CommitEditCategoryCommand { get; }
     public AsyncCommand CommitAddItemCommand { get; }
     public AsyncCommand CommitEditItemCommand { get; }
+    public AsyncCommand DeleteCategoryCommand { get; }
+    public AsyncCommand DeleteItemCommand { get; }
+    public AsyncCommand MoveCategoryUpCommand { get; }
+    public AsyncCommand MoveCategoryDownCommand { get; }
+    public AsyncCommand MoveItemUpCommand { get; }
+    public AsyncCommand MoveItemDownCommand { get; }
+    public AsyncCommand SaveMenuCommand { get; }
+    public AsyncCommand LoadMenuCommand { get; }
+    public AsyncCommand DeleteOrdersCommand { get; }
 
     public RangeObservableCollection<string> Categories { get; } = new();
     public RangeObservableCollection<BarItemRow> ItemsOfSelectedCategory { get; } = new();
@@ -60,9 +101,19 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
             if (value == _selectedCategory) return;
             _selectedCategory = value;
             OnPropertyChanged();
+            OnPropertyChanged(nameof(HasSelectedCategory));
+            OnPropertyChanged(nameof(ItemsHeader));
             ShowItemsOfSelectedCategory(null);
         }
     }
+
+    public bool HasNoCategories => Categories.Count == 0;
+
+    public bool HasSelectedCategory => SelectedCategory != null;
+
+    public bool HasSelectedItem => SelectedItem != null;
+
+    public string ItemsHeader => SelectedCategory == null ? "Items" : $"Items of {SelectedCategory}";
 
     public BarItemRow SelectedItem
     {
@@ -71,6 +122,7 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
         {
             _selectedItem = value;
             OnPropertyChanged();
+            OnPropertyChanged(nameof(HasSelectedItem));
             RaiseCommandStates();
         }
     }
@@ -100,6 +152,19 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
     }
 
     public bool HasStatusMessage => !string.IsNullOrEmpty(StatusMessage);
+
+    /// <summary>The two choices of the orders deleted: all of them, or only those processed.</summary>
+    public bool DeleteAllOrders
+    {
+        get => !DeleteProcessedOrdersOnly;
+        set => DeleteProcessedOrdersOnly = !value;
+    }
+
+    public bool DeleteProcessedOrdersOnly
+    {
+        get => _deleteProcessedOrdersOnly;
+        set { _deleteProcessedOrdersOnly = value; OnPropertyChanged(); OnPropertyChanged(nameof(DeleteAllOrders)); }
+    }
 
     public bool IsStatusError
     {
@@ -187,11 +252,76 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
         await PushAsync();
     }
 
-    private async Task PushAsync()
+    private async Task DeleteCategoryAsync()
     {
-        var (status, message) = await _bm3.PutBarMenuAsync(_menu.ToList());
-        Report(status == CommunicationResult.Success ? "" : message, status != CommunicationResult.Success);
+        _menu.RemoveAll(i => i.Category == SelectedCategory);
+        Categories.Remove(SelectedCategory);
+        SelectedCategory = Categories.FirstOrDefault();
+        await PushAsync();
     }
+
+    private async Task DeleteItemAsync()
+    {
+        _menu.Remove(Find(SelectedItem.Model.ItemName).Value);
+        ShowItemsOfSelectedCategory(null);
+        await PushAsync();
+    }
+
+    /// <summary>The menu lists its items category by category, in the order of the categories.</summary>
+    private async Task MoveCategoryAsync(int step)
+    {
+        var category = SelectedCategory;
+        var at = Categories.IndexOf(category);
+        Categories.Move(at, at + step);
+        // A list may drop its selection while its item moves.
+        SelectedCategory = category;
+        var items = Categories.SelectMany(c => _menu.Where(i => i.Category == c)).ToList();
+        _menu.Clear();
+        _menu.AddRange(items);
+        await PushAsync();
+    }
+
+    private async Task MoveItemAsync(int step)
+    {
+        var places = Enumerable.Range(0, _menu.Count).Where(n => _menu[n].Category == SelectedCategory).ToList();
+        var at = ItemsOfSelectedCategory.IndexOf(SelectedItem);
+        var (from, to) = (places[at], places[at + step]);
+        (_menu[from], _menu[to]) = (_menu[to], _menu[from]);
+        ShowItemsOfSelectedCategory(SelectedItem.Model.ItemName);
+        await PushAsync();
+    }
+
+    private async Task SaveMenuAsync()
+    {
+        var file = await _getPickSaveFile()(new PickSaveOptions
+        {
+            Title = "Save the bar menu",
+            SettingsIdentifier = "BCS.BarMenu",
+            SuggestedFileName = "Bar menu",
+            FileTypeChoices = new Dictionary<string, IList<string>> { ["Bar menu"] = new[] { MenuFileExtension } }
+        });
+        if (string.IsNullOrWhiteSpace(file)) return;
+        await File.WriteAllTextAsync(file, JsonSerializer.Serialize(_menu, MenuFile));
+    }
+
+    private async Task LoadMenuAsync()
+    {
+        var file = await _getPickFile()(new PickFileOptions
+        {
+            Title = "Load a bar menu",
+            SettingsIdentifier = "BCS.BarMenu",
+            FileTypeFilter = new[] { MenuFileExtension }
+        });
+        if (string.IsNullOrWhiteSpace(file)) return;
+        var items = JsonSerializer.Deserialize<List<(string, string, decimal)>>(await File.ReadAllTextAsync(file), MenuFile);
+        var result = await _bm3.PutBarMenuAsync(items);
+        Report(result);
+        if (result.Item1 == CommunicationResult.Success) await RefreshAsync();
+    }
+
+    private async Task DeleteOrdersAsync() => Report(await _bm3.DeleteBarOrdersAsync(DeleteProcessedOrdersOnly));
+
+    private async Task PushAsync() => Report(await _bm3.PutBarMenuAsync(_menu.ToList()));
 
     private void ShowItemsOfSelectedCategory(string selectedItemName)
     {
@@ -219,11 +349,27 @@ public class BarOrdersManagementViewmodel : NotifyingObjectWithLogging
         IsStatusError = isError;
     }
 
+    /// <summary>Shows the server's message of a failed call, and clears the status after a successful one.</summary>
+    private void Report((CommunicationResult Status, string Message) result)
+        => Report(result.Status == CommunicationResult.Success ? "" : result.Message, result.Status != CommunicationResult.Success);
+
+    private static bool CanMove(IList list, object selected, int step)
+    {
+        var at = list.IndexOf(selected);
+        return at >= 0 && at + step >= 0 && at + step < list.Count;
+    }
+
     private void RaiseCommandStates()
     {
         CommitAddCategoryCommand?.RaiseCanExecuteChanged();
         CommitEditCategoryCommand?.RaiseCanExecuteChanged();
         CommitAddItemCommand?.RaiseCanExecuteChanged();
         CommitEditItemCommand?.RaiseCanExecuteChanged();
+        DeleteCategoryCommand?.RaiseCanExecuteChanged();
+        DeleteItemCommand?.RaiseCanExecuteChanged();
+        MoveCategoryUpCommand?.RaiseCanExecuteChanged();
+        MoveCategoryDownCommand?.RaiseCanExecuteChanged();
+        MoveItemUpCommand?.RaiseCanExecuteChanged();
+        MoveItemDownCommand?.RaiseCanExecuteChanged();
     }
 }
