@@ -1,5 +1,13 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using BellaLin.Framework.WinUI.Helpers;
 using BridgeTimerControls;
+using BridgeTimerControls.Converters;
 using BridgeTimerControls.DomainTypes;
+using BridgeTimerControls.Interfaces;
+using BridgeTimerControls.Settings;
+using BridgeTimerControls.Viewmodels;
+using Windows.UI;
 using Xunit;
 using Stage = BridgeTimerControls.DomainTypes.CountDownTimer.ThresholdReached;
 
@@ -45,5 +53,86 @@ public class TimerCountdownTests
         timer.Tick(31);
 
         Assert.Equal((2, CountDownTimer.State.Done), (timer.CurrentRound, timer.RunningState));
+    }
+
+    /// <summary>WinUI's resource loader needs COM, which is not here: the commands' texts are their keys, as when no resource holds them.</summary>
+    static TimerCountdownTests()
+    {
+        var loader = (SafeResourceLoader)RuntimeHelpers.GetUninitializedObject(typeof(SafeResourceLoader));
+        foreach (var field in new[] { "_sources", "_cache" })
+        {
+            var f = typeof(SafeResourceLoader).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!;
+            f.SetValue(loader, Activator.CreateInstance(f.FieldType));
+        }
+        typeof(SafeResourceLoader).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, loader);
+    }
+
+    // The timer as 024 builds it, but without its sound notificator (whose media player needs Windows) and on a clock
+    // that beats when the test says.
+    internal class TestClock : IIntervalCountingTimer
+    {
+        public event EventHandler<int>? IntervalsElapsed;
+        public int IntervalInMilliseconds => 1000;
+        public void Start() { }
+        public void Stop() { }
+        public void Beat(int seconds) => IntervalsElapsed?.Invoke(this, seconds);
+    }
+
+    internal static (BridgeTimerViewmodel Timer, TestClock Clock) Build(BridgeTimerSettings settings)
+    {
+        var clock = new TestClock();
+        return (new BridgeTimerViewmodel([], clock, settings), clock);
+    }
+
+    [Fact]
+    public async Task Display_ShowsDigitsColoursAndMessage_FromPlayIntoChangeTimeAndPastTheLastRound()
+    {
+        var (timer, clock) = Build(new BridgeTimerSettings { NumberOfRounds = 2, PlayingTimeHours = 1, PlayingTimeMinutes = 1, CustomTextAfterLastRound = "Thanks" });
+        var background = new ThresholdToColorConverter
+        {
+            RoundStartedValue = timer.PlayingTimeBackground, WarningGivenValue = timer.WarningTimeBackground, RoundEndedValue = timer.ChangeTimeBackground
+        };
+        (string, object, bool) Shown() => (timer.TimeDisplay, background.Convert(timer.CurrentStage, typeof(Color), null!, ""), timer.HideMessage);
+
+        Assert.Equal(("61", timer.PlayingTimeBackground, true), Shown());           // from an hour on: whole minutes
+        await timer.StartTimer();
+        clock.Beat(61);
+        Assert.Equal(("5", "9", "5", "9"), (timer.FirstDigit, timer.SecondDigit, timer.ThirdDigit, timer.FourthDigit));
+        clock.Beat(3599 - 119);
+        Assert.Equal(("01:59", timer.WarningTimeBackground, true), Shown());
+        clock.Beat(119);                                                            // play over: change time
+        Assert.Equal(("01:00", timer.ChangeTimeBackground, false), Shown());
+        Assert.Equal($"You can change for round 2{Environment.NewLine}Please change for the next round", timer.ChangeMessage);
+        clock.Beat(60 + 3660);                                                      // the last round is over
+        Assert.Equal(("00:00", timer.ChangeTimeBackground, false), Shown());
+        Assert.Equal("Thanks", timer.ChangeMessage);
+    }
+
+    [Fact]
+    public async Task CustomBreak_GivesItsRoundItsOwnChangeTimeAndText()
+    {
+        var (timer, clock) = Build(new BridgeTimerSettings { NumberOfRounds = 3, PlayingTimeMinutes = 10, ChangeTime = 1 });
+        (timer.CustomBreaks[1].SelectedChangeMinutes, timer.CustomBreaks[1].Description) = (5, "Tea");
+
+        await timer.StartTimer();
+        clock.Beat(600);
+        Assert.Equal((1, 60), (timer.CurrentRound, timer.RemainingTimeInSeconds));
+        clock.Beat(60 + 600);
+        Assert.Equal((2, 300), (timer.CurrentRound, timer.RemainingTimeInSeconds));
+        Assert.EndsWith($"{Environment.NewLine}Tea", timer.ChangeMessage);
+    }
+
+    [Fact]
+    public async Task RestoreTimingDefaults_BringsTimingsAndBreaksBack_IntoTheCountdown()
+    {
+        var settings = new BridgeTimerSettings { NumberOfRounds = 3, PlayingTimeMinutes = 20, CustomBreaks = [new() { RoundNumber = 1, ChangeTime = 9 }] };
+        var (timer, _) = Build(settings);
+
+        await timer.RestoreTimingDefaultsCommand.ExecuteAsync();
+
+        var defaults = BridgeTimerSettings.Default();
+        Assert.Equal((defaults.NumberOfRounds, defaults.PlayingTimeMinutes * 60), (settings.NumberOfRounds, timer.RemainingTimeInSeconds));
+        Assert.Equal(defaults.NumberOfRounds - 1, timer.CustomBreaks.Count);
+        Assert.All(settings.CustomBreaks, customBreak => Assert.Null(customBreak.ChangeTime));
     }
 }

@@ -2,6 +2,8 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using BellaLin.InterProcessCommunicationLibrary;
+using BridgeTimerControls.Settings;
+using BridgeTimerControls.Viewmodels;
 using Xunit;
 
 namespace Timer.Tests;
@@ -48,6 +50,26 @@ public class TimerHostTests
             Assert.Equal(InterProcessCommands.Accepted, reply.Command);
             Assert.True(host.WaitForExit(10000));
             Assert.Equal(0, host.ExitCode);
+        }
+        finally
+        {
+            if (!host.HasExited) host.Kill();
+        }
+    }
+
+    [Fact]
+    public async Task StopTimerHostCommand_ShutsTheHostDown()
+    {
+        int port = FreePort();
+        using var host = await StartHostAsync(port, 0);
+        try
+        {
+            var (timer, _) = TimerCountdownTests.Build(new BridgeTimerSettings { TimeHostName = "127.0.0.1", TimeHostPortNumber = port });
+
+            await timer.StopTimerHostCommand.ExecuteAsync();
+
+            Assert.True(host.WaitForExit(10000));
+            Assert.False(BridgeTimerViewmodel.IsPortListening(port));
         }
         finally
         {

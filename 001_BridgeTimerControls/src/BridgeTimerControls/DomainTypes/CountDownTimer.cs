@@ -26,6 +26,9 @@ public class CountDownTimer
     public bool IsInChangeTime { get; private set; }
     public ThresholdReached Stage { get; private set; }
 
+    /// <summary>A round's own change time in seconds, where it has one; other rounds take the change time of all.</summary>
+    public Func<int, int?> CustomChangeSeconds { get; set; } = _ => null;
+
     /// <summary>Raised when a new stage is reached.</summary>
     public event EventHandler<ThresholdReached>? ThresholdPassed;
     public event EventHandler<(State Current, State Previous)>? StateChanged;
@@ -102,11 +105,12 @@ public class CountDownTimer
                 Finish();
                 return;
             }
-            if (!IsInChangeTime && ChangeSeconds > 0)
+            int changeSeconds = CustomChangeSeconds(CurrentRound) ?? ChangeSeconds;
+            if (!IsInChangeTime && changeSeconds > 0)
             {
                 SetStage(ThresholdReached.TimeExpiredSoundAlarm);
                 IsInChangeTime = true;
-                RemainingSeconds += ChangeSeconds;
+                RemainingSeconds += changeSeconds;
             }
             else
                 Advance();

@@ -27,8 +27,13 @@ public class SoundThresholdNotificator : BridgeTimerViewmodel.IThresholdNotifica
     public void Notify(CountDownTimer.ThresholdReached threshold)
     {
         var file = SoundFileFor(threshold);
-        if (file == null)
-            return;
+        if (file != null)
+            Play(file);
+    }
+
+    /// <summary>Plays a sound file of the timer's settings folder.</summary>
+    public void Play(string file)
+    {
         _player.Source = MediaSource.CreateFromUri(new Uri(TimerRoot.LocalAppDataPathForFile(file, _subFolder)));
         _player.Play();
     }

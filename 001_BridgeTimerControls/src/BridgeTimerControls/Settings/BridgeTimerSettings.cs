@@ -5,12 +5,20 @@ using Windows.UI;
 namespace BridgeTimerControls.Settings;
 
 /// <summary>
-/// The settings of one timer: timings, title, colours, start-up and remote control.
+/// The settings of one timer: timings, title, texts, colours, sound, start-up and remote control.
 /// </summary>
 public class BridgeTimerSettings
 {
     /// <summary>No remote control; as a client following a timer host; as the timer that feeds the host.</summary>
     public enum RemoteControlMode { None, Client, Host }
+
+    /// <summary>The change time after a round where it has its own (in minutes; none: <see cref="ChangeTime"/>), and its text.</summary>
+    public class CustomBreak
+    {
+        public int RoundNumber { get; set; }
+        public int? ChangeTime { get; set; }
+        public string Description { get; set; } = "";
+    }
 
     public static BridgeTimerSettings Default() => new();
 
@@ -20,6 +28,13 @@ public class BridgeTimerSettings
     public int PlayingTimeMinutes { get; set; } = 15;
     public int WarningTime { get; set; } = 2;
     public int ChangeTime { get; set; } = 1;
+    public List<CustomBreak> CustomBreaks { get; set; } = [];
+    /// <summary>Shown in change time: the text with the next round's number ({0}), then the general text or the round's own.</summary>
+    public string CustomChangeTextForRound { get; set; } = "You can change for round {0}";
+    public string CustomChangeText { get; set; } = "Please change for the next round";
+    public string CustomTextAfterLastRound { get; set; } = "The event has ended";
+    /// <summary>The countdown's stages are not told to the notifications (its sounds).</summary>
+    public bool IsMuted { get; set; }
     public bool StartMaximized { get; set; }
     public RemoteControlMode SelectedRemoteControlMode { get; set; }
     public bool StartTimeHostAutomatically { get; set; }

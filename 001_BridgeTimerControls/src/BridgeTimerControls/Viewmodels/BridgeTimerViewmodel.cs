@@ -10,6 +10,8 @@ using BridgeTimerControls.DomainTypes;
 using BridgeTimerControls.Interfaces;
 using BridgeTimerControls.Settings;
 using Microsoft.UI.Dispatching;
+using Windows.UI;
+using Texts = BridgeTimerControls.Resources.Resources;
 
 namespace BridgeTimerControls.Viewmodels;
 
@@ -37,7 +39,8 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     readonly List<IThresholdNotification> _notifications;
     readonly IIntervalCountingTimer _intervalTimer;
     readonly CountDownTimer _timer;
-    readonly DispatcherQueue? _dispatcherQueue = DispatcherQueue.GetForCurrentThread();
+    // Off Windows there is no dispatcher queue: the intervals are counted on the clock's thread.
+    readonly DispatcherQueue? _dispatcherQueue = OperatingSystem.IsWindows() ? DispatcherQueue.GetForCurrentThread() : null;
     int _selectedHours, _selectedMinutes, _selectedWarningMinutes, _selectedChangeMinutes, _selectedNumberOfRounds;
     int _storedTicks, _lastAppliedTicks = -1;
     bool _isHostConfirmedRunning, _isPolling, _clientConnected;
@@ -50,8 +53,16 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         Settings = settings;
         (_selectedHours, _selectedMinutes, _selectedWarningMinutes, _selectedChangeMinutes, _selectedNumberOfRounds) =
             (settings.PlayingTimeHours, settings.PlayingTimeMinutes, settings.WarningTime, settings.ChangeTime, settings.NumberOfRounds);
-        _timer = new CountDownTimer(settings.NumberOfRounds, TotalPlayingTimeInMinutes * 60, settings.WarningTime * 60, settings.ChangeTime * 60);
-        _timer.ThresholdPassed += (s, threshold) => _notifications.ForEach(n => n.Notify(threshold));
+        _timer = new CountDownTimer(settings.NumberOfRounds, TotalPlayingTimeInMinutes * 60, settings.WarningTime * 60, settings.ChangeTime * 60)
+        {
+            CustomChangeSeconds = round => BreakOf(round)?.ChangeTime * 60
+        };
+        CustomBreaks = MakeCustomBreaks();
+        _timer.ThresholdPassed += (s, threshold) =>
+        {
+            if (!Settings.IsMuted)
+                _notifications.ForEach(n => n.Notify(threshold));
+        };
         _timer.StateChanged += (s, states) => RunningStateChanged?.Invoke(this, states);
         _intervalTimer.IntervalsElapsed += (s, count) =>
         {
@@ -85,6 +96,57 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     public CountDownTimer.ThresholdReached CurrentStage => _timer.Stage;
     public int TotalPlayingTimeInMinutes => Settings.PlayingTimeHours * 60 + Settings.PlayingTimeMinutes;
 
+    /// <summary>Settings are edited while the timer stands stopped.</summary>
+    public bool CanEditSettings => RunningState is CountDownTimer.State.LidClosed or CountDownTimer.State.Ready;
+
+    /// <summary>From an hour left the display shows the whole minutes only.</summary>
+    public bool AreSecondsHidden => RemainingTimeInSeconds >= 3600;
+
+    /// <summary>The remaining time digit by digit: the minutes' tens (and hundreds), the minutes' units, the seconds' tens and units.</summary>
+    public string FirstDigit => $"{RemainingTimeInSeconds / 600}";
+    public string SecondDigit => $"{RemainingTimeInSeconds / 60 % 10}";
+    public string ThirdDigit => $"{RemainingTimeInSeconds % 60 / 10}";
+    public string FourthDigit => $"{RemainingTimeInSeconds % 10}";
+    public string TimeDisplay => AreSecondsHidden ? $"{FirstDigit}{SecondDigit}" : $"{FirstDigit}{SecondDigit}:{ThirdDigit}{FourthDigit}";
+
+    /// <summary>The part of the round's playing time that has passed, in percent (the progress bar's range); its change time and the end count as all.</summary>
+    public double RoundElapsedFraction => IsInChangeTime || RunningState == CountDownTimer.State.Done ? 100
+        : 100 * (1 - _timer.RemainingSeconds / (TotalPlayingTimeInMinutes * 60));
+
+    public string RoundDescription => $"{Texts.Label_RoundNr} {CurrentRound}";
+    public string RoundProgressDescription => $"{RoundDescription} / {Settings.NumberOfRounds}";
+
+    /// <summary>The message shows in change time and after the last round.</summary>
+    public bool HideMessage => !IsInChangeTime && RunningState != CountDownTimer.State.Done;
+
+    /// <summary>After the last round its text; in change time the text with the next round, then the round's own text or the general one.</summary>
+    public string ChangeMessage => RunningState == CountDownTimer.State.Done ? CustomTextAfterLastRound
+        : string.Format(CustomChangeTextForRound, CurrentRound + 1) + Environment.NewLine
+          + (BreakOf(CurrentRound)?.Description is { Length: > 0 } description ? description : CustomChangeText);
+
+    /// <summary>The stage's logo, as the programs write it in the timer's folder; the base logo where there is none.</summary>
+    public string LogoPath
+    {
+        get
+        {
+            var logo = TimerRoot.LocalAppDataPathForFile(CurrentStage switch
+            {
+                CountDownTimer.ThresholdReached.SecondMinuteWarning => TimerRoot.WarningLogoFile,
+                CountDownTimer.ThresholdReached.TimeExpiredSoundAlarm => TimerRoot.RoundEndedLogoFile,
+                _ => TimerRoot.RoundStartedLogoFile
+            }, Settings.SettingsSubFolder);
+            return File.Exists(logo) ? logo : TimerRoot.LocalAppDataPathForFile(TimerRoot.BaseLogoFile, Settings.SettingsSubFolder);
+        }
+    }
+
+    /// <summary>The control panel's buttons (Segoe MDL2 glyphs): each shows what a click does.</summary>
+    public string StartOrPauseGlyph => RunningState == CountDownTimer.State.Running ? "\uE769" : "\uE768";
+    public string StartOrPauseCaption => RunningState == CountDownTimer.State.Running ? Texts.Caption_Pause : Texts.Caption_Start;
+    public string StopOrCloseGlyph => CanEditSettings ? "\uE8BB" : "\uE71A";
+    public string StopOrCloseCaption => CanEditSettings ? Texts.Caption_Close : Texts.Caption_Stop;
+    public string SoundGlyph => Settings.IsMuted ? "\uE767" : "\uE74F";
+    public string SoundCaption => Settings.IsMuted ? Texts.Caption_SoundOn : Texts.Caption_SoundOff;
+
     public (int RoundId, int RemainingTime, bool IsInChangeTime) GetCurrentRoundSnapshot()
         => (CurrentRound, RemainingTimeInSeconds, IsInChangeTime);
 
@@ -110,12 +172,13 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         RoundSkipped?.Invoke(this, EventArgs.Empty);
     }
 
-    /// <summary>Takes the edited timings into the settings and the countdown.</summary>
+    /// <summary>Takes the edited timings into the settings and the countdown; the breaks follow the number of rounds.</summary>
     public void ApplyTimingSettings()
     {
         (Settings.PlayingTimeHours, Settings.PlayingTimeMinutes, Settings.WarningTime, Settings.ChangeTime, Settings.NumberOfRounds) =
             (SelectedHours, SelectedMinutes, SelectedWarningMinutes, SelectedChangeMinutes, SelectedNumberOfRounds);
         _timer.Configure(Settings.NumberOfRounds, TotalPlayingTimeInMinutes * 60, Settings.WarningTime * 60, Settings.ChangeTime * 60);
+        CustomBreaks = MakeCustomBreaks();
         OnPropertyChanged(null);
         ProduceSettings();
     }
@@ -146,6 +209,27 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
 
     #region Settings
     public string Title { get => Settings.Title; set { Settings.Title = value; OnPropertyChanged(); ProduceSettings(); } }
+    public string HeaderTitle => Title;
+    public string CustomChangeTextForRound { get => Settings.CustomChangeTextForRound; set { Settings.CustomChangeTextForRound = value; OnPropertyChanged(); } }
+    public string CustomChangeText { get => Settings.CustomChangeText; set { Settings.CustomChangeText = value; OnPropertyChanged(); } }
+    public string CustomTextAfterLastRound { get => Settings.CustomTextAfterLastRound; set { Settings.CustomTextAfterLastRound = value; OnPropertyChanged(); } }
+    public Color PlayingTimeForeground { get => Settings.PlayingTimeForeground; set { Settings.PlayingTimeForeground = value; OnPropertyChanged(); } }
+    public Color PlayingTimeBackground { get => Settings.PlayingTimeBackground; set { Settings.PlayingTimeBackground = value; OnPropertyChanged(); } }
+    public Color WarningTimeForeground { get => Settings.WarningTimeForeground; set { Settings.WarningTimeForeground = value; OnPropertyChanged(); } }
+    public Color WarningTimeBackground { get => Settings.WarningTimeBackground; set { Settings.WarningTimeBackground = value; OnPropertyChanged(); } }
+    public Color ChangeTimeForeground { get => Settings.ChangeTimeForeground; set { Settings.ChangeTimeForeground = value; OnPropertyChanged(); } }
+    public Color ChangeTimeBackground { get => Settings.ChangeTimeBackground; set { Settings.ChangeTimeBackground = value; OnPropertyChanged(); } }
+
+    /// <summary>The choices of the timings (0 rounds: play goes on without end).</summary>
+    public List<int> Hours { get; } = [.. Enumerable.Range(0, 4)];
+    public List<int> Minutes { get; } = [.. Enumerable.Range(0, 60)];
+    public List<int> WarningMinutes { get; } = [.. Enumerable.Range(0, TimerRoot.MaxWarningMinutes + 1)];
+    public List<int> ChangeMinutes { get; } = [.. Enumerable.Range(0, TimerRoot.MaxWChangeMinutes + 1)];
+    public List<int> NumbersOfRounds { get; } = [.. Enumerable.Range(0, TimerRoot.MaxRounds + 1)];
+
+    /// <summary>The breaks after each round but the last, on the settings' entries.</summary>
+    public List<CustomBreakViewmodel> CustomBreaks { get; private set; }
+
     public int SelectedHours { get => _selectedHours; set { _selectedHours = value; OnPropertyChanged(); } }
     public int SelectedMinutes { get => _selectedMinutes; set { _selectedMinutes = value; OnPropertyChanged(); } }
     public int SelectedWarningMinutes { get => _selectedWarningMinutes; set { _selectedWarningMinutes = value; OnPropertyChanged(); } }
@@ -165,6 +249,8 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
 
     public bool NoRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.None;
     public bool ServerRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Host;
+    public bool ClientRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Client;
+    public bool ShowTimerWebPageRow => ServeTimerWebPage;
 
     /// <summary>Set from the full-screen box of the settings: the window goes (and next time starts) full screen, without top bar.</summary>
     public void PrepareFullScreenMode(bool fullScreen)
@@ -182,7 +268,16 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     }
 
     /// <summary>The settings were closed: a next request opens them again.</summary>
-    public void CloseSettings() => _settingsShown = false;
+    public void CloseSettings() => SettingsShown = false;
+
+    BridgeTimerSettings.CustomBreak? BreakOf(int round) => Settings.CustomBreaks.Find(customBreak => customBreak.RoundNumber == round);
+
+    /// <summary>Keeps in the settings an entry for each round but the last (made where missing), each shown by a row.</summary>
+    List<CustomBreakViewmodel> MakeCustomBreaks()
+    {
+        Settings.CustomBreaks = [.. Enumerable.Range(1, Math.Max(0, Settings.NumberOfRounds - 1)).Select(round => BreakOf(round) ?? new() { RoundNumber = round })];
+        return [.. Settings.CustomBreaks.Select(customBreak => new CustomBreakViewmodel(customBreak, ChangeMinutes))];
+    }
     #endregion
 
     #region Remote control
@@ -203,8 +298,11 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     /// <summary>The live timer page, served one port above the host port.</summary>
     public string TimerWebPageUrl => ServeTimerWebPage ? $"http://{LocalAddress()}:{TimeHostPortNumber + 1}/" : "";
 
-    static string LocalAddress()
-        => Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a))?.ToString() ?? "localhost";
+    /// <summary>This machine's addresses (IPv4, not loopback), where remote timers reach the host.</summary>
+    public List<string> IpAddresses
+        => field ??= [.. Dns.GetHostAddresses(Dns.GetHostName()).Where(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a)).Select(a => a.ToString())];
+
+    string LocalAddress() => IpAddresses.FirstOrDefault() ?? "localhost";
 
     public static bool IsPortListening(int port)
         => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(endPoint => endPoint.Port == port);
@@ -236,6 +334,23 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         {
             return false;
         }
+    }
+
+    /// <summary>Starts the timer host and confirms that it runs.</summary>
+    async Task StartTimerHostAsync()
+    {
+        if (LaunchTimerHost())
+            await ConfirmHostRunningAsync();
+    }
+
+    /// <summary>Asks the timer host to shut down and waits (5 seconds at most) until its port is free.</summary>
+    async Task StopTimerHostAsync()
+    {
+        using (var client = new ConsumerClient(TimeHostName, TimeHostPortNumber, nameof(StopTimerHostAsync)))
+            await client.SendAsync(new InterprocessDTO { Command = InterProcessCommands.Shutdown });
+        for (int attempt = 0; attempt < 10 && IsPortListening(TimeHostPortNumber); attempt++)
+            await Task.Delay(500);
+        IsHostConfirmedRunning = false;
     }
 
     /// <summary>Pings the host until it answers (a started host needs a moment); a host that answers gets the settings and state.</summary>
