@@ -1,35 +1,14 @@
 using System.Collections;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using BellaLin.BCS.UI;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
 using BellaLin.Framework.WinUI.Helpers;
-using HarmonyLib;
-using Microsoft.UI.Dispatching;
 using Xunit;
 
 /// <summary>The settings pages of the Bridgemate II and 3, made from settings and turned back into settings, as the settings screen does
 /// (their creators are internal, so they are reached by name).</summary>
 public class SettingsPageTests
 {
-    /// <summary>WinUI's resource loader needs COM, which is not here: the texts of the pages and screens tested are their keys, as when no
-    /// resource holds them. Nor is WinRT here to give a thread its dispatcher queue: the screens are made as on a thread without one.</summary>
-    [ModuleInitializer]
-    internal static void TextsAreKeys()
-    {
-        new Harmony("BcsUI.Tests").Patch(AccessTools.Method(typeof(DispatcherQueue), nameof(DispatcherQueue.GetForCurrentThread)),
-            new HarmonyMethod(typeof(SettingsPageTests), nameof(NoDispatcherQueue)));
-        var loader = (SafeResourceLoader)RuntimeHelpers.GetUninitializedObject(typeof(SafeResourceLoader));
-        foreach (var field in new[] { "_sources", "_cache" })
-        {
-            var f = typeof(SafeResourceLoader).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!;
-            f.SetValue(loader, Activator.CreateInstance(f.FieldType));
-        }
-        typeof(SafeResourceLoader).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, loader);
-    }
-
-    private static bool NoDispatcherQueue() => false;
-
     private static Bridgemate2Settings RoundTrip(Bridgemate2Settings settings)
     {
         var creatorType = typeof(App).Assembly.GetType("BellaLin.BCS.Net.UI.Bridgemate2SettingsViewmodelCreator")!;

@@ -1,6 +1,3 @@
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using BellaLin.Framework.WinUI.Helpers;
 using BridgeTimerControls;
 using BridgeTimerControls.Converters;
 using BridgeTimerControls.DomainTypes;
@@ -53,18 +50,6 @@ public class TimerCountdownTests
         timer.Tick(31);
 
         Assert.Equal((2, CountDownTimer.State.Done), (timer.CurrentRound, timer.RunningState));
-    }
-
-    /// <summary>WinUI's resource loader needs COM, which is not here: the commands' texts are their keys, as when no resource holds them.</summary>
-    static TimerCountdownTests()
-    {
-        var loader = (SafeResourceLoader)RuntimeHelpers.GetUninitializedObject(typeof(SafeResourceLoader));
-        foreach (var field in new[] { "_sources", "_cache" })
-        {
-            var f = typeof(SafeResourceLoader).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!;
-            f.SetValue(loader, Activator.CreateInstance(f.FieldType));
-        }
-        typeof(SafeResourceLoader).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, loader);
     }
 
     // The timer as 024 builds it, but without its sound notificator (whose media player needs Windows) and on a clock

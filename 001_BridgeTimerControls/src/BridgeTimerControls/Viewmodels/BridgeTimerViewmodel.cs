@@ -39,8 +39,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     readonly List<IThresholdNotification> _notifications;
     readonly IIntervalCountingTimer _intervalTimer;
     readonly CountDownTimer _timer;
-    // Off Windows there is no dispatcher queue: the intervals are counted on the clock's thread.
-    readonly DispatcherQueue? _dispatcherQueue = OperatingSystem.IsWindows() ? DispatcherQueue.GetForCurrentThread() : null;
+    readonly DispatcherQueue? _dispatcherQueue = DispatcherQueue.GetForCurrentThread();
     int _selectedHours, _selectedMinutes, _selectedWarningMinutes, _selectedChangeMinutes, _selectedNumberOfRounds;
     int _storedTicks, _lastAppliedTicks = -1;
     bool _isHostConfirmedRunning, _isPolling, _clientConnected;
@@ -247,9 +246,10 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         set { Settings.SelectedRemoteControlMode = value; OnPropertyChanged(null); }
     }
 
-    public bool NoRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.None;
-    public bool ServerRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Host;
-    public bool ClientRemoteControlSelected => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Client;
+    /// <summary>The radio buttons of the remote-control mode: the one checked selects its mode.</summary>
+    public bool NoRemoteControlSelected { get => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.None; set { if (value) SelectedRemoteControlMode = BridgeTimerSettings.RemoteControlMode.None; } }
+    public bool ServerRemoteControlSelected { get => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Host; set { if (value) SelectedRemoteControlMode = BridgeTimerSettings.RemoteControlMode.Host; } }
+    public bool ClientRemoteControlSelected { get => SelectedRemoteControlMode == BridgeTimerSettings.RemoteControlMode.Client; set { if (value) SelectedRemoteControlMode = BridgeTimerSettings.RemoteControlMode.Client; } }
     public bool ShowTimerWebPageRow => ServeTimerWebPage;
 
     /// <summary>Set from the full-screen box of the settings: the window goes (and next time starts) full screen, without top bar.</summary>
