@@ -78,6 +78,34 @@ public class TimerHostTests
     }
 
     [Fact]
+    public async Task HostTimer_GivesTheWebPageItsColoursTextsAndSound()
+    {
+        int port = FreePort(), webPort = FreePort();
+        using var host = await StartHostAsync(port, webPort);
+        try
+        {
+            var (timer, _) = TimerCountdownTests.Build(new BridgeTimerSettings
+            {
+                TimeHostName = "127.0.0.1", TimeHostPortNumber = port, SelectedRemoteControlMode = BridgeTimerSettings.RemoteControlMode.Host, CustomTextAfterLastRound = "Thanks"
+            });
+            timer.SetPollingClient();
+            await timer.ConfirmHostRunningAsync();
+            await timer.ToggleSoundCommand.ExecuteAsync();
+
+            using var http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{webPort}") };
+            var theme = default(System.Text.Json.JsonElement);
+            for (int attempt = 0; attempt < 20 && !(theme.ValueKind == System.Text.Json.JsonValueKind.Object && theme.GetProperty("muted").GetBoolean()); attempt++, await Task.Delay(100))
+                theme = System.Text.Json.JsonDocument.Parse(await http.GetStringAsync("/api/state")).RootElement.GetProperty("theme");
+            Assert.Equal(("#006400", "#EB9605", "Thanks", true),
+                (theme.GetProperty("playBg").GetString(), theme.GetProperty("warnBg").GetString(), theme.GetProperty("endText").GetString(), theme.GetProperty("muted").GetBoolean()));
+        }
+        finally
+        {
+            host.Kill();
+        }
+    }
+
+    [Fact]
     public async Task ProducedPayloads_ReachEachConsumer()
     {
         int port = FreePort();

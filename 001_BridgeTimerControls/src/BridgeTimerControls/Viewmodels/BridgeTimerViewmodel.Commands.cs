@@ -69,6 +69,7 @@ public partial class BridgeTimerViewmodel
     {
         Settings.IsMuted = !Settings.IsMuted;
         OnPropertyChanged(null);
+        ProduceTheme();
         await Task.CompletedTask;
     });
 

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Text.Json;
 using BellaLin.InterProcessCommunicationLibrary;
 using BridgeTimerControls.DomainTypes;
 using BridgeTimerControls.Interfaces;
@@ -34,6 +35,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
 
     const string TimeHostExeName = "NamedPipesManager.exe";
     const string SettingsPayloadPrefix = "HandleNewSettings";
+    const string ThemePayloadPrefix = "WebTheme";
     const int ControlPanelHideSeconds = 5;
 
     readonly List<IThresholdNotification> _notifications;
@@ -442,8 +444,23 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         return Produce($"{command};{RemainingTimeInSeconds};{CurrentRound};{RunningState != CountDownTimer.State.Running};{++_storedTicks}");
     }
 
+    /// <summary>Sends the timings and title, and the theme of the host's web page.</summary>
     void ProduceSettings()
-        => Produce(string.Join(';', SettingsPayloadPrefix, Settings.NumberOfRounds, Settings.PlayingTimeHours, Settings.PlayingTimeMinutes, Settings.WarningTime, Settings.ChangeTime, Settings.Title));
+    {
+        Produce(string.Join(';', SettingsPayloadPrefix, Settings.NumberOfRounds, Settings.PlayingTimeHours, Settings.PlayingTimeMinutes, Settings.WarningTime, Settings.ChangeTime, Settings.Title));
+        ProduceTheme();
+    }
+
+    /// <summary>The theme of the host's web page: the display's colours (as CSS "#RRGGBB"), texts and sound.</summary>
+    void ProduceTheme()
+        => Produce($"{ThemePayloadPrefix};" + JsonSerializer.Serialize(new
+        {
+            title = Title, playBg = Css(PlayingTimeBackground), playFg = Css(PlayingTimeForeground), warnBg = Css(WarningTimeBackground),
+            warnFg = Css(WarningTimeForeground), changeBg = Css(ChangeTimeBackground), changeFg = Css(ChangeTimeForeground),
+            changeTextForRound = CustomChangeTextForRound, endText = CustomTextAfterLastRound, roundLabel = Texts.Label_RoundNr, muted = Settings.IsMuted
+        }));
+
+    static string Css(Color color) => $"#{color.R:X2}{color.G:X2}{color.B:X2}";
 
     async Task Produce(string payload)
     {
