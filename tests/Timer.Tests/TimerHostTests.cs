@@ -2,12 +2,14 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using BellaLin.InterProcessCommunicationLibrary;
+using BridgeTimerControls;
 using BridgeTimerControls.Settings;
 using BridgeTimerControls.Viewmodels;
 using Xunit;
 
 namespace Timer.Tests;
 
+[Collection(nameof(TimerRoot))]
 public class TimerHostTests
 {
     private static int FreePort()
@@ -78,12 +80,16 @@ public class TimerHostTests
     }
 
     [Fact]
-    public async Task HostTimer_GivesTheWebPageItsColoursTextsAndSound()
+    public async Task HostTimer_GivesTheWebPageItsColoursTextsSoundAndFiles()
     {
         int port = FreePort(), webPort = FreePort();
         using var host = await StartHostAsync(port, webPort);
         try
         {
+            // the timer's folder: no change-time logo (the base logo stands in) and no change sound
+            var folder = TimerRoot.LocalAppDataPath = Directory.CreateTempSubdirectory().FullName;
+            foreach (var file in new[] { TimerRoot.RoundStartedLogoFile, TimerRoot.WarningLogoFile, TimerRoot.BaseLogoFile, TimerRoot.RoundStartedSoundFile, TimerRoot.WarningSoundFile, "picked.wav" })
+                File.WriteAllText(Path.Combine(folder, file), file);
             var (timer, _) = TimerCountdownTests.Build(new BridgeTimerSettings
             {
                 TimeHostName = "127.0.0.1", TimeHostPortNumber = port, SelectedRemoteControlMode = BridgeTimerSettings.RemoteControlMode.Host, CustomTextAfterLastRound = "Thanks"
@@ -98,6 +104,17 @@ public class TimerHostTests
                 theme = System.Text.Json.JsonDocument.Parse(await http.GetStringAsync("/api/state")).RootElement.GetProperty("theme");
             Assert.Equal(("#006400", "#EB9605", "Thanks", true),
                 (theme.GetProperty("playBg").GetString(), theme.GetProperty("warnBg").GetString(), theme.GetProperty("endText").GetString(), theme.GetProperty("muted").GetBoolean()));
+
+            // a picked change sound is sent again with the other files
+            TimerRoot.PickFile = _ => Task.FromResult<string?>(Path.Combine(folder, "picked.wav"));
+            await timer.SelectSoundCommand.ExecuteAsync(TimerRoot.RoundEndedSoundFile);
+            var assets = default(System.Text.Json.JsonElement);
+            for (int attempt = 0; attempt < 20 && !(assets.ValueKind == System.Text.Json.JsonValueKind.Object && assets.TryGetProperty("sounds", out var sounds) && sounds.TryGetProperty("change", out _)); attempt++, await Task.Delay(100))
+                assets = System.Text.Json.JsonDocument.Parse(await http.GetStringAsync("/api/assets")).RootElement;
+            string Asset(string group, string key) => assets.GetProperty(group).GetProperty(key).GetProperty("mime").GetString() + " "
+                + System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(assets.GetProperty(group).GetProperty(key).GetProperty("data").GetString()!));
+            Assert.Equal(("image/png roundstarted.png", "image/png warning.png", "image/png Bridgemate_logo_black.png", "audio/wav roundstarted.wav", "audio/wav warning.wav", "audio/wav picked.wav"),
+                (Asset("logos", "play"), Asset("logos", "warn"), Asset("logos", "change"), Asset("sounds", "start"), Asset("sounds", "warning"), Asset("sounds", "change")));
         }
         finally
         {

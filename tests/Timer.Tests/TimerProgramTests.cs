@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Timer.Tests;
 
+[Collection(nameof(TimerRoot))]
 public class TimerProgramTests
 {
     [Fact]

@@ -113,6 +113,7 @@ public partial class BridgeTimerViewmodel
         TimerRoot.CopyDefaultSoundFiles(true, Settings.SettingsSubFolder);
         Settings.IsMuted = BridgeTimerSettings.Default().IsMuted;
         OnPropertyChanged(null);
+        ProduceAssets();
         await Task.CompletedTask;
     });
 
@@ -121,7 +122,10 @@ public partial class BridgeTimerViewmodel
     {
         var picked = TimerRoot.PickFile == null ? null : await TimerRoot.PickFile([".wav"]);
         if (picked != null)
+        {
             File.Copy(picked, TimerRoot.LocalAppDataPathForFile(soundFile, Settings.SettingsSubFolder), true);
+            ProduceAssets();
+        }
         FilePickerClosed?.Invoke(this, EventArgs.Empty);
     }, _ => true, _errorHandler);
 }

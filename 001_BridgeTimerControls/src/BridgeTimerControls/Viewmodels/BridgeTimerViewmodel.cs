@@ -36,6 +36,7 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
     const string TimeHostExeName = "NamedPipesManager.exe";
     const string SettingsPayloadPrefix = "HandleNewSettings";
     const string ThemePayloadPrefix = "WebTheme";
+    const string AssetsPayloadPrefix = "WebAssets";
     const int ControlPanelHideSeconds = 5;
 
     readonly List<IThresholdNotification> _notifications;
@@ -126,18 +127,17 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
           + (BreakOf(CurrentRound)?.Description is { Length: > 0 } description ? description : CustomChangeText);
 
     /// <summary>The stage's logo, as the programs write it in the timer's folder; the base logo where there is none.</summary>
-    public string LogoPath
+    public string LogoPath => StageLogo(CurrentStage switch
     {
-        get
-        {
-            var logo = TimerRoot.LocalAppDataPathForFile(CurrentStage switch
-            {
-                CountDownTimer.ThresholdReached.SecondMinuteWarning => TimerRoot.WarningLogoFile,
-                CountDownTimer.ThresholdReached.TimeExpiredSoundAlarm => TimerRoot.RoundEndedLogoFile,
-                _ => TimerRoot.RoundStartedLogoFile
-            }, Settings.SettingsSubFolder);
-            return File.Exists(logo) ? logo : TimerRoot.LocalAppDataPathForFile(TimerRoot.BaseLogoFile, Settings.SettingsSubFolder);
-        }
+        CountDownTimer.ThresholdReached.SecondMinuteWarning => TimerRoot.WarningLogoFile,
+        CountDownTimer.ThresholdReached.TimeExpiredSoundAlarm => TimerRoot.RoundEndedLogoFile,
+        _ => TimerRoot.RoundStartedLogoFile
+    });
+
+    string StageLogo(string logoFile)
+    {
+        var logo = TimerRoot.LocalAppDataPathForFile(logoFile, Settings.SettingsSubFolder);
+        return File.Exists(logo) ? logo : TimerRoot.LocalAppDataPathForFile(TimerRoot.BaseLogoFile, Settings.SettingsSubFolder);
     }
 
     /// <summary>The control panel's buttons (Segoe MDL2 glyphs): each shows what a click does.</summary>
@@ -444,11 +444,30 @@ public partial class BridgeTimerViewmodel : INotifyPropertyChanged
         return Produce($"{command};{RemainingTimeInSeconds};{CurrentRound};{RunningState != CountDownTimer.State.Running};{++_storedTicks}");
     }
 
-    /// <summary>Sends the timings and title, and the theme of the host's web page.</summary>
+    /// <summary>Sends the timings and title, and the theme and files of the host's web page.</summary>
     void ProduceSettings()
     {
         Produce(string.Join(';', SettingsPayloadPrefix, Settings.NumberOfRounds, Settings.PlayingTimeHours, Settings.PlayingTimeMinutes, Settings.WarningTime, Settings.ChangeTime, Settings.Title));
         ProduceTheme();
+        ProduceAssets();
+    }
+
+    /// <summary>
+    /// The files of the host's web page in base64, read only when a host is fed: the stage logos the display shows
+    /// and the stage sounds, from the timer's folder; a missing file is left out.
+    /// </summary>
+    void ProduceAssets()
+    {
+        if (PollingClient is not ProducerClient)
+            return;
+        Dictionary<string, object> Files(string mime, params (string Key, string Path)[] files) => files.Where(file => File.Exists(file.Path))
+            .ToDictionary(file => file.Key, file => (object)new { mime, data = Convert.ToBase64String(File.ReadAllBytes(file.Path)) });
+        string Sound(string file) => TimerRoot.LocalAppDataPathForFile(file, Settings.SettingsSubFolder);
+        Produce($"{AssetsPayloadPrefix};" + JsonSerializer.Serialize(new
+        {
+            logos = Files("image/png", ("play", StageLogo(TimerRoot.RoundStartedLogoFile)), ("warn", StageLogo(TimerRoot.WarningLogoFile)), ("change", StageLogo(TimerRoot.RoundEndedLogoFile))),
+            sounds = Files("audio/wav", ("start", Sound(TimerRoot.RoundStartedSoundFile)), ("warning", Sound(TimerRoot.WarningSoundFile)), ("change", Sound(TimerRoot.RoundEndedSoundFile)))
+        }));
     }
 
     /// <summary>The theme of the host's web page: the display's colours (as CSS "#RRGGBB"), texts and sound.</summary>
