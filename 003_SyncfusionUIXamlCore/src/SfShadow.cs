@@ -332,7 +332,11 @@ namespace Syncfusion.UI.Xaml.Core
         {
             if (this.EnableShadow)
             {
-                this.CreateShadowEffect();
+                if (this.shadowCanvas != null)
+                {
+                    this.CreateShadowEffect();
+                }
+
                 // The new sprite has no offset or size until the next arrange.
                 this.InvalidateArrange();
             }
