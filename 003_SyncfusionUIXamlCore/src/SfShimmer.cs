@@ -174,10 +174,10 @@ namespace Syncfusion.UI.Xaml.Core
         protected override void OnContentChanged(object oldValue, object newValue)
         {
             // Content is hidden by opacity, not removed, so it still takes part in layout while
-            // the shimmer runs. Content that is not a UIElement would fail this cast.
-            if (newValue != null)
+            // the shimmer runs. Content that is not a UIElement is left as it is.
+            if (newValue is UIElement newElement)
             {
-                ((UIElement)newValue).Opacity = this.IsActive ? 0 : 1;
+                newElement.Opacity = this.IsActive ? 0 : 1;
             }
         }
 
@@ -275,9 +275,9 @@ namespace Syncfusion.UI.Xaml.Core
                 // by the opacity change below.
                 this.SetVisibilityForShimmer(Visibility.Collapsed);
             }
-            if(Content!=null)
+            if(Content is UIElement contentElement)
             {
-                ((UIElement)this.Content).Opacity = this.IsActive ? 0 : 1;
+                contentElement.Opacity = this.IsActive ? 0 : 1;
             }
         }
 
@@ -326,6 +326,7 @@ namespace Syncfusion.UI.Xaml.Core
             if (CustomLayout != null && shimmerContainer != null)
             {
                 // Only one custom layout is shown; the previous one is dropped.
+                shimmerContainer.Visibility = Visibility.Visible;
                 shimmerContainer.Children.Clear();
                 shimmerContainer.Children.Add(CustomLayout);
                 CustomAnimation(shimmerContainer.Children, shimmerContainer);
@@ -512,6 +513,7 @@ namespace Syncfusion.UI.Xaml.Core
             if (CustomLayout != null)
             {
                 shimmerContainer = (Grid)GetTemplateChild("Grid_CustomLayout");
+                shimmerContainer.Visibility = Visibility.Visible;
                 SetVisibilityForShimmer(Visibility.Visible);
                 // The custom layout is added only once; later loads reuse what is already in the
                 // grid.
@@ -534,7 +536,7 @@ namespace Syncfusion.UI.Xaml.Core
             {
                 // Every child is cast to FrameworkElement; a child of another UIElement type makes
                 // this loop throw.
-                foreach (FrameworkElement element in animatableElements)
+                foreach (FrameworkElement element in animatableElements.ToList())
                 {
                     if (element is Panel panel)
                     {
@@ -567,8 +569,8 @@ namespace Syncfusion.UI.Xaml.Core
                         }
 
                         int index = animatableElements.IndexOf(element);
-                        // Replacing an item in the collection being enumerated can make the
-                        // foreach throw once a swap happens.
+                        // The loop walks a snapshot of the collection, so an item can be
+                        // replaced here.
                         animatableElements.RemoveAt(index);
                         animatableElements.Insert(index, rectangle);
 
@@ -642,9 +644,11 @@ namespace Syncfusion.UI.Xaml.Core
                 SetVisibilityForShimmer(Visibility.Collapsed);
 
                 shimmerContainer = (Grid)GetTemplateChild("Grid_CustomLayout");
-                // Children are cleared but RowDefinitions are not, so each rebuild adds rows on
-                // top of those already there.
+                shimmerContainer.Visibility = Visibility.Visible;
+                // Children and RowDefinitions are cleared, so each rebuild starts from an empty
+                // grid.
                 shimmerContainer.Children.Clear();
+                shimmerContainer.RowDefinitions.Clear();
 
                 for (int j = 0; j < RepeatCount; j++)
                 {
