@@ -31,12 +31,12 @@ namespace BellaLin.BCS.Net.Application.Common
             //Start with a refresh state, to know whether this is the first check or whether it is after a "live" state.
             RefreshOrLiveState = RefreshOrLiveType.Refresh;
 
-            // Update all connected servers with updated information
-            await _serverCommunicator.UpdateAllIcsServerTypeCommunicationStatusAsync();
-
             var noError = true;
             try
             {
+                // Update all connected servers with updated information
+                await _serverCommunicator.UpdateAllIcsServerTypeCommunicationStatusAsync();
+
                 // All table lists are read once, before any step runs. Changes made by one step,
                 // such as a deletion, do not change the lists used by later steps in the same
                 // tick.
@@ -309,7 +309,16 @@ namespace BellaLin.BCS.Net.Application.Common
                 _movementUpdateAttempts++;
             }
             else
-                await AcceptMovementUpdatesAsync();
+            {
+                try
+                {
+                    await AcceptMovementUpdatesAsync();
+                }
+                catch (Exception ex)
+                {
+                    ErrorLogger.Error($"{ex.Message}");
+                }
+            }
 
             // After more failed attempts than UpdateAttemptsToReflectConnectionProblem, the server
             // versions are fetched again on every further failing tick, until a tick succeeds and
@@ -317,7 +326,14 @@ namespace BellaLin.BCS.Net.Application.Common
             if (_movementUpdateAttempts > UpdateAttemptsToReflectConnectionProblem)
             {
                 // Try to refetch server versions, since we have had errors in the communication with movement data
-                await _serverCommunicator.UpdateServerVersionWithoutErrorCheck();
+                try
+                {
+                    await _serverCommunicator.UpdateServerVersionWithoutErrorCheck();
+                }
+                catch (Exception ex)
+                {
+                    ErrorLogger.Error($"{ex.Message}");
+                }
             }
 
             // The timer is restarted only here, at the end of the tick, so ticks never overlap.
