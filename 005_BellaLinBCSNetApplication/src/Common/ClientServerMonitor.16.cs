@@ -86,7 +86,7 @@ public partial class ClientServerMonitor
 
         await DataConnectorClient.SendHandrecordsAsync(new[]
         {
-            new HandRecordModel(scoringGroupId, item.BoardNumber, item.Source)
+            (item.HandRecord != null ? new HandRecordModel(scoringGroupId, item.BoardNumber, item.Source, item.HandRecord) : new HandRecordModel(scoringGroupId, item.BoardNumber, item.Source))
             .ToHandrecordDto(sessionGuid, item.SectionLetters)
         });
 
