@@ -374,7 +374,7 @@ namespace BellaLin.BCS.Net.Application.Common
                                 var editInfo = initResults[updateResult.ServerType].SectionInfos.SingleOrDefault(s => s.SectionLetters == sectionInfo.SectionLetters);
                                 if (editInfo != null)
                                 {
-                                    editInfo.NumberOfHandrecords = sectionInfo.NumberOfBoardResults;
+                                    editInfo.NumberOfBoardResults = sectionInfo.NumberOfBoardResults;
                                 }
                                 else
                                 {
