@@ -137,9 +137,9 @@ public partial class ClientServerMonitor
             if (sectionLetterId is not null)
             {
                 List<HandRecordModel> hrRequests = BwsReader.GetHandrecordsForSection(sectionLetterId, true, false);
-                // Each pass overwrites updateResults, so only the results of the last scoring
+                // Each pass adds its results to updateResults, so the results of every scoring
                 // group with a section are returned.
-                updateResults = await _serverCommunicator.UpdateHandrecordDomainDataAsync(new HandRecordListModel(hrRequests));
+                updateResults.AddRange(await _serverCommunicator.UpdateHandrecordDomainDataAsync(new HandRecordListModel(hrRequests)));
             }
         }
 
