@@ -63,10 +63,9 @@ namespace BellaLin.BCS.Net.Application.Common
         public void SetEventqueue(IEnumerable<EventQueueItem> items)
         {
             var itemList = items.ToList();
-            // idx counts only among the player-data items, not across the whole list. It is used
-            // as an itemList position below, so the replacement lands at the item's true position
-            // only when every player-data item comes before every other item.
-            var setPlayerDataItemsWithIndex = itemList.Where(i=>i is SetPlayerDataEventQueueItem).Cast<SetPlayerDataEventQueueItem>().Select((i,idx)=>(idx, i)).ToList();
+            // idx is the item's position in itemList, so the replacement lands at the item's true
+            // position whatever other items come before it.
+            var setPlayerDataItemsWithIndex = itemList.Select((i,idx)=>(idx, i)).Where(t=>t.i is SetPlayerDataEventQueueItem).Select(t=>(idx: t.idx, i: (SetPlayerDataEventQueueItem)t.i)).ToList();
             foreach (var p in setPlayerDataItemsWithIndex)
             {
                 // Events with no name at all stay as they are. Only named players are randomised.
@@ -97,23 +96,21 @@ namespace BellaLin.BCS.Net.Application.Common
                 }
             }
 
-            var boardsWithIndex = itemList.Where(i => i is BoardEventQueueItem).Cast<BoardEventQueueItem>()
-                .Select((i, idx) => (idx, i)).ToList();
+            var boardsWithIndex = itemList.Select((i, idx) => (idx, i)).Where(t => t.i is BoardEventQueueItem)
+                .Select(t => (idx: t.idx, i: (BoardEventQueueItem)t.i)).ToList();
             var boardItems = boardsWithIndex.Select(i=>i.idx).ToList();
             // OrderBy is stable, so boards in the same round keep their original order while being
             // sorted by round.
             var orderedBoardItems = boardsWithIndex.Select(i=>i.i).OrderBy(i => i.RoundNumber).ToList();
             var curHandRecord = 0;
-            // The second pass starts its offset at one less than the number of player-data items,
-            // and at 0 when there are none. With 3 player items the offset is 2, so the board
-            // stored at board position k lands at itemList[boardPos[k] + 2].
+            // The offset is one less than the number of player-data items, and 0 when there are
+            // none. With 3 player items the offset is 2.
             var extraIndex = Math.Max(0, setPlayerDataItemsWithIndex.Count - 1);
             foreach (var singleBoard in orderedBoardItems)
             {
-                // boardItems holds positions counted among board items only, not positions in
-                // itemList. Adding extraIndex can point past the end of the list, which throws
-                // ArgumentOutOfRangeException, or can overwrite an item that is not a board.
-                var absoluteIndex = boardItems[curHandRecord] + extraIndex;
+                // boardItems holds the positions in itemList of the board items, so only board
+                // slots are overwritten.
+                var absoluteIndex = boardItems[curHandRecord];
                 
                 itemList[absoluteIndex] = singleBoard;
                 curHandRecord++;
