@@ -48,11 +48,18 @@ namespace BellaLin.BCS.Net.Application.Common
 				throw new ArgumentNullException(nameof(newDefaultProfile));
 				}
 
-			// Without an old name the previous default keeps its flag. GetSettings still exposes
+			// Without an old name the flag is cleared on every stored profile. GetSettings still exposes
 			// only one default, choosing by save time.
 			if (oldDefaultProfile != null)
 				{
 				SaveBooleanSetting(IsDefault, false, oldDefaultProfile);
+				}
+			else
+				{
+				foreach (var pn in GetSettingKey()?.GetSubKeyNames() ?? new string[0])
+					{
+					SaveBooleanSetting(IsDefault, false, pn);
+					}
 				}
 
 			SaveBooleanSetting(IsDefault, true, newDefaultProfile);
