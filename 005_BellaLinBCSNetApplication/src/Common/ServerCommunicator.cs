@@ -108,8 +108,8 @@ public class ServerCommunicator
 		foreach (var communicator in _communicators)
 			if (filter == null || !filter.Any() || filter.Contains(communicator.ServerType))
 			{
-				await communicator.AckNewEventDataAsync(firstEventQueueItemId);
-				results.Add(new ServerConnectedResult(communicator.ServerType, ResultCode.Success));
+				var r = await communicator.AckNewEventDataAsync(firstEventQueueItemId);
+				results.Add(new ServerConnectedResult(communicator.ServerType, r.Item2));
 			}
 
 		return results;
@@ -267,17 +267,16 @@ public class ServerCommunicator
 		foreach (var communicator in _communicators)
 			if (!Skip(communicator, filter))
 			{
-				// The settings type decides which cast is made. Every communicator that passes the
-				// filter must therefore be of the matching concrete type, or the cast throws
-				// InvalidCastException.
-				if (settings is IBridgemate2Settings)
+				// The settings type and the communicator's concrete type decide which call is made.
+				// A communicator of the other concrete type gets no task for these settings.
+				if (settings is IBridgemate2Settings && communicator is Bridgemate2Communicator)
 				{
 					tasks.Add(((Bridgemate2Communicator)communicator).InitializeBridgemate2SettingsAsync(sectionLetters, tableNumber, (IBridgemate2Settings)settings));
 				}
 
 				// This is a separate if, not an else. A settings object that implements both
 				// interfaces adds two tasks for the same communicator.
-				if (settings is IBridgemate3Settings)
+				if (settings is IBridgemate3Settings && communicator is Bridgemate3Communicator)
 				{
 					tasks.Add(((Bridgemate3Communicator)communicator).InitializeBridgemate3SettingsAsync((IBridgemate3Settings)settings, sectionLetters, tableNumber));
 				}
