@@ -237,6 +237,7 @@ public partial class EventqueueHandler
             return new EventQueueBatch
             {
                 AllUpdatesSucceeded = false,
+                FailedBoardResultWrites = failedWrites,
                 NewBoardResults = newBoardResults,
                 DeletedBoardResults = deletedBoardResults,
                 ConnectionEvents = bridgemateEvents,
@@ -400,14 +401,14 @@ public partial class EventqueueHandler
         // when it cancels a save from the same batch. A failure is still recorded in failedWrites.
         var result = await _monitor.HandleBoardEventQueueItemAsync(deleteEvent);
         RecordFailedWrite(failedWrites, deleteEvent, result);
-        // A delete cancels a result saved earlier in the same batch. The last matching save is
+        // A delete cancels a result saved earlier in the same batch. Every matching save is
         // removed instead of being sent as a deletion. Only when no save is pending is the
         // deletion forwarded, so a save followed by a delete in one batch reaches
         // ProcessBoardResults as nothing at all.
         var existing = newBoardResults.LastOrDefault(br => br.SectionLetters == deleteEvent.SectionLetters && br.TableNumber == deleteEvent.TableNumber && br.BoardNumber == deleteEvent.BoardNumber);
         if (existing != null)
         {
-            newBoardResults.Remove(existing);
+            newBoardResults.RemoveAll(br => br.SectionLetters == deleteEvent.SectionLetters && br.TableNumber == deleteEvent.TableNumber && br.BoardNumber == deleteEvent.BoardNumber);
         }
         else
         {
