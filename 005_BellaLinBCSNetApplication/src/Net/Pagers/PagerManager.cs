@@ -79,7 +79,8 @@ namespace BellaLin.BCS.Net.Application.Net.Pagers
       // Waits the configured delay before adding the pager, so calls already open are replayed
       // only after it.
       await Task.Delay(_settings.UsbPagerLaunchAfterConnect);
-      AddPager(_usbPager);
+      if (_usbPager != usbPager) return;
+      AddPager(usbPager);
     }
 
     public void DeactivateUsbPager()
