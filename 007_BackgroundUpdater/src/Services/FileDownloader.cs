@@ -114,7 +114,11 @@ namespace BackgroundUpdater.Services
                 {
                     // This covers fresh downloads and any unexpected status on a resume attempt. A
                     // failure status throws here, and the partial file is left in place for the
-                    // next attempt.
+                    // next attempt, except when the server rejects its range as unsatisfiable.
+                    if (existingLength > 0 && response.StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable)
+                    {
+                        File.Delete(partialPath);
+                    }
                     response.EnsureSuccessStatusCode();
                     var totalBytes = response.Content.Headers.ContentLength ?? expectedSize;
                     await DownloadToFileAsync(response, partialPath, FileMode.Create, 0, totalBytes, progress, cancellationToken)
