@@ -176,7 +176,7 @@ namespace Syncfusion.UI.Xaml.Calendar
         /// <summary>
         /// Identifies the <see cref="NavigationDirection"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty NavigationDirectionProperty = DependencyProperty.Register(nameof(NavigationDirection), typeof(Microsoft.UI.Xaml.Controls.Orientation), typeof(SfCalendar), new PropertyMetadata(null, OnNavigationDirectionChanged));
+        public static readonly DependencyProperty NavigationDirectionProperty = DependencyProperty.Register(nameof(NavigationDirection), typeof(Microsoft.UI.Xaml.Controls.Orientation), typeof(SfCalendar), new PropertyMetadata(Microsoft.UI.Xaml.Controls.Orientation.Vertical, OnNavigationDirectionChanged));
 
         /// <summary>
         /// Identifies the <see cref="ShowWeekNumbers"/> dependency property.
