@@ -140,9 +140,8 @@ public class AsyncCommand<T> : UICommandBase, IAsyncCommand<T>
         }
 
 #pragma warning disable 4014
-        // A null parameter is passed on as null; for a value type T the cast throws here, before
-        // anything runs.
-        ExecuteAsync((T)parameter!).FireAndForgetSafeAsync(this, _errorHandler);
+        // A null parameter becomes default(T), the same value that CanExecute checks.
+        ExecuteAsync(parameter is null ? default! : (T)parameter).FireAndForgetSafeAsync(this, _errorHandler);
 #pragma warning restore 4014
     }
 
