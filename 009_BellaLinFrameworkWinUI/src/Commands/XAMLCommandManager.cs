@@ -276,20 +276,20 @@ namespace BellaLin.Framework.WinUI.Commands
         private void HandleExecutedUndo(CommandExecutedEventArgs args)
         {
             var command = args.Command;
-            // The cancelled undo is put back on the undo stack. The redo push below still runs in
-            // this branch as well.
+            // The cancelled undo is put back on the undo stack and is not pushed onto the redo
+            // stack.
             if (command.ExecutionStatus == CommandExecutionStatus.CancelledUndo)
             {
                 CommandExecutionResult.Cancelled();
                 command.ResetExecutionStatus();
-                undoStack.Push(new CommandParameterPair(command));
+                undoStack.Push(new CommandParameterPair(command, command.PreviousParameter));
             }
             else
             {
                 ThrowOnInvalidStatus(command);
                 ClearOnError(command);
+                redoStack.Push(new CommandParameterPair(command, command.PreviousParameter));
             }
-            redoStack.Push(new CommandParameterPair(command, command.PreviousParameter));
         }
 
         private void HandleExecutedRedo(CommandExecutedEventArgs args)
@@ -298,14 +298,14 @@ namespace BellaLin.Framework.WinUI.Commands
             if (command.ExecutionStatus == CommandExecutionStatus.CancelledRedo)
             {
                 CommandExecutionResult.Cancelled();
-                redoStack.Push(new CommandParameterPair(command, command.Parameter));
+                redoStack.Push(new CommandParameterPair(command, command.PreviousParameter));
             }
             else
             {
                 ThrowOnInvalidStatus(command);
                 ClearOnError(command);
+                undoStack.Push(new CommandParameterPair(command, command.PreviousParameter));
             }
-            undoStack.Push(new CommandParameterPair(command, command.PreviousParameter));
             RaiseAllCanexEcuteChanged();
         }
 
