@@ -40,8 +40,9 @@ namespace BellaLin.Framework.WinUI.Controls
         {
             base.OnApplyTemplate();            // Ensure the initial visual matches the current value
             // Before the template exists, GoToState finds no states. A value set earlier only
-            // shows from this call. Only the confirmation state is reapplied here.
+            // shows from this call. The confirmation and execution states are reapplied here.
             SetConfirmationState(AwaitsConfirmation);
+            SetExecutionState(CommandHasExecuted && !CommandHasBeenCancelled, CommandHasBeenCancelled);
         }
 
         public bool AwaitsConfirmation
