@@ -86,8 +86,8 @@ internal sealed class CommandAvailabilityObserver
 		// or subscribes twice.
 		DetachCommandEvent();
 
-		// A parked command stays the observed one across re-attaching.
-		_observedCommand = _detachedCommand ?? _button.Command;
+		// A parked command stays the observed one across re-attaching, unless a new command was bound.
+		_observedCommand = _button.Command ?? _detachedCommand;
 		_detachedCommand = null;
 		if (_observedCommand is not null)
 			_observedCommand.CanExecuteChanged += OnCanExecuteChanged;
