@@ -58,7 +58,7 @@ public sealed partial class SettingsControl : UserControl, INotifyPropertyChange
     private static void OnSettingsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
         var control = d as SettingsControl;
-        var settings = (List<SettingViewmodel>)e.NewValue;
+        var settings = (List<SettingViewmodel>)e.NewValue ?? new List<SettingViewmodel>();
         // The list is copied into a new collection and the notice is raised by hand, because this
         // property is not a dependency property and the one-way x:Bind only refreshes on
         // PropertyChanged.
