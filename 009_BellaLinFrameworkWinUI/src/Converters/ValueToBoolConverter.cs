@@ -11,8 +11,8 @@ namespace BellaLin.Framework.WinUI.Converters
     {
         public object Convert(object value, Type targetType, object parameter, string language)
         {
-            // Inverted is stored on the shared converter instance, so the last Convert call sets
-            // it for later calls, including ConvertBack, on every binding that uses it.
+            // Inverted is stored on the shared converter instance, so each call sets it
+            // from its own parameter before using it.
             Inverted = parameter != null
                        && parameter is string
                        && parameter.ToString().ToUpper() == "INVERTED";
@@ -22,6 +22,10 @@ namespace BellaLin.Framework.WinUI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, string language)
         {
+            Inverted = parameter != null
+                       && parameter is string
+                       && parameter.ToString().ToUpper() == "INVERTED";
+
             // A non-bool value throws an invalid cast here.
             return BoolToValue((bool)value);
         }
