@@ -33,7 +33,7 @@ namespace BellaLin.Framework.WinUI.Helpers
             "IsUpdating",
             typeof(bool),
             typeof(PasswordHelper),
-            new PropertyMetadata(null));
+            new PropertyMetadata(false));
 
         /// <summary>
         /// Sets the attach value to the specified dependency property.
@@ -81,7 +81,7 @@ namespace BellaLin.Framework.WinUI.Helpers
         /// <param name="dp">The dependency property.</param>
         private static bool GetIsUpdating(DependencyObject dp)
         {
-            // The metadata default is null, so this cast throws until SetIsUpdating has run once
+            // The metadata default is false, so this cast holds even before SetIsUpdating has run
             // on the box.
             return (bool)dp.GetValue(IsUpdatingProperty);
         }
