@@ -210,8 +210,10 @@ namespace BellaLin.Framework.WinUI.Viewmodels
             // below.
             var clone = (GroupedOptions)MemberwiseClone();
             // Cleared so the later SelectedOption assignment is not skipped as equal, and does not
-            // notify the original's option.
+            // notify the original's option. The parent is unset until then, so that assignment
+            // marks no change on the original's parent.
             clone._selectedOption = null;
+            clone.Parent = null;
 
             var options = new List<SettingOption>();
             SettingOption selected = null;
@@ -243,6 +245,9 @@ namespace BellaLin.Framework.WinUI.Viewmodels
 
             // And select (now that dependent options are present).
             clone.SelectedOption = selected;
+            if (!HasChanges)
+                clone.HasChanges = false;
+            clone.Parent = Parent;
             return clone;
         }
         #endregion
