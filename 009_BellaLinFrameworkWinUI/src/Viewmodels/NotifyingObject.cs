@@ -20,7 +20,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
 
         /// <summary>
         /// This constructor leaves Parent null, WatchedPropertyName null and _programName null, and
-        /// it is the only one that assigns GlobalId.
+        /// it assigns a new GlobalId.
         /// </summary>
         public NotifyingObject()
         {
@@ -46,6 +46,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
             HelpTopicId = helpTopicId;
             _programName = programName;
             Parent = parent;
+            GlobalId = Guid.NewGuid();
             CommandManager = new UICommandManager();
             WatchedPropertyName = string.Empty;
         }
@@ -59,7 +60,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
 
         public virtual void RaiseAllPropertiesChanged(bool skipHasChanges = false)
         {
-            OnAllPropertiesChanged(skipHasChanges);
+            OnAllPropertiesChanged(!skipHasChanges);
         }
 
         public virtual void RaiseCloseRequested()
@@ -284,8 +285,8 @@ namespace BellaLin.Framework.WinUI.Viewmodels
         }
 
         /// <summary>
-        /// The parameter has the opposite meaning of skipHasChanges, yet RaiseAllPropertiesChanged
-        /// passes skipHasChanges straight through; the default false therefore sets no changes.
+        /// The parameter has the opposite meaning of skipHasChanges, so RaiseAllPropertiesChanged
+        /// passes its negation; the default false therefore sets HasChanges.
         /// Unlike OnPropertyChanged, BlockChangeNotifications is not checked here.
         /// </summary>
         protected virtual void OnAllPropertiesChanged(bool triggerHasChanges = true)
