@@ -153,10 +153,12 @@ namespace BellaLin.Framework.WinUI.Viewmodels
 
         protected override RestoreResult RestoreState((string description, object value) state)
         {
-            // Fields are written directly, so no notifications fire and no input constraints
-            // apply.
+            // Fields are written directly, so no input constraints apply; bindings are
+            // notified afterwards.
             settingDescription = state.description;
             settingValue = state.value;
+            OnPropertyChanged(nameof(SettingDescription), true);
+            OnPropertyChanged(nameof(SettingValue), true);
             return RestoreResult.Completed;
         }
         protected override IEnumerable<UndoableCommand> RegisterCommands()
