@@ -137,6 +137,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
         protected virtual void PerformUndoablePropertyChanged(TState state, [CallerMemberName] string propertyName = "", bool skipHasChanges = false)
         {
             UndoStack.Push(state);
+            RedoStack.Clear();
             OnPropertyChanged(propertyName, skipHasChanges);
         }
     }
