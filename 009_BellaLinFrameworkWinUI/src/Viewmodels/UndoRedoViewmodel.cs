@@ -196,17 +196,14 @@ namespace BellaLin.Framework.WinUI.Viewmodels
                 throw new ArgumentException($"The new name ({newName}) must be different from the current name ({Name})");
             }
             var clone = (SettingsProfileViewmodel)MemberwiseClone();
-            // Name is assigned while the clone still shares _name and the old rename state, so
-            // NameChanged can be raised to the original's subscribers before the flag is reset.
+            // NameChanged subscribers belong to the original, so the clone drops them before its
+            // name is assigned while it still shares _name and the old rename state.
+            clone.NameChanged = null;
             clone.Name = newName;
             clone._hasBeenRenamed = false;
             // The returned list is discarded, so this call has no lasting effect.
             clone.RegisterCommands();
-            clone.Settings = new List<SettingViewmodel>();
-            foreach (var setting in Settings)
-            {
-                clone.Settings.Add(setting.Clone());
-            }
+            clone.Settings = Settings.Select(setting => setting.Clone()).ToList();
 
             return clone;
         }
@@ -304,11 +301,7 @@ namespace BellaLin.Framework.WinUI.Viewmodels
         public SettingViewmodel Clone()
         {
             var clone = (SettingViewmodel)MemberwiseClone();
-            clone.OptionGroups = new List<GroupedOptions>();
-            foreach (var groupedOption in OptionGroups)
-            {
-                clone.OptionGroups.Add(groupedOption.Clone());
-            }
+            clone.OptionGroups = OptionGroups.Select(groupedOption => groupedOption.Clone()).ToList();
 
             return clone;
         }
