@@ -1017,7 +1017,7 @@ namespace BellaLin.Bridgemate2.Client
                     case ServerResponse.ServerReply.COMMANDEXECUTED:
                         return (false, true, results);
                     default:
-                        if (result.ResultArray.Length < 3)
+                        if (!result.HasResultData || result.ResultArray.Length < 3)
                         {
                             ErrorLogger.Warn($"No score data was returned for table {sectionNumber}:{tableNumber} " + 
                                                                                 $"round {roundNumber} ('{result.Result}').");
@@ -1339,7 +1339,7 @@ namespace BellaLin.Bridgemate2.Client
             var response = await SetGetBridgemateGroupNumberAsync(sectionNumber, tableNumber, 0);
             
             // A group that cannot be read is returned as 0, meaning ungrouped.
-            if (!response.ResultArrayAvailable)
+            if (!response.HasResultData)
             {
                 ErrorLogger.Warn($"The group number of table {sectionNumber}:{tableNumber} could not be read " + 
                                                            $"('{response.Result}'). It is treated as ungrouped.");
@@ -1421,10 +1421,13 @@ namespace BellaLin.Bridgemate2.Client
             }
             else
             {
-                // Zero bytes are dropped before decoding. This means a BCD byte that is 00 in the
-                // middle of the number is dropped too.
+                // Only the trailing zero bytes, the padding, are dropped before decoding. A number
+                // whose last BCD byte is 00, such as 100, cannot be told from its padding and reads
+                // back as 1.
                 var playernumber = response.ResultArray.Take(8)
-                                                       .Where(bte => bte > 0)
+                                                       .Reverse()
+                                                       .SkipWhile(bte => bte == 0)
+                                                       .Reverse()
                                                        .FromBcdToInt()
                                                        .ToString();
 
@@ -1859,7 +1862,7 @@ namespace BellaLin.Bridgemate2.Client
                 // by the trailing byte, and two reply bytes are expected.
                 ansLength = 2;
                 dataLength = 1;
-                arrData = new byte[ansLength].ToList();
+                arrData = new byte[dataLength].ToList();
                 //This command is not passed by this routine...
                 arrData[0] = COMMAND_PREVIOUSRESULT;
             }
