@@ -294,8 +294,11 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
                     $"Could not lock Bridgemate {bm.SectionNumber}-{bm.TableNumber} before updating settings. ");
             var r2 = await _service.SetSpecificSettingAsync(bm.SectionNumber, bm.TableNumber, settingsBytes);
             if (r2.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
+            {
+                await _service.MakeBridgemateOperationalAsync(bm.SectionNumber, bm.TableNumber);
                 throw new Exception(
                     $"Could not update settings for Bridgemate {bm.SectionNumber}-{bm.TableNumber}");
+            }
             //Note! activation of the message attention bit, needed after settings are changed
             var r3 = await _service.ActivateMessageAttentionBitAsync(bm.SectionNumber, bm.TableNumber);
             // A terminal that is not logged on, or whose attention bit is still set from an
