@@ -188,14 +188,15 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
 
                         if (isTeamsScoring) {
                             // fix set maxres and correct scoring per table
+                            var tableSettings = settings;
                             if (!settingsAtSectionLevel & settingsAtTableLevel && !useApplicationSettings) {
-                                settings = Bridgemate2Settings.CreateFromDictionary(table.SettingsForAllBridgemates, settings);
+                                tableSettings = Bridgemate2Settings.CreateFromDictionary(table.SettingsForAllBridgemates, settings);
                             }
 
                             // For teams the value comes from the settings after any table-level
                             // override; an unset MaximumResults becomes 0. The cast keeps only the
                             // low byte.
-                            maxRes = (byte)settings.MaximumResults.GetValueOrDefault();
+                            maxRes = (byte)tableSettings.MaximumResults.GetValueOrDefault();
                             if (table.GroupNumber == 0) {
                                 // Tables earlier in the loop have already been added to the server
                                 // when this throws, so the device can be left partly initialized.
