@@ -59,7 +59,7 @@ public async Task<BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResult
             return new ServerUpdatedResult(serverType: ServerType,
                 success: addResult.Item1 == BM3Infrastructure.Enums.ResultCode.SUCCESS,
                 code: addResult.Item1,
-                isLastUpdateCall: false)
+                isLastUpdateCall: isLastUpdate)
             {
                 UpdatedSections = { CreateNewTableLogData(table) }
             };
@@ -149,7 +149,7 @@ public async Task<BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResult
             var ret = new ServerUpdatedResult(serverType: ServerType,
                 success: true,
                 code: BM3Infrastructure.Enums.ResultCode.SUCCESS,
-                isLastUpdateCall: false);
+                isLastUpdateCall: isLastUpdate);
             ret.UpdatedSections.Add(CreateLogDataForUpdatedTable(table));
             return ret;
         }
