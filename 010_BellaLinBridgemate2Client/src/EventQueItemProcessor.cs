@@ -159,8 +159,8 @@ namespace BellaLin.Bridgemate2.Client
 					if (result.Length == 15 && isHandrecord)
 					{
 						byte[] contractData_skip_SPC_BNR = result.Skip(2).ToArray();
-						int scoringGroupId = result[1];
-						int boardNumber = result[0];
+						int scoringGroupId = result[0];
+						int boardNumber = result[1];
 						SetHandRecordBoardEventQueueItem eventItem = HandleHandrecordReception(scoringGroupId, boardNumber, contractData_skip_SPC_BNR);
 						items.Add(eventItem);
 					}
