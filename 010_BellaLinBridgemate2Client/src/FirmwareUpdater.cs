@@ -342,6 +342,7 @@ namespace BellaLin.Bridgemate2.Client {
                 // byte0 = 0: disabled
                 // byte1: progress of the upgrade (0..255)
                 if(response.ResultArray[0] == 0) {
+                    _transmissionInProgress = false;
                     _transmissionProgress!.Report((TransmissionInProgress: false, Error: true, Progress: 0));
                 } else {
                     // Rescales the 0..255 progress byte to percent; for example, 128 becomes 50.
@@ -351,6 +352,7 @@ namespace BellaLin.Bridgemate2.Client {
                 }
             } catch(Exception ex) {
                 CompositeErrorLogger.Error(ex);
+                _transmissionInProgress = false;
                 _transmissionProgress!.Report((TransmissionInProgress: false, Error: true, Progress: 0));
             }
         }
