@@ -187,6 +187,7 @@ namespace BellaLin.BCS.App
 
             // The loop runs detached; an exception that escapes it is not observed by the caller.
             // The outer catch only sees the two checks above.
+            var uploadTokenSource = _internalCancellationTokenSource;
             Task.Run(async () =>
             {
                // Fire and forget
@@ -254,7 +255,7 @@ namespace BellaLin.BCS.App
                            // This relies on the content still being readable after the first send.
                            request = await request.CloneAsync();
                         }
-                     } while (!result.Success && !_internalCancellationTokenSource.IsCancellationRequested);
+                     } while (!result.Success && !uploadTokenSource.IsCancellationRequested);
 
                   }
                   catch (Exception e)
@@ -573,7 +574,7 @@ namespace BellaLin.BCS.App
          }
 
          // This check comes after the gate is acquired, so the gate must still be released;
-         // returning here skips the try/finally below, so access is not released on this path.
+         // returning here skips the try/finally below, so access is released explicitly on this path.
          if (_internalCancellationTokenSource.IsCancellationRequested)
          {
             TResponse response = new()
@@ -583,6 +584,7 @@ namespace BellaLin.BCS.App
                Exception = new TimeoutException()
             };
 
+            ReleaseServerAccess();
             return response;
          }
 
@@ -747,7 +749,7 @@ namespace BellaLin.BCS.App
             return response;
          }
 
-         // As in GetAsync, this early return skips the finally block, so the gate stays held.
+         // As in GetAsync, this early return skips the finally block, so the gate is released here.
          if (_internalCancellationTokenSource.IsCancellationRequested)
          {
             TResponse response = new()
@@ -757,6 +759,7 @@ namespace BellaLin.BCS.App
                Exception = new TimeoutException()
             };
 
+            ReleaseServerAccess();
             return response;
          }
 
