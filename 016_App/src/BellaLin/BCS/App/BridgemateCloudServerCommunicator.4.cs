@@ -131,10 +131,15 @@ namespace BellaLin.BCS.App
                             ParticipantListModel pairsWithPlayers2 = new ParticipantListModel(pairsWithPlayers
                                 .Where(pair => sectionLetters.Contains(pair.SectionLetterId)).ToList());
 
-                            // This result is overwritten by the movement upload below, so a failed
-                            // section and player upload is never reported or returned.
+                            // A failed section and player upload is reported and ends the upload
+                            // before any movements are sent.
                             uploadSessionResult = await UploadSectionsAndPlayersToAppServer(id, sections,
                                 sectionMapping, pairsWithPlayers2);
+                            if (!uploadSessionResult.success)
+                            {
+                                progress.Report((CommunicationStatus.UploadingSectionsAndPlayersFailed, uploadSessionResult.errorMessage ?? ""));
+                                return (false, uploadSessionResult.errorMessage);
+                            }
                             
                             // Player-relatierte App-Objects
                             var moRounds = bm3RoundsWithMovements
