@@ -117,6 +117,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
             {
                 DebugLogger.Error(ex);
                 ErrorLogger.Error(ex);
+                QueueStatus = EventQueuStatus.GetAll;
             }
 
 
@@ -183,6 +184,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
             DebugLogger.Error(ex);
             ErrorLogger.Error(ex);
             // Any unexpected exception returns failure with empty models rather than propagating.
+            QueueStatus = EventQueuStatus.GetAll;
             return (false, new BoardResultListModel(), new ParticipationsListModel(), new List<(string sectionLetterId, int tableNumber)>());
         }
     }
