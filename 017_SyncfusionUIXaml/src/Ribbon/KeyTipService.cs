@@ -1384,7 +1384,20 @@ namespace Syncfusion.UI.Xaml.Ribbon
 
         void RibbonUnLoaded(object sender, RoutedEventArgs e)
         {
+            var currentReference = keyTipServiceReference;
             this.DetachHandlers();
+            keyTipServiceReference = currentReference;
+            if (this.Ribbon != null)
+            {
+                this.Ribbon.Loaded += RibbonLoaded;
+                this.Ribbon.Unloaded += RibbonUnLoaded;
+                this.Ribbon.SizeChanged += RibbonSizeChanged;
+                this.Ribbon.LostFocus += RibbonLostFocus;
+                this.Ribbon.AddHandler(
+                    UIElement.PointerPressedEvent,
+                    new PointerEventHandler(ClearSessionPointerHandlerRouted),
+                    true);
+            }
         }
 
         /// <summary>
