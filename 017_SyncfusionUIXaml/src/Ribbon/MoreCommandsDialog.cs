@@ -349,6 +349,19 @@ namespace Syncfusion.UI.Xaml.Ribbon
                     this.commandsNotInRibbon.Add(item);
                 }
             }
+
+            // The commands not in the ribbon are known only now, so their rows are added and
+            // moved to the front of the initial "All Commands" list.
+            int existingCount = this.ribbonItemsCollection.Count;
+            foreach (var item in this.commandsNotInRibbon)
+            {
+                AddItemToRibbonCollecion(item);
+            }
+
+            for (int i = existingCount; i < this.ribbonItemsCollection.Count; i++)
+            {
+                this.ribbonItemsCollection.Move(i, i - existingCount);
+            }
         }
 
         /// <summary>
@@ -611,6 +624,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
 
             // Rebuilds the working list from the toolbar on each opening, so edits dropped by
             // Cancel do not appear again.
+            this.isResetClicked = false;
             this.qatItemsCollection.Clear();
             foreach (var item in quickAccessToolBar.Items)
             {
