@@ -768,7 +768,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
                         {
                             if (ItemsInQATCollection[index] as ContentControl is ContentControl contentControl)
                             {
-                                if (contentControl.Content == null || (sendingSender as ContentControl)!.Content == null || !contentControl.Content!.Equals((sendingSender as ContentControl)!.Content))
+                                if (contentControl.Content == null || (sendingSender as ContentControl) == null || (sendingSender as ContentControl)!.Content == null || !contentControl.Content!.Equals((sendingSender as ContentControl)!.Content))
                                 {
                                     continue;
                                 }
@@ -1182,9 +1182,13 @@ namespace Syncfusion.UI.Xaml.Ribbon
             if (ItemsInQATCollection.Count > 0)
             {
                 ItemsInQATCollection.RemoveAt(index);
-                // This is an explicit removal in Items. The collection handler removes by element,
-                // and the new button is inserted right after at the same index.
-                this.Items.RemoveAt(index);
+                // The collection handler removes the group from Items by element, so Items is
+                // touched here only if the group is still there. The new button is inserted right
+                // after at the same index.
+                if (this.Items.Contains(ribbonGroup1))
+                {
+                    this.Items.Remove(ribbonGroup1);
+                }
                 ItemsInQATCollection.Insert(index, ribbonButton!);
             }
             var menuCommand = new StandardUICommand(StandardUICommandKind.None);
@@ -1203,11 +1207,11 @@ namespace Syncfusion.UI.Xaml.Ribbon
                 {
                     if (tuple[1] is RibbonButton ribbonButton)
                     {
-                        // The group is added to the shared flyout panel only when the panel is
-                        // empty. After that, the first group shown is reused for every later
-                        // click.
-                        if (flyoutContent.Children.Count == 0)
+                        // The shared flyout panel is refilled with the clicked group when it does
+                        // not already show that group.
+                        if (flyoutContent.Children.Count == 0 || flyoutContent.Children[0] != ribbonGroup)
                         {
+                            flyoutContent.Children.Clear();
                             VisualStateManager.GoToState(ribbonGroup, "RibbonGroupInQAT", true);
                             flyoutContent.Children.Add(ribbonGroup);
                             flyoutForRibbonGroup.Content = flyoutContent;
