@@ -29,7 +29,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
 
         /// <summary>
         /// Kept on its own so a value set before the template is applied is not lost; the popup
-        /// picks it up only on later sets.
+        /// picks it up when the template is applied.
         /// </summary>
         bool isOpen;
 
@@ -99,9 +99,9 @@ namespace Syncfusion.UI.Xaml.Ribbon
             // Hooked before opening so placement runs once the popup is in the tree and the target
             // can be measured.
             this.backstagePopup.Loaded += this.OnBackstagePopupLoaded;
-            // Opened at once so the popup loads and fires Loaded; this opens it regardless of the
-            // IsOpen field.
-            this.backstagePopup.IsOpen = true;
+            // Follows the stored open state; the popup loads and fires Loaded once it is first
+            // opened.
+            this.backstagePopup.IsOpen = this.isOpen;
             base.OnApplyTemplate();
         }
 
@@ -129,8 +129,8 @@ namespace Syncfusion.UI.Xaml.Ribbon
         {
             if (this.Target != null)
             {
-                // Copies the ribbon's direction so the popup offset and content mirror together.
-                this.FlowDirection = this.Ribbon.FlowDirection;
+                // Copies the ribbon's direction, when set, so the popup offset and content mirror together.
+                this.FlowDirection = this.Ribbon?.FlowDirection ?? this.FlowDirection;
                 // In right-to-left layout the origin is the target's right edge; for a 800 wide
                 // target the point is (800, 0) before transform.
                 double position = this.FlowDirection == FlowDirection.LeftToRight ? 0 : this.Target.RenderSize.Width;
