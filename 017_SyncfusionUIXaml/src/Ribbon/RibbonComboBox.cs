@@ -165,13 +165,22 @@ namespace Syncfusion.UI.Xaml.Ribbon
                             }
                             else if (propertyItem.Name == "ItemsSource")
                             {
-                                foreach (RibbonComboBoxItem item in this.Items)
+                                if (value != null)
                                 {
-                                    if (item != null)
+                                    ribbonComboBox.ItemsSource = value;
+                                    continue;
+                                }
+
+                                foreach (object item in this.Items)
+                                {
+                                    if (item is RibbonComboBoxItem ribbonComboBoxItem)
                                     {
-                                        RibbonComboBoxItem ribbonComboBoxItem = item as RibbonComboBoxItem;
                                         RibbonComboBoxItem newItem = (RibbonComboBoxItem)ribbonComboBoxItem.Clone();
                                         ribbonComboBox.Items.Add(newItem);
+                                    }
+                                    else if (item != null && !(item is UIElement))
+                                    {
+                                        ribbonComboBox.Items.Add(item);
                                     }
                                 }
                             }
