@@ -101,7 +101,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
                         }
                     }
                 }
-                else if (this.Tabs.Contains(ribbon.SelectedTab) && ribbon.Tabs.Count > 0)
+                else if (this.Visibility != Visibility.Visible && this.Tabs.Contains(ribbon.SelectedTab) && ribbon.Tabs.Count > 0)
                 {
                     // Falls back to the ribbon's first tab in its own Tabs list, not this group's,
                     // so a visible regular tab gets chosen.
