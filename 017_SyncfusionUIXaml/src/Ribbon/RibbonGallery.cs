@@ -365,7 +365,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
             {
                 // The popup may grow or shrink with the thumb but never becomes narrower than the
                 // gallery itself, so the popup always covers at least the strip it opened from.
-                gridLayout.Width = Math.Max(gridLayout.Width + e.HorizontalChange, ActualWidth);
+                gridLayout.Width = Math.Max(gridLayout.ActualWidth + e.HorizontalChange, ActualWidth);
                 // The lower bound keeps room for one item row plus the thumb, e.g. ItemHeight 28
                 // and a 12-pixel thumb give a minimum of 40, so the thumb can never be dragged out
                 // of reach.
