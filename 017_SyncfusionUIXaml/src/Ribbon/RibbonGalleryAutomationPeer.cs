@@ -1,5 +1,6 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Automation.Peers;
+using Microsoft.UI.Xaml.Automation.Provider;
 using Microsoft.UI.Xaml.Controls;
 using WinRT;
 
@@ -48,9 +49,9 @@ namespace Syncfusion.UI.Xaml.Ribbon
         /// <returns>An object representing the PatternInterface.</returns>
         protected override object GetPatternCore(PatternInterface patternInterface)
         {
-            // Returns this peer for the Selection pattern; any other pattern goes to the base
-            // peer.
-            if (patternInterface == PatternInterface.Selection)
+            // Returns this peer for the Selection pattern when it provides selection; any other
+            // pattern goes to the base peer.
+            if (patternInterface == PatternInterface.Selection && this is ISelectionProvider)
                 return this;
             return base.GetPatternCore(patternInterface);
         }
