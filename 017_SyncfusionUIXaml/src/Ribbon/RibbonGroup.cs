@@ -404,16 +404,16 @@ namespace Syncfusion.UI.Xaml.Ribbon
                     {
                         ribbonMenuFlyoutComboBox.Text = comboBox.Header.ToString();
                     }
-                    if (comboBox.ItemsSource == null)
+                    if (comboBox.ItemsSource == null && comboBox.Items.All(i => i is RibbonComboBoxItem))
                     {
-                        // Without an ItemsSource, every item is cast to RibbonComboBoxItem, so any
-                        // other item type throws here.
+                        // This branch runs only when every item is a RibbonComboBoxItem; other
+                        // items are copied by the generic branch below.
                         foreach (RibbonComboBoxItem items in comboBox.Items)
                         {
                             var rb = new RibbonMenuFlyoutItem();
                             try
                             {
-                                object content;
+                                object content = null;
                                 if (items.ContentTemplate != null)
                                 {
 
@@ -423,11 +423,11 @@ namespace Syncfusion.UI.Xaml.Ribbon
                                     content = Activator.CreateInstance(element.GetType());
                                     CopyProperties(element, content, element.GetType());
                                 }
-                                else
+                                else if (items.Content != null)
                                 {
-                                    // Without a template the item content is copied; content whose
-                                    // type has no parameterless constructor falls back to its
-                                    // text.
+                                    // Without a template the item content is copied; no content
+                                    // leaves the entry empty, and content whose type has no
+                                    // parameterless constructor falls back to its text.
                                     content = Activator.CreateInstance(items.Content.GetType());
                                     CopyProperties((items as RibbonComboBoxItem).Content, content, (items as RibbonComboBoxItem).Content.GetType());
                                 }
@@ -441,7 +441,7 @@ namespace Syncfusion.UI.Xaml.Ribbon
                         }
                     }
 
-                    else if (comboBox.ItemsSource != null)
+                    else
                     {
 
                         foreach (var items in comboBox.Items)
@@ -492,14 +492,14 @@ namespace Syncfusion.UI.Xaml.Ribbon
                         var rb = new RibbonMenuFlyoutItem();
                         try
                         {
-                            object content;
+                            object content = null;
                             if (items.ContentTemplate != null)
                             {
                                 var element = items.ContentTemplate.GetElement(new ElementFactoryGetArgs());
                                 content = Activator.CreateInstance(element.GetType());
                                 CopyProperties(element, content, element.GetType());
                             }
-                            else
+                            else if (items.Content != null)
                             {
                                 content = Activator.CreateInstance(items.Content.GetType());
 
@@ -600,10 +600,8 @@ namespace Syncfusion.UI.Xaml.Ribbon
                                 }
                                 else
                                 {
-                                    // A null content value makes GetType throw a
-                                    // NullReferenceException; it is not caught here and reaches
-                                    // the caller.
-                                    var content = Activator.CreateInstance(contentValue.GetType());
+                                    // A null content value is copied as null.
+                                    var content = contentValue == null ? null : Activator.CreateInstance(contentValue.GetType());
                                     prop.SetValue(result, content, null);
                                 }
                             }
