@@ -86,18 +86,18 @@ namespace Syncfusion.UI.Xaml.Ribbon
                 if (child is IRibbonItem && child.Visibility == Visibility.Visible)
                 {
                     // Arrange must wrap by the same rule as measure so the columns match. Here
-                    // spacing is added after every item, so wrapping can happen sooner than in
-                    // measure.
+                    // spacing is added only between items, as in measure.
                     if (top + child.DesiredSize.Height > finalSize.Height)
                     {
                         top = 0;
                         left = DesiredSize.Width + this.HorizontalItemSpacing;
                     }
 
-                    child.Arrange(new Rect(left, top, child.DesiredSize.Width, child.DesiredSize.Height));
+                    double itemTop = top > 0 ? top + this.VerticalItemSpacing : 0;
+                    child.Arrange(new Rect(left, itemTop, child.DesiredSize.Width, child.DesiredSize.Height));
 
                     DesiredSize = new Size(Math.Max(left + child.DesiredSize.Width, DesiredSize.Width), finalSize.Height);
-                    top += child.DesiredSize.Height + this.VerticalItemSpacing;
+                    top = itemTop + child.DesiredSize.Height;
                 }
             }
 
