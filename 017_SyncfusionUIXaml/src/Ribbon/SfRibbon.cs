@@ -459,19 +459,26 @@ namespace Syncfusion.UI.Xaml.Ribbon
             {
                 foreach (RibbonGroup ribbonGroup in tabItem.Items)
                 {
+                    ribbonGroup.RightTapped -= this.OnRibbonItemRightTapped;
                     ribbonGroup.RightTapped += this.OnRibbonItemRightTapped;
                     foreach (FrameworkElement ribbonItem in ((RibbonGroup)ribbonGroup).Items)
                     {
                         if (ribbonItem is RibbonItemsHost host)
                         {
                             foreach (UIElement item in host.Children)
+                            {
+                                item.RightTapped -= this.OnRibbonItemRightTapped;
                                 item.RightTapped += this.OnRibbonItemRightTapped;
+                            }
 
                         }
                         else
                         {
                             if (!((ribbonItem is RibbonItemHost) || (ribbonItem is RibbonGallery)))
+                            {
+                                ribbonItem.RightTapped -= this.OnRibbonItemRightTapped;
                                 ribbonItem.RightTapped += this.OnRibbonItemRightTapped;
+                            }
                         }
 
                     }
@@ -1004,9 +1011,9 @@ namespace Syncfusion.UI.Xaml.Ribbon
                     else
                     {
                         VisualStateManager.GoToState(this, "PopupSimplifiedMode", false);
-                        // In simplified mode the state goes to ribbonGroupView, not to
-                        // ribbonGroupsViewPopup as the normal branch does.
-                        VisualStateManager.GoToState(this.ribbonGroupView!, "SimplifiedMode", false);
+                        // In simplified mode the state goes to ribbonGroupsViewPopup, as the
+                        // normal branch does.
+                        VisualStateManager.GoToState(this.ribbonGroupsViewPopup!, "SimplifiedMode", false);
                     }
 
                     this.tabContentPopup!.Visibility = Visibility.Visible;
