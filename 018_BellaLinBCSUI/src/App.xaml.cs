@@ -260,7 +260,8 @@ namespace BellaLin.BCS.UI
         private void OnTaskSchedulerUnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e)
         {
             // Marks the exception as observed so the finalizer thread does not escalate it; the
-            // process still exits with code 1, without logging the exception.
+            // exception is logged and the process still exits with code 1.
+            CompositeErrorLogger.Fatal(e.Exception, "TaskScheduler.UnobservedTaskException");
             e.SetObserved();
             Environment.Exit(1);
         }
@@ -589,9 +590,10 @@ namespace BellaLin.BCS.UI
                         }
 
                         // The recursive call passes true, so it can never recurse again. When it
-                        // also fails it exits; otherwise control returns here and also reaches the
-                        // exit on the next line.
+                        // also fails it exits; otherwise control returns here and startup
+                        // continues.
                         StopIfAlreadyRunning(true);
+                        return;
                     }
 
                     Console.WriteLine("StopIfAlreadyRunning: isOwned=false: application is already running. Exiting..");
@@ -677,13 +679,12 @@ namespace BellaLin.BCS.UI
                 commandLineArgs.Add("-m ");
             }
 
-            // Only the last character of the whole match is read for the tab number. That
-            // character can be the trailing whitespace or "/" rather than the digit, in which case
-            // it maps to Unspecified.
+            // Only the last character of the switch itself is read for the tab number, which is
+            // the digit; the trailing whitespace or "/" is not part of it.
             var startUpPageMatch = Regex.Match(commandLineWithoutExecutable, @"(/t[1-5])(\s+|/|$)");
             if (startUpPageMatch.Success)
             {
-                var targetIndex = startUpPageMatch.Groups[0].Value.ToCharArray().Last().ToInteger();
+                var targetIndex = startUpPageMatch.Groups[1].Value.ToCharArray().Last().ToInteger();
                 var activeItemName = targetIndex switch
                 {
                     1 => StartUpTabItem.Log,
