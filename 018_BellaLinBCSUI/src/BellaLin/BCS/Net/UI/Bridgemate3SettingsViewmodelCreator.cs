@@ -651,12 +651,12 @@ namespace BellaLin.BCS.Net.UI
             var leadCardOptions = BM3leadCardEntryDescriptor.Instance();
             var leadCardSettings = new List<SettingOption>
             {
-                new( Bm3LeadCardEntryOption.Optional, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.Optional ), false, "ResultMethod" ),
-                new( Bm3LeadCardEntryOption.OnlyResult, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.OnlyResult ), false, "ResultMethod" ),
-                new( Bm3LeadCardEntryOption.LeadResult, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.LeadResult ), false, "ResultMethod" ),
-                new( Bm3LeadCardEntryOption.Mandatory, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.Mandatory ), false, "ResultMethod" )
+                new( Bm3LeadCardEntryOption.Optional, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.Optional ), false, "LeadcardEntry" ),
+                new( Bm3LeadCardEntryOption.OnlyResult, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.OnlyResult ), false, "LeadcardEntry" ),
+                new( Bm3LeadCardEntryOption.LeadResult, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.LeadResult ), false, "LeadcardEntry" ),
+                new( Bm3LeadCardEntryOption.Mandatory, typeof(Bm3LeadCardEntryOption), leadCardOptions.GetDescription( Bm3LeadCardEntryOption.Mandatory ), false, "LeadcardEntry" )
             };
-            // The lead-card options carry the key "ResultMethod" while their group is
+            // The lead-card options carry the key "LeadcardEntry", the same as their group
             // "LeadcardEntry"; the setter looks them up through the group id.
             currentSetting = leadCardSettings.SingleOrDefault( o => Equals( o.SettingValue, _bm3Settings.LeadcardEntry.Value ) );
 
