@@ -399,13 +399,10 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
                     // false.
                     for (int i = 0; i < 10; i++)
                     {
+                        await CheckConnectedWifiNetworkAsync();
                         if (this.IsConnected != false)
                             break;
-                        await CheckConnectedWifiNetworkAsync();
-                        if (this.IsConnected == false)
-                        {
-                            await Task.Delay(1500);
-                        }
+                        await Task.Delay(1500);
                     }
 
                     return;
