@@ -418,12 +418,17 @@ public partial class Viewmodel : Framework.WinUI.Viewmodels.NotifyingObject, IDi
         StopUpdateTimer(_updateTimerTimeOut, nameof(UpdateBridgemate2Settings));
 
         // Wait up to 10000 ms for exclusive server access. If access is not obtained, the method
-        // returns before the try block, and the timers stopped above are not restarted on that
-        // path.
+        // returns before the try block, and the timers stopped above are restarted before it
+        // returns.
         var lockObtained = await GetServerAccessAsync(10000, nameof(UpdateBridgemate2Settings));
         if (!lockObtained)
         {
             AddToLog("Could not get exclusive server access to push Bridgemate settings. Please try again.", B3I_Source.Generic, LogCategory.Communication, LogLevel.Warning);
+            StartConnectionTimer("UpdateBridgemate2Settings");
+            if (wasMonitoring)
+            {
+                StartUpdateTimer("UpdateBridgemate2Settings");
+            }
             return false;
         }
 
