@@ -194,12 +194,17 @@ public partial class ServerContentControl
 
         private void UpdateContract(BridgeContract? contract)
         {
-            // Declarer and lead are only written for a non-null contract. The contract text is set
+            // Declarer and lead are written for a non-null contract and cleared otherwise. The contract text is set
             // in every case, and the converter is given null when there is no contract.
             if (contract != null)
             {
                 declarerText.Text = Owner.ConvertWith("DeclarerConverter", contract.DeclarerOrDeclaringSide, typeof(string)) as string ?? string.Empty;
                 SuitText.SetSource(leadText, contract.LeadCardDescription);
+            }
+            else
+            {
+                declarerText.Text = string.Empty;
+                SuitText.SetSource(leadText, string.Empty);
             }
 
             SuitText.SetSource(contractText, Owner.ConvertWith("ContractConverter", contract, typeof(string)) as string);
