@@ -26,7 +26,7 @@ namespace BellaLin.BCS.UI.Controls
                 nameof(ScoringGroups),
                 typeof(RangeObservableCollection<ObservableScoringGroup>),
                 typeof(HandrecordsControl),
-                new PropertyMetadata(new List<ObservableScoringGroup>(), OnScoringGroupsChanged));
+                new PropertyMetadata(null, OnScoringGroupsChanged));
 
         public static readonly DependencyProperty SelectedHandrecordsProperty =
             DependencyProperty.Register(
