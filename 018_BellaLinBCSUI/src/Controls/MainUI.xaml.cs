@@ -161,8 +161,15 @@ public sealed partial class MainUI : UserControl
 		// Select the event and load it
 		Viewmodel.EventSelectionViewmodel.SelectedEvent = selectedEvent;
 		// Unlike the other load paths, this one awaits the command directly, so an exception
-		// escapes the async void handler instead of going to the command error logger.
-		await Viewmodel.EventSelectionViewmodel.ConfirmCommand.ExecuteAsync();
+		// is caught and logged here rather than escaping the async void handler.
+		try
+		{
+			await Viewmodel.EventSelectionViewmodel.ConfirmCommand.ExecuteAsync();
+		}
+		catch (Exception ex)
+		{
+			App.CompositeErrorLogger.Error(ex);
+		}
 	}
 
 	#region UpdateNotification Handling
