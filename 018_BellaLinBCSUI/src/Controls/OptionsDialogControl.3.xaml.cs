@@ -14,7 +14,7 @@ namespace BellaLin.BCS.UI.Controls;
 public sealed partial class OptionsDialogControl : UserControl
 {
 #if false // repeats Viewmodel of OptionsDialogControl.xaml.cs
-    public Viewmodel Viewmodel { get; set; }
+    public Viewmodel Viewmodel { get => (Viewmodel)GetValue(ViewmodelProperty); set => SetValue(ViewmodelProperty, value); }
 #endif
 
     public static readonly DependencyProperty ViewmodelProperty = DependencyProperty.Register(nameof(Viewmodel), typeof(Viewmodel), typeof(OptionsDialogControl),
