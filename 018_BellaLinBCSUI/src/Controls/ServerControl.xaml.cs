@@ -19,5 +19,6 @@ public sealed partial class ServerControl : UserControl
     {
         // DataContext must be an ObservableServer or null; any other type makes this cast throw.
         Viewmodel = (ObservableServer)args.NewValue;
+        Bindings?.Update();
     }
 }
