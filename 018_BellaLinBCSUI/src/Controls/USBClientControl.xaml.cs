@@ -21,7 +21,7 @@ public sealed partial class USBClientControl
 
     public static readonly DependencyProperty ViewmodelProperty = DependencyProperty.Register(
         nameof(Viewmodel),
-        typeof(int),
+        typeof(Viewmodels.ObservablePager),
         typeof(USBClientControl),
         new PropertyMetadata(null));
 }
