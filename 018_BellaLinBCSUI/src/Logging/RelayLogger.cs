@@ -62,8 +62,8 @@ public class RelayLogger : ILoggingService<B3I_Source, LogCategory>
     /// </summary>
     public void Debug(string format, params object[] args)
     {
-        // The format string is logged as it stands.
-        _viewmodel.AddToLog(format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Debug);
+        // The format string is filled with the arguments when any are given; otherwise it is logged as it stands.
+        _viewmodel.AddToLog(args is { Length: > 0 } ? string.Format(format, args) : format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Debug);
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ public class RelayLogger : ILoggingService<B3I_Source, LogCategory>
 
     public void Error(string format, params object[] args)
     {
-        _viewmodel.AddToLog(format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Error);
+        _viewmodel.AddToLog(args is { Length: > 0 } ? string.Format(format, args) : format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Error);
     }
 
     public void Fatal(Exception exception)
@@ -87,22 +87,22 @@ public class RelayLogger : ILoggingService<B3I_Source, LogCategory>
 
     public void Fatal(string format, params object[] args)
     {
-        _viewmodel.AddToLog(format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Fatal);
+        _viewmodel.AddToLog(args is { Length: > 0 } ? string.Format(format, args) : format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Fatal);
     }
 
     public void Info(string format, params object[] args)
     {
-        _viewmodel.AddToLog(format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Info);
+        _viewmodel.AddToLog(args is { Length: > 0 } ? string.Format(format, args) : format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Info);
     }
 
     public void Trace(string format, params object[] args)
     {
-        _viewmodel.AddToLog(format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Trace);
+        _viewmodel.AddToLog(args is { Length: > 0 } ? string.Format(format, args) : format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Trace);
     }
 
     public void Warn(string format, params object[] args)
     {
-        _viewmodel.AddToLog(format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Warn);
+        _viewmodel.AddToLog(args is { Length: > 0 } ? string.Format(format, args) : format, B3I_Source.BCS, _defaultLogCategory, LogLevel.Warn);
     }
 
     public event EventHandler<string>? MessageLogged;
