@@ -282,16 +282,19 @@ public static class MockDataGenerator
 
                         if (options.Players)
                         {
+                            var pairsFilledHere = new HashSet<int>();
                             foreach (BM3Infrastructure.Enums.B3I_Direction seat in SeatsToFill(movement))
                             {
                                 var pairNumber = IsNorthSouthSeat(seat) ? movement.PairNorthSouth : movement.PairEastWest;
                                 // The set is shared across all rounds and sections, so a pair that
                                 // already delivered, or was filled in earlier in this walk, is
                                 // never registered twice.
-                                if (!registeredPairs.Add((section.SectionLetterId, pairNumber)))
+                                if (!registeredPairs.Add((section.SectionLetterId, pairNumber)) && !pairsFilledHere.Contains(pairNumber))
                                 {
                                     continue;
                                 }
+
+                                pairsFilledHere.Add(pairNumber);
 
                                 var (firstName, lastName) = RandomName(rng);
                                 var playerNumber = rng.NextDouble() < NoPlayerNumberFraction
