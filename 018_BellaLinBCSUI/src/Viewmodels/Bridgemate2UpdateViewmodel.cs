@@ -273,7 +273,14 @@ public class Bridgemate2UpdateViewmodel : NotifyingObjectWithLogging
             TransmissionPercentage = e.percentageDone;
             if (e.isFinished)
             {
-                await StopBroadcast();
+                try
+                {
+                    await StopBroadcast();
+                }
+                catch (Exception ex)
+                {
+                    CompositeErrorLogger.Error(ex);
+                }
             }
         };
 
