@@ -100,7 +100,7 @@ public class BridgematePlayViewmodel : NotifyingObjectWithLogging
                 // Selecting an event resets the section picker to the section already coupled to
                 // it, or to null if none; this also writes back into AssignedSection through the
                 // SelectedOnlineSection setter.
-                SelectedOnlineSection = LocalSections.FirstOrDefault(s => s.OnlineEventGuid == _selectedonlineEvent.OnlineId);
+                SelectedOnlineSection = _selectedonlineEvent.AssignedSection;
             }
             else
             {
