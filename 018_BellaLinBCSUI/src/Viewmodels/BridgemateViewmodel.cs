@@ -82,9 +82,9 @@ public class BridgemateViewmodel : NotifyingObjectWithLogging
                 return;
             }
 
-            // Compared against the model, not the cached flag, so a value already held by the
-            // model sends no notice and leaves _isConnected unchanged.
-            if (value == _bridgemate.ConnectedState) return;
+            // Compared against the reported value, so a value already held by the model still
+            // leaves the unknown state.
+            if (value == IsConnected) return;
             _bridgemate.ConnectedState = value.Value;
             _isConnected = value;
             OnPropertyChanged(nameof(IsConnected));
@@ -178,6 +178,7 @@ public class BridgemateViewmodel : NotifyingObjectWithLogging
             _tdCallStatus = value;
             OnPropertyChanged(nameof(TdCallStatus));
             OnPropertyChanged(nameof(ShowTdCallStatusToggle));
+            OnPropertyChanged(nameof(ShortServerTypeDescription));
             // Property notices still go out while blocked; only the outward event is held back.
             if (!BlockRaiseTdCallChanged)
                 TdCallStatusChanged?.Invoke(this, value);
