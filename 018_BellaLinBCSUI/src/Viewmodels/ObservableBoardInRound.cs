@@ -303,15 +303,18 @@ public class ObservableBoardInRound : NotifyingObject, IDisposable, IGlobalEvent
         {
             return _boardInRound.HasSwitchedContract;
         }
-        // Only raises change notifications; the value is not stored, so the getter keeps returning
-        // the underlying board's flag.
+        // Stores the value in the underlying board's status and raises change notifications.
         set
         {
             if (_boardInRound.HasSwitchedContract == value)
                 return;
 
+            Status = value
+                ? Status | BoardResultOnTableInRound.BoardOnTableInRoundStatus.IsSwitched
+                : Status & ~BoardResultOnTableInRound.BoardOnTableInRoundStatus.SpecialCaseSwitched;
             OnPropertyChanged(nameof(HasSwitchedContract));
             OnPropertyChanged(nameof(HasIrregularity));
+            OnPropertyChanged(nameof(BoardInRoundDescription));
         }
     }
 
