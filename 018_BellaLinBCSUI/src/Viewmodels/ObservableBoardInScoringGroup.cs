@@ -178,10 +178,13 @@ namespace BellaLin.BCS.UI.Viewmodels {
 			else
 				list.Sort(comparisonDesc);
 
-			// A new collection replaces the old, so the CollectionChanged handler from the
-			// constructor and ResultsSource stay on the old list. Only the Results property change
-			// is raised here.
-			Results = new RangeObservableCollection<ObservableBoardInRound>(list);
+			// The existing collection is reordered in place, so the CollectionChanged handler from
+			// the constructor and ResultsSource keep following it.
+			for (int i = 0; i < list.Count; i++) {
+				int oldIndex = _results.IndexOf(list[i]);
+				if (oldIndex != i)
+					_results.Move(oldIndex, i);
+			}
 
 			if (direction == ListSortDirection.Descending)
 				direction = ListSortDirection.Ascending;
