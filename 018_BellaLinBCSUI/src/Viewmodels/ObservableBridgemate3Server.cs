@@ -264,7 +264,7 @@ public class ObservableBridgemate3Server : ObservableServer
     // call completes.
     IsPaused = true;
     SyncStatus = Bm3Enums.ServerSyncStatus.Unknown;
-    await ServerCommunicator.SoftResetAsync(SoftResetMask).ConfigureAwait(false);
+    await ServerCommunicator.SoftResetAsync(SoftResetMask).ConfigureAwait(true);
     ResetServerContent();
     Parent.AddToLog($"Soft reset (drop mask 0x{SoftResetMask:X2}) {ServerType}.");
   }
