@@ -101,7 +101,15 @@ namespace BellaLin.BCS.UI.Viewmodels
             }
             else
             {
+                PairNS = boardResult.NorthSouthResult.PairPlayer;
+                PairEW = boardResult.NorthSouthResult.Opponent;
                 Contract = boardResult.NorthSouthResult.ToContract();
+                if (Contract.Result != null)
+                {
+                    Result = Contract.Result.Value == 0 ? "=" : Contract.Result.ToSignedString("0");
+                }
+                LeadCard = Contract.LeadCard;
+                LeadSuit = Contract.LeadSuit;
             }          
         }
 
