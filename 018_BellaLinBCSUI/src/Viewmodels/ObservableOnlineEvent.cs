@@ -98,6 +98,8 @@ namespace BellaLin.BCS.UI.Viewmodels
                 // No equality check, so assigning the same section still raises a change notice.
                 _assignedSection = value;
                 OnPropertyChanged(nameof(AssignedSection));
+                OnPropertyChanged(nameof(OfflineSectionLetters));
+                OnPropertyChanged(nameof(RoundDuration));
             }
         }
 
