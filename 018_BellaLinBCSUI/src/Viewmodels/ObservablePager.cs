@@ -362,8 +362,8 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// <param name="parameter">The command parameter.</param>
         private void AddSections(IUndoableCommand command, object parameter = null)
         {
-            // Sends the current list, which is refreshed from the check boxes only by
-            // CollectSelectedSections.
+            // Refreshes the list from the check boxes, then sends it.
+            SelectedSections = AvailableSections.Where(s => s.Class).Select(s => s.ItemData).ToList();
             _pager.AddSections(SelectedSections);
         }
         
