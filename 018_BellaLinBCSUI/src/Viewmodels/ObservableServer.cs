@@ -1143,11 +1143,22 @@ namespace BellaLin.BCS.UI.Viewmodels
             {
                 if (_endpoint == value) return;
                 _endpoint = value;
-                // This blocks the calling thread until the server has accepted the endpoint.
-                // Callers on the UI thread wait for that round trip.
-                _communicator.SetEndpoint(value).Wait();
+                // The endpoint is sent to the server without blocking the calling thread.
+                _ = SetEndpointOnServerAsync(value);
                 OnPropertyChanged(nameof(Endpoint));
                 NotifyEndpointChanged();
+            }
+        }
+
+        private async Task SetEndpointOnServerAsync(Endpoint endpoint)
+        {
+            try
+            {
+                await _communicator.SetEndpoint(endpoint);
+            }
+            catch (Exception ex)
+            {
+                _errorHandler.HandleError(this, ex);
             }
         }
 
