@@ -32,7 +32,16 @@ public class ObservableWifiData(WifiData wifiData) : NotifyingObject
     /// <summary>
     /// UI indication of whether this WiFi network is currently connected
     /// </summary>
-    public bool IsConnected { get; set; }
+    public bool IsConnected
+    {
+        get => _isConnected;
+        set
+        {
+            _isConnected = value;
+            OnPropertyChanged();
+        }
+    }
+    private bool _isConnected;
 
     public override string ToString()
     {
