@@ -211,10 +211,11 @@ public class PlayerExportViewmodel : NotifyingObjectWithLogging {
     }
 
     /// <summary>
-    /// The finally block always notifies and raises PlayerExportFinished, even after a cancelled
-    /// pick or a failure; ExportResult is then still empty.
+    /// The finally block notifies and raises PlayerExportFinished, even after a cancelled pick;
+    /// ExportResult is then still empty. A failure is only logged, without either.
     /// </summary>
     private async Task ExportPlayers () {
+        var failed = false;
         try {
             // Cleared first so that a cancelled or failed export does not show the message from an
             // earlier run.
@@ -242,13 +243,16 @@ public class PlayerExportViewmodel : NotifyingObjectWithLogging {
         }
         catch (Exception error) {
             CompositeErrorLogger.Error (error);
+            failed = true;
         }
         finally {
-            if (Notifier != null) {
+            if (Notifier != null && !failed) {
                 await Notifier.Notify (ExportResult, SafeResourceLoader.Instance.GetString ("Export_Text_Complete"), InfoLevel.Notification);
             }
 
-            PlayerExportFinished?.Invoke (this, EventArgs.Empty);
+            if (!failed) {
+                PlayerExportFinished?.Invoke (this, EventArgs.Empty);
+            }
         }
     }
 
