@@ -455,13 +455,12 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                 // FilterOnTrace is set; the comparison binds as (Level == Trace) == FilterOnTrace.
                 var levelOk = (record.Level == BellaLin.Framework.Net5.Interfaces.LogLevel.Trace == FilterOnTrace)
                               || (record.Level != BellaLin.Framework.Net5.Interfaces.LogLevel.Trace);
-                // Each source term is an equality against its flag, so a record whose source is
-                // not Bm3 passes the first term whenever FilterOnBM3 is false; the four terms are
-                // combined with OR.
-                var sourceOk = (record.Source == B3I_Source.Bm3) == FilterOnBM3
-                               || (record.Source == B3I_Source.Bm2) == FilterOnBM2
-                               || (record.Source == B3I_Source.Bcs) == FilterOnBCS
-                               || (record.Source == B3I_Source.Mock) == FilterOnMock;
+                // A record passes the source test only when the flag for its own source is set;
+                // the four terms are combined with OR.
+                var sourceOk = ((record.Source == B3I_Source.Bm3) && FilterOnBM3)
+                               || ((record.Source == B3I_Source.Bm2) && FilterOnBM2)
+                               || ((record.Source == B3I_Source.Bcs) && FilterOnBCS)
+                               || ((record.Source == B3I_Source.Mock) && FilterOnMock);
                 return levelOk && sourceOk;
             });
             // The filtered list is rebuilt on every get, so a binding that reads this property
