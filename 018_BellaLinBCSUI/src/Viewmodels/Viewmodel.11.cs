@@ -183,7 +183,7 @@ public partial class Viewmodel : NotifyingObject, IStoreBoardResultInDatabase
             .SelectMany(section => section.Tables)
             .Where(table => table.TableNumber == bm.TableNumber)
             .Select(table => table.CurrentRound?.RoundNumber)
-            .SingleOrDefault() ?? 1;
+            .FirstOrDefault(roundNumber => roundNumber is not null) ?? 1;
         // The call is recorded for the table as a whole, not for one seat.
         TDCallModel tdCallModel = new(bm.SectionLetters, bm.TableNumber, currentRoundNumber)
         {
