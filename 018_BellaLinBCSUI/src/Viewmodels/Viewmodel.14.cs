@@ -458,11 +458,12 @@ public partial class Viewmodel
 		}
 		finally
 		{
-			// Servers are paused again and access is released only when this pass took the lock.
+			// Each server's saved paused state is restored and access is released only when this
+			// pass took the lock.
 			if (lockObtained)
 			{
 				foreach (var server in Servers)
-					server.IsPaused = true;
+					server.IsPaused = server.WasPaused;
 				ReleaseServerAccess(nameof(CheckServerConnection));
 			}
 
