@@ -218,6 +218,7 @@ public partial class Viewmodel
          foreach (var chunk in (distinctPlayers).Chunk(407))
          {
             while(await GetServerAccessAsync() == false) await Task.Delay(BridgeTimerPushRetryDelayMs);
+            bool chunkFailed = false;
             // Server access is claimed for each chunk and released in the finally below, so other
             // work can take the server between chunks.
             try
@@ -238,6 +239,7 @@ public partial class Viewmodel
                // only an explicit failure stops the upload.
                if (bmV2Result?.Success == false)
                {
+                  chunkFailed = true;
                   await DoShowMainUITextAsync(string.Format(SafeResourceLoader.Instance.GetString("Players_Text_UploadFailed"), bmV2Result?.Exception?.Message ?? SafeResourceLoader.Instance.GetString("DataConnector_Text_Unknown")), InfoLevel.Wait, true);
                   // Returning here still runs the inner finally, which releases access, and the
                   // outer finally, which restarts monitoring. The remaining chunks are not sent.
@@ -260,7 +262,10 @@ public partial class Viewmodel
             finally
             {
                ReleaseServerAccess();
-               ResetMainUIText();
+               if (!chunkFailed)
+               {
+                  ResetMainUIText();
+               }
             }
          }
 
