@@ -49,6 +49,12 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         if (!lockObtained)
         {
             this.AddToLog("Could not get exclusive server access to push Bridgemate settings. Please try again.", B3I_Source.BcsCoreLib, LogCategory.Networking, LogLevel.Warning);
+            StartConnectionTimer();
+            if (wasMonitoring)
+            {
+                StartUpdateTimer();
+            }
+
             return false;
         }
 
