@@ -265,7 +265,10 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 		// -1 is passed as the round to RetractCall, the same value used elsewhere whenever a call
 		// is retracted.
 		PagersViewmodel.RetractCall(section, tableNumber, -1);
-		await ((ITableManagement)_writer).ResetTDCallAsync(section, tableNumber);
+		if (_writer != null)
+		{
+			await ((ITableManagement)_writer).ResetTDCallAsync(section, tableNumber);
+		}
 		return ResultCode.Success;
 	}
 
