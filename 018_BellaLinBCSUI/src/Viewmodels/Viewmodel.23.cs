@@ -63,6 +63,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
       foreach (var cresult in composite)
       {
+         compositeIsConnected = true;
          // Up to five probes per server type, each after a 100 ms pause. A device that never
          // answers therefore costs at least 500 ms plus the connect time of each probe.
          for (var attemptNum = 1; attemptNum <= 5; ++attemptNum)
