@@ -393,8 +393,8 @@ public partial class Viewmodel :
             return PlayerCorrectionScope.Event;
         }
         return sectionsWithPlayersPerRound.Contains(sectionLetters)
-            ? PlayerCorrectionScope.Section
-            : PlayerCorrectionScope.Round;
+            ? PlayerCorrectionScope.Round
+            : PlayerCorrectionScope.Section;
     }
 
     private static SetPlayerDataBaseEventQueueItem ToPlayerLogItem(string sessionGuid,
