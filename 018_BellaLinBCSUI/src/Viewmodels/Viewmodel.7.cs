@@ -198,9 +198,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
             {
                 IsBridgemate2ServerSelected = false;
                 IsAppServerSelected = false;
-                // The Bridgemate 3 flag is cleared on the field directly, so no change notice or
-                // detail refresh is raised for it.
-                _isBridgemate3ServerSelected = false;
+                IsBridgemate3ServerSelected = false;
                 OnPropertyChanged(nameof(MockServer));
             }
         }
