@@ -127,6 +127,9 @@ namespace BellaLin.BCS.UI.Viewmodels{
                     catch(Exception e)
                     {
                         CompositeErrorLogger.Error(e);
+                        reader = null;
+                        writer = null;
+                        eventId = null;
                         await Notifier.Notify(string.Format(SafeResourceLoader.Instance.GetString("Events_Text_Corrupt"), path), SafeResourceLoader.Instance.GetString("Events_Title_Corrupt"), InfoLevel.Error, false, false);
                     }
                 }
