@@ -1711,9 +1711,9 @@ namespace Syncfusion.UI.Xaml.Editors
             DropDownListBase? dropDownListBase = sender as DropDownListBase;
             if (dropDownListBase != null && dropDownListBase.DropDownListHost != null)
             {
-                // A null SelectedItem is not pushed to the host. Clearing is left to the
-                // value-change path.
-                if (dropDownListBase.SelectedItem != null && dropDownListBase.DropDownListHost.SelectedItem != dropDownListBase.SelectedItem)
+                // SelectedItem, including null, is pushed to the host so clearing it also
+                // clears the host's selection.
+                if (dropDownListBase.DropDownListHost.SelectedItem != dropDownListBase.SelectedItem)
                     dropDownListBase.DropDownListHost.SelectedItem = dropDownListBase.SelectedItem;
 
                 dropDownListBase.UpdateValueOnSelectedItemChanged(args);
@@ -1975,9 +1975,11 @@ namespace Syncfusion.UI.Xaml.Editors
 
         private void SetSelectedItem(object item)
         {
-            // Added and removed items are computed from the current SelectedItem and the host's
-            // SelectedItem before the assignment happens.
+            // Added and removed items are the item being committed and the current SelectedItem,
+            // taken before the assignment happens.
             var args = GetSelectionChangingEventArgs(true);
+            args.AddedItems = item == null ? new List<object>() : new List<object>() { item };
+            args.RemovedItems = this.SelectedItem == null ? new List<object>() : new List<object>() { this.SelectedItem };
             OnSelectedItemChanging(this, args);
             // Handlers of the changing event can cancel, or clear AllowDetachedSelection, to keep
             // SelectedItem unchanged.
