@@ -996,7 +996,7 @@ namespace Syncfusion.UI.Xaml.Editors
             {
                 // A negative index clears the selection. Otherwise the item is looked up in Items,
                 // so the index counts positions in Items, not in a filtered list.
-                combo.SelectedItem = (combo.SelectedIndex >= 0 && combo.Items != null) ? combo.Items[combo.SelectedIndex] : null;
+                combo.SelectedItem = (combo.SelectedIndex >= 0 && combo.Items != null && combo.SelectedIndex < combo.Items.Count) ? combo.Items[combo.SelectedIndex] : null;
             }
         }
 
@@ -2230,7 +2230,7 @@ namespace Syncfusion.UI.Xaml.Editors
         private SfComboBoxItem GetCurrentHighlightedItem()
         {
             var suggestionList = IsDropDownOpen ? DropDownListHost?.Items : this.Items;
-            if (suggestionList == null || !suggestionList.Any() || HighlightedItemIndex < 0 || HighlightedItemIndex > suggestionList.Count)
+            if (suggestionList == null || !suggestionList.Any() || HighlightedItemIndex < 0 || HighlightedItemIndex >= suggestionList.Count)
             {
                 return null;
             }
