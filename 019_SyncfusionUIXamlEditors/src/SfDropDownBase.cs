@@ -813,7 +813,10 @@ namespace Syncfusion.UI.Xaml.Editors
             // Focus is taken so that later key presses reach OnKeyDown and OnKeyUp on this
             // control.
             this.Focus(FocusState.Programmatic);
-            this.OnPrimaryButtonClicked();
+            if (this.DropDownMode == DropDownMode.Split)
+            {
+                this.OnPrimaryButtonClicked();
+            }
 
             // In DropDown mode the whole button opens the drop-down. In Split mode the primary
             // area only runs the primary action.
