@@ -607,7 +607,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 				cr.Level = dummy;
 				cr.Denomination = denom;
 				cr.Stake = stake;
-				cr.PairSwitch = br.Remarks.ToUpper().Contains("WRONG DIRECTION");
+				cr.PairSwitch = (br.Remarks ?? string.Empty).ToUpper().Contains("WRONG DIRECTION");
 				cr.LeadCardSuit = B3I_Suit.NotDenominated;
 				cr.LeadCardRank = B3I_CardRank.NotSet;
 				var sLeadCard = br.LeadCard ?? string.Empty;
