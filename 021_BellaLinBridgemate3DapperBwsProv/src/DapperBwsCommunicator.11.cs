@@ -178,17 +178,17 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     var nsPairs = roundsOfCombi.Select(r => r.NSPair).Where(p => p != 0).Distinct().ToList();
                     var ewPairs = roundsOfCombi.Select(r => r.EWPair).Where(p => p != 0).Distinct().ToList();
 
-                    // Candidate sources are all other sections sharing at least one NS pair
-                    // number; this can include other combined sections. Ascending letter order is
+                    // Candidate sources are all non-combined sections sharing at least one NS pair
+                    // number. Ascending letter order is
                     // what the index picks below depend on.
                     var potentialNSSectionsAscending = allSections
-                        .Where(x => x.ID != combi.ID
+                        .Where(x => !combiSectionIds.Contains(x.ID)
                                     && roundsBySection.TryGetValue(x.ID, out var sectionRounds)
                                     && sectionRounds != null
                                     && sectionRounds.Any(r => nsPairs.Contains(r.NSPair)))
                         .OrderBy(x => x.Letter, StringComparer.Ordinal).ToList();
                     var potentialEWSectionsAscending = allSections
-                        .Where(x => x.ID != combi.ID
+                        .Where(x => !combiSectionIds.Contains(x.ID)
                                     && roundsBySection.TryGetValue(x.ID, out var sectionRounds)
                                     && sectionRounds != null
                                     && sectionRounds.Any(r => ewPairs.Contains(r.EWPair)))
