@@ -439,8 +439,14 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 }
 
                 var count = 0;
-                // A null table list deletes nothing here. The section's table count is still
-                // recalculated and the result is CouldNotClearMessageFlag.
+                // A null table list deletes every table of the section, together with its stale
+                // board results and round data.
+                if (tableNumbers == null)
+                {
+                    DeleteStaleBoardResults(connection, sectionNumber);
+                    DeleteRoundData(connection, sectionNumber);
+                    count += DeleteTables(connection, sectionNumber);
+                }
                 foreach (var table in tableNumbers ?? new List<int>())
                 {
                     // Delete all board results stale after the removal of this section and these tables
