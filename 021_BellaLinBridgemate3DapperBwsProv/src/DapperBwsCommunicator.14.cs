@@ -324,6 +324,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 .GroupBy(bbtir=>bbtir.Board) // we only need counts of board, not of other fields
                 .ToList()
                 .Select(gr=> gr.Count()) // so we count these counts
+                .DefaultIfEmpty(0)
                 .Max()); // and find the maximum count, this represents the highest top
         }
 
