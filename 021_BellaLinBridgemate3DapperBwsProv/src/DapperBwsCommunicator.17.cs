@@ -243,6 +243,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                         DebugLogger.Error(e);
                         ErrorLogger.Error(e);
                         ErrorLogger.Error($"Error in deleting handrecord {item.SectionLetters} {item.BoardNumber}");
+                        return CommunicationResult.BwsFailedToSave;
                     }
                    
                     // A bare record carrying only the board number is built just to produce the
