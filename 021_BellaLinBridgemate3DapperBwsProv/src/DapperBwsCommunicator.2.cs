@@ -253,14 +253,14 @@ public partial class DapperBwsCommunicator
             // written.
             var playerNameDictionary = playerData.ToDictionary(pd => (pd.SessionGuid, pd.PlayerNumber));
             roundCounter = 0;
-            // Here the group counter is bound to section letters only and ignores sessions, so it
-            // matches the section numbers written earlier only when letters are unique across the
-            // event and the sorts agree. For example, letters "A" and "B" become sections 1 and 2.
+            // Each group of section letters is resolved against the section numbers actually
+            // stored in the database.
+            var sectionMapping = GetSectionLettersToSectionNumberMapping(connection);
             var participationGroups = participations.GroupBy(participation => participation.SectionLetters).OrderBy(g => g.Key);
             var players = new List<PlayerNumbers>();
             foreach (var participationGroup in participationGroups)
             {
-                roundCounter++;
+                roundCounter = sectionMapping.SafeGet(participationGroup.Key);
                 foreach (var participation in participationGroup.OrderBy(el => el.TableNumber).ThenBy(el => el.Direction))
                 {
                     var direction = ConvertToBwsDirection(participation.Direction);
@@ -293,9 +293,9 @@ public partial class DapperBwsCommunicator
         try
         {
             roundCounter = 0;
-            // Hand records are numbered the same way as participations, one counter per distinct
-            // section letter in sorted order. The counter is reset first so numbering starts at 1
-            // again.
+            // Hand records are numbered the same way as participations, by looking up the stored
+            // section number for each distinct section letter.
+            var sectionMapping = GetSectionLettersToSectionNumberMapping(connection);
             var handrecordGroups = handrecords.GroupBy(hr => hr.SectionLetters).OrderBy(g => g.Key);
             var bwsHandrecords = new List<Handrecord>();
             // The transfer object writes a ten as T (see HandrecordDTO.Validate); the file keeps it as 10.
@@ -303,7 +303,7 @@ public partial class DapperBwsCommunicator
                 .Aggregate(CardFlags.None, (holding, card) => holding | card).ToSuitString(CardSymbols.BwsSymbols());
             foreach (var handrecordGroup in handrecordGroups)
             {
-                roundCounter++;
+                roundCounter = sectionMapping.SafeGet(handrecordGroup.Key);
                 foreach (var handrecord in handrecordGroup.OrderBy(el => el.BoardNumber))
                 {
                     var bwsHandrecord = new Handrecord
@@ -344,12 +344,13 @@ public partial class DapperBwsCommunicator
         roundCounter = 0;
         try
         {
-            // Bridgemate 2 settings are numbered 1, 2, … by sorted section letters, not looked up
-            // by section. The list is kept so the Bridgemate 3 pass can find a section that
+            // Bridgemate 2 settings are numbered by looking up the stored section number for their
+            // section letters. The list is kept so the Bridgemate 3 pass can find a section that
             // already has a row.
+            var sectionMapping = GetSectionLettersToSectionNumberMapping(connection);
             foreach (var bm2settings in bridgemate2Settings.OrderBy( s => s.SectionLetters))
             {
-                roundCounter++;
+                roundCounter = sectionMapping.SafeGet(bm2settings.SectionLetters);
                 var setting = new Settings();
                 setting.ApplyBridgemate2Settings(bm2settings, roundCounter);
                 settings.Add(setting);
