@@ -118,7 +118,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             else
             {
                 // Remove any stale score not re-posted in this update.
-                foreach (var t in updatedSection.Tables)
+                foreach (var t in updatedSection.Tables ?? [])
                 foreach (var updatedRound in t.Rounds)
                 {
                     DeleteStaleBoardResults(connection, sectionNumber, updatedRound.TableNumber,
@@ -177,7 +177,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             }
 
             // Remove any existing RoundData records for the section (clean start for Rounds).
-            foreach (var updatedTable in updatedSection.Tables.OrderBy(t => t.TableNumber))
+            foreach (var updatedTable in (updatedSection.Tables ?? []).OrderBy(t => t.TableNumber))
             {
                 // Every existing round for the table is deleted before the new rounds are
                 // inserted, so the rows the movement leaves behind are exactly the new ones. A
