@@ -114,6 +114,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             35 => Section.BwsScoringTypes.XIMP,
             36 => Section.BwsScoringTypes.XIMP,
             40 => Section.BwsScoringTypes.Teams,
+            51 => Section.BwsScoringTypes.Teams,
             70 => Section.BwsScoringTypes.Teams,
             60 => Section.BwsScoringTypes.Teams,
             _ => Section.BwsScoringTypes.NotSet
