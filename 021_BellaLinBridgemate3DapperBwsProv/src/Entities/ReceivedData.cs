@@ -258,10 +258,10 @@ public class ReceivedData : IEquatable<ReceivedData>
 
     /// <summary>
     /// This matches remarks built by FillContract for artificial scores, such as "40%-60%", where
-    /// the fourth character is "%". A remark of three characters or fewer is never treated as
+    /// the third character is "%". A remark of three characters or fewer is never treated as
     /// artificial.
     /// </summary>
-    public bool IsArtificialResult { get => Remarks.Length > 3 && Remarks.Substring(3, 1) == "%";}
+    public bool IsArtificialResult { get => Remarks.Length > 3 && Remarks.Substring(2, 1) == "%";}
 
     public int Declarer { get; set; }
     public string NS_EW { get; set; }
