@@ -122,7 +122,7 @@ public class Section : BwsEntity
              {
                  player,
                  newDirection = player.Key.Item2 == 'E' || player.Key.Item2 == 'N' ? currentDirection:
-                                    currentDirection != 'N' ? 'W' : 'S'
+                                    oppositeDirection
              })
         .OrderByDescending(el => el.player.Key.Item3)
             .Select(el => (el.player.Key.Item3, el.newDirection, el.player.Value))
@@ -188,11 +188,13 @@ public class Section : BwsEntity
 
     public Section ShallowClone()
     {
-        // The clone gets its own empty table and player lists but still shares the cached player
-        // lookups of the original.
+        // The clone gets its own empty table and player lists and its own empty player
+        // lookups.
         var c = (Section)MemberwiseClone();
         c.SectionTables = [];
         c.PlayerNumbers = [];
+        c._validPlayerNumbers = [];
+        c._players = new();
         return c;
     }
 
