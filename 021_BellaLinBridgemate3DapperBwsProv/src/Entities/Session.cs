@@ -54,11 +54,11 @@ public class Session : IEquatable<Session>
     public List<Section> Sections { get; set; }
 
     /// <summary>
-    /// Hash uses the GUID when present, otherwise the ID, in line with Equals.
+    /// Hash uses the ID, which Equals compares whenever either session lacks a GUID.
     /// </summary>
     public override int GetHashCode()
     {
-        return GUID != null ? GUID.GetHashCode() : ID;
+        return ID;
     }
 
     /// <summary>
