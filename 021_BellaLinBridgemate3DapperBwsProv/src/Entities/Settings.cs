@@ -619,10 +619,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
             ScorePoints = settings.ScorePoints;
             // This assignment runs after BM2ScoreRecap and BM2AutoShowScoreRecap have been copied,
             // and its setter rewrites both flags from the option. A null option falls to the
-            // setter's default branch and leaves the copied flags as they are. Reading
-            // ScoreRecapOption on a source whose flags are both null throws
-            // InvalidOperationException here.
-            ScoreRecapOption = settings.ScoreRecapOption;
+            // setter's default branch and leaves the copied flags as they are. On a source whose
+            // flags are both null the option is not read, since its getter would throw
+            // InvalidOperationException.
+            if (settings.BM2ScoreRecap != null || settings.BM2AutoShowScoreRecap != null)
+                ScoreRecapOption = settings.ScoreRecapOption;
             ShowContract = settings.ShowContract;
             ShowOwnResult = settings.ShowOwnResult;
             ShowPairNumbers = settings.ShowPairNumbers;
@@ -1109,9 +1110,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider.Entities
             global::System.ComponentModel.DataAnnotations.ValidationContext validationContext)
         {
             var output = new List<global::System.ComponentModel.DataAnnotations.ValidationResult>();
-            // BM2PINcode must not be null here, or reading Length throws. An empty or
-            // non-four-character string produces the error.
-            if (BM2PINcode.Length != 4)
+            // A null, empty or non-four-character BM2PINcode produces the error.
+            if (BM2PINcode == null || BM2PINcode.Length != 4)
             {
                 output.Add(new global::System.ComponentModel.DataAnnotations.ValidationResult("The number of digits for the pincode must be 4", new[] { "BM2PINcode" }));
             }
