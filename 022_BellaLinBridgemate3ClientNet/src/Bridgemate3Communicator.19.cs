@@ -85,7 +85,9 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             var playerList = new PlayerListModel();
             foreach (var p in players)
                 playerList.Add ( p );
-            await InitializePlayersLockedAsync(playerList).ConfigureAwait(false);
+            // A failed player upload does not stop the participations; its code is returned in
+            // place of theirs. NoChange means no player had a real number to upload.
+            var playersResult = await InitializePlayersLockedAsync(playerList).ConfigureAwait(false);
 
             // Distinct section letters, in first-seen order; the elapsed time logged below covers
             // only the player upload.
@@ -97,7 +99,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             var returnValue = await InitializeParticipationsLockedAsync(new ParticipationsListModel(movements.SelectMany(m => m.Participations)), true);
             // Taken before EndUpdateAsync, so a throw while ending the update reaches the catch
             // and cancels it.
-            var result = PrependServerTypeTo ( returnValue );
+            var result = PrependServerTypeTo ( playersResult.Code is not (ResultCode.Success or ResultCode.NoChange) ? playersResult : returnValue );
             await EndUpdateAsync ( nameof ( UpdateParticipationsAsync ) );
             return result;
         }
