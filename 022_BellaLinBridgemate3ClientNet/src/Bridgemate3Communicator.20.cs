@@ -49,7 +49,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                     result = await _bm3ServerClient.SystemUpdateAsync(SystemUpdateAction.Download, SystemUpdateMethod.Tcp);
                 else
                 {
-                    result = await _bm3ServerClient.SystemUpdateAsync(SystemUpdateAction.Cancel, SystemUpdateMethod.ReliableUdp);
+                    result = await _bm3ServerClient.SystemUpdateAsync(SystemUpdateAction.Download, SystemUpdateMethod.ReliableUdp);
                 }
                 DebugLogger.Debug($"Result of Update.Download:'{result.UpdateResult}':'{result.ResultDetail}'");
                 progress.Report((result, "Checking for update..."));
