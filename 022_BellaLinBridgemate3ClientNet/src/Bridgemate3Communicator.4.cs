@@ -148,11 +148,15 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             return (ServerType, resultCode, string.Empty);
         }
 
-        // A null or whitespace guid skips the session delete. The code from that delete is not
-        // checked, so Success is returned even if it fails.
+        // A null or whitespace guid skips the session delete. A failed session delete returns its
+        // code, as the deletes above do.
         if (!string.IsNullOrWhiteSpace(guid))
         {
             (_, resultCode, _) = await DeleteSessionAsync(guid);
+            if (resultCode != ResultCode.Success && resultCode != ResultCode.NoContent)
+            {
+                return (ServerType, resultCode, string.Empty);
+            }
         }
 
         // Local state is reset only once the server deletes have got this far; an early return
