@@ -46,9 +46,10 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         // of the grouping done when reading.
         var results = TwinnedBoardResult.FlattenToModelList(twinnedResults);
         var (code, msg) = await _bm3ServerClient.PutMultipleBoardResultAsync(results).ConfigureAwait(false);
-        // The raw server code is passed through here without ConvertCommunicationResult, unlike
-        // the other upload methods.
-        return (ServerType, code, msg);
+        // The server code is converted with ConvertCommunicationResult, as in the other upload
+        // methods.
+        var (resultCode, resultMsg) = ConvertCommunicationResult((code, msg));
+        return (ServerType, resultCode, resultMsg);
     }
 #endif
 
