@@ -172,7 +172,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                     else if (response.UpdateResult == SystemUpdateResponse.SystemUpdateResult.Updated)
                     {
                         // Holds the file name and update type, for example "'x.bin': Full", reused
-                        // below in both the user string and the returned fileName.
+                        // below in the user string.
                         updateFoundMessage = $"'{response.FileName}': {response.SystemUpdateType}";
 
                         progress.Report((response,
@@ -208,7 +208,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                 resultCode: ResultCode.NoAction,
                 isUpdateAvailable: true,
                 userString: $"Update found:{Environment.NewLine}{updateFoundMessage}",
-                fileName: updateFoundMessage,
+                fileName: response.FileName,
                 messages: response.Messages);
             }
             catch (Exception e)
