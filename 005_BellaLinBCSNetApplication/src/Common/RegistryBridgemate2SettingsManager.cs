@@ -44,8 +44,7 @@ public class RegistryBridgemate2SettingsManager : RegistryBasedSettingsService
 	}
 
 	/// <summary>
-	/// Without oldDefaultProfile, other profiles keep any flag they already have. GetSettings then
-	/// picks among them by LastUpdated.
+	/// Without oldDefaultProfile, the flag is cleared on every stored profile first.
 	/// </summary>
 	public void ChangeDefaultProfile (string newDefaultProfile, string? oldDefaultProfile = null)
 	{
@@ -56,6 +55,9 @@ public class RegistryBridgemate2SettingsManager : RegistryBasedSettingsService
 		// profile therefore ends up as the default.
 		if (oldDefaultProfile is not null)
 			SaveBooleanSetting(IsDefault, false, oldDefaultProfile);
+		else
+			foreach (var profile in GetSettingKey()?.GetSubKeyNames() ?? Array.Empty<string>())
+				SaveBooleanSetting(IsDefault, false, profile);
 
 		SaveBooleanSetting(IsDefault, true, newDefaultProfile);
 	}
