@@ -70,4 +70,20 @@ public class SynchronizationTests
 
         Assert.True(batch.NewHandrecords);
     }
+
+    [Fact]
+    public async Task AResultSavedTwiceThenDeletedInOneBatchGoesToNoServer()
+    {
+        using var file = new BwsFile();
+        var bws = BwsFile.Open(file.Path);
+        var server = MockServerCommunicator.Instance;
+        var monitor = new ClientServerMonitor(() => BwsFile.SessionGuid, () => bws, () => bws, server);
+        var handler = new EventqueueHandler(monitor, new EventQueueLogger(SilentLogger.Create()), [server], false);
+        SaveBoardResultEventQueueItem Save(int id) => new(BwsFile.SessionGuid, id, B3I_Source.Bm3, "A", 1, B3I_Direction.North, 1, 2, FourSpadesMade, false, false, 1, 2);
+
+        var batch = await handler.HandleEventQueueAsync([Save(1), Save(2),
+            new DeleteBoardResultEventQueueItem(BwsFile.SessionGuid, 3, B3I_Source.Bm3, "A", 1, B3I_Direction.North, 1, 2)], false);
+
+        Assert.Empty(batch.NewBoardResults);
+    }
 }
