@@ -36,4 +36,22 @@ public class SettingsTests
         code.SettingValue = "a1b2c3d4";
         Assert.Equal("123", code.SettingValue);
     }
+
+    [Fact]
+    public void A_copied_profile_takes_its_own_changes()
+    {
+        var on = new SettingOption(true, typeof(bool), "On", isSelected: true);
+        var off = new SettingOption(false, typeof(bool), "Off");
+        var profile = new SettingsProfileViewmodel("Club", new[] { new SettingViewmodel("s", "General", new[] { new GroupedOptions("g", "Sound", new[] { on, off }) }) });
+
+        var copy = profile.Clone("Copy");
+        Assert.False(copy.HasChanges);
+        Assert.False(profile.HasChanges);
+
+        copy.Settings[0].OptionGroups[0].Options[1].IsSelected = true;
+
+        Assert.True(copy.HasChanges);
+        Assert.False(profile.HasChanges);
+        Assert.Same(on, profile.Settings[0].OptionGroups[0].SelectedOption);
+    }
 }
