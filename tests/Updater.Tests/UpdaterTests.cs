@@ -51,6 +51,7 @@ namespace Updater.Tests
 				{
 					lock (Ranges) Ranges.Add(range);
 					from = int.Parse(range.Substring("bytes=".Length).TrimEnd('-'));
+					if (from >= data.Length) { resp.StatusCode = 416; continue; }
 					resp.StatusCode = 206;
 					resp.AddHeader("Content-Range", $"bytes {from}-{data.Length - 1}/{data.Length}");
 				}
@@ -158,6 +159,22 @@ namespace Updater.Tests
 			Assert.Equal(new[] { "bytes=1000-" }, server.Ranges);
 			Assert.Equal(data, File.ReadAllBytes(result.DownloadedFilePath));
 			Assert.False(File.Exists(result.DownloadedFilePath + ".partial"));
+		}
+
+		[Fact]
+		public async Task CheckAndDownload_WholeFileLeftAsPartial_DownloadsOnNextAttempt()
+		{
+			using var server = new StaticServer();
+			byte[] data = server.AddInstaller("App_2.0.0.0.exe");
+			server.AddManifest("2.0.0.0", "App_2.0.0.0.exe", Hex(data), size: data.Length);
+			Directory.CreateDirectory(server.Staging);
+			File.WriteAllBytes(Path.Combine(server.Staging, "App_2.0.0.0.exe.partial"), data);
+
+			Assert.NotEqual(UpdateStatus.Downloaded, (await server.Checker().CheckAndDownloadAsync()).Status);
+			UpdateResult result = await server.Checker().CheckAndDownloadAsync();
+
+			Assert.Equal(UpdateStatus.Downloaded, result.Status);
+			Assert.Equal(data, File.ReadAllBytes(result.DownloadedFilePath));
 		}
 
 		[Fact]
