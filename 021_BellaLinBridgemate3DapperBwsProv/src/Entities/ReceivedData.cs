@@ -252,7 +252,7 @@ public class ReceivedData : IEquatable<ReceivedData>
     /// Remarks is compared in upper case, so the stored "Wrong direction" matches the upper-case
     /// constant.
     /// </summary>
-    public bool IsSwitched => Remarks.ToUpper().Contains(Switched);
+    public bool IsSwitched => (Remarks ?? string.Empty).ToUpper().Contains(Switched);
 
     public bool IsNotPlayed => Remarks.ToUpper().Contains(NotPlayed);
 
