@@ -28,6 +28,14 @@ public class BoardResultTests
     }
 
     [Fact]
+    public void ASectionWithoutResultsHasNoTopYet()
+    {
+        using var file = new BwsFile();
+
+        Assert.Equal(0, BwsFile.Open(file.Path).GetHightestTop(1));
+    }
+
+    [Fact]
     public void EventWrittenFromTheBm3ModelKeepsItsResults()
     {
         using var file = new BwsFile();
