@@ -57,14 +57,15 @@ public class EventTests
     }
 
     /// <summary>A new event from the data connector's transfer objects: section B, table 2, round 1 on boards 1-2, on 5 January 2026 at 19:30.</summary>
-    private static bool CreateEvent(string path, IEnumerable<HandrecordDTO>? handrecords = null, IEnumerable<Bridgemate3SettingsDTO>? bridgemate3Settings = null)
+    private static bool CreateEvent(string path, IEnumerable<HandrecordDTO>? handrecords = null, IEnumerable<Bridgemate3SettingsDTO>? bridgemate3Settings = null,
+        int scoringMethod = 0, SectionDTO[]? otherSections = null)
     {
         BwsFile.MakeTemplate();
         var round = new RoundDTO { SectionLetters = "B", TableNumber = 2, RoundNumber = 1, PairNS = 3, PairEW = 4, LowBoardNumber = 1, HighBoardNumber = 2 };
         var session = new SessionDTO
         {
             SessionGuid = BwsFile.SessionGuid, Name = "Club", Year = 2026, Month = 1, Day = 5, Hour = 19, Minute = 30,
-            ScoringGroups = [new ScoringGroupDTO { ScoringGroupNumber = 1, Sections = [new SectionDTO { Letters = "B", Winners = 2, Tables = [new TableDTO { SectionLetters = "B", TableNumber = 2, Rounds = [round] }] }] }]
+            ScoringGroups = [new ScoringGroupDTO { ScoringGroupNumber = 1, ScoringMethod = scoringMethod, Sections = [new SectionDTO { Letters = "B", Winners = 2, Tables = [new TableDTO { SectionLetters = "B", TableNumber = 2, Rounds = [round] }] }, .. otherSections ?? []] }]
         };
         return BwsFile.Open("").CreateEvent([session], path, handrecords: handrecords, bridgemate3Settings: bridgemate3Settings);
     }
@@ -98,6 +99,30 @@ public class EventTests
         var read = Assert.Single(BwsFile.Open(file.Path).GetFullSessions().GetHandrecords()).GetHandrecord();
         Assert.Equal((BridgeHandrecord.AllCards, BridgeHandrecord.AllCards, BridgeHandrecord.AllCards, BridgeHandrecord.AllCards),
             (read.NorthSpades, read.EastHearts, read.SouthDiamonds, read.WestClubs));
+    }
+
+    [Fact]
+    public void HandrecordOfANewEventIsStoredWithItsSection()
+    {
+        using var file = BwsFile.Unmade();
+        var deal = new HandrecordDTO
+        {
+            SectionLetters = "B", BoardNumber = 1, NorthSpades = "AKQJT98765432", EastHearts = "AKQJT98765432", SouthDiamonds = "AKQJT98765432", WestClubs = "AKQJT98765432"
+        };
+
+        Assert.True(CreateEvent(file.Path, handrecords: [deal], otherSections: [new SectionDTO { Letters = "A", Winners = 2 }]));
+
+        Assert.Equal(BwsFile.Sql(file.Path, "SELECT ID FROM Section WHERE Letter = 'B'"), BwsFile.Sql(file.Path, "SELECT Section FROM HandRecord"));
+    }
+
+    [Fact]
+    public void TeamsSectionOfANewEventIsScoredAsTeams()
+    {
+        using var file = BwsFile.Unmade();
+        Assert.True(CreateEvent(file.Path, scoringMethod: 51)); // the code a teams section is sent with, see ConvertToDTOScoringType
+
+        var section = Assert.Single(Assert.Single(BwsFile.Open(file.Path).GetFullSessions().Sessions).Sections);
+        Assert.Equal(ScoringTypes.CrossImpNotTotalled, section.IntendedScoringType);
     }
 
     [Fact]
