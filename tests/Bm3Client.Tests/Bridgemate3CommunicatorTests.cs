@@ -51,6 +51,24 @@ public class Bridgemate3CommunicatorTests
         Assert.Equal(B3I_Direction.East, Assert.Single(await client.GetParticipationsAsync("A", 3)).Position);
     }
 
+    /// <summary>The server, refusing the player upload as it does an invalid player.</summary>
+    private sealed class RefusesPlayers(IBm3Services server) : IBm3Services
+    {
+        public Task<object> RequestAsync(string command, object[] arguments) => command == "PutMultiplePlayersAsync"
+            ? Task.FromResult<object>((CommunicationResult.InvalidModelError, "Invalid player")) : server.RequestAsync(command, arguments);
+    }
+
+    [Fact]
+    public async Task UpdateParticipations_ReportsARefusedPlayerUploadAndStillPutsTheSeat()
+    {
+        var reader = DispatchProxy.Create<IBwsReader, AnnOnNorth>();
+        var client = new Bridgemate3Communicator(new RefusesPlayers(_server), () => null, () => reader, new NoSettings(), new EmptyApplicationSettings(), CancellationToken.None);
+        var movement = new MovementModel("A", 3, 1, B3I_Moment.AtStart) { Participations = { Ann(B3I_Direction.East) } };
+
+        Assert.NotEqual(ResultCode.Success, (await client.UpdateParticipationsAsync(new MovementListModel { movement }, reader.GetSectionMapping())).Item2);
+        Assert.Equal(B3I_Direction.East, Assert.Single(await client.GetParticipationsAsync("A", 3)).Position);
+    }
+
     private static ModelBasedEventData OneTableEvent()
     {
         var table = new BridgeTableModel("A", 1);
