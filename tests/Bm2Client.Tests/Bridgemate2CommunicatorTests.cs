@@ -133,11 +133,15 @@ public class Bridgemate2CommunicatorTests
         await LoadMovementAsync(bm2);
         var ann = new PlayerModel("1234") { FirstName = "Ann", LastName = "Smith" };
         var seat = new ParticipationModel("1234", "A", 2, 1, B3I_Direction.East, B3I_Source.Ui, B3I_Moment.AtStart) { Player = ann };
+        // a number with a zero inside it
+        var bob = new PlayerModel("10005") { FirstName = "Bob", LastName = "Jones" };
+        var bobsSeat = new ParticipationModel("10005", "A", 2, 1, B3I_Direction.West, B3I_Source.Ui, B3I_Moment.AtStart) { Player = bob };
 
-        var (_, code, message) = await bm2.InitializePlayerDomainDataAsync([ann], [seat], false);
+        var (_, code, message) = await bm2.InitializePlayerDomainDataAsync([ann, bob], [seat, bobsSeat], false);
         Assert.True(code == ResultCode.Success, message);
 
         Assert.Equal("Ann Smith", (await bm2.GetPlayerAsync("1234"))?.LastName);
+        Assert.Equal("Bob Jones", (await bm2.GetPlayerAsync("10005"))?.LastName);
     }
 
     [Fact]
