@@ -227,10 +227,10 @@ public partial class EntityFrameworkSqLiteBwsDataProvider
         return (changed.Any(), tables.Any());
     }, (false, false));
 
-    /// <summary>Removes the tables with their rounds, seats and results; succeeds when a table was removed.</summary>
+    /// <summary>Removes the tables (all of the section's when none are named) with their rounds, seats and results; succeeds when a table was removed.</summary>
     public CommunicationResult DeleteTables(string sectionLetters, IEnumerable<int> tableNumbers = null) => Write(context =>
     {
-        var tables = (tableNumbers ?? []).ToList();
+        var tables = (tableNumbers ?? Rows<TableEntity>(context).Where(t => t.SectionLetters == sectionLetters).Select(t => t.TableNumber)).ToList();
         var removed = Rows<TableEntity>(context).Where(t => t.SectionLetters == sectionLetters && tables.Contains(t.TableNumber)).ToList();
         context.Tables.RemoveRange(removed);
         context.Rounds.RemoveRange(Rows<RoundEntity>(context).Where(r => r.SectionLetters == sectionLetters && tables.Contains(r.TableNumber)));
