@@ -56,8 +56,16 @@ namespace BellaLin.BCS.UI.Controls
         {
             if (Viewmodel.ConfirmCommand.CanExecute())
             {
-                await Viewmodel.ConfirmCommand.ExecuteAsync();
-                Confirmed?.Invoke(this, System.EventArgs.Empty);
+                // A failed load is logged here rather than escaping the async void handlers.
+                try
+                {
+                    await Viewmodel.ConfirmCommand.ExecuteAsync();
+                    Confirmed?.Invoke(this, System.EventArgs.Empty);
+                }
+                catch (global::System.Exception ex)
+                {
+                    App.CompositeErrorLogger.Error(ex);
+                }
             }
         }
 
