@@ -288,6 +288,12 @@ namespace BellaLin.BCS.UI.Controls
                         Update_Contract_LeadCardDescription(obj.LeadCardDescription, phase);
                     }
                 }
+                else if ((phase & ((1 << 0) | NOT_PHASED | DATA_CHANGED)) != 0)
+                {
+                    // Without a contract the declarer and lead are cleared, so a row does not keep the previous board's.
+                    global::BellaLin.BCS.UI.Controls.MainUI.XamlBindingSetters.Set_Microsoft_UI_Xaml_Controls_TextBlock_Text(this.obj155, string.Empty, null);
+                    global::BellaLin.BCS.UI.Controls.MainUI.XamlBindingSetters.Set_BellaLin_BCS_UI_Controls_SuitText_Source(this.obj156, string.Empty, null);
+                }
                 if ((phase & ((1 << 0) | NOT_PHASED | DATA_CHANGED)) != 0)
                 {
                     global::BellaLin.BCS.UI.Controls.MainUI.XamlBindingSetters.Set_BellaLin_BCS_UI_Controls_SuitText_Source(
