@@ -252,16 +252,16 @@ public class ReceivedData : IEquatable<ReceivedData>
     /// Remarks is compared in upper case, so the stored "Wrong direction" matches the upper-case
     /// constant.
     /// </summary>
-    public bool IsSwitched => Remarks.ToUpper().Contains(Switched);
+    public bool IsSwitched => (Remarks ?? string.Empty).ToUpper().Contains(Switched);
 
     public bool IsNotPlayed => Remarks.ToUpper().Contains(NotPlayed);
 
     /// <summary>
     /// This matches remarks built by FillContract for artificial scores, such as "40%-60%", where
-    /// the fourth character is "%". A remark of three characters or fewer is never treated as
+    /// the third character is "%". A remark of three characters or fewer is never treated as
     /// artificial.
     /// </summary>
-    public bool IsArtificialResult { get => Remarks.Length > 3 && Remarks.Substring(3, 1) == "%";}
+    public bool IsArtificialResult { get => Remarks.Length > 3 && Remarks.Substring(2, 1) == "%";}
 
     public int Declarer { get; set; }
     public string NS_EW { get; set; }
