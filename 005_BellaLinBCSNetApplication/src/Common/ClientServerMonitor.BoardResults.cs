@@ -55,18 +55,18 @@ namespace BellaLin.BCS.Net.Application.Common
             var sectionMapping = await GetSectionMapping();
             // Results that originated in BCS itself are not sent to the data connector; the rest
             // are sent per section, each section mapped to its own session.
-            var g = from br in twinnedResults.Where(br => br.Source != B3I_Source.BCS)
+            var resultsPerSection = from br in twinnedResults.Where(br => br.Source != B3I_Source.BCS)
                     group br by br.SectionLetters;
-            foreach (var gr in g)
+            foreach (var sectionResults in resultsPerSection)
             {
-                var sessionGuid = sectionMapping.GetSessionGuid(gr.Key);
-                var resp = await SendBoardResultsToTheDataConnector(sessionGuid, gr);
-                LogDataConnectorResponse(resp, DataConnectorCommunicator.DataConnectorCommandsFromBCS.SendResultData);
+                var sessionGuid = sectionMapping.GetSessionGuid(sectionResults.Key);
+                var response = await SendBoardResultsToTheDataConnector(sessionGuid, sectionResults);
+                LogDataConnectorResponse(response, DataConnectorCommunicator.DataConnectorCommandsFromBCS.SendResultData);
                 // Once any section reports Enqueued the flag stays true, so the caller learns that
                 // at least one send was queued rather than delivered.
                 if(!enqueued)
                 {
-                    enqueued = resp.ErrorType == ErrorType.Enqueued;
+                    enqueued = response.ErrorType == ErrorType.Enqueued;
                 }
             }
             ReportRefusedResults();
@@ -79,7 +79,7 @@ namespace BellaLin.BCS.Net.Application.Common
 
             // then calculate match scores
             filter = from r in responses.Where(r => r.Success) select r.ServerType;
-            var cl = new BoardResultCalculator(BwsReader, _scoreSettings);
+            var calculator = new BoardResultCalculator(BwsReader, _scoreSettings);
 
             // first need to filter for entire scoring groups
             var scoringGroups = SectionModelMapping.GetScoringGroupIds(TwinnedBoardResult.GetSectionLetters(twinnedResults), sectionMapping);
@@ -96,16 +96,16 @@ namespace BellaLin.BCS.Net.Application.Common
                 var scoringType = sectionMapping.GetScoringType(scoreGroupId);
                 // Swiss scoring groups read their board results with the flag set, so they are
                 // loaded differently from other scoring types.
-                var br = BwsReader.GetBoardResults(scoreGroupId, scoringType == ScoringTypes.SWISS);
-                boardResults.AddRange(br);
+                var scoringGroupResults = BwsReader.GetBoardResults(scoreGroupId, scoringType == ScoringTypes.SWISS);
+                boardResults.AddRange(scoringGroupResults);
             }
 
-            var results = await cl.CalculateAllBoardResullts(boardResults, sectionMapping);
+            var results = await calculator.CalculateAllBoardResullts(boardResults, sectionMapping);
             foreach (var result in results)
             {
                 var brToSend = result.Item3;
-                var res = await _serverCommunicator.UpdateBoardMatchScoresAsync(brToSend.Item1, brToSend.Item4, filter);
-                responses.AddRange(res);
+                var matchScoreResults = await _serverCommunicator.UpdateBoardMatchScoresAsync(brToSend.Item1, brToSend.Item4, filter);
+                responses.AddRange(matchScoreResults);
                 LogPerformance(sw.ElapsedMilliseconds, nameof(UpdateBoardResultsAsync), "match scores");
                 sw.Restart();
             }
@@ -116,9 +116,9 @@ namespace BellaLin.BCS.Net.Application.Common
             // group twice.
             var topsPerScoringGroup = results.ToDictionary(r => r.Item1, r => r.Item2);
 
-            var res2 = 
+            var rankingResults = 
                 await _serverCommunicator.UpdateRankingsAsync(combinedRankings, filter);
-            responses.AddRange(res2);
+            responses.AddRange(rankingResults);
             LogPerformance(sw.ElapsedMilliseconds, nameof(UpdateBoardResultsAsync), "rankings");           
             sw.Stop();            
             return (responses, combinedRankings, combinedPlayerRankings, topsPerScoringGroup, enqueued);

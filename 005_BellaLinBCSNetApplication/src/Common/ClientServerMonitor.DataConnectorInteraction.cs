@@ -175,9 +175,9 @@ namespace BellaLin.BCS.Net.Application.Common
                 {
                     // Acceptance is sent only when at least one section letter was collected. The
                     // response of each call is overwritten and not checked.
-                    foreach (var sgid in settingsUpdatedSessionsByGuid)
+                    foreach (var updatedSessionGuid in settingsUpdatedSessionsByGuid)
                     {
-                        response = await DataConnectorClient.AcceptBridgemateSettingsUpdateData(sgid);
+                        response = await DataConnectorClient.AcceptBridgemateSettingsUpdateData(updatedSessionGuid);
                     }
                 }
 
@@ -305,10 +305,10 @@ namespace BellaLin.BCS.Net.Application.Common
             // North-South side alone, so all results are expected to belong to that same board.
             if (settings.UseDeviationFromDoubleDummyAnalysis && hr == null)
             {
-                var res = results.First().NorthSouthResult;
+                var northSouthResult = results.First().NorthSouthResult;
                 // Single() throws unless exactly one evaluation comes back for that board. A null
                 // collection leaves the hand record null.
-                hr = this.BwsReader.GetHandEvaluations(res.SectionLetterId, new[] { res.BoardId })?.Single()?.GetHandrecord();
+                hr = this.BwsReader.GetHandEvaluations(northSouthResult.SectionLetterId, new[] { northSouthResult.BoardId })?.Single()?.GetHandrecord();
             }
 
             return results.SetSuspiciousResults(settings, hr);

@@ -135,11 +135,11 @@ public partial class ClientServerMonitor
 
                 if (rawIncomingParticipations.Any())
                 {
-                    List<ParticipationModel> modifiedPlayerModels = rawIncomingParticipations
+                    List<ParticipationModel> modifiedParticipationModels = rawIncomingParticipations
                         .Select(participation => participation.ToParticipationModel())
                         .ToList();
 
-                    participationModels.AddRange(modifiedPlayerModels);
+                    participationModels.AddRange(modifiedParticipationModels);
                 }
             }
 

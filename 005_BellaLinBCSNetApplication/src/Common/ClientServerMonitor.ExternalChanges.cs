@@ -117,13 +117,13 @@ namespace BellaLin.BCS.Net.Application.Common
                 (List<ServerUpdatedResult> updateResults, rankings, playerRankings, topsPerScoringGroup, _) =
                     await UpdateBoardResultsAsync(externalBoardResults, false, filter);
 
-                foreach (var br in updateResults)
+                foreach (var updateResult in updateResults)
                 {
-                    if (br.Success)
+                    if (updateResult.Success)
                     {
                         // The list handed to each successful result is always empty here, because
                         // nothing in this method ever adds to it.
-                        br.UpdatedSections = updatedSections;
+                        updateResult.UpdatedSections = updatedSections;
                     }
                 }
 
@@ -176,8 +176,8 @@ namespace BellaLin.BCS.Net.Application.Common
                 // Any failure after the guids are read collapses into a single failed result with
                 // an Invalid server type, and the external changes are returned empty rather than
                 // partially filled.
-                var updateResults = new ServerUpdatedResult(BridgemateServerType.Invalid, false, ResultCode.Uncategorized, false);
-                return (new List<ServerUpdatedResult> { updateResults }, new List<TwinnedBoardResult>(), new ParticipantListModel(), new ParticipantListModel(), new Dictionary<int, int?>());
+                var failedResult = new ServerUpdatedResult(BridgemateServerType.Invalid, false, ResultCode.Uncategorized, false);
+                return (new List<ServerUpdatedResult> { failedResult }, new List<TwinnedBoardResult>(), new ParticipantListModel(), new ParticipantListModel(), new Dictionary<int, int?>());
             }
         }
 
@@ -233,16 +233,16 @@ namespace BellaLin.BCS.Net.Application.Common
             // data connector DTOs are built and sent.
             var asyncServerUpdatedResultListTask = _serverCommunicator.UpdateHandrecordDomainDataAsync(handrecords);
 
-            var sm = await GetSectionMapping();
+            var sectionMapping = await GetSectionMapping();
             var scoringgroups = handrecords.GroupBy(hr => hr.ScoringGroupId).ToList();
             List<HandrecordDTO> dtos = new List<HandrecordDTO>();
-            foreach (var hrs in scoringgroups)
+            foreach (var scoringGroupHandrecords in scoringgroups)
             {
-                var scoringgroup = hrs.Key;
-                var sections = sm.GetSectionLettersForScoringGroup(scoringgroup);
+                var scoringgroup = scoringGroupHandrecords.Key;
+                var sections = sectionMapping.GetSectionLettersForScoringGroup(scoringgroup);
                 if(!sections.Any())
                 {
-                    CompositeErrorLogger.Warn($"No sections could be found for scoringgroup with id {hrs.Key}");
+                    CompositeErrorLogger.Warn($"No sections could be found for scoringgroup with id {scoringGroupHandrecords.Key}");
                     // Hand records of a scoring group without sections or without a session guid
                     // are skipped with a warning, not reported as failures.
                     continue;
@@ -250,14 +250,14 @@ namespace BellaLin.BCS.Net.Application.Common
                 // Only the first section of the scoring group is used for its session guid and
                 // section letter.
                 var section = sections.First();
-                var sessionGuid = sm.GetSessionGuid(section);
+                var sessionGuid = sectionMapping.GetSessionGuid(section);
                 if (sessionGuid.IsNullOrWhiteSpace())
                 {
-                    CompositeErrorLogger.Warn($"No session guid could be found for scoringgroup with id {hrs.Key}");
+                    CompositeErrorLogger.Warn($"No session guid could be found for scoringgroup with id {scoringGroupHandrecords.Key}");
                     continue;
                 }
                 // Hand records whose DTO fails validation are dropped without notice.
-                dtos.AddRange(hrs.Select(hr => hr.ToHandrecordDto(sessionGuid, section)).Where(dto => dto.Validate()));
+                dtos.AddRange(scoringGroupHandrecords.Select(hr => hr.ToHandrecordDto(sessionGuid, section)).Where(dto => dto.Validate()));
             }
             // This is sent even when the list is empty.
             await DataConnectorClient.SendHandrecordsAsync(dtos);

@@ -57,11 +57,11 @@ public partial class ClientServerMonitor
                 // The hand record is sent once, keyed to the first section's session, rather than
                 // once per section.
                 var section = sectionLetters!.First();
-                var sectionGuid = sectionModelMapping.GetSessionGuid(section);
+                var sectionSessionGuid = sectionModelMapping.GetSessionGuid(section);
                 await DataConnectorClient.SendHandrecordsAsync(new[]
                 {
                     new HandRecordModel(item.ScoringGroupId!.Value, item.BoardNumber, item.Source, item.HandRecord)
-                    .ToHandrecordDto(sectionGuid, section)
+                    .ToHandrecordDto(sectionSessionGuid, section)
                 });
             }
 
@@ -90,12 +90,12 @@ public partial class ClientServerMonitor
             .ToHandrecordDto(sessionGuid, item.SectionLetters)
         });
 
-        var result1 = BwsWriter.HandleEventQueueItem(item, true);
-        if (result1 == CommunicationResult.Ok)
+        var writeResult = BwsWriter.HandleEventQueueItem(item, true);
+        if (writeResult == CommunicationResult.Ok)
         {
             this._newHandrecordEventqueueItems.Push(item);
         }
-        return (result1, string.Empty);
+        return (writeResult, string.Empty);
     }
 
     public async Task<(BridgemateServerType, ResultCode, string)> SetBarOrdering(Bm3BarOrderingOption option)

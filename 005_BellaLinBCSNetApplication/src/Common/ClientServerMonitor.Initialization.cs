@@ -54,10 +54,10 @@ namespace BellaLin.BCS.Net.Application.Common
 
                 // Servers that could not connect get a ServerNotFound entry at once. They never
                 // take part in a reset or an upload.
-                foreach (var ses in serverConnectionResults.Where(s => !s.IsConnected).ToList())
+                foreach (var connectionResult in serverConnectionResults.Where(s => !s.IsConnected).ToList())
                 {
-                    initResults.Add(ses.ServerType, new ServerInitializationResult(ses.ServerType, ResultCode.ServerNotFound, false));
-                    ErrorLogger.Error($"Server {ses.ServerType} was not connected at initialization with message {ses.Exception?.Message}. The server will not be initialized.");
+                    initResults.Add(connectionResult.ServerType, new ServerInitializationResult(connectionResult.ServerType, ResultCode.ServerNotFound, false));
+                    ErrorLogger.Error($"Server {connectionResult.ServerType} was not connected at initialization with message {connectionResult.Exception?.Message}. The server will not be initialized.");
                 }
 
                 // filter all functions on the server that couldn't connect just now
@@ -156,11 +156,11 @@ namespace BellaLin.BCS.Net.Application.Common
                 // connectedServers is narrowed here. From now on, only servers that are still
                 // reachable after the reset count as connected.
                 connectedServers = checkedServerConnectionResults.Where(s => s.IsConnected).ToList();
-                foreach (var ses in checkedServerConnectionResults.Where(s => !s.IsConnected).ToList())
+                foreach (var connectionResult in checkedServerConnectionResults.Where(s => !s.IsConnected).ToList())
                 {
                     // And update the intialization results
-                    initResults.AddOrEdit(ses.ServerType, new ServerInitializationResult(ses.ServerType, ResultCode.ServerNotFound, false));
-                    ErrorLogger.Error( $"Server {ses.ServerType} was not connected at initialization with message {ses.Exception?.Message}. The server will not be initialized.");
+                    initResults.AddOrEdit(connectionResult.ServerType, new ServerInitializationResult(connectionResult.ServerType, ResultCode.ServerNotFound, false));
+                    ErrorLogger.Error( $"Server {connectionResult.ServerType} was not connected at initialization with message {connectionResult.Exception?.Message}. The server will not be initialized.");
                 }
 
                 #endregion
@@ -270,7 +270,7 @@ namespace BellaLin.BCS.Net.Application.Common
                 sw.Start();
                 // The player upload uses the blanked clones, so names appear only on the first
                 // round of each player.
-                var playerPings = await _serverCommunicator.InitializePlayerDomainDataAsync(modelbasedData.Players,
+                var playerResults = await _serverCommunicator.InitializePlayerDomainDataAsync(modelbasedData.Players,
                     new ParticipationsListModel(dummyStartParticipations), false,
                     sectionLetters, workingServersFilter);
                 sw.Stop();
@@ -278,10 +278,10 @@ namespace BellaLin.BCS.Net.Application.Common
 
                 // A failed player upload does not remove the server from later steps. It still
                 // receives hand records and results.
-                foreach (var playerPing in playerPings.Where(s => !s.IsInitialized))
+                foreach (var playerResult in playerResults.Where(s => !s.IsInitialized))
                 {
                     ErrorLogger.Error(
-                        $"Server {playerPing.ServerType} did not process playerdomaindata with message {playerPing.Exception?.Message}. The server will be further initialized, however.");
+                        $"Server {playerResult.ServerType} did not process playerdomaindata with message {playerResult.Exception?.Message}. The server will be further initialized, however.");
                 }
 
                 #endregion
@@ -305,21 +305,21 @@ namespace BellaLin.BCS.Net.Application.Common
                 intermediateSw.Restart();
 
                 // Upload handrecords with hand evaluations
-                var handres = await _serverCommunicator.InitializeHandrecordDomainDataAsync(modelbasedData.GetHandrecords(), workingServersFilter);
+                var handrecordResults = await _serverCommunicator.InitializeHandrecordDomainDataAsync(modelbasedData.GetHandrecords(), workingServersFilter);
 
                 // A failed hand record upload is logged, and the server's earlier result stays as
                 // it was.
-                foreach (var initResult in handres.Where(s => !s.IsInitialized))
+                foreach (var initResult in handrecordResults.Where(s => !s.IsInitialized))
                 {
                     ErrorLogger.Error(
                         $"Server {initResult.ServerType} did not process handrecorddomaindata with message {initResult.Exception?.Message}. The server will be further initialized, however.");
                 }
 
-                foreach (var initResult in handres.Where(s => s.IsInitialized))
+                foreach (var initResult in handrecordResults.Where(s => s.IsInitialized))
                 {
                     foreach (var sectionInfo in initResult.SectionInfos)
                     {
-                        // handres covers only servers in workingServersFilter, and each of those
+                        // handrecordResults covers only servers in workingServersFilter, and each of those
                         // got an entry above, so this indexer finds a key. A section the server
                         // reports but that has no SectionInfo is skipped without a log entry.
                         var editInfo = initResults[initResult.ServerType].SectionInfos.SingleOrDefault(s => s.SectionLetters == sectionInfo.SectionLetters);

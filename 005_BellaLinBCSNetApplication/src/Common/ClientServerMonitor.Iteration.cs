@@ -14,12 +14,12 @@ public partial class ClientServerMonitor
     /// Runs one monitoring pass. The returned tuple holds, in order, the per-server results, the
     /// outcome of the scoring group update step and the outcome of the added-session step.
     /// </summary>
-    public async Task<(List<ServerUpdatedResult> updateResults, bool initializationNeeded, bool resetUpdateFromRound)> PerformIterationAsync(bool resetUpdateFromRound, HashSet<(string tablePrefix, int id)>? tableFilter = null)
+    public async Task<(List<ServerUpdatedResult> updateResults, bool scoringGroupsUpdated, bool sessionsAdded)> PerformIterationAsync(bool resetUpdateFromRound, HashSet<(string tablePrefix, int id)>? tableFilter = null)
     {
         LastUpdateHadBridgemateSettingsChange = false;
         var updateResults = new Dictionary<BridgemateServerType, ServerUpdatedResult>();
-        var updateFailure = false;
-        var updateBySwappableSession = false;
+        var scoringGroupsUpdated = false;
+        var sessionsAdded = false;
         var timer = new Stopwatch();
         timer.Start();
 
@@ -34,12 +34,12 @@ public partial class ClientServerMonitor
         {
             var eventId = _getEventId();
             bool couldApplyUpdate = await HandleAddedSessions(eventId);
-            updateBySwappableSession = couldApplyUpdate;
+            sessionsAdded = couldApplyUpdate;
             bool couldApplyUpdate2 = await HandleScoringGroupUpdates(sessionGuids);
-            updateFailure = couldApplyUpdate2;
+            scoringGroupsUpdated = couldApplyUpdate2;
             // When sessions were added or scoring groups changed, per-session tables are not read.
             // changedTables is then emptied, so the pass returns early with only these two flags.
-            if ((!updateFailure) && (!updateBySwappableSession))
+            if ((!scoringGroupsUpdated) && (!sessionsAdded))
             {
                 foreach (var sessionGuid in sessionGuids)
                 {
@@ -114,8 +114,8 @@ public partial class ClientServerMonitor
         if (changedTables.Any() && noPartialUpdateSupportingServers.Any())
         {
             var letters = changedTables.Select(ut => ut.SectionLetterId).Distinct().ToList();
-            var (updateResults2, _, _) = await InitializeConnectedServersAsync(false, false, false, noPartialUpdateSupportingServers);
-            foreach (var updateResult in updateResults2)
+            var (initializationResults, _, _) = await InitializeConnectedServersAsync(false, false, false, noPartialUpdateSupportingServers);
+            foreach (var updateResult in initializationResults)
             {
                 updateResults.Add(updateResult.ServerType, new ServerUpdatedResult(updateResult));
             }
@@ -143,7 +143,7 @@ public partial class ClientServerMonitor
             if (!changedTables.Any())
             {
                 DebugLogger.Trace("No tables with an update (after applying table filter). Abort.");
-                return (new List<ServerUpdatedResult>(), updateFailure, updateBySwappableSession);
+                return (new List<ServerUpdatedResult>(), scoringGroupsUpdated, sessionsAdded);
             }
 
             // This snapshot is taken before the category removals below. Names and hand records
@@ -276,7 +276,7 @@ public partial class ClientServerMonitor
             }
 
             // The per-table results of the servers that take partial updates are reported too.
-            return (updateResults.Values.Concat(tableResults).ToList(), updateFailure, updateBySwappableSession);
+            return (updateResults.Values.Concat(tableResults).ToList(), scoringGroupsUpdated, sessionsAdded);
         }
         // ReSharper disable once CatchAllClause
         catch (Exception exception)

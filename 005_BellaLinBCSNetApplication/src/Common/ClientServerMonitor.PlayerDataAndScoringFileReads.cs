@@ -49,21 +49,21 @@ namespace BellaLin.BCS.Net.Application.Common
 				List<(SetPlayerDataEventQueueItem Item, PlayerModel Player)> dataItems = new();
 				List<SetPlayerNumberEventQueueItem> numberItems = new();
 
-				foreach (SetPlayerDataEventQueueItem i in allItems)
+				foreach (SetPlayerDataEventQueueItem item in allItems)
 				{
-					PlayerModel m = new(i);
-					if (!m.IsEmpty)
+					PlayerModel player = new(item);
+					if (!player.IsEmpty)
 					{
-						dataItems.Add((i, m));
+						dataItems.Add((item, player));
 					}
-					else if (m.PlayerNumberId.IsNullOrWhiteSpace() || m.HasGeneratedKey)
+					else if (player.PlayerNumberId.IsNullOrWhiteSpace() || player.HasGeneratedKey)
 					{
-						failureMessages.Add($"Empty player data in eventqueue item {i}.");
+						failureMessages.Add($"Empty player data in eventqueue item {item}.");
 					}
 					else
 					{
 						// The item identifies a player, it didn't carry actually any info. Let the player number handler handle it.
-						numberItems.Add(new SetPlayerNumberEventQueueItem(i));
+						numberItems.Add(new SetPlayerNumberEventQueueItem(item));
 					}
 				}
 

@@ -68,12 +68,12 @@ namespace BellaLin.BCS.Net.Application.Common
         public async Task<Dictionary<string, List<TwinnedBoardResult>>> GetBoardResultsFromClients()
         {
             Dictionary<string, List<TwinnedBoardResult>> allBoardResults = new();
-            var externalFilePaths = BwsReader.GetSessionsWithSections();
-            return externalFilePaths.Select(sn => 
-                    (sn, BwsReader.GetBoardResults(sn.SessionGuid)))
-                .ToDictionary(br => br.sn.SessionGuid, br => br.Item2.Select(result =>
+            var sessions = BwsReader.GetSessionsWithSections();
+            return sessions.Select(session => 
+                    (session, BwsReader.GetBoardResults(session.SessionGuid)))
+                .ToDictionary(entry => entry.session.SessionGuid, entry => entry.Item2.Select(result =>
                 {
-                    result.ScoringGroupId = br.sn.Sections.FirstOrDefault(section => section.SectionLetterId == result.SectionLetters)?.ScoringGroupId ?? 0;
+                    result.ScoringGroupId = entry.session.Sections.FirstOrDefault(section => section.SectionLetterId == result.SectionLetters)?.ScoringGroupId ?? 0;
                     return result;
                 }).ToList());
         }

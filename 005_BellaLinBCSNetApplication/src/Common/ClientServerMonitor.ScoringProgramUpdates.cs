@@ -90,7 +90,7 @@ public partial class ClientServerMonitor
         // Reached only when the scoring program sent no hand records: hand records queued by board
         // events are then forwarded, grouped per source so each batch goes to that source's server
         // type.
-        var current1 = new HandRecordListModel();
+        var queuedHandrecords = new HandRecordListModel();
         while (_newHandrecordEventqueueItems.TryPop(out HandrecordBoardEventQueueItem? item))
         {
             // Queue items without a scoring group id cannot be mapped to a HandRecordModel and are
@@ -102,10 +102,10 @@ public partial class ClientServerMonitor
                     item.BoardNumber,
                     item.Source,
                     item.HandRecord);
-                current1.Add(handrecord);
+                queuedHandrecords.Add(handrecord);
             }
         }
-        foreach (IGrouping<B3I_Source, HandRecordModel> sourceGroup in current1.GroupBy(hrm => hrm.Source))
+        foreach (IGrouping<B3I_Source, HandRecordModel> sourceGroup in queuedHandrecords.GroupBy(hrm => hrm.Source))
         {
             await _serverCommunicator.UpdateHandrecordDomainDataAsync(new HandRecordListModel(sourceGroup), null, sourceGroup.Key.ToServerType());
         }
@@ -153,8 +153,8 @@ public partial class ClientServerMonitor
                 return updateResults;
         }
 
-        var sc = new ServerUpdatedResult(BridgemateServerType.Bridgemate2, false, ResultCode.FileWriteErrorOccurred);
-        return new[] { sc }.ToList();
+        var fileWriteError = new ServerUpdatedResult(BridgemateServerType.Bridgemate2, false, ResultCode.FileWriteErrorOccurred);
+        return new[] { fileWriteError }.ToList();
     }
 
     /// <summary>

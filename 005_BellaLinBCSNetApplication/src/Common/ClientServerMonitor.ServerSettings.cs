@@ -21,38 +21,38 @@ public partial class ClientServerMonitor
     public async Task<List<ServerInitializationResult>> UpdateBridgemate2SettingsAsync(
         IBridgemate2Settings settings, string? sectionLetters = null, int? tableNumber = null)
     {
-        var action = GetCommunicator<Bridgemate2Communicator>(BridgemateServerType.Bridgemate2);
+        var communicator = GetCommunicator<Bridgemate2Communicator>(BridgemateServerType.Bridgemate2);
 
-        ServerInitializationResult? r;
+        ServerInitializationResult? result;
         // A missing communicator means no link to this hardware, reported as AccessRefused rather
         // than thrown.
-        if (action is null)
+        if (communicator is null)
         {
-            r = new ServerInitializationResult(BridgemateServerType.Bridgemate2, ResultCode.AccessRefused, false);
+            result = new ServerInitializationResult(BridgemateServerType.Bridgemate2, ResultCode.AccessRefused, false);
         }
         else
         {
-            r = await action.InitializeBridgemate2SettingsAsync(sectionLetters, tableNumber, settings);
+            result = await communicator.InitializeBridgemate2SettingsAsync(sectionLetters, tableNumber, settings);
         }
-        return new List<ServerInitializationResult> { r };
+        return new List<ServerInitializationResult> { result };
     }
 
     public async Task<List<ServerInitializationResult>> UpdateBridgemate3SettingsAsync(
         IBridgemate3Settings settings, string? sectionLetters = null, int? tableNumber = null)
     {
-        var action = GetCommunicator<Bridgemate3Communicator>(BridgemateServerType.Bridgemate3);
+        var communicator = GetCommunicator<Bridgemate3Communicator>(BridgemateServerType.Bridgemate3);
 
-        ServerInitializationResult? r;
-        if (action is null)
+        ServerInitializationResult? result;
+        if (communicator is null)
         {
-            r = new ServerInitializationResult(BridgemateServerType.Bridgemate3, ResultCode.AccessRefused, false);
+            result = new ServerInitializationResult(BridgemateServerType.Bridgemate3, ResultCode.AccessRefused, false);
         }
         else
         {
             // Argument order differs from the Bridgemate2 call: settings come first here.
-            r = await action.InitializeBridgemate3SettingsAsync(settings, sectionLetters, tableNumber);
+            result = await communicator.InitializeBridgemate3SettingsAsync(settings, sectionLetters, tableNumber);
         }
-        return new List<ServerInitializationResult> { r };
+        return new List<ServerInitializationResult> { result };
     }
 
     public async Task<List<ServerInfoResult>> GetServerInfoAsync(IEnumerable<BridgemateServerType> filter)

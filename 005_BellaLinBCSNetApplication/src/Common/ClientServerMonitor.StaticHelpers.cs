@@ -63,7 +63,7 @@ public partial class ClientServerMonitor
     /// successful results add nothing and nothing is thrown here. A failed result with no Exception
     /// is reported by its ResultCode instead.
     /// </summary>
-    private static void ThrowExcepsionOnFailedInitialization(List<ServerInitializationResult> results, string what, ref SetupClientServerMachineData data)
+    private static void AddFailedInitializationMessages(List<ServerInitializationResult> results, string what, ref SetupClientServerMachineData data)
     {
         foreach (ServerInitializationResult result in results.Where(r => !r.IsInitialized))
         {
