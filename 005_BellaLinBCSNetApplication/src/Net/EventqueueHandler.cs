@@ -74,8 +74,8 @@ public partial class EventqueueHandler
                 // a table and direction wins.
                 if (e is not ConnectionEventQueueItem && !e.SectionLetters.IsNullOrEmpty() && e.TableNumber > 0)
                 {
-                    var cc = new ConnectEventQueueItem(e.SessionGuid, -1, e.Source, e.SectionLetters, e.TableNumber, e.BridgemateDirection, ConnectEventQueueItem.ConnectOption.OptionUnknown, BridgemateModel.ConnectionMode.ModeUnknown, "");
-                    UpdateBridgemateConnectionEvents(cc, bridgemateEvents);
+                    var syntheticConnectEvent = new ConnectEventQueueItem(e.SessionGuid, -1, e.Source, e.SectionLetters, e.TableNumber, e.BridgemateDirection, ConnectEventQueueItem.ConnectOption.OptionUnknown, BridgemateModel.ConnectionMode.ModeUnknown, "");
+                    UpdateBridgemateConnectionEvents(syntheticConnectEvent, bridgemateEvents);
                 }
                 switch (e.Type)
                 {
@@ -90,10 +90,10 @@ public partial class EventqueueHandler
                         }
                     case EventQueueItemType.Disconnect:
                         {
-                            if (TryCastEvent(e, out DisconnectEventQueueItem connectEvent))
+                            if (TryCastEvent(e, out DisconnectEventQueueItem disconnectEvent))
                             {
-                                UpdateBridgemateConnectionEvents(connectEvent, bridgemateEvents);
-                                Logger.LogDisconnectEvent(connectEvent, LogLevel.Info);
+                                UpdateBridgemateConnectionEvents(disconnectEvent, bridgemateEvents);
+                                Logger.LogDisconnectEvent(disconnectEvent, LogLevel.Info);
                             }
                             break;
                         }
