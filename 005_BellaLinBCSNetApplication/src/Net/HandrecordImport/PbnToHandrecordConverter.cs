@@ -45,34 +45,34 @@ public partial class PbnToHandrecordConverter
 
         // Captures the tag name between the opening bracket and the first space, e.g. "Board" from
         // [Board "7"].
-        var rgx = new Regex(@"(?<=\[)(.*?)(?=\ )");
+        var tagNameRegex = new Regex(@"(?<=\[)(.*?)(?=\ )");
         // Captures the text between the first pair of double quotes, allowing backslash-escaped
         // characters inside.
-        var rgx2 = new Regex("(?<=\")(?:\\\\.|[^\"\\\\])*(?=\")");
+        var tagValueRegex = new Regex("(?<=\")(?:\\\\.|[^\"\\\\])*(?=\")");
         var firstRow = new string[0];
         var secondRow = new string[0];
         for (var i = 0; i <= pbnHandList.Count - 1; i++)
         {
             var line = pbnHandList[i];
-            var match = rgx.Match(line);
-            var match2 = rgx2.Match(line);
+            var tagNameMatch = tagNameRegex.Match(line);
+            var tagValueMatch = tagValueRegex.Match(line);
 
-            switch (match.Value)
+            switch (tagNameMatch.Value)
             {
                 case "Event":
 
-                    EventName = match2.Value;
+                    EventName = tagValueMatch.Value;
                     break;
 
                 case "Board":
                     hasBoardStart = true;
                     // Throws when the board value is not an integer, which aborts the whole board.
-                    boardNumber = Convert.ToInt32(match2.Value);
+                    boardNumber = Convert.ToInt32(tagValueMatch.Value);
                     break;
 
                 case "Deal":
                     hasDealStart = true;
-                    var deals = match2.Value.Split(":");
+                    var deals = tagValueMatch.Value.Split(":");
                     if (deals.Length == 2)
                     {
                         dealStartString = deals[0];
@@ -91,17 +91,17 @@ public partial class PbnToHandrecordConverter
                     break;
 
                 case "Dealer":
-                    dealerString = match2.Value;
+                    dealerString = tagValueMatch.Value;
                     break;
 
                 case "Vulnerable":
                     hasStartVulnerability = true;
-                    vulnerabilityString = match2.Value;
+                    vulnerabilityString = tagValueMatch.Value;
                     break;
 
                 case "OptimumResultTable":
                     hasOptimumResultTableStart = true;
-                    optimumResultsHeaders = match2.Value.Split(";");
+                    optimumResultsHeaders = tagValueMatch.Value.Split(";");
                     // The table needs twenty following lines, one per declarer and denomination (4
                     // x 5); with fewer lines the table is skipped for this board.
                     if (i + 20 <= pbnHandList.Count - 1)
