@@ -157,8 +157,7 @@ namespace BellaLin.BCS.Net.Application.Common
             // Only the north-south results are passed on for flagging; the returned list is always
             // empty, so no server outcome is reported.
             BwsWriter.UpdateSuspiciousContracts(boardResults.Select(br => br.NorthSouthResult));
-            var serverUpdatedResults = new List<ServerUpdatedResult>();
-            return serverUpdatedResults;
+            return new List<ServerUpdatedResult>();
         }
 
         public async Task<List<EventQueueItemsResult>> GetNewServerDataAsync(IEnumerable<BridgemateServerType> filter = null)

@@ -33,10 +33,8 @@ public partial class ClientServerMonitor
         if (IsDataConnectorInUse)
         {
             var eventId = _getEventId();
-            bool couldApplyUpdate = await HandleAddedSessions(eventId);
-            sessionsAdded = couldApplyUpdate;
-            bool couldApplyUpdate2 = await HandleScoringGroupUpdates(sessionGuids);
-            scoringGroupsUpdated = couldApplyUpdate2;
+            sessionsAdded = await HandleAddedSessions(eventId);
+            scoringGroupsUpdated = await HandleScoringGroupUpdates(sessionGuids);
             // When sessions were added or scoring groups changed, per-session tables are not read.
             // changedTables is then emptied, so the pass returns early with only these two flags.
             if ((!scoringGroupsUpdated) && (!sessionsAdded))
@@ -49,7 +47,7 @@ public partial class ClientServerMonitor
 
                     foreach (var sectionUpdate in sectionUpdateList)
                     {
-                        couldApplyUpdate = await ProcessDataConnectorMovementUpdate(sectionUpdate);
+                        bool couldApplyUpdate = await ProcessDataConnectorMovementUpdate(sectionUpdate);
                         if (!couldApplyUpdate)
                         {
                             // _movementUpdateAttempts is a field, so the count carries over

@@ -198,8 +198,7 @@ namespace BellaLin.BCS.Net.Application.Common
 		public async Task<ModelBasedEventData> GetFullSessionsAsync(bool includeResults = false)
         {
 			await Task.CompletedTask;
-			var fullSessions = BwsReader.GetFullSessions(includeResults);
-			return fullSessions;
+			return BwsReader.GetFullSessions(includeResults);
 		}
 
 		public async Task<Bridgemate2Settings> GetBridgemate2SettingsAsync()
@@ -211,8 +210,7 @@ namespace BellaLin.BCS.Net.Application.Common
 			// Only the first entry of the database dictionary is used; an empty dictionary makes
 			// First throw.
 			Dictionary<string, string> settingsDictionary = BwsReader.GetBridgemate2SettingsDictionary().Values.First();
-			var bmSettings = Bridgemate2Settings.CreateFromDictionary(settingsDictionary, defaults);
-			return bmSettings;
+			return Bridgemate2Settings.CreateFromDictionary(settingsDictionary, defaults);
 		}
 
 		public async Task<IBridgemate3Settings> GetBridgemate3SettingsAsync()
@@ -220,8 +218,7 @@ namespace BellaLin.BCS.Net.Application.Common
 			await Task.CompletedTask;
 			IBridgemate3Settings defaults = RegistryBridgemate3SettingsManager.Instance.GetDefaultSettings();
 			Dictionary<string, string> settingsDictionary = BwsReader.GetBridgemate3SettingsDictionary().Values.First();
-			var bmSettings = CompositeBridgemate3Options.CreateFromDictionary(settingsDictionary, defaults);
-			return bmSettings;
+			return CompositeBridgemate3Options.CreateFromDictionary(settingsDictionary, defaults);
 
 		}
 
@@ -232,8 +229,7 @@ namespace BellaLin.BCS.Net.Application.Common
 			var handRecords = (boardNumbers != null && boardNumbers.Any())
 				? BwsReader.GetHandrecords(sectionLetters, boardNumbers, includeHandEvaluations)
 				: BwsReader.GetHandrecordsForSection(sectionLetters, includeHandEvaluations).ToList();
-			HandRecordListModel result = new(handRecords);
-			return result;
+			return new HandRecordListModel(handRecords);
 		}
 
         /* This one only retrieves handrecords from the BWS, without the scores. For those, use GetFullSessionsAsync.
@@ -252,8 +248,7 @@ namespace BellaLin.BCS.Net.Application.Common
 				boards.AddRange(BwsReader.GetHandrecordsForSection(s, includeHandEvaluations));
 			}
 
-			HandRecordListModel result = new HandRecordListModel(boards);
-			return result;
+			return new HandRecordListModel(boards);
 		}
 	}
 }

@@ -41,8 +41,7 @@ public partial class ClientServerMonitor
         try
         {
             players = _nameResolver.ResolveNumbers(items.Select(i => i.PlayerNumber));
-            var r = await GetSectionMapping();
-            sectionMapping = r;
+            sectionMapping = await GetSectionMapping();
         }
         catch (Exception e)
         {
@@ -143,11 +142,10 @@ public partial class ClientServerMonitor
                     var playerModels = movements.SelectMany(m => m.Participations)
                         .Select(p => players.SafeGet(p.PlayerNumberId))
                         .ToList();
-                    var communicator = _serverCommunicator;
                     var list = new PlayerListModel();
                     foreach (var player in playerModels)
                         list.Add(player);
-                    await communicator.InitializePlayersAsync(list, [serverType]);
+                    await _serverCommunicator.InitializePlayersAsync(list, [serverType]);
                     await SendNewPlayerDataToDataConnector(playerModels);
                 }
 

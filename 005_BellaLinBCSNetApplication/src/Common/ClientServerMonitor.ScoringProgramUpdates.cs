@@ -165,8 +165,7 @@ public partial class ClientServerMonitor
     {
         _sectionMapping = null;
         var sesList = BwsReader.GetSessionsWithSections();
-        var updatedResults = await _serverCommunicator.UpdateSectionsAsync(new SessionListModel(sesList), filter);
-        return updatedResults;
+        return await _serverCommunicator.UpdateSectionsAsync(new SessionListModel(sesList), filter);
     }
 
     /// <summary>
