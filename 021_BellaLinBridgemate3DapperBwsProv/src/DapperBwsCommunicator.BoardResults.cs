@@ -117,9 +117,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             // newOnly is false here, so the queue is built from all stored results, with erased
             // ones included. GetUpdatedBoardResults reads only rows flagged for external update.
             var receivedData = GetOrderedReceivedData(connection, true, sectionEntityMapping, newOnly: false);
-            var playerNummbvers = GetRecords<PlayerNumbers>(connection);
+            var playerNumbers = GetRecords<PlayerNumbers>(connection);
             var twinnedBoardResultEventQueueItems = Bm2ToBm3Converter.ConvertBoardResultsToEventqueueItems(receivedData, sectionEntityMapping).ToList();
-            var playersEventQueueItems = Bm2ToBm3Converter.ConvertPlayerNumbersToEventQueueItems(playerNummbvers, sectionEntityMapping);
+            var playersEventQueueItems = Bm2ToBm3Converter.ConvertPlayerNumbersToEventQueueItems(playerNumbers, sectionEntityMapping);
 
             // Player registration items come before board result items in the queue.
             var eventQueueItems = playersEventQueueItems.Concat<EventQueueItem>(twinnedBoardResultEventQueueItems).ToList();

@@ -39,7 +39,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             // Keeps only the row with the highest ID per section, round, table and board, then
             // drops it if that row is erased. An erased latest row hides every earlier row for
             // that slot, so a board re-entered and then erased counts as unplayed.
-            var theNSResult = ExecuteQuery<ReceivedData>(connection, query)
+            var latestResults = ExecuteQuery<ReceivedData>(connection, query)
                 .GroupBy(r => new { r.Section, r.Round, r.Table, r.Board })
                 .Select(g => g                        
                         .MaxBy(e => e.ID))
@@ -56,7 +56,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
             // The chain is lazy until here, so the query runs once and the list below is the only
             // copy that comparable results are attached to.
-            var result = theNSResult.ToList();
+            var result = latestResults.ToList();
             if (includeComparableResults)
             {
                 AddComparableResults(connection, result);
@@ -69,14 +69,14 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             // Read from Tables but not used in the linking below.
             var tablesPerGroup = GetComparableTables(connection);
             var groupedResults = singleResults.GroupBy(r => (r.Board,r.Section)).ToList();
-            foreach (var resGroep in groupedResults)
+            foreach (var resultGroup in groupedResults)
             {
-                foreach (var result in resGroep)
+                foreach (var result in resultGroup)
                 {
                     // Each result's list includes the result itself, and only rows of the same
                     // section, round and board qualify. The rows already share board and section
                     // through the grouping.
-                    result.ComparableResults = resGroep.Where(r => r.Section == result.Section && r.Round == result.Round && r.Board == result.Board).ToList();
+                    result.ComparableResults = resultGroup.Where(r => r.Section == result.Section && r.Round == result.Round && r.Board == result.Board).ToList();
                 }
             }
         }
@@ -253,11 +253,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
         protected List<int> GetCombiSections(DbConnection connection)
         {
-            var selectNicQuery = $"SELECT DISTINCT [Section] FROM Tables ";
+            var combiSectionsQuery = $"SELECT DISTINCT [Section] FROM Tables ";
             // Any section that has a table numbered above MinimumCombiTableNumber is treated as
             // combined.
-            selectNicQuery += $"WHERE([Table] > {MinimumCombiTableNumber}) ";
-            var combiSectionIds = ExecuteQuery<int>(connection, selectNicQuery).ToList();
+            combiSectionsQuery += $"WHERE([Table] > {MinimumCombiTableNumber}) ";
+            var combiSectionIds = ExecuteQuery<int>(connection, combiSectionsQuery).ToList();
             return combiSectionIds;
         }
         /// <summary>

@@ -47,7 +47,7 @@ public partial class DapperBwsCommunicator
         }
 
         using var connection = GetConnection();
-        int roundCounter;
+        int sectionNumber;
 
         // Each stage has its own try block, so the first failure stops the remaining stages. Rows
         // written by earlier stages stay in the copied file.
@@ -83,7 +83,7 @@ public partial class DapperBwsCommunicator
                 }
             }
 
-            return sessionDto.ScoringGroups.SelectMany(auo => auo.Sections).OrderBy(s => s.Letters).ToList();
+            return sessionDto.ScoringGroups.SelectMany(scoringGroup => scoringGroup.Sections).OrderBy(s => s.Letters).ToList();
         }
 
         try
@@ -118,7 +118,7 @@ public partial class DapperBwsCommunicator
         try
         {
             short sessionCounter = 0;
-            short scoringGroupsCounter = 0;
+            short sectionCounter = 0;
             foreach (var session in sessionGraphs)
             {
                 sessionCounter++;
@@ -128,10 +128,10 @@ public partial class DapperBwsCommunicator
                 // below.
                 foreach (var section in SectionDtos(session))
                 {
-                    scoringGroupsCounter++;
+                    sectionCounter++;
                     var bwsSection = new Section
                     {
-                        SectionId = scoringGroupsCounter,
+                        SectionId = sectionCounter,
                         ScoringGroupNumber = (short)section.ScoringGroupNumber,
                         EWMoveBeforePlay = section.EWMoveBeforePlay ? 1 : 0,
                         Letter = section.Letters,
@@ -155,7 +155,7 @@ public partial class DapperBwsCommunicator
 
         try
         {
-            short scoringGroupsCounter = 0;
+            short sectionCounter = 0;
             foreach (var session in sessionGraphs)
             {
                 // This walk must visit sessions and sections in the same order as the section pass
@@ -163,10 +163,10 @@ public partial class DapperBwsCommunicator
                 // SectionDtos for that reason.
                 foreach (var section in SectionDtos(session))
                 {
-                    scoringGroupsCounter++;
+                    sectionCounter++;
                     foreach (var table in section.Tables.OrderBy(t => t.TableNumber))
                     {
-                        var bwsTable = new Tables { Section = scoringGroupsCounter, Table = table.TableNumber, Group = section.ScoringGroupNumber };
+                        var bwsTable = new Tables { Section = sectionCounter, Table = table.TableNumber, Group = section.ScoringGroupNumber };
                         connection.Execute(Tables.InsertQuery(), bwsTable.PersistableObject());
                     }
                 }
@@ -180,20 +180,20 @@ public partial class DapperBwsCommunicator
 
         try
         {
-            short scoringGroupsCounter = 0;
+            short sectionCounter = 0;
             var roundDataRecords = new List<RoundData>();
             foreach (var session in sessionGraphs)
             {
                 foreach (var section in SectionDtos(session))
                 {
-                    scoringGroupsCounter++;
+                    sectionCounter++;
                     foreach (var table in section.Tables.OrderBy(t => t.TableNumber))
                     {
                         foreach (var round in table.Rounds.OrderBy(r => r.RoundNumber))
                         {
                             var roundData = new RoundData
                             {
-                                Section = scoringGroupsCounter,
+                                Section = sectionCounter,
                                 Table = round.TableNumber,
                                 Round = round.RoundNumber,
                                 NSPair = round.PairNS,
@@ -252,7 +252,7 @@ public partial class DapperBwsCommunicator
             // number. That ends the method with false after the player names have already been
             // written.
             var playerNameDictionary = playerData.ToDictionary(pd => (pd.SessionGuid, pd.PlayerNumber));
-            roundCounter = 0;
+            sectionNumber = 0;
             // Each group of section letters is resolved against the section numbers actually
             // stored in the database.
             var sectionMapping = GetSectionLettersToSectionNumberMapping(connection);
@@ -260,21 +260,21 @@ public partial class DapperBwsCommunicator
             var players = new List<PlayerNumbers>();
             foreach (var participationGroup in participationGroups)
             {
-                roundCounter = sectionMapping.SafeGet(participationGroup.Key);
+                sectionNumber = sectionMapping.SafeGet(participationGroup.Key);
                 foreach (var participation in participationGroup.OrderBy(el => el.TableNumber).ThenBy(el => el.Direction))
                 {
                     var direction = ConvertToBwsDirection(participation.Direction);
-                    var playerDataExists = playerNameDictionary.SafeGet((participation.SessionGuid, participation.PlayerNumber));
-                    if (playerDataExists is null)
+                    var seatPlayerData = playerNameDictionary.SafeGet((participation.SessionGuid, participation.PlayerNumber));
+                    if (seatPlayerData is null)
                     {
                         CompositeErrorLogger.Warn($"No playerdata was sent that corresponded to participation {participation.TableNumber}-{direction}-{participation.RoundNumber} with id {participation.SessionGuid}-{participation.PlayerNumber}");
                         // A seat with no matching player record still gets a row, using an empty
                         // player object so the name is built from its blank parts.
-                        playerDataExists = new();
+                        seatPlayerData = new();
                     }
-                    var name = new[] { playerDataExists.FirstName, playerDataExists.LastName }.Concatenate(" ");
+                    var name = new[] { seatPlayerData.FirstName, seatPlayerData.LastName }.Concatenate(" ");
 
-                    var player = new PlayerNumbers(roundCounter, participation.TableNumber, direction, 0) { Name = name };
+                    var player = new PlayerNumbers(sectionNumber, participation.TableNumber, direction, 0) { Name = name };
                     player.SetNumber(participation.PlayerNumber ?? "");
                     players.Add(player);
                 }
@@ -292,7 +292,7 @@ public partial class DapperBwsCommunicator
         // Handrecords table
         try
         {
-            roundCounter = 0;
+            sectionNumber = 0;
             // Hand records are numbered the same way as participations, by looking up the stored
             // section number for each distinct section letter.
             var sectionMapping = GetSectionLettersToSectionNumberMapping(connection);
@@ -303,12 +303,12 @@ public partial class DapperBwsCommunicator
                 .Aggregate(CardFlags.None, (holding, card) => holding | card).ToSuitString(CardSymbols.BwsSymbols());
             foreach (var handrecordGroup in handrecordGroups)
             {
-                roundCounter = sectionMapping.SafeGet(handrecordGroup.Key);
+                sectionNumber = sectionMapping.SafeGet(handrecordGroup.Key);
                 foreach (var handrecord in handrecordGroup.OrderBy(el => el.BoardNumber))
                 {
                     var bwsHandrecord = new Handrecord
                     {
-                        Section = roundCounter,
+                        Section = sectionNumber,
                         Board = handrecord.BoardNumber,
                         NorthClubs = BwsSuit(handrecord.NorthClubs),
                         NorthDiamonds = BwsSuit(handrecord.NorthDiamonds),
@@ -341,7 +341,7 @@ public partial class DapperBwsCommunicator
         }
 
         var settings = new List<Settings>();
-        roundCounter = 0;
+        sectionNumber = 0;
         try
         {
             // Bridgemate 2 settings are numbered by looking up the stored section number for their
@@ -350,9 +350,9 @@ public partial class DapperBwsCommunicator
             var sectionMapping = GetSectionLettersToSectionNumberMapping(connection);
             foreach (var bm2settings in bridgemate2Settings.OrderBy( s => s.SectionLetters))
             {
-                roundCounter = sectionMapping.SafeGet(bm2settings.SectionLetters);
+                sectionNumber = sectionMapping.SafeGet(bm2settings.SectionLetters);
                 var setting = new Settings();
-                setting.ApplyBridgemate2Settings(bm2settings, roundCounter);
+                setting.ApplyBridgemate2Settings(bm2settings, sectionNumber);
                 settings.Add(setting);
             }
 
@@ -370,8 +370,8 @@ public partial class DapperBwsCommunicator
 
         try
         {
-            var allSettings = new List<Settings>();
-            var allSettingsExCustom = new List<Settings>();
+            var settingsToUpdate = new List<Settings>();
+            var settingsToInsert = new List<Settings>();
 
             // Bridgemate 3 settings are resolved against the section numbers actually stored in
             // the database, and a result of 0 means the letters were not found.
@@ -396,24 +396,24 @@ public partial class DapperBwsCommunicator
                 if (customOnly)
                 {
                     setting.ApplyBridgemate2Settings(BellaLin.Bridgemate3.Infrastructure.Interfaces.Bridgemate2Settings.DefaultSettings(), setting.Section!.Value);
-                    allSettingsExCustom.Add(setting);
+                    settingsToInsert.Add(setting);
                 }
                 else
                 {
-                    allSettings.Add(setting);
+                    settingsToUpdate.Add(setting);
                 }
             }
 
-            if (allSettingsExCustom.Any())
+            if (settingsToInsert.Any())
             {
-                var allquery = Settings.Ast_InsertAllQuery();
-                connection.Execute(allquery, allSettingsExCustom.Select(e => e.Ast_PersistableFullObject()));
+                var insertAllQuery = Settings.Ast_InsertAllQuery();
+                connection.Execute(insertAllQuery, settingsToInsert.Select(e => e.Ast_PersistableFullObject()));
             }
 
-            foreach (var allSetting in allSettings)
+            foreach (var settingToUpdate in settingsToUpdate)
             {
-                var inserteouery = Settings.Ast_Bridgemate3UpdateQuery(allSetting.Section!.Value);
-                connection.Execute(inserteouery, allSetting.Ast_PersistableBridgemate3Object());
+                var updateQuery = Settings.Ast_Bridgemate3UpdateQuery(settingToUpdate.Section!.Value);
+                connection.Execute(updateQuery, settingToUpdate.Ast_PersistableBridgemate3Object());
             }
         }
         catch (Exception ex)

@@ -37,11 +37,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 
                 try
                 {
-                    var data = new List<ReceivedData>();
+                    var matchingRows = new List<ReceivedData>();
                     var query = ReceivedData.SelectForBoardResultQuery(GetSectionId(item.SectionLetters), item.TableNumber, item.RoundNumber, item.BoardNumber);
                     try
                     {
-                        data = ExecuteQuery<ReceivedData>(connection, query);
+                        matchingRows = ExecuteQuery<ReceivedData>(connection, query);
                     }
                     catch (Exception e)
                     {
@@ -55,7 +55,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     // Only the last row of the query result is used as the source; with zero rows
                     // nothing is written and the handler reports a save failure instead of an
                     // error.
-                    var sourceData = data.LastOrDefault();
+                    var sourceData = matchingRows.LastOrDefault();
                     if (sourceData == null)
                     {
                         var logText = $"No record found in ReceivedData Section : {item.SectionLetters}, Table: {item.TableNumber}, Round: {item.RoundNumber}, Board: {item.BoardNumber}";
@@ -65,23 +65,23 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
                     // The erase is recorded by inserting a copy of the latest result flagged as
                     // erased, so the original row stays in ReceivedData untouched.
-                    var dataToExecute = sourceData.Clone();
+                    var erasedCopy = sourceData.Clone();
                     // The copy gets its own date and time, so it sorts after the result it erases.
-                    dataToExecute.SetDateAndTime();
-                    dataToExecute.Erased = true;
-                    dataToExecute.Remarks = "Result erased";
+                    erasedCopy.SetDateAndTime();
+                    erasedCopy.Erased = true;
+                    erasedCopy.Remarks = "Result erased";
                     // Processed is cleared so the erased copy is picked up again as a new
                     // unprocessed record.
-                    dataToExecute.Processed = false;
+                    erasedCopy.Processed = false;
                     // ID is reset to zero so the insert creates a new row rather than reusing the
                     // source row's key.
-                    dataToExecute.ID = 0;
+                    erasedCopy.ID = 0;
                     var insertQuery = ReceivedData.InsertQuery();
                    
                     try
                     {
 
-                        connection.Execute(insertQuery, dataToExecute.PersistableObject);
+                        connection.Execute(insertQuery, erasedCopy.PersistableObject);
                     }
                     catch (Exception e)
                     {
@@ -92,7 +92,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                         throw;
                     }
                     
-                    DebugLogger.Trace(dataToExecute.LogFileText(item.SectionLetters,new BridgeContract()));
+                    DebugLogger.Trace(erasedCopy.LogFileText(item.SectionLetters,new BridgeContract()));
                     return CommunicationResult.Success;
                 }
                 catch (Exception e)
@@ -230,9 +230,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
                     try
                     {
-                        var records = connection.Execute(query);
+                        var deletedRows = connection.Execute(query);
                         // Zero deleted rows is only a warning; the handler still reports Success.
-                        if (records == 0)
+                        if (deletedRows == 0)
                         {
                             DebugLogger.Warn($"Handrecord not found. Section {item.SectionLetters}, Board {item.BoardNumber}");
                             ErrorLogger.Warn($"Handrecord not found. Section {item.SectionLetters}, Board {item.BoardNumber}");
@@ -248,9 +248,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                    
                     // A bare record carrying only the board number is built just to produce the
                     // deleted-hand trace line.
-                    var data = new Handrecord();
-                    data.Board = item.BoardNumber;
-                    DebugLogger.Trace(data.LogFileText(item.SectionLetters,true));
+                    var deletedHandrecord = new Handrecord();
+                    deletedHandrecord.Board = item.BoardNumber;
+                    DebugLogger.Trace(deletedHandrecord.LogFileText(item.SectionLetters,true));
                     
                     
     

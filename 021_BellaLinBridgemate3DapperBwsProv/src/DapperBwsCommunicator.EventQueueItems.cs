@@ -145,8 +145,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             if (item.LastName.IsNullOrWhiteSpace() && item.FirstName.IsNullOrWhiteSpace())
             {
                 // Fallback to hack setting
-                var d = new SetPlayerNumberEventQueueItem(item);
-                    communicationResult = new SetPlayerNumberEventQueueItemHandler(this, GetSectionLettersToSectionNumberMapping(connection)).HandleEventQueuItem(d, connection, signalUpdate);
+                var playerNumberItem = new SetPlayerNumberEventQueueItem(item);
+                    communicationResult = new SetPlayerNumberEventQueueItemHandler(this, GetSectionLettersToSectionNumberMapping(connection)).HandleEventQueuItem(playerNumberItem, connection, signalUpdate);
             }
             else
             {
@@ -164,8 +164,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 
     public PlayerWriteResult RemovePlayerFromSeat(SetPlayerNumberEventQueueItem item)
     {
-        var m = $"Bws.{nameof(RemovePlayerFromSeat)}({item})";
-        NameLogger.Debug(m);
+        var logPrefix = $"Bws.{nameof(RemovePlayerFromSeat)}({item})";
+        NameLogger.Debug(logPrefix);
 
         // Seats are only cleared in the first round; later rounds are refused before the database
         // is touched.
@@ -211,7 +211,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                     $"And {nameof(PlayerNumberRecord.Direction)}='{ConvertToBwsDirection(item.Position)}'";
 
                 var rowsAffected = connection.Execute(sql, new { Number = " ", Name = " " });
-                NameLogger.Debug($"{m}: {rowsAffected} {PlayerNumberRecord.TableName} row(s) marked as cleared.");
+                NameLogger.Debug($"{logPrefix}: {rowsAffected} {PlayerNumberRecord.TableName} row(s) marked as cleared.");
                 // Zero matched rows means no seating record exists for this seat, which is
                 // reported as a write error.
                 return rowsAffected > 0
@@ -237,12 +237,12 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             {
                 // trying to bring in other tables where the same named player is assigned.
                 // but only when the key is not generated because otherwise it is a meaningless key.
-                var sameName = participations.Where(p => p.PlayerNumberId == item.PlayerNumber).ToList();
+                var samePlayerNumber = participations.Where(p => p.PlayerNumberId == item.PlayerNumber).ToList();
                 // Matches by number take precedence, and the seat lookup below is skipped.
-                if (sameName.Any())
+                if (samePlayerNumber.Any())
                 {
                     // if we found any participations for the same name, return those and do not look up the seated player
-                    return sameName;
+                    return samePlayerNumber;
                 }
             }
             // A round of zero or below is treated as round 1.
@@ -313,8 +313,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                     }
                     else if (playerData.LastName.IsNullOrWhiteSpace() && playerData.FirstName.IsNullOrWhiteSpace())
                     {
-                        var d = new SetPlayerNumberEventQueueItem(playerData);
-                            result = new SetPlayerNumberEventQueueItemHandler(this, GetSectionLettersToSectionNumberMapping(connection)).HandleEventQueuItem(d, connection, true);
+                        var playerNumberItem = new SetPlayerNumberEventQueueItem(playerData);
+                            result = new SetPlayerNumberEventQueueItemHandler(this, GetSectionLettersToSectionNumberMapping(connection)).HandleEventQueuItem(playerNumberItem, connection, true);
                     }
                     else
                     {
@@ -365,10 +365,10 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 sectionLetterIds.Add(item.SectionLetters);
                 handrecords.Add(eqItem.HandRecord);
 
-                var communicationResult = AddOrUpdateHandrecords(sectionLetterIds, handrecords, item.Source);
+                var saveResult = AddOrUpdateHandrecords(sectionLetterIds, handrecords, item.Source);
 
                 // Any unsuccessful save, or an exception, is reported as a write error.
-                var handrecordResult = communicationResult.Success ? CommunicationResult.Success : CommunicationResult.DatabaseWriteError;
+                var handrecordResult = saveResult.Success ? CommunicationResult.Success : CommunicationResult.DatabaseWriteError;
                 return handrecordResult;
             }
             catch (Exception e)

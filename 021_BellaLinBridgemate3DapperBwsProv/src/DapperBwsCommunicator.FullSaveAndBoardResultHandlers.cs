@@ -369,8 +369,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 			{
 				// This throws ArgumentException for an unknown section letter, so the outer catch
 				// turns it into EXCEPTION before any query runs.
-				var section = GetSectionId(item.SectionLetters);
-				var persist = new ReceivedData(item, section);
+				var sectionId = GetSectionId(item.SectionLetters);
+				var receivedData = new ReceivedData(item, sectionId);
 				string query;
 				// An existing row is updated only when the item carries a positive id and comes
 				// from the bridgemate__v2_2 source. Every other item is inserted as a new row.
@@ -382,32 +382,32 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 				{
 					query = ReceivedData.InsertQuery();
 				}
-				int markerInsert = 0;
+				int failedAttempts = 0;
 				const int nrOfTries = 3;
-				bool bWasSuccess = false;
+				bool saved = false;
 				// Up to three attempts are made. The waits between them grow with the attempt
 				// count, 100 ms after the first failure and 200 ms after the second. The third
 				// failure is rethrown to the outer handler, which logs it and returns EXCEPTION.
-				while (markerInsert < nrOfTries && !bWasSuccess)
+				while (failedAttempts < nrOfTries && !saved)
 				{
 					try
 					{
-						connection.Execute(query, persist.PersistableObject);
-						bWasSuccess = true;
+						connection.Execute(query, receivedData.PersistableObject);
+						saved = true;
 					}
 					catch (Exception ex)
 					{
-						markerInsert++;
+						failedAttempts++;
 						DapperBwsCommunicator.CompositeErrorLogger.Error(ex);
-						DapperBwsCommunicator.ErrorLogger.Error($"Error in saving boardresult {persist.ToString()}. Retries: {markerInsert}");
-						if (markerInsert == nrOfTries)
+						DapperBwsCommunicator.ErrorLogger.Error($"Error in saving boardresult {receivedData.ToString()}. Retries: {failedAttempts}");
+						if (failedAttempts == nrOfTries)
 						{
 							throw;
 						}
-						Thread.Sleep(markerInsert*100);
+						Thread.Sleep(failedAttempts*100);
 					}
 				}
-				DapperBwsCommunicator.DebugLogger.Trace(persist.LogFileText(item.SectionLetters, item.Contract));
+				DapperBwsCommunicator.DebugLogger.Trace(receivedData.LogFileText(item.SectionLetters, item.Contract));
 			}
 			catch (Exception ex)
 			{

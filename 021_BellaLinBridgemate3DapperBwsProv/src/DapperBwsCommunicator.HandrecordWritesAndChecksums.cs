@@ -73,15 +73,15 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 {
                     // Single() throws when the incoming records hold a board twice or lack it, and
                     // the catch then reports failure with the last etId reached.
-                    var bbtirRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == handrecordEntity.Board).Single();
-                    FillHandrecordValues(handrecordEntity, bbtirRecord);
+                    var incomingRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == handrecordEntity.Board).Single();
+                    FillHandrecordValues(handrecordEntity, incomingRecord);
                 }
                 foreach (var handEvaluationEntity in existingHandEvaluationEntities)
                 {
-                    var bbtirRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == handEvaluationEntity.Board).Single();
-                    if (bbtirRecord.HasCalculatedOptimalTricks())
+                    var incomingRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == handEvaluationEntity.Board).Single();
+                    if (incomingRecord.HasCalculatedOptimalTricks())
                     {
-                        FillHandEvaluationValues(handEvaluationEntity, bbtirRecord);
+                        FillHandEvaluationValues(handEvaluationEntity, incomingRecord);
                     }
                     else
                     {
@@ -125,8 +125,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                             // number.
                             handrecordToAdd.Board = (int)boardNumber!;
                             handrecordToAdd.Section = sectionId;
-                            var bbtirRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == boardNumber).Single();
-                            FillHandrecordValues(handrecordToAdd, bbtirRecord);
+                            var incomingRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == boardNumber).Single();
+                            FillHandrecordValues(handrecordToAdd, incomingRecord);
                             handrecordEntitiesToAdd.Add(handrecordToAdd);
                         }
                         etId = 45;
@@ -134,15 +134,15 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                         // and board pair to at most one evaluation row.
                         if (!handEvaluationEntitiesToAdd.Any(hr => hr.Section == sectionId && hr.Board == boardNumber) && !existingHandEvaluationEntities.Any(hr => hr.Section == sectionId && hr.Board == boardNumber))
                         {
-                            var bbtirRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == boardNumber).Single();
+                            var incomingRecord = bridgeHandRecords.Where(hr => hr.BoardNumber == boardNumber).Single();
                             // A board without calculated optimal tricks gets a hand record but no
                             // evaluation row, matching the deletes done for existing rows.
-                            if (bbtirRecord.HasCalculatedOptimalTricks())
+                            if (incomingRecord.HasCalculatedOptimalTricks())
                             {
                                 var handEvaluationEntityToAdd = new HandEvaluation();
                                 handEvaluationEntityToAdd.Section = sectionId;
                                 handEvaluationEntityToAdd.Board = (int)boardNumber!;
-                                FillHandEvaluationValues(handEvaluationEntityToAdd, bbtirRecord);
+                                FillHandEvaluationValues(handEvaluationEntityToAdd, incomingRecord);
                                 handEvaluationEntitiesToAdd.Add(handEvaluationEntityToAdd);
                             }
                         }
@@ -247,16 +247,16 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             }
             try
             {
-                const string name = "ServerStatus";
+                const string propertyName = "ServerStatus";
                 byte[] checksums;
-                var db = string.Empty;
+                var databasePath = string.Empty;
                 bool result;
                 using (var connection = GetConnection())
                 {
                     // DataSource is read before the connection is disposed, because the property
                     // write below runs through a separate communicator that only takes the file
                     // path.
-                    db = connection!.DataSource;
+                    databasePath = connection!.DataSource;
                     var records = GetFirstAndLastResult(connection);
                     if (records.Count == 0)
                     {
@@ -276,7 +276,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 }
                 // The property is written after the using block so the OleDb connection is closed
                 // before the database property is changed.
-                result = new DAOCommunicator.DAOCommunicator().WriteDatabaseProperty(db,name, checksums);
+                result = new DAOCommunicator.DAOCommunicator().WriteDatabaseProperty(databasePath,propertyName, checksums);
                 HandleCheckSumWritingResult(result);
                 return result;
             }
@@ -319,9 +319,9 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             // example, a board played at tables 1, 2 and 3 in one round gives a count of 3, and
             // the largest such count per board goes to ToTop.
             return NumberExtensions.ToTop(ExecuteQuery<ReceivedData>(connection, selectCondition).DistinctBy(data => new {data.Section, data.Table, data.Round, data.Board})
-                .OrderBy(bbtir => bbtir.Board)
+                .OrderBy(boardResult => boardResult.Board)
                 .ToList()
-                .GroupBy(bbtir=>bbtir.Board) // we only need counts of board, not of other fields
+                .GroupBy(boardResult=>boardResult.Board) // we only need counts of board, not of other fields
                 .ToList()
                 .Select(gr=> gr.Count()) // so we count these counts
                 .DefaultIfEmpty(0)

@@ -29,7 +29,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             var sectionId = mapping.GetSectionLettersToSectionNumberDictionary().SafeGet(sectionLetters);
             var whereClause = $"Where [{SQLClauses.Participations.Section}]={sectionId} ";
             var records = GetRecords<PlayerNumbers>(connection, whereClause);
-            var sectionLettersMapping = GetRecords<RoundData>(connection, null)
+            var movementsBySectionLetters = GetRecords<RoundData>(connection, null)
                 .Select(r => Bm2ToBm3Converter.ConvertToRound(r, sectionInfos)).ToList()
                 .Select(r => r.GetMovement(B3I_Moment.EndSitout))
                 .ToLookup(m => m.SectionLetterId)
@@ -40,14 +40,14 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             
             // A section without movement rows gets an empty list, so the expansion works from the
             // participations alone.
-            return ParticipationsListModel.ExpandParticipations(mapping.GetMappingBySectionLetters(sectionLetters).Winners, sectionLettersMapping.SafeGet(sectionLetters, new List<MovementModel>()),participationsForSection);
+            return ParticipationsListModel.ExpandParticipations(mapping.GetMappingBySectionLetters(sectionLetters).Winners, movementsBySectionLetters.SafeGet(sectionLetters, new List<MovementModel>()),participationsForSection);
         }
         protected List<ParticipationModel> GetParticipationsForRound(DbConnection connection, string sectionLetters, int tableNumber, int roundNumber)
         {
             var participations = new List<ParticipationModel>();
-            var sectionLettersToSectionNumber = GetSectionEntityMapping(connection, false);
-            var sectionLettersToSectionNumberDictionary = sectionLettersToSectionNumber.GetSectionLettersToSectionNumberDictionary();
-            var numberToLetterMapping = sectionLettersToSectionNumber.GetSectionNumberToSectionLettersDictionary();
+            var sectionEntityMapping = GetSectionEntityMapping(connection, false);
+            var sectionLettersToSectionNumberDictionary = sectionEntityMapping.GetSectionLettersToSectionNumberDictionary();
+            var numberToLetterMapping = sectionEntityMapping.GetSectionNumberToSectionLettersDictionary();
             var sectionId = sectionLettersToSectionNumberDictionary.SafeGet(sectionLetters);
             // SafeGet yields 0 for unknown letters, so 0 means the section is absent and an empty
             // list is returned.
@@ -81,10 +81,10 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     CompositeErrorLogger.Warn($"No seating found for table {sectionLetters}{tableNumber} in round {roundNumber}.");
                     return participations;
                 }
-                var scoringSide = sectionLettersToSectionNumber.GetMappingBySectionId(sectionId).Winners;                
+                var winners = sectionEntityMapping.GetMappingBySectionId(sectionId).Winners;                
                 
                 var nsPair = tableSeating.NSPair;
-                var nsSide = scoringSide == WinnersType.OneWinner ? B3I_ScoringSide.None : B3I_ScoringSide.NorthSouth;
+                var nsSide = winners == WinnersType.OneWinner ? B3I_ScoringSide.None : B3I_ScoringSide.NorthSouth;
                 // For a one-winner section the pair may have started on either side, so no side is
                 // forced; the returned scoring side tells which directions the pair's players were
                 // stored under.
@@ -96,7 +96,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 }
                 
                 var ewPair = tableSeating.EWPair;
-                var ewSide = scoringSide == WinnersType.OneWinner ? B3I_ScoringSide.None : B3I_ScoringSide.EastWest;
+                var ewSide = winners == WinnersType.OneWinner ? B3I_ScoringSide.None : B3I_ScoringSide.EastWest;
                 var (ewSeating, ewScoringSide) = GetSeatingForPairInRound(connection, sectionId, 1, ewPair, ewSide);
                 if (ewSeating == null)
                 {

@@ -122,23 +122,23 @@ public partial class DapperBwsCommunicator
                 .ToList();
             var stopTime = stopwatch.ElapsedMilliseconds;
             List<PlayerNames> insertedPlayerNames = new();
-            foreach (var playerName in playerDataList)
+            foreach (var player in playerDataList)
             {
 
                 PlayerNames bm2NameRecord = new()
                 {
-                    strID = playerName.PlayerNumberId,
-                    Name = new[] { playerName.FirstName, playerName.LastName }.Concatenate(" "),
+                    strID = player.PlayerNumberId,
+                    Name = new[] { player.FirstName, player.LastName }.Concatenate(" "),
                 };
                 // Only numeric player numbers go to PlayerNames, because ID is an int. Non-numeric
                 // numbers skip this table but can still update PlayerNumbers below.
-                if (int.TryParse(playerName.PlayerNumberId.ToLower(), out int numericalId))
+                if (int.TryParse(player.PlayerNumberId.ToLower(), out int numericalId))
                 {
                     bm2NameRecord.ID = numericalId;
                     if (existingNumbers.Contains(numericalId))
                     {
                         // record already exists, can only be updated
-                        var updateQuery = PlayerNames.Ast_UpdateQuery(playerName.PlayerNumberId);
+                        var updateQuery = PlayerNames.Ast_UpdateQuery(player.PlayerNumberId);
                         var updatedPlayerNameRecords = connection.Execute(updateQuery, bm2NameRecord.Ast_PersistableObject());
                         if (updatedPlayerNameRecords > 0)
                         {

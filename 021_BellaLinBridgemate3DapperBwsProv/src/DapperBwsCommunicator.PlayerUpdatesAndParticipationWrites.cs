@@ -25,7 +25,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         /// there in the lowest round; North and South are keyed by the NS pair, East and West by
         /// the EW pair.
         /// </summary>
-        private Dictionary<string, Dictionary<(int sectionNumber, B3I_Direction direction), PlayerModel>> GetPlayersPerSection(int? selectedSectionId)
+        private Dictionary<string, Dictionary<(int pairNumber, B3I_Direction direction), PlayerModel>> GetPlayersPerSection(int? selectedSectionId)
         {
             using (OleDbConnection connection = GetConnection())
             {
@@ -228,9 +228,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         /// </summary>
         public SaveRecordsResult AddOrUpdateParticipations(IEnumerable<ParticipationModel> participations)
         {
-            using (OleDbConnection connection1 = GetConnection())
+            using (OleDbConnection connection = GetConnection())
             {
-            return AddOrUpdateParticipations(connection1, participations);
+            return AddOrUpdateParticipations(connection, participations);
             }
         }
 
@@ -359,7 +359,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     };
                     entity.SetNumber(adjustedParticipation.PlayerNumberId);
 
-                    string queryForLog = string.Empty;
+                    string updateQuery = string.Empty;
 
                     if (requiresInsert)
                     {
@@ -367,10 +367,10 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     }
                     else
                     {
-                        queryForLog = PlayerNumbers.Ast_UpdateQuery(sectionNumber, adjustedParticipation.TableNumberId, direction);
+                        updateQuery = PlayerNumbers.Ast_UpdateQuery(sectionNumber, adjustedParticipation.TableNumberId, direction);
                         // Every updated row adds to the count, so one participation can count more
                         // than once if several rows match.
-                        int updatedRows = connection.Execute(queryForLog, entity.Ast_PersistableObject());
+                        int updatedRows = connection.Execute(updateQuery, entity.Ast_PersistableObject());
                             result.NumberOfUpdatedRecords += updatedRows;
                         NameLogger.Debug($"Player {entity.GetRecordPlayerNumber()}({entity.Name}) updated in {PlayerNumbers.TableName} " +
                             $"for table {participation.SectionLetterId}{entity.Table}{entity.Direction} round: {entity.Round}.");

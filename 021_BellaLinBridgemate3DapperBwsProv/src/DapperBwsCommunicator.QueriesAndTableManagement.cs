@@ -49,8 +49,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
     /// </summary>
     private DateTime GetTime(int baseYear = 2001)
     {
-        var dt = DateTime.Now;
-        return new DateTime(baseYear, 1, 1, dt.Hour, dt.Minute, dt.Second);
+        var now = DateTime.Now;
+        return new DateTime(baseYear, 1, 1, now.Hour, now.Minute, now.Second);
     }
 
 

@@ -233,15 +233,15 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         {
             // Returns null without writing anything when the external source has no player for
             // this id.
-            var p = _externalPlayerDataCommunicator.GetPlayer(playerId);
-            if (p == null)
+            var externalPlayer = _externalPlayerDataCommunicator.GetPlayer(playerId);
+            if (externalPlayer == null)
             {
                 CompositeErrorLogger.Warn($"No external player found for id {playerId}");
                 return null;
             }
             // The copied player is stored with a Manual source.
-            AddOrUpdatePlayerData(new[] { p }, B3I_Source.Manual);
-            return p;
+            AddOrUpdatePlayerData(new[] { externalPlayer }, B3I_Source.Manual);
+            return externalPlayer;
         }
 
         public List<PlayerModel> CopyExternalPlayers()
@@ -437,7 +437,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 var rounds = selectedPlayers.Select(p => p.Round);
                 var directions = selectedPlayers.Select(p => $"'{p.Direction}'");
 
-                var shouldProcedureRecordsOf = $"Update {PlayerNumbers.Ast_TableName} " +
+                var resetProcessedQuery = $"Update {PlayerNumbers.Ast_TableName} " +
                                                $"Set {PlayerNumbers.Ast_ProcessedColumnName}=False " +
                                                $"Where [{PlayerNumbers.Ast_Section_ColumnName}]={sectionId} " +
                                                $"And [{PlayerNumbers.Ast_Table_ColumnName}]={tableNumber} " +
@@ -446,7 +446,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
                 // This runs after every player update, so Processed is false again once the swap
                 // completes.
-                connection.Execute(shouldProcedureRecordsOf);
+                connection.Execute(resetProcessedQuery);
 
                 hasSwapped = true;
 
@@ -475,10 +475,10 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                         var sectionId = (GetSectionEntityMapping(connection).GetSectionLettersToSectionNumberDictionary()).SafeGet(sectionLetters);
                         // Clears the updated flag for every player record in the section, across
                         // all rounds and tables.
-                        var shouldProcedureRecordsOf = $"Update {PlayerNumbers.Ast_TableName} " +
+                        var clearUpdatedQuery = $"Update {PlayerNumbers.Ast_TableName} " +
                                                        $"Set {PlayerNumbers.Ast_UpdatedColumnName}=False " +
                                                        $"Where [{PlayerNumbers.Ast_Section_ColumnName}]={sectionId}";
-                        connection.Execute(shouldProcedureRecordsOf);
+                        connection.Execute(clearUpdatedQuery);
                     }
 
                     return result;

@@ -21,7 +21,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
     {
         public List<SessionModel> GetOnlineEvents(string eventGuid = "")
         {
-            var sesses = new List<Session>();
+            var sessions = new List<Session>();
             using (var connection = GetConnection())
             {
                 // Only sessions flagged for the app are listed; an empty eventGuid returns all of
@@ -31,9 +31,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 {
                     where += $"And  [{nameof(Session)}].{nameof(Session.GUID)}='{eventGuid.Replace("'", "''")}'";
                 }
-                sesses = GetRecords<Session>(connection, where);
+                sessions = GetRecords<Session>(connection, where);
             }
-            return sesses.Select(s => Bm2ToBm3Converter.ConvertToSession(s)).ToList();
+            return sessions.Select(s => Bm2ToBm3Converter.ConvertToSession(s)).ToList();
         }
 
         public List<string> GetSessionGuids()
@@ -59,12 +59,12 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                           $"Where {nameof(Section.Letter)}='{sectionLetters?.Replace("'", "''")}' ";
                 // SingleOrDefault throws if two sections share the letters; no row gives 0, which
                 // returns an empty string.
-                var sesId = ExecuteQuery<int>(connection,sql)
+                var sessionId = ExecuteQuery<int>(connection,sql)
                     .SingleOrDefault();
-                if (sesId <= 0) return string.Empty;
+                if (sessionId <= 0) return string.Empty;
                 
                 sql = $"Select [{nameof(Session.GUID)}] From [{nameof(Session)}] " +
-                      $"Where {nameof(Session.ID)}={sesId} ";
+                      $"Where {nameof(Session.ID)}={sessionId} ";
                 return ExecuteQuery<string>(connection,sql).SingleOrDefault() ?? string.Empty;
             }
         }
@@ -410,9 +410,9 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             }
             else
             {
-                var columnPrefix = "Tables";
+                var tableName = "Tables";
                 // The uncached path filters on SectionId while the cached path filters on ID.
-                var sql = $"Select * From [{columnPrefix}] Where [{columnPrefix}].[{nameof(Section)}]={section.SectionId}";
+                var sql = $"Select * From [{tableName}] Where [{tableName}].[{nameof(Section)}]={section.SectionId}";
                 var tables = ExecuteQuery<Tables>(connection,sql);
                 foreach (var t in tables)
                 {

@@ -79,9 +79,9 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             // A section letter with no entry in the mapping yields 0, which is taken to mean the
             // section does not exist yet and sends the code down the create branch. The cast to
             // short matches the short IDs used for [Section] rows.
-            var sectionNumberBwsx = (short)sectionLetters2SectionNumberMapping.SafeGet(updatedSection.Letters);
-            var sectionNumber = sectionNumberBwsx;
-            if (sectionNumberBwsx == 0)
+            var existingSectionNumber = (short)sectionLetters2SectionNumberMapping.SafeGet(updatedSection.Letters);
+            var sectionNumber = existingSectionNumber;
+            if (existingSectionNumber == 0)
             {
                 var sectionCommand = $"Select ID From [Session] " +
                                      $"Where GUID=?SessionGuid? ";
@@ -136,8 +136,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 var tablesCommand = $"Select [Table] From [Tables] " +
                                     $"Where [Section]={sectionNumber} " +
                                     $"And [Table]={tableNumber}";
-                int dataRow = ExecuteQuery<int>(connection, tablesCommand).SingleOrDefault();
-                if (dataRow <= 0)
+                int existingTableNumber = ExecuteQuery<int>(connection, tablesCommand).SingleOrDefault();
+                if (existingTableNumber <= 0)
                 {
                     tablesCommand = Tables.InsertQuery();
                     var tables = new Tables
@@ -155,23 +155,23 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                          .Where(t => t.Rounds.Any() == false)
                          .Select(t => t.TableNumber))
             {
-                var playerNumberCommand = $"Delete From PlayerNumbers " +
+                var deleteCommand = $"Delete From PlayerNumbers " +
                                           $"Where [Table]={deletedTableNumber} " +
                                           $"And [Section]={sectionNumber} ";
-                int recordsDeleted = connection.Execute(playerNumberCommand);
+                int recordsDeleted = connection.Execute(deleteCommand);
                 DebugLogger.Debug($"{recordsDeleted} records removed from 'PlayerNumbers' having table number {deletedTableNumber}");
 
-                playerNumberCommand = $"Delete From ReceivedData " +
+                deleteCommand = $"Delete From ReceivedData " +
                                           $"Where [Table]={deletedTableNumber} " +
                                           $"And [Section]={sectionNumber} ";
-                recordsDeleted = connection.Execute(playerNumberCommand);
+                recordsDeleted = connection.Execute(deleteCommand);
                 DebugLogger.Debug($"{recordsDeleted} records removed from 'ReceivedData' having table number {deletedTableNumber}");
 
 
-                playerNumberCommand = $"Delete From [Tables] " +
+                deleteCommand = $"Delete From [Tables] " +
                                       $"Where [Table]={deletedTableNumber} " +
                                       $"And [Section]={sectionNumber} ";              
-                recordsDeleted = connection.Execute(playerNumberCommand);
+                recordsDeleted = connection.Execute(deleteCommand);
                 DebugLogger.Debug($"{recordsDeleted} records removed from 'Tables' having table number {deletedTableNumber}");
 
             }

@@ -59,16 +59,16 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 // First determine the section letters-to-number mapping
                 if (sectionLetters != null)
                 {
-                    var section = GetSectionLettersToSectionNumberMapping(connection).SafeGet(sectionLetters);
+                    var sectionNumber = GetSectionLettersToSectionNumberMapping(connection).SafeGet(sectionLetters);
                     // SafeGet yields 0 for letters with no mapping, so an unknown section returns
                     // an empty list rather than falling back to every table.
-                    if (section == 0)
+                    if (sectionNumber == 0)
                     {
                         return new List<BridgeTableModel>();
                     }
                     // The section number is a database integer from the mapping, so it is
                     // formatted straight into the clause.
-                    sectionClause = $"Where [{Tables.SectionFieldName}]={section} ";
+                    sectionClause = $"Where [{Tables.SectionFieldName}]={sectionNumber} ";
                 }
 
                 // With no section requested the clause stays empty and every table in the database
@@ -465,8 +465,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                       $"Where [{Tables.SectionFieldName}]={sectionNumber} ";
                 // The count is taken from the rows that remain after the deletes, not by
                 // subtracting the deleted ones.
-                var count2 = ExecuteQuery<int>(connection, query).SingleOrDefault();
-                query = $"Update [{Section.TableName}] Set [{Section.TablesFieldName}]={count2} " +
+                var remainingTables = ExecuteQuery<int>(connection, query).SingleOrDefault();
+                query = $"Update [{Section.TableName}] Set [{Section.TablesFieldName}]={remainingTables} " +
                       $"Where [ID]={sectionNumber} ";
                 ExecuteScalar(connection, query);
 
@@ -625,11 +625,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 // direction.
                 var side = winnersType == WinnersType.MatchPoint ? B3I_ScoringSide.Unknown : pair.Side;
 
-                var tables = GetSeatingsForPair(connection, sectionNr, pair.Number, side);
+                var seatings = GetSeatingsForPair(connection, sectionNr, pair.Number, side);
 
                 // The side comes from the NS pair number. Any seating where the pair is not NS is
                 // reported as EastWest.
-                return tables.Select(rd => (section, rd.Table, rd.Round, pair.Number == rd.NSPair ? B3I_ScoringSide.NorthSouth : B3I_ScoringSide.EastWest))
+                return seatings.Select(rd => (section, rd.Table, rd.Round, pair.Number == rd.NSPair ? B3I_ScoringSide.NorthSouth : B3I_ScoringSide.EastWest))
                     .ToList();
             }
         }
@@ -651,35 +651,35 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                     var query = PlayerNumbers.SelectPlayerNumberQuery(sectionMap.SafeGet(sectionLetters), playerNumber);
                     var playersMatchingQuery = connection.Query<PlayerNumbers>(query);
                     // Only the first matching player row is used if several match.
-                    var matchingPlayers = playersMatchingQuery.FirstOrDefault();
-                    if (matchingPlayers == null)
+                    var matchingPlayer = playersMatchingQuery.FirstOrDefault();
+                    if (matchingPlayer == null)
                     {
                         return (0, B3I_ScoringSide.Unknown);
                     }
                     // A round below 1 is raised to 1, so a player with no round yet is matched
                     // against the first round's seating.
-                    var round = Math.Max(1, matchingPlayers.Round);
+                    var round = Math.Max(1, matchingPlayer.Round);
                     // Any direction other than N or S, including unset, counts as EastWest.
-                    var side = matchingPlayers.Direction=='N' || matchingPlayers.Direction=='S'? B3I_ScoringSide.NorthSouth : B3I_ScoringSide.EastWest;
+                    var side = matchingPlayer.Direction=='N' || matchingPlayer.Direction=='S'? B3I_ScoringSide.NorthSouth : B3I_ScoringSide.EastWest;
 
                     // Find the seating that gives the pair for the requested player at the start of the round
                     query = $"Select * From {RoundData.TableName} " +
-                        $"Where [{Tables.SectionFieldName}]={matchingPlayers.Section} " +
-                        $"And [{Tables.TableFieldName}]={matchingPlayers.Table} " +
+                        $"Where [{Tables.SectionFieldName}]={matchingPlayer.Section} " +
+                        $"And [{Tables.TableFieldName}]={matchingPlayer.Table} " +
                         $"And Round={round}";
 
                     var roundDataMatchingQuery = connection.Query<RoundData>(query);
-                    var roundDatas = roundDataMatchingQuery.FirstOrDefault();
+                    var roundData = roundDataMatchingQuery.FirstOrDefault();
                     // No seating at that table and round gives the same (0, Unknown) as an unknown
                     // player.
-                    if (roundDatas == null)
+                    if (roundData == null)
                     {
                         return (0, B3I_ScoringSide.Unknown);
                     }
 
                     return side==B3I_ScoringSide.NorthSouth? 
-                        (roundDatas.NSPair, side) : 
-                        (roundDatas.EWPair, side);
+                        (roundData.NSPair, side) : 
+                        (roundData.EWPair, side);
                 }
             }
             catch (Exception e)

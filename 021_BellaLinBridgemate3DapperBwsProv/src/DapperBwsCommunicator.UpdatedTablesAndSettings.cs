@@ -37,8 +37,8 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             var tableList = ExecuteQuery<Tables>(connection, tableQuery);
 
             // get all updated players
-            var playernumbersApel = $"Select Distinct [Section], [Table], Round From PlayerNumbers Where Updated=true ";
-            var playerList = ExecuteQuery<PlayerNumbers>(connection, playernumbersApel);
+            var playerNumbersQuery = $"Select Distinct [Section], [Table], Round From PlayerNumbers Where Updated=true ";
+            var playerList = ExecuteQuery<PlayerNumbers>(connection, playerNumbersQuery);
 
             var listTableList = tableList.ToList();
             // The delay gate looks only at updated tables. Player-only changes with no updated
@@ -89,9 +89,9 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 
             // Player updates yield their own table models, so a table with both kinds of change
             // can appear twice in the returned list.
-            var updatedTableList = listPlayerList.Select(un =>
+            var updatedTableList = listPlayerList.Select(player =>
                 {
-                    return Bm2ToBm3Converter.ConvertToTable(un, sectionDic, setClientUpdate: true, setServerUpdate: false);
+                    return Bm2ToBm3Converter.ConvertToTable(player, sectionDic, setClientUpdate: true, setServerUpdate: false);
                 })
                 .ToList()
                 ;
