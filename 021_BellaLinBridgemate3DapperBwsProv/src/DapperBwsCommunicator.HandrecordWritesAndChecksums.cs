@@ -220,9 +220,9 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
     {
         // Only the key columns are selected; the values are filled in afterwards by
         // FillHandrecordValues or FillHandEvaluationValues before the rows are written back.
-        var result = "SELECT [" + BbtfSection + "], " + BbtfBoard + " ";
-        result += $" FROM {tableName} WHERE {BbtfBoard} IN @boardNumbers";
-        result += $" AND [{BbtfSection}] in @sectionIds";
+        var result = "SELECT [" + SectionColumn + "], " + BoardColumn + " ";
+        result += $" FROM {tableName} WHERE {BoardColumn} IN @boardNumbers";
+        result += $" AND [{SectionColumn}] in @sectionIds";
         return result;
     }
     internal static OleDbConnection? GetConnection(string dbFullPath)
@@ -290,9 +290,9 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
             }
         }
 
-        private const string BbtfSection = "Section";
-        private const string BbtfTable = "Table";
-        private const string BbtfBoard = "Board";
+        private const string SectionColumn = "Section";
+        private const string TableColumn = "Table";
+        private const string BoardColumn = "Board";
 
         /// <summary>
         /// Calculate the highest top received based on the given sectionIds
@@ -308,11 +308,11 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 CompositeErrorLogger.Warn("CalculateHighestTop: Empty collection of sectionIds passed.");
                 return 0;
             }
-            var selectCondition = "Select [" + BbtfSection + "],[" + BbtfTable + "],Round,Board ";
+            var selectCondition = "Select [" + SectionColumn + "],[" + TableColumn + "],Round,Board ";
             selectCondition += "From ReceivedData ";
             // The section ids are integers joined into the SQL text; the other queries in this
             // file pass their values as parameters.
-            selectCondition += $"Where [{BbtfSection}] In ({sectionIds.ToEnumerationText(",")}) ";
+            selectCondition += $"Where [{SectionColumn}] In ({sectionIds.ToEnumerationText(",")}) ";
             selectCondition += "And [Erased]=false ";
 
             // Duplicate rows for the same section, table, round and board are counted once. For
