@@ -70,8 +70,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
         public List<TDCallModel> GetTDCallsFromId(int fromId)
         {
-            var tdCalls = new List<TDCallModel>();
-            return tdCalls;
+            return new List<TDCallModel>();
         }
 
         public List<TwinnedBoardResult> GetBoardResults(string eventGuid, bool includeComparableResults)
@@ -122,8 +121,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             var playersEventQueueItems = Bm2ToBm3Converter.ConvertPlayerNumbersToEventQueueItems(playerNumbers, sectionEntityMapping);
 
             // Player registration items come before board result items in the queue.
-            var eventQueueItems = playersEventQueueItems.Concat<EventQueueItem>(twinnedBoardResultEventQueueItems).ToList();
-            return eventQueueItems;
+            return playersEventQueueItems.Concat<EventQueueItem>(twinnedBoardResultEventQueueItems).ToList();
         }
 
         public List<TwinnedBoardResult> GetBoardResults(string section, bool includeComparableResults, IEnumerable<int> boardNumbers = null)

@@ -257,8 +257,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             // Any section that has a table numbered above MinimumCombiTableNumber is treated as
             // combined.
             combiSectionsQuery += $"WHERE([Table] > {MinimumCombiTableNumber}) ";
-            var combiSectionIds = ExecuteQuery<int>(connection, combiSectionsQuery).ToList();
-            return combiSectionIds;
+            return ExecuteQuery<int>(connection, combiSectionsQuery).ToList();
         }
         /// <summary>
         /// Resets the cached lists so the next access reloads them from the database.

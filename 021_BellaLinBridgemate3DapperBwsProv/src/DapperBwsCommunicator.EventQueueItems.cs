@@ -254,8 +254,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 return new List<ParticipationModel>();
             }
             // for all participations with this player, expand these participations with all tables where the player identity is used. 
-            var otherParticipations = participations.Where(p => p.PlayerNumberId == seatedParticipation.PlayerNumberId).ToList();
-            return otherParticipations;
+            return participations.Where(p => p.PlayerNumberId == seatedParticipation.PlayerNumberId).ToList();
         }
         catch (Exception e)
         {
@@ -368,8 +367,7 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
                 var saveResult = AddOrUpdateHandrecords(sectionLetterIds, handrecords, item.Source);
 
                 // Any unsuccessful save, or an exception, is reported as a write error.
-                var handrecordResult = saveResult.Success ? CommunicationResult.Success : CommunicationResult.DatabaseWriteError;
-                return handrecordResult;
+                return saveResult.Success ? CommunicationResult.Success : CommunicationResult.DatabaseWriteError;
             }
             catch (Exception e)
             {

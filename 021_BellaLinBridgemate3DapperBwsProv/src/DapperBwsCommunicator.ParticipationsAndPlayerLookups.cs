@@ -355,8 +355,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         {
             string playerNumbersTable = SQLQueries.PlayerNumbers.TableName;
             string sql = $"Select * From {playerNumbersTable} Where {playerNumbersTable}.[{SQLClauses.Participations.Section}]={sectionId}";
-            var playerNumberRecords = ExecuteQuery<PlayerNumbers>(connection, sql).ToList();
-            return playerNumberRecords;
+            return ExecuteQuery<PlayerNumbers>(connection, sql).ToList();
         }
 
         public Dictionary<string, Dictionary<(int tableNumber, B3I_Direction direction), PlayerModel>> GetPlayersPerSection(string? sessionGuid = null)

@@ -231,8 +231,7 @@ public partial class DapperBwsCommunicator
         {
             handEvaluations = GetHandEvaluationsForSection(connection, sectionId, boardNumbers);
         }
-        var list = Bm2ToBm3Converter.ConvertHandrecords(scoringGroupId, handrecordsForSection, handEvaluations).ToList();
-        return list;
+        return Bm2ToBm3Converter.ConvertHandrecords(scoringGroupId, handrecordsForSection, handEvaluations).ToList();
     }
 
     public List<HandRecordModel> GetHandEvaluations(string sectionLetters, IEnumerable<int> boardNumbers)
@@ -251,8 +250,7 @@ public partial class DapperBwsCommunicator
         var handrecordsForSection = boardNumbers
             .Select(bn => new Handrecord() { Section = sectionNumber, Board = bn }).ToList();
         var handEvaluations = GetHandEvaluationsForSection(connection, sectionNumber, boardNumbers);
-        var list = Bm2ToBm3Converter.ConvertHandrecords(scoringGroupId, handrecordsForSection, handEvaluations).ToList();
-        return list;
+        return Bm2ToBm3Converter.ConvertHandrecords(scoringGroupId, handrecordsForSection, handEvaluations).ToList();
     }
 
     public List<HandRecordModel> GetHandrecordsForSection(string sectionLetters, bool includeHandEvaluations, bool updatedOnly = false)
@@ -274,9 +272,8 @@ public partial class DapperBwsCommunicator
             // de-duplicated on that key before they are returned, so this cannot happen here.
             evaluations = GetHandEvaluationsForSection(connection, sectionId).ToDictionary(ev => (ev.Section, ev.Board));
         }
-        var list = handrecordsForSection.Select(handrecord => Bm2ToBm3Converter
+        return handrecordsForSection.Select(handrecord => Bm2ToBm3Converter
             .ConvertToHandrecord(scoringGroupId, handrecord, evaluations.SafeGet((handrecord.Section, handrecord.Board)))).ToList();
-        return list;
     }
 
     protected List<Handrecord> GetHandrecordsForSection(System.Data.Common.DbConnection connection, int sectionId, IEnumerable<int> boardNumbers = null, bool useCache = false)
@@ -310,8 +307,7 @@ public partial class DapperBwsCommunicator
             var objectList = new List<Handrecord>();
             // Filtering by section is still needed here, because in cached mode the field holds
             // every section.
-            var selectedList = _objectHandrecords.Where(hr => hr.Section == sectionId).ToList();
-            return selectedList;
+            return _objectHandrecords.Where(hr => hr.Section == sectionId).ToList();
         }
     }
 
@@ -342,8 +338,7 @@ public partial class DapperBwsCommunicator
             var objectList = new List<HandEvaluation>();
             // Keeps only the first evaluation for each section and board. The result is not
             // filtered by section here, so in cached mode it includes every section.
-            var selectedList = _objectHandEvaluations.DistinctBy(he => new { he.Section, he.Board }).ToList();
-            return selectedList;
+            return _objectHandEvaluations.DistinctBy(he => new { he.Section, he.Board }).ToList();
         }
     }
 

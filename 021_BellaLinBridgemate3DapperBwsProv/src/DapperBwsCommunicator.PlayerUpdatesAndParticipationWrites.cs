@@ -119,9 +119,8 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
             try
             {
                 string query = $"Select * From {PlayerNames.TableName}";
-                List<PlayerNames> players = ExecuteQuery<PlayerNames>(connection, query)
+                return ExecuteQuery<PlayerNames>(connection, query)
                     .ToList();
-                return players;
             }
             catch (Exception dbex)
             {

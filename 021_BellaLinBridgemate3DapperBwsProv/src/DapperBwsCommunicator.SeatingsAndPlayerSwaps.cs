@@ -66,8 +66,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
                     #region Convert RoundData to Round
 
-                    var convertedRound = Bm2ToBm3Converter.ConvertToRound(seating, sectionData);
-                    return convertedRound;
+                    return Bm2ToBm3Converter.ConvertToRound(seating, sectionData);
 
                     #endregion Convert RoundData to Round
                 }

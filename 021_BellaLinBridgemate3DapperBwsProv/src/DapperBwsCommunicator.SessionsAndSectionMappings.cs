@@ -238,12 +238,11 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 "Select Distinct [Group],[Section] From [Tables]";
             // Distinct keeps each section once per group; a section whose tables sit in several
             // groups appears under each of them.
-            var scoringGroupMap = connection!
+            return connection!
                 .Query<(int ScoringGroup, int Section)>(sql)
                 .ToList()
                 .GroupBy(r => r.ScoringGroup)
                 .ToDictionary(g => g.Key, g => g.Select(v => v.Section).ToList());
-            return scoringGroupMap;
         }
 
         protected (int SectionNumber, int ScoringGroupNumber) GetSectionAndScoringGroupId(DbConnection? connection, string sectionLetters)
@@ -324,17 +323,15 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
         {
             var sql = "Select ID As SectionId,Letter From [Section]";
             // ToDictionary throws on duplicate IDs.
-            var letters = ExecuteQuery<Section>(connection,sql)
+            return ExecuteQuery<Section>(connection,sql)
                 .ToDictionary(section => (int)section.SectionId, section => section.Letter);
-            return letters;
         }
 
         private Dictionary<string, int> GetSectionLettersToSectionNumberMapping(DbConnection? connection)
         {
             var sql = "Select ID As SectionId,Letter From [Section]";
-            var letters = ExecuteQuery<Section>(connection,sql)
+            return ExecuteQuery<Section>(connection,sql)
                 .ToDictionary(section => section.Letter, section => (int)section.SectionId);
-            return letters;
         }
 
         protected int GetGroupNumberForSection(DbConnection? connection, string sectionLetters)

@@ -132,13 +132,11 @@ public partial class DapperBwsCommunicator : IBwsReader, IBwsWriter, ITableManag
 
         var sectionDic = GetSectionNumberToSectionLettersMapping(connection);
 
-        var bridgeTableList = tableList.Select(table =>
+        return tableList.Select(table =>
         {
             return Bm2ToBm3Converter.ConvertToTable(table, sectionDic, setClientUpdate: true, setServerUpdate: false);
         })
         .ToList();
-
-        return bridgeTableList;
     }
 
     #endregion
