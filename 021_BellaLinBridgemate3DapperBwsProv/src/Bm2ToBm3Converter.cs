@@ -797,21 +797,21 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 						// calls below depend on this leaving exactly one result per side.
 						var halfPipedResults = rawBoardResults.GroupBy(result => result.ScoringSide).Select(scoringGroup => scoringGroup);
 						var brCollection = new List<BoardResultModel>();
-						var enumerable = halfPipedResults.Where(rslt => rslt.Key == B3I_ScoringSide.NorthSouth);
+						var northSouthGroups = halfPipedResults.Where(rslt => rslt.Key == B3I_ScoringSide.NorthSouth);
 						BoardResultModel nsr = null;
-						var nsFound = enumerable.Any();
-						var enumerable1 = halfPipedResults.Where(rslt => rslt.Key == B3I_ScoringSide.EastWest);
+						var nsFound = northSouthGroups.Any();
+						var eastWestGroups = halfPipedResults.Where(rslt => rslt.Key == B3I_ScoringSide.EastWest);
 						BoardResultModel ewr = null;
-						var ewFound = enumerable1.Any();
+						var ewFound = eastWestGroups.Any();
 						if (nsFound)
 						{
-							nsr = enumerable.SelectMany(rslt => rslt).OrderBy(rslt => rslt.TickId).Last();
+							nsr = northSouthGroups.SelectMany(rslt => rslt).OrderBy(rslt => rslt.TickId).Last();
 							brCollection.Add(nsr);
 						}
 
 						if (ewFound)
 						{
-							ewr = enumerable1.SelectMany(rslt => rslt).OrderBy(rslt => rslt.TickId).Last();
+							ewr = eastWestGroups.SelectMany(rslt => rslt).OrderBy(rslt => rslt.TickId).Last();
 							brCollection.Add(ewr);
 						}
 
