@@ -70,14 +70,12 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
 
         public Dictionary<int, string> GetSectionNumberToSectionLettersDictionary()
         {
-            var sectionIdentifiers = _mappings.ToDictionary(map => map.ID, map => map.Letter);
-            return sectionIdentifiers;
+            return _mappings.ToDictionary(map => map.ID, map => map.Letter);
         }
 
         public Dictionary<string, int> GetSectionLettersToSectionNumberDictionary()
         {
-            var sectionIdentifiers = _mappings.ToDictionary(map => map.Letter, map => map.ID);
-            return sectionIdentifiers;
+            return _mappings.ToDictionary(map => map.Letter, map => map.ID);
 
         }
 
