@@ -62,7 +62,7 @@ public partial class Bridgemate3Communicator :
         }
     }
     
-#if false // repeats BeginUpdateAsync of Bridgemate3Communicator.2.cs
+#if false // repeats BeginUpdateAsync of Bridgemate3Communicator.WifiAndVariables.cs
     /// <summary>
     /// Does not touch the server or take server access. It always reports OK with the text
     /// "disabled".

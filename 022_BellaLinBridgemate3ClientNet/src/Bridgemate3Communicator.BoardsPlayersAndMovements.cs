@@ -39,7 +39,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         return ConvertCommunicationResult((code, msg));
     }
 
-#if false // repeats InitializeBoardResultsAsync of Bridgemate3Communicator.14.cs
+#if false // repeats InitializeBoardResultsAsync of Bridgemate3Communicator.Initialization.cs
     public virtual async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> InitializeBoardResultsAsync(List<TwinnedBoardResult> twinnedResults)
     {
         // Twinned results are flattened into individual models before the bulk upload, the reverse
@@ -169,7 +169,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
 
     // --- Player methods ---
 
-#if false // repeats UploadExternalPlayerData of Bridgemate3Communicator.20.cs
+#if false // repeats UploadExternalPlayerData of Bridgemate3Communicator.UpdateServer.cs
     public async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> UploadExternalPlayerData(List<PlayerModel> players, bool clearFirst)
     {
         const int batchSize = 100;
@@ -330,7 +330,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
     }
 #endif
 
-#if false // repeats DeletePlayerAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeletePlayerAsync of Bridgemate3Communicator.Deletion.cs
     public override async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> DeletePlayerAsync(string playerNumberId)
     {
         var (code, msg) = await DeletePlayersLockedAsync(playerNumberId: playerNumberId);
@@ -385,7 +385,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         return await _bm3ServerClient.GetMovementsAsync(sectionLetterId, tableNumberId, roundId);
     }
 
-#if false // repeats DeleteMovementAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeleteMovementAsync of Bridgemate3Communicator.Deletion.cs
     public async Task<(BridgemateServerType serverType, ResultCode Code, string Message)> DeleteMovementAsync(int startingFromRound,
         string sectionLetterId = "", int? tableNumberId = default, bool subsequentDelete = true)
     {

@@ -17,7 +17,7 @@ using BridgemateServerType = BellaLin.Bridgemate3.Infrastructure.ValueTypes.Serv
 namespace BellaLin.Bridgemate3.Client.Net {
 	public partial class Bridgemate3Communicator : BridgemateServerCommunicator, IServerCommunication {
 		#region Methods
-#if false // repeats UpdateSectionsAsync of Bridgemate3Communicator.19.cs
+#if false // repeats UpdateSectionsAsync of Bridgemate3Communicator.SectionsAndParticipations.cs
 		/// <summary>
 		/// Server access is taken before the try, so the finally releases it only when it was
 		/// granted. A timeout returns RequestTimeOut without beginning an update.
@@ -206,7 +206,7 @@ namespace BellaLin.Bridgemate3.Client.Net {
 				ReleaseServerAccess();
 			}
 		}
-#if false // repeats UpdateParticipationsAsync of Bridgemate3Communicator.19.cs
+#if false // repeats UpdateParticipationsAsync of Bridgemate3Communicator.SectionsAndParticipations.cs
 		public async Task<(BridgemateServerType, ResultCode, string)> UpdateParticipationsAsync(MovementListModel movements, SectionModelMapping sectionMapping) {
 			// Only the first movement decides the section, table and round whose participations
 			// are replaced. Null input or no movements returns NoChanges.
@@ -276,7 +276,7 @@ namespace BellaLin.Bridgemate3.Client.Net {
 				ReleaseServerAccess();
 			}
 		}
-#if false // repeats InitializeEventAsync of Bridgemate3Communicator.14.cs
+#if false // repeats InitializeEventAsync of Bridgemate3Communicator.Initialization.cs
 		public async Task<(BridgemateServerType, ResultCode, string)> InitializeEventAsync(SessionModel ev) {
 			// Server access is keyed on the session id. The operation name used here differs from
 			// the method name.

@@ -122,7 +122,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region DeleteEvents
 
-#if false // repeats DeleteEventsAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeleteEventsAsync of Bridgemate3Communicator.Deletion.cs
     /// <summary>
     /// Deletes the events (if a none-empty guid is provided: only those with the supplied guid(s)) asynchronous.
     /// </summary>
@@ -227,7 +227,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return await _bm3ServerClient.GetScoringGroupsAsync().ConfigureAwait(false);
     }
 
-#if false // repeats DeleteScoringGroupAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeleteScoringGroupAsync of Bridgemate3Communicator.Deletion.cs
     /// <summary>
     /// Deletes the scoring group asynchronous.
     /// </summary>
@@ -325,7 +325,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region Bridgemate3 Server communication: Tables
 
-#if false // repeats InitializeBridgeTableAsync of Bridgemate3Communicator.14.cs
+#if false // repeats InitializeBridgeTableAsync of Bridgemate3Communicator.Initialization.cs
     /// <summary>
     /// Initialize bridge table as an asynchronous operation.
     /// </summary>
@@ -491,7 +491,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         }
     }
 
-#if false // repeats DeleteBridgeTableAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeleteBridgeTableAsync of Bridgemate3Communicator.Deletion.cs
     /// <summary>
     /// Deletes the bridge table(s) asynchronous.
     /// </summary>
@@ -518,7 +518,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     }
 #endif
 
-#if false // repeats DeleteRoundAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeleteRoundAsync of Bridgemate3Communicator.Deletion.cs
     /// <summary>
     /// Deletes one round of with specified number at a specified area, or specified section and table.
     /// </summary>

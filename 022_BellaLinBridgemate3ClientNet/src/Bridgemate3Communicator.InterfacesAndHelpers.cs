@@ -354,7 +354,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         return (ServerType, returnValue.Item1, returnValue.Item2);
     }
 
-#if false // repeats SetBarOrdering of Bridgemate3Communicator.16.cs
+#if false // repeats SetBarOrdering of Bridgemate3Communicator.ServerControl.cs
     /// <summary>
     /// Submit the given barOrderingOption to the server.
     /// </summary>

@@ -141,7 +141,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return participations;
     }
 
-#if false // repeats DeleteParticipationsAsync of Bridgemate3Communicator.11.cs
+#if false // repeats DeleteParticipationsAsync of Bridgemate3Communicator.Deletion.cs
     public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> DeleteParticipationsAsync(string sectionId = "", int? tableNumber = null, int? roundNumber = null, B3I_Direction? position = null, bool deleteSubsequent = false)
     {
         var delSectionsMessage =
@@ -275,7 +275,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 
     #region Bridgemates
 
-#if false // repeats InitializeBridgematesAsync of Bridgemate3Communicator.14.cs
+#if false // repeats InitializeBridgematesAsync of Bridgemate3Communicator.Initialization.cs
     public async Task<(BridgemateServerType bm3ServerType, ResultCode ResultCode, string)> InitializeBridgematesAsync(BridgemateListModel bridgemates)
     {
         DebugLogger.Debug($"Entering {nameof(InitializeBridgematesAsync)} in {GetType().ToString().SubstringAfterLastIfPresent(".")}");

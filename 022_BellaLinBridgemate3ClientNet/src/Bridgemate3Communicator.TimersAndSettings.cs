@@ -447,7 +447,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 
     #region server communication
 
-#if false // repeats UpdateBoardResultsAsync of Bridgemate3Communicator.18.cs
+#if false // repeats UpdateBoardResultsAsync of Bridgemate3Communicator.PlayerSwap.cs
         public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)>
             UpdateBoardResultsAsync(List<TwinnedBoardResult> boardResults)
         {
@@ -612,7 +612,7 @@ namespace BellaLin.Bridgemate3.Client.Net
         }
 
 
-#if false // repeats AckNewEventDataAsync of Bridgemate3Communicator.9.cs
+#if false // repeats AckNewEventDataAsync of Bridgemate3Communicator.Acknowledgement.cs
         public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)> AckNewEventDataAsync(int lastAckedId)
         {
             if (!await GetServerAccessAsync(null, nameof(AckNewEventDataAsync)))

@@ -18,7 +18,7 @@ namespace BellaLin.Bridgemate3.Client.Net;
 
 public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 {
-#if false // repeats SetDateTimeLocked of Bridgemate3Communicator.16.cs
+#if false // repeats SetDateTimeLocked of Bridgemate3Communicator.ServerControl.cs
     /// <summary>
     /// Expects the caller to already hold server access, as the Locked suffix says; it takes no
     /// lock itself.
@@ -291,7 +291,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         return info;
     }
     
-#if false // repeats RegisterServer of Bridgemate3Communicator.16.cs
+#if false // repeats RegisterServer of Bridgemate3Communicator.ServerControl.cs
     /// <summary>
     /// Any exception is turned into an error result; the registration status is not re-read here.
     /// </summary>
@@ -312,7 +312,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     }
 #endif
     
-#if false // repeats UnregisterServer of Bridgemate3Communicator.18.cs
+#if false // repeats UnregisterServer of Bridgemate3Communicator.PlayerSwap.cs
     public async Task<(BridgemateServerType serverType, ResultCode resultCode, string resultText)> UnregisterServer(
         string clubId, string verificationCode)
     {

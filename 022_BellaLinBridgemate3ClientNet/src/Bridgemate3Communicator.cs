@@ -162,20 +162,20 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         return SyncStatus;
     }
 
-#if false // repeats AckAsync of Bridgemate3Communicator.9.cs
+#if false // repeats AckAsync of Bridgemate3Communicator.Acknowledgement.cs
     public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> AckAsync()
         => try_((ServerInfo.BridgemateServerType.Bm3,
                  ResultCode.Success,
                  ""));
 #endif
 
-#if false // repeats HeartbeatAsync of Bridgemate3Communicator.13.cs
+#if false // repeats HeartbeatAsync of Bridgemate3Communicator.RegionChannelAndWifi.cs
     public override async Task<(ServerInfo.BridgemateServerType, bool)> HeartbeatAsync()
         => trya_((ServerType,
                   await IsServerAlive()));
 #endif
 
-#if false // repeats GetBatteryLevelAsync of Bridgemate3Communicator.12.cs
+#if false // repeats GetBatteryLevelAsync of Bridgemate3Communicator.DownloadServerUpdate.cs
     /// <summary>
     /// Battery level is never read from the server and always reports the unknown value.
     /// </summary>
@@ -184,7 +184,7 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
                  ServerInfo.BatteryLevelUnknown));
 #endif
 
-#if false // repeats GetRegionChannelAsync of Bridgemate3Communicator.13.cs
+#if false // repeats GetRegionChannelAsync of Bridgemate3Communicator.RegionChannelAndWifi.cs
     /// <summary>
     /// Region and channel are fixed defaults. GetServerInfoAsync takes its Region and Channel from
     /// here.
@@ -195,7 +195,7 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
                  ServerInfo.DefaultChannel));
 #endif
 
-#if false // repeats SetRegionChannelAsync of Bridgemate3Communicator.17.cs
+#if false // repeats SetRegionChannelAsync of Bridgemate3Communicator.ServerSettings.cs
     /// <summary>
     /// Reports success without sending the region or channel anywhere.
     /// </summary>
@@ -216,27 +216,27 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
                  ""));
 #endif
 
-#if false // repeats SetEndpoint of Bridgemate3Communicator.17.cs
+#if false // repeats SetEndpoint of Bridgemate3Communicator.ServerSettings.cs
     public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)>SetEndpoint(Endpoint endpoint)
         => try_((ServerInfo.BridgemateServerType.Bm3,
                  ResultCode.SystemError,
                  "Not implemented"));
 #endif
 
-#if false // repeats GetEndpoint of Bridgemate3Communicator.12.cs
+#if false // repeats GetEndpoint of Bridgemate3Communicator.DownloadServerUpdate.cs
     public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, Endpoint endpoint)> GetEndpoint()
         => try_((ServerInfo.BridgemateServerType.Bm3,
                  ResultCode.SystemError,
                  Endpoint.Unknown));
 #endif
 
-#if false // repeats SoftResetAsync of Bridgemate3Communicator.17.cs
+#if false // repeats SoftResetAsync of Bridgemate3Communicator.ServerSettings.cs
     public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)> SoftResetAsync(byte resetOptions = 0)
         => try_((ServerInfo.BridgemateServerType.Bm3,
                  ResultCode.Success,
                  ""));
 #endif
-#if false // repeats ResetAndRebootAsync of Bridgemate3Communicator.16.cs
+#if false // repeats ResetAndRebootAsync of Bridgemate3Communicator.ServerControl.cs
     /// <summary>
     /// Unlike SoftResetAsync and RebootServerAsync, which report success without doing anything,
     /// this reports SystemError.
@@ -308,7 +308,7 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
         return serverInfo;
     }
 
-#if false // repeats RebootServerAsync of Bridgemate3Communicator.16.cs
+#if false // repeats RebootServerAsync of Bridgemate3Communicator.ServerControl.cs
     public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string message)>RebootServerAsync(bool enableMTP = false, bool permanentMtpState = false)
         => try_((ServerInfo.BridgemateServerType.Bm3,
                  ResultCode.Success,
@@ -372,7 +372,7 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
                            }));
 #endif
 
-#if false // repeats DownloadServerUpdateAsync of Bridgemate3Communicator.12.cs
+#if false // repeats DownloadServerUpdateAsync of Bridgemate3Communicator.DownloadServerUpdate.cs
     /// <summary>
     /// Reports OK with success false and no file, so callers must check the success flag rather
     /// than the result code.
@@ -385,14 +385,14 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
                            ""));
 #endif
 
-#if false // repeats UpdateServerAsync of Bridgemate3Communicator.20.cs
+#if false // repeats UpdateServerAsync of Bridgemate3Communicator.UpdateServer.cs
     public async Task<(ServerInfo.BridgemateServerType ServerType, ResultCode resultCode, string info)> UpdateServerAsync(CancellationToken cancellationToken, string fileName = "", bool useMTP = true, IProgress<(SystemUpdateResponse progressResponse, string fileName)>? progress = default)
         => HandleBm3.try_((ServerInfo.BridgemateServerType.Bm3,
                            ResultCode.OK,
                            ""));
 #endif
 
-#if false // repeats SetDateTime of Bridgemate3Communicator.16.cs
+#if false // repeats SetDateTime of Bridgemate3Communicator.ServerControl.cs
     /// <summary>
     /// Setting the time always fails with SystemError, and the date and time zone arguments are
     /// ignored.
