@@ -475,7 +475,7 @@ namespace BellaLin.BCS.App
             return await PollNewEventDataAsync();
         }
 
-#if false // repeats RebootServerAsync of BridgemateCloudServerCommunicator.7.cs
+#if false // repeats RebootServerAsync of BridgemateCloudServerCommunicator.ServerControl.cs
         /// <summary>
         /// Reboot server asynchronously
         /// </summary>
@@ -532,7 +532,7 @@ namespace BellaLin.BCS.App
 
             return TimeOutResult(ServerType, nameof(RebootServerAsync));
         }
-#if false // repeats ResetAndRebootAsync of BridgemateCloudServerCommunicator.7.cs
+#if false // repeats ResetAndRebootAsync of BridgemateCloudServerCommunicator.ServerControl.cs
 
         /// <summary>
         /// Reset and reboot server asynchronously
@@ -572,7 +572,7 @@ namespace BellaLin.BCS.App
 
 
         #region Extra server operations
-#if false // repeats UpdateParticipationsAsync of BridgemateCloudServerCommunicator.8.cs (this one takes the server access its callers already hold)
+#if false // repeats UpdateParticipationsAsync of BridgemateCloudServerCommunicator.ResultUpdates.cs (this one takes the server access its callers already hold)
         /// <summary>
         /// Update participations asynchronously
         /// </summary>

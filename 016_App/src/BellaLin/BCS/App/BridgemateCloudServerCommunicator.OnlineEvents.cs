@@ -56,7 +56,7 @@ namespace BellaLin.BCS.App
             );
         }
 
-#if false // repeat UploadPairsAsync and SwapPlayersAsync of BridgemateCloudServerCommunicator.9.cs and BridgemateCloudServerCommunicator.7.cs
+#if false // repeat UploadPairsAsync and SwapPlayersAsync of BridgemateCloudServerCommunicator.RankingsAndPairs.cs and BridgemateCloudServerCommunicator.ServerControl.cs
         /// <summary>
         /// Upload all (or all NS or all EW) pairs to the cloud
         /// </summary>
@@ -164,7 +164,7 @@ namespace BellaLin.BCS.App
                                                                       "Please contact BellaLin support.");
         }
 
-#if false // repeats UpdateServerAsync of BridgemateCloudServerCommunicator.9.cs
+#if false // repeats UpdateServerAsync of BridgemateCloudServerCommunicator.RankingsAndPairs.cs
         /// <summary>
         /// Directly read data from the mirrored server and create the serverupdatemodel.
         /// If the event has been initialized:
@@ -234,7 +234,7 @@ namespace BellaLin.BCS.App
             return new ServerUpdatedResult(await InitializeBridgemateSettingsAsync(singleBridgemateSettings));
         }
 
-#if false // repeats UpdateRankings of BridgemateCloudServerCommunicator.9.cs (this one only answers a fake response)
+#if false // repeats UpdateRankings of BridgemateCloudServerCommunicator.RankingsAndPairs.cs (this one only answers a fake response)
         /// <summary>
         /// Copying public properties is not needed because of the anticorruption layer. 
         /// That is, PlusPointsCarriedOnline is already set properly in the (mirrored) local
@@ -473,7 +473,7 @@ namespace BellaLin.BCS.App
             return BM3Infrastructure.Enums.ResultCode.NotImplemented;
         }
         
-#if false // repeats UpdateTDCall of BridgemateCloudServerCommunicator.9.cs (this one only answers a fake response)
+#if false // repeats UpdateTDCall of BridgemateCloudServerCommunicator.RankingsAndPairs.cs (this one only answers a fake response)
         /// <inheritdoc />
         public async Task<(BridgemateServerType serverType, ResultCode, string message)> UpdateTDCall(TDCallModel tdCall)
         {

@@ -297,7 +297,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
     return ServerType == other!.ServerType;
   }
 
-#if false // repeats GetBatteryLevelAsync of BridgemateCloudServerCommunicator.6.cs
+#if false // repeats GetBatteryLevelAsync of BridgemateCloudServerCommunicator.Device.cs
   /// <summary>
   /// The battery level is a fixed value of 1 for this server type.
   /// </summary>
@@ -380,7 +380,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
 
   #region Bridgemate settings management
 
-#if false // repeats GetRegionChannelAsync of BridgemateCloudServerCommunicator.6.cs
+#if false // repeats GetRegionChannelAsync of BridgemateCloudServerCommunicator.Device.cs
   /// <summary>
   /// Region and channel do not apply here; None and 0 are returned as fixed values.
   /// </summary>
@@ -443,7 +443,7 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
       return await _sessionCommunicator.HeartbeatAsync(_appSettings.TimeoutMs);
   }
 
-#if false // repeats InitializeBoardResultsAsync of BridgemateCloudServerCommunicator.6.cs (which uploads the results)
+#if false // repeats InitializeBoardResultsAsync of BridgemateCloudServerCommunicator.Device.cs (which uploads the results)
   public async Task<(BridgemateServerType, BM3Infrastructure.Enums.ResultCode, string)> InitializeBoardResultsAsync(List<TwinnedBoardResult> twinnedResults)
   {
     DebugLogger.Trace("Enter InitializeBoardResultsAsync");
