@@ -51,7 +51,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
                 return (updateServerType, updateResultCode, false, updateResultDetail, string.Empty);
             }
 
-            var timeOutTriggered = false;
+            var updateFound = false;
             DebugLogger.Debug("Start of scanning for update result...");
             var fileVersion = string.Empty;
             const int timeOutSeconds = 50;
@@ -97,9 +97,9 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
                 {
                     fileVersion = $"'{response.FileName}': {response.SystemUpdateType}";
                     progress.Report((response, "Update downloaded:" + Environment.NewLine + fileVersion));
-                    // Despite its name, this flag marks success here, and it is what lets the call
+                    // This flag marks success here, and it is what lets the call
                     // skip the time-out result below.
-                    timeOutTriggered = true;
+                    updateFound = true;
                     await Task.Delay(2000);
                     break;
                 }
@@ -110,7 +110,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
             }
 
             // Reached with the flag still false only when all 25 polls returned no final state.
-            if (!timeOutTriggered)
+            if (!updateFound)
             {
                 DebugLogger.Warn("Update timed out, returning...");
                 // The last status response is reported along with the "Time-out" text.

@@ -448,16 +448,16 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
         try
         {
             var result = await InitializeBridgemateSettingsLockedAsync(singleBridgemateSettings);
-            var commResult = new ServerInitializationResult(ServerType, result.Item1);
+            var initResult = new ServerInitializationResult(ServerType, result.Item1);
 
             // OKInServerMode counts as success along with OK. Any other code is attached to the
             // result as an exception.
             if (result.Item1 != ResultCode.OK && result.Item1 != ResultCode.OKInServerMode)
             {
-                commResult.SetException(result.Item1, new Exception(result.Item2));
+                initResult.SetException(result.Item1, new Exception(result.Item2));
             }
 
-            return commResult;
+            return initResult;
         }
         catch (Exception e)
         {

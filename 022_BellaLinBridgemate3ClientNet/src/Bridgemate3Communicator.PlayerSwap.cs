@@ -103,13 +103,13 @@ namespace BellaLin.Bridgemate3.Client.Net
             {
                 // Each player is deleted from the whole section, not only from this table and
                 // round, so the delete passes no table or round.
-                var disHistory =
+                var removal =
                     await _bm3ServerClient
                         .DeleteParticipationAsync(sectionLetters, playerNumberId: player)
                         .ConfigureAwait(false);
                 // The outcome is threaded through every call, so one failed delete does not
                 // stop the loop; the remaining players are still removed and re-seated.
-                outcome = HandleIntermediateOutcome(string.Format($"{removalFromSection}", player), disHistory, outcome, sectionLetters, tableNumber, roundNumber);
+                outcome = HandleIntermediateOutcome(string.Format($"{removalFromSection}", player), removal, outcome, sectionLetters, tableNumber, roundNumber);
             }
 
             //re-seat each players in their new direction

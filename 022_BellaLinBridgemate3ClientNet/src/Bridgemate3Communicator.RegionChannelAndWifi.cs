@@ -44,15 +44,15 @@ public partial class Bridgemate3Communicator
 		try
 		{
 			pollingProgressReporter ??= new Progress<int>();
-			var progressCounter = 0;
+			var startAttempt = 0;
 			// Tries to start the scan at most three times, waiting 500 ms between tries. After the
 			// third failure it returns the converted start result.
-			for (; progressCounter < 3; ++progressCounter)
+			for (; startAttempt < 3; ++startAttempt)
 			{
 				var startResult = await _bm3ServerClient.StartWifiScanAsync(timeOutInSeconds);
 				if (startResult.status == CommunicationResult.OK) break;
 
-				if (progressCounter < 2) await Task.Delay(500);
+				if (startAttempt < 2) await Task.Delay(500);
 				else
 				{
 					return (ConvertCommunicationResult(startResult).resultCode, []);
@@ -71,13 +71,13 @@ public partial class Bridgemate3Communicator
 				catch (OperationCanceledException){}
 				var stopResult = await _bm3ServerClient.StopWifiScanAsync();
 				if (stopResult.status != CommunicationResult.OK) return (ConvertCommunicationResult(stopResult).resultCode, []);
-				var findingsAlone = await _bm3ServerClient.GetWifiScanResultsAsync();
+				var scanResults = await _bm3ServerClient.GetWifiScanResultsAsync();
 
 				// A converted OK status does not depend on the stop result, which was already
 				// checked above.
-				var (resultCode, _) = ConvertCommunicationResult((findingsAlone.status,""));
+				var (resultCode, _) = ConvertCommunicationResult((scanResults.status,""));
 				pollingProgressReporter.Report(1);
-				return (resultCode, FilterValidSections(findingsAlone.results).ToList());
+				return (resultCode, FilterValidSections(scanResults.results).ToList());
 			}
 
 			pollingProgressReporter.Report(0);
@@ -102,10 +102,10 @@ public partial class Bridgemate3Communicator
 				if (!canceled && !scanResults.results.Any()) continue;
 
 				// We have results, or canceled, finish the Scan
-				var stopResult2 = await _bm3ServerClient.StopWifiScanAsync();
-				if (stopResult2.status != CommunicationResult.OK)
+				var stopResult = await _bm3ServerClient.StopWifiScanAsync();
+				if (stopResult.status != CommunicationResult.OK)
 				{
-					ErrorLogger.Warn($"StopWifiScanAsync failed with message: '{stopResult2.message}'");
+					ErrorLogger.Warn($"StopWifiScanAsync failed with message: '{stopResult.message}'");
 				}
 				else
 				{
@@ -113,7 +113,7 @@ public partial class Bridgemate3Communicator
 				}
 				// Whether the stop succeeded decides the result code, but the results are returned
 				// either way.
-				return (stopResult2.status == CommunicationResult.OK ? ResultCode.Succeeded : ResultCode.FAIL, FilterValidSections(scanResults.results).ToList());
+				return (stopResult.status == CommunicationResult.OK ? ResultCode.Succeeded : ResultCode.FAIL, FilterValidSections(scanResults.results).ToList());
 			}
 
 			// Reached only when the timeout passes with no results, and the scan is never stopped
@@ -142,10 +142,10 @@ public partial class Bridgemate3Communicator
 		try
 		{
 			// This uses local time, not UTC, so the ticks sent with the heartbeat are local ticks.
-			var utcNow = DateTime.Now;
-			var utcNowTicks = utcNow.Ticks;
+			var now = DateTime.Now;
+			var nowTicks = now.Ticks;
 
-			var result = (await _bm3ServerClient.HeartbeatAsync(utcNowTicks).ConfigureAwait(continueOnCapturedContext: false)).status == CommunicationResult.OK;
+			var result = (await _bm3ServerClient.HeartbeatAsync(nowTicks).ConfigureAwait(continueOnCapturedContext: false)).status == CommunicationResult.OK;
 			return (ServerType, result);
 		}
 		catch (Exception e)

@@ -297,7 +297,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                 // The primary-connection flag is set only when the keep-alive option is
                 // OnMovement. Default settings are sent as an empty dictionary instead of the full
                 // set.
-                var bms = new BridgemateModel(isPrimaryConnection: settings.WaitingForMovement == Bm3KeepAliveOption.OnMovement)
+                var bridgemate = new BridgemateModel(isPrimaryConnection: settings.WaitingForMovement == Bm3KeepAliveOption.OnMovement)
                 {
                     SectionLetterId = sectionLetters,
                     Settings = new BridgemateSettingsModel(
@@ -309,7 +309,7 @@ namespace BellaLin.Bridgemate3.Client.Net
 
                 // The message is dropped; only the result code goes into the initialization
                 // result.
-                var (rc, msg) = await SetBridgemateSettings(bms);
+                var (rc, msg) = await SetBridgemateSettings(bridgemate);
                 return new ServerInitializationResult(ServerType, rc, false);
             }
             catch (Exception ex)
@@ -554,8 +554,8 @@ namespace BellaLin.Bridgemate3.Client.Net
                 }
 
                 // Logs a count per event type, for example "SwapPlayersResult: 2, ...".
-                var x = result.GroupBy(item => item.Type).ToList();
-                var debugStr = " " + string.Join(", ", x.Select(item => $"{item.Key}: {item.Count()}"));
+                var itemsByType = result.GroupBy(item => item.Type).ToList();
+                var debugStr = " " + string.Join(", ", itemsByType.Select(item => $"{item.Key}: {item.Count()}"));
                 DebugLogger.Debug($"{nameof(Bridgemate3Communicator)}.{nameof(PollNewEventDataAsync)}: {debugStr}");
 
                 // For each swap of positions, fetch the participations
