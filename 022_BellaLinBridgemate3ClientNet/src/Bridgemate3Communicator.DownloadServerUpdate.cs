@@ -71,19 +71,19 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
                     actionMethod, "");
 
                 DebugLogger.Debug($"Result of attempt {i} for Update.Inquiry:'{response.UpdateResult}':'{response.ResultDetail}'");
-                // Raw codes 254, 255 and 253 are compared as ints; only 254 keeps polling, with
-                // progress reported.
-                if ((int)response.UpdateResult == 254)
+                // The raw transfer codes Started, Error and Failed are compared as ints; only Started
+                // keeps polling, with progress reported.
+                if ((int)response.UpdateResult == (int)SystemUpdateFileTransferResultCode.Started)
                 {
                     fileVersion = $"'{response.FileName}' ({response.SystemUpdateType})";
                     progress.Report((response, $"{fileVersion}{Environment.NewLine}Downloading {response.Progress}%"));
                 }
-                else if ((int)response.UpdateResult == 255)
+                else if ((int)response.UpdateResult == (int)SystemUpdateFileTransferResultCode.Error)
                 {
                     DebugLogger.Error($"Error when checking for update: '{response.ResultDetail}'");
                     return (ServerType, ResultCode.Error, false, response.ResultDetail, string.Empty);
                 }
-                else if ((int)response.UpdateResult == 253)
+                else if ((int)response.UpdateResult == (int)SystemUpdateFileTransferResultCode.Failed)
                 {
                     DebugLogger.Error($"Error when checking for update: '{response.ResultDetail}'");
                     return (ServerType, ResultCode.Error, false, response.ResultDetail, string.Empty);

@@ -17,10 +17,10 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
     /// </summary>
     public async Task<(ResultCode, SessionListModel, ScoringGroupListModel)> GetFullEventAsync()
     {
-        // Waits up to 10000 (passed to GetServerAccessAsync) for exclusive access; the other
-        // callers here use the default wait. On timeout, empty lists are returned with
-        // ServerIsBusy, so callers always get non-null collections.
-        if (!await GetServerAccessAsync(10000)) // Wait for semaphore
+        // Waits up to ClientOperationWaitTimeMs (passed to GetServerAccessAsync) for exclusive
+        // access, as the callers using the default wait do. On timeout, empty lists are returned
+        // with ServerIsBusy, so callers always get non-null collections.
+        if (!await GetServerAccessAsync(ClientOperationWaitTimeMs)) // Wait for semaphore
         {
             CompositeErrorLogger.Warn($"{nameof(GetFullEventAsync)} failed to get server access for {ServerType}.");
 
