@@ -102,9 +102,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                     Break = isInBreak
                 };
 
-                var result = await SetTimerState(timerStateModel, sectionLetters);
-
-                return result;
+                return await SetTimerState(timerStateModel, sectionLetters);
             }
             catch (Exception exception)
             {
@@ -143,9 +141,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                     Break = isInBreak
                 };
 
-                var result = await SetTimerState(timerStateModel, sectionLetters);
-
-                return result;
+                return await SetTimerState(timerStateModel, sectionLetters);
             }
             catch (Exception exception)
             {
@@ -183,9 +179,7 @@ namespace BellaLin.Bridgemate3.Client.Net
                     Break = isInBreak
                 };
 
-                var result = await SetTimerState(timerStateModel, sectionLetters);
-
-                return result;
+                return await SetTimerState(timerStateModel, sectionLetters);
             }
             catch (Exception exception)
             {
@@ -405,10 +399,9 @@ namespace BellaLin.Bridgemate3.Client.Net
 
             try
             {
-                var response = await _bm3ServerClient.GetBridgemateSettingsListAsync(
+                return await _bm3ServerClient.GetBridgemateSettingsListAsync(
                         sectionLetterId, tableNumberId, direction, bridgemateSettingsKey)
                     .ConfigureAwait(false);
-                return response;
             }
             catch (Exception exception)
             {

@@ -109,7 +109,6 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator
 #pragma warning restore CS8602 // Dereference of a possibly null reference.
             // The method returns the result of the last step reached, so a failure in power or
             // config is reported from that step.
-            var resultCode = commResult.Item1;
             return ConvertCommunicationResult(commResult);
         }
         catch (Exception ex)

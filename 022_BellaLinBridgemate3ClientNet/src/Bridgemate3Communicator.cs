@@ -291,7 +291,7 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
 
         var response = info.ServerMessage;
 
-        var serverInfo = new ServerInfo
+        return new ServerInfo
         {
             ServerType      = ServerInfo.BridgemateServerType.Bm3,
             CommandVersion  = info.CommandVersion,
@@ -304,8 +304,6 @@ public partial class Bridgemate3Communicator: BridgemateServerCommunicator, ISer
             Region          = regionChannel.Item2,
             FirmwareProperties = response
         };
-
-        return serverInfo;
     }
 
 #if false // repeats RebootServerAsync of Bridgemate3Communicator.ServerControl.cs
