@@ -128,13 +128,13 @@ namespace BellaLin.BCS.App
 
                             var sections = session.Sections.Where(s => sectionFilter.Contains(s.SectionLetterId));
                             var sectionLetters = sections.Select(section => section.SectionLetterId).ToList();
-                            ParticipantListModel pairsWithPlayers2 = new ParticipantListModel(pairsWithPlayers
+                            ParticipantListModel sectionPairsWithPlayers = new ParticipantListModel(pairsWithPlayers
                                 .Where(pair => sectionLetters.Contains(pair.SectionLetterId)).ToList());
 
                             // A failed section and player upload is reported and ends the upload
                             // before any movements are sent.
                             uploadSessionResult = await UploadSectionsAndPlayersToAppServer(id, sections,
-                                sectionMapping, pairsWithPlayers2);
+                                sectionMapping, sectionPairsWithPlayers);
                             if (!uploadSessionResult.success)
                             {
                                 progress.Report((CommunicationStatus.UploadingSectionsAndPlayersFailed, uploadSessionResult.errorMessage ?? ""));
@@ -308,10 +308,10 @@ namespace BellaLin.BCS.App
 
             // Only sessions shown in the app are finished; a failed connection for one session is
             // reported and the loop goes on with the next.
-            IEnumerable<SessionModel> events2 = events.Where(e => e.ShowInApp);
-            foreach (SessionModel toaccess in events2)
+            IEnumerable<SessionModel> shownEvents = events.Where(e => e.ShowInApp);
+            foreach (SessionModel session in shownEvents)
             {
-                eventGuid = toaccess.SessionGuid;
+                eventGuid = session.SessionGuid;
 
                 (bool success, string message, Exception ex) initializeCommunicationResult = await _sessionCommunicator.InitializeCommunication(id); 
                 

@@ -60,14 +60,14 @@ namespace BellaLin.BCS.App
 				}
 				// Only sessions flagged ShowInApp are uploaded; the others are skipped entirely,
 				// even when they have scores.
-				List<SessionModel> sessps = DataReader
+				List<SessionModel> shownSessions = DataReader
 
 					.GetSessionsWithSections()
 
 					.Where(evt => evt.ShowInApp)
 
 					.ToList();
-				foreach (SessionModel session in sessps)
+				foreach (SessionModel session in shownSessions)
 				{
 
 					IEnumerable<IGrouping<int, SectionModel>> activeScoringGroupSectionIds
@@ -111,13 +111,13 @@ namespace BellaLin.BCS.App
 
 					if (boardPercentages.Any())
 					{
-						(bool r, string m) = UploadBoardPercentagesToAppServer(GetId(session.SessionGuid), boardPercentages);
+						(bool uploaded, string message) = UploadBoardPercentagesToAppServer(GetId(session.SessionGuid), boardPercentages);
 
 						// The first failed upload returns at once, so sessions after it in the
 						// list are not uploaded in this call.
-						if (r == false)
+						if (uploaded == false)
 						{
-							return InternalErrorResponse(ServerType, m, ResultCode.InternalServerError, nameof(UpdateBoardMatchscores));
+							return InternalErrorResponse(ServerType, message, ResultCode.InternalServerError, nameof(UpdateBoardMatchscores));
 						}
 					}
 				}
@@ -171,15 +171,15 @@ namespace BellaLin.BCS.App
 				.Select(gr => gr.ToList().First())
 				.ToList();
 
-				List<SessionModel> sessps = DataReader
+				List<SessionModel> shownSessions = DataReader
 					.GetSessionsWithSections()
 
 					.Where(evt => evt.ShowInApp)
 
 					.ToList();
-				foreach (SessionModel sxn in sessps)
+				foreach (SessionModel session in shownSessions)
 				{
-					SectionListModel sections = sxn.Sections;
+					SectionListModel sections = session.Sections;
 					List<boardresult> appResults = new();
 					foreach (SectionModel section in sections)
 					{
@@ -189,10 +189,10 @@ namespace BellaLin.BCS.App
 					}
 					if (appResults.Any())
 					{
-						(bool r, string m) = await UploadBoardResultsToAppServer(true, GetId(sxn.SessionGuid), appResults);
-						if (r == false)
+						(bool uploaded, string message) = await UploadBoardResultsToAppServer(true, GetId(session.SessionGuid), appResults);
+						if (uploaded == false)
 						{
-							return InternalErrorResponse(ServerType, m, ResultCode.InternalServerError, nameof(UpdateBoardResultsAsync));
+							return InternalErrorResponse(ServerType, message, ResultCode.InternalServerError, nameof(UpdateBoardResultsAsync));
 						}
 
 					}

@@ -121,8 +121,8 @@ public partial class BridgemateCloudServerCommunicator : BridgemateServerCommuni
 
         // Wait up to 5000 for exclusive server access; on failure return a time-out without
         // calling ReleaseServerAccess, since access was never taken.
-        var HasServerAccess = await this.GetServerAccessAsync(5000, nameof(SwapPlayersAsync)).ConfigureAwait(false);
-        if (!HasServerAccess)
+        var hasServerAccess = await this.GetServerAccessAsync(5000, nameof(SwapPlayersAsync)).ConfigureAwait(false);
+        if (!hasServerAccess)
         {
             return this.TimeOutResponse(this.ServerType, nameof(SwapPlayersAsync));
         }
