@@ -78,7 +78,7 @@ public partial class Bridgemate2Communicator
         return NotImplementedResponse(ServerType, nameof(UpdateBoardMatchscores));
     }
 
-#if false // repeats InitializeBoardResultsAsync of Bridgemate2Communicator.8.cs (the upload; this one only reaches the base's NotImplemented)
+#if false // repeats InitializeBoardResultsAsync of Bridgemate2Communicator.StatusAndBoardResults.cs (the upload; this one only reaches the base's NotImplemented)
     public override async Task<(BridgemateServerType, ResultCode, string)> InitializeBoardResultsAsync (
         List<TwinnedBoardResult> boardResults) {
         // An empty list is rejected before reaching the base upload, reported as coming from the

@@ -89,7 +89,7 @@ public partial class Bridgemate2Communicator :
         await Service.ForceRestartServerAsync();
     }
 
-#if false // repeats GetBatteryLevelAsync of Bridgemate2Communicator.8.cs (which reads the battery status)
+#if false // repeats GetBatteryLevelAsync of Bridgemate2Communicator.StatusAndBoardResults.cs (which reads the battery status)
     // GetBatteryLevelAsync
     public async Task<(BridgemateServerType eServerType, int batteryState)> GetBatteryLevelAsync()
     {
@@ -118,7 +118,7 @@ public partial class Bridgemate2Communicator :
     #endregion
     #region Channel and region
 
-#if false // repeats GetRegionChannelAsync of Bridgemate2Communicator.8.cs (which asks the server)
+#if false // repeats GetRegionChannelAsync of Bridgemate2Communicator.StatusAndBoardResults.cs (which asks the server)
     // GetRegionChannelAsync : get region and channel
     public async Task<(BridgemateServerType eServerType, Regions region, int channel)> GetRegionChannelAsync()
     {
@@ -126,7 +126,7 @@ public partial class Bridgemate2Communicator :
     }
 #endif
 
-#if false // repeats SetRegionChannelAsync of Bridgemate2Communicator.9.cs (which sets the channel)
+#if false // repeats SetRegionChannelAsync of Bridgemate2Communicator.ResetsChannelAndWaitFlag.cs (which sets the channel)
     // SetRegionChannelAsync : set channel and region
     public async Task<(BridgemateServerType, ResultCode, string)> SetRegionChannelAsync(Regions region, int channel)
     {
@@ -219,7 +219,7 @@ public partial class Bridgemate2Communicator :
         return await Task.FromResult((ServerType, resultCode, responseText));
     }
 
-#if false // repeats ConnectToServiceAsync of Bridgemate2Communicator.7.cs (which really connects)
+#if false // repeats ConnectToServiceAsync of Bridgemate2Communicator.ConnectionAndDeletes.cs (which really connects)
     public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
         ConnectToServiceAsync()
     {
@@ -381,7 +381,7 @@ public partial class Bridgemate2Communicator :
         return resultCode != ResultCode.Success ? resultCode : resultCode1;
     }
 
-#if false // repeats DeleteBridgeTableAsync of Bridgemate2Communicator.7.cs (which deletes the table)
+#if false // repeats DeleteBridgeTableAsync of Bridgemate2Communicator.ConnectionAndDeletes.cs (which deletes the table)
     public async Task<(BridgemateServerType eServerType, ResultCode resultCode, string responseText)>
         DeleteBridgeTableAsync(
             string sectionLetterId,
