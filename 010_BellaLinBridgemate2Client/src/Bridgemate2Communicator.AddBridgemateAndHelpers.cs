@@ -146,17 +146,17 @@ public partial class Bridgemate2Communicator :
 				// Only replies numbered 64 or higher carry player data; lower codes are skipped.
 				if ((byte)response.response.Result >= 64)
 				{
-					var isFound = (playerModel: new PlayerModel(response.playernumber, B3I_Source.Ui) { LastName = response.playername },
+					var foundPlayer = (playerModel: new PlayerModel(response.playernumber, B3I_Source.Ui) { LastName = response.playername },
 						sectionLetters: bridgemate.SectionLetterId, tableNumber: bridgemate.TableNumberId, direction);
 
 					if (searchById)
 					{
 						if (response.playernumber != playerNumber) continue;
-						players.Add(isFound);
+						players.Add(foundPlayer);
 						return players;
 					}
 
-					players.Add(isFound);
+					players.Add(foundPlayer);
 				}
 			}
 		}

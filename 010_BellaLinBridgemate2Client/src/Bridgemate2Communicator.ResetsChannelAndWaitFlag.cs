@@ -21,10 +21,10 @@ namespace BellaLin.Bridgemate2.Client
     /// </summary>
     public override async Task<(BridgemateServerType, ResultCode, string)> ResetBridgemateAsync(string sectionLetterId, int? tableNumberId = null)
     {
-      bool lockedBlone = await GetServerAccessAsync(null, "ResetBridgemateAsync");
+      bool hasAccess = await GetServerAccessAsync(null, "ResetBridgemateAsync");
       // If the lock cannot be obtained, a timeout result is returned and the base station is not
       // touched.
-      if (!lockedBlone)
+      if (!hasAccess)
       {
         return TimeOutResponse(ServerType, "ResetBridgemateAsync");
       }
@@ -42,8 +42,8 @@ namespace BellaLin.Bridgemate2.Client
 
     public override async Task<(BridgemateServerType, ResultCode, string)> ResetSettingsOnBridgemateAsync(string sectionLetterId, int? tableNumberId = null)
     {
-      bool lockedBlone = await GetServerAccessAsync(null, "ResetSettingsOnBridgemateAsync");
-      if (!lockedBlone)
+      bool hasAccess = await GetServerAccessAsync(null, "ResetSettingsOnBridgemateAsync");
+      if (!hasAccess)
       {
         return TimeOutResponse(ServerType, "ResetSettingsOnBridgemateAsync");
       }
@@ -59,8 +59,8 @@ namespace BellaLin.Bridgemate2.Client
 
     public async Task<(BridgemateServerType, ResultCode, string)> SetRegionChannelAsync(Regions region, int channel)
     {
-      bool lockedBlone = await GetServerAccessAsync(null, "SetRegionChannelAsync");
-      if (!lockedBlone)
+      bool hasAccess = await GetServerAccessAsync(null, "SetRegionChannelAsync");
+      if (!hasAccess)
       {
         return TimeOutResponse(ServerType, "SetRegionChannelAsync");
       }
@@ -83,8 +83,8 @@ namespace BellaLin.Bridgemate2.Client
 
     public override async Task<(BridgemateServerType, ResultCode, string)> SetWaitForNewRoundInfoAsync(string sectionLetterId, int? tableNumberId, bool waitForNewRoundInfo)
     {
-      bool lockedBlone = await GetServerAccessAsync(null, "SetWaitForNewRoundInfoAsync");
-      if (!lockedBlone)
+      bool hasAccess = await GetServerAccessAsync(null, "SetWaitForNewRoundInfoAsync");
+      if (!hasAccess)
       {
         return TimeOutResponse(ServerType, "SetWaitForNewRoundInfoAsync");
       }
@@ -132,8 +132,8 @@ namespace BellaLin.Bridgemate2.Client
     /// </summary>
     public override async Task<(BridgemateServerType, ResultCode, string)> SoftResetAsync(int sectionNumber)
     {
-      bool lockedBlone = await GetServerAccessAsync(null, "SoftResetAsync");
-      if (!lockedBlone)
+      bool hasAccess = await GetServerAccessAsync(null, "SoftResetAsync");
+      if (!hasAccess)
       {
         return TimeOutResponse(ServerType, "SoftResetAsync");
       }

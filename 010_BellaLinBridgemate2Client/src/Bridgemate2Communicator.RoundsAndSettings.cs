@@ -288,34 +288,34 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
         {
             // Each terminal is locked before its settings are written, and a terminal that cannot
             // be locked ends the whole run.
-            var r1 = await _service.LockBridgemateAsync(bm.SectionNumber, bm.TableNumber);
-            if (r1.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
+            var lockResponse = await _service.LockBridgemateAsync(bm.SectionNumber, bm.TableNumber);
+            if (lockResponse.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
                 throw new Exception(
                     $"Could not lock Bridgemate {bm.SectionNumber}-{bm.TableNumber} before updating settings. ");
-            var r2 = await _service.SetSpecificSettingAsync(bm.SectionNumber, bm.TableNumber, settingsBytes);
-            if (r2.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
+            var settingsResponse = await _service.SetSpecificSettingAsync(bm.SectionNumber, bm.TableNumber, settingsBytes);
+            if (settingsResponse.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
             {
                 await _service.MakeBridgemateOperationalAsync(bm.SectionNumber, bm.TableNumber);
                 throw new Exception(
                     $"Could not update settings for Bridgemate {bm.SectionNumber}-{bm.TableNumber}");
             }
             //Note! activation of the message attention bit, needed after settings are changed
-            var r3 = await _service.ActivateMessageAttentionBitAsync(bm.SectionNumber, bm.TableNumber);
+            var attentionResponse = await _service.ActivateMessageAttentionBitAsync(bm.SectionNumber, bm.TableNumber);
             // A terminal that is not logged on, or whose attention bit is still set from an
             // earlier change, is only skipped here, not treated as a failure. Any other reply is
             // logged as a warning, and the loop goes on to reactivate the terminal.
-            if (r3.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED &&
-                r3.Result != Bm2USBService.ServerResponse.ServerReply.RF_ERROR_BRIDGEMATENOTLOGGEDON &&
-                r3.Result != Bm2USBService
+            if (attentionResponse.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED &&
+                attentionResponse.Result != Bm2USBService.ServerResponse.ServerReply.RF_ERROR_BRIDGEMATENOTLOGGEDON &&
+                attentionResponse.Result != Bm2USBService
                     .ServerResponse.ServerReply.RF_ERROR_MESSAGEATTENTIONBITSTILLACTIVE)
                 ErrorLogger.Warn(
                     $"Could not set the message attention bit for Bridgemate {bm.SectionNumber}-{bm.TableNumber} after updating its settings " +
-                    $"(server reply: {r3.Result}).");
+                    $"(server reply: {attentionResponse.Result}).");
             //Note! the bridgemate is activated again after settings are changed
-            var r4 = await _service.MakeBridgemateOperationalAsync(bm.SectionNumber, bm.TableNumber);
+            var operationalResponse = await _service.MakeBridgemateOperationalAsync(bm.SectionNumber, bm.TableNumber);
             // Without this step the terminal stays locked, so a failure here throws instead of
             // being logged.
-            if (r4.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
+            if (operationalResponse.Result != Bm2USBService.ServerResponse.ServerReply.COMMANDEXECUTED)
                 throw new Exception(
                     $"Could not activate Bridgemate {bm.SectionNumber}-{bm.TableNumber} after updating settings. ");
         }

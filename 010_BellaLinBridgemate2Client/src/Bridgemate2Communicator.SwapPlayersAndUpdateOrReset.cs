@@ -130,8 +130,8 @@ public partial class Bridgemate2Communicator
             // Settings are requested with the caller's original section and table arguments, not
             // the current loop values, and Single() throws unless exactly one settings entry comes
             // back.
-            var b2sett = await BridgemateSettingsProvider.GetBridgemateSettingsAsync(string.Empty, sectionLetters: sectionLetterId, tableNumber: tableNumberId);
-            var bridgemate2Settings = b2sett.Single().Value;
+            var settingsDtos = await BridgemateSettingsProvider.GetBridgemateSettingsAsync(string.Empty, sectionLetters: sectionLetterId, tableNumber: tableNumberId);
+            var bridgemate2Settings = settingsDtos.Single().Value;
             serverRequests.Add((sectionLetter.ConvertToSectionNumber(), tableNumberIds, reset, bridgemate2Settings));
         }
 

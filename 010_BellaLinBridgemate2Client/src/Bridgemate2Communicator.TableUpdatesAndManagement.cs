@@ -51,11 +51,11 @@ public async Task<BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResult
             var section = base.DataReader.GetSessionsWithSections()
                 .SelectMany(e => e.Sections)
                 .FirstOrDefault(s => s.SectionLetterId == table.SectionLetterId);
-            var bridgemate = BasSession.MaakByteArrayVoorSpecificSettings(resetBM2: false,
+            var settingsBytes = BasSession.MaakByteArrayVoorSpecificSettings(resetBM2: false,
                 waitForNewRoundInfo: false,
                 hasTeamImpScoring: false,
                 settings: settings);
-            var addResult = await AddBridgemateToServer(section!, table, bridgemate);
+            var addResult = await AddBridgemateToServer(section!, table, settingsBytes);
             return new ServerUpdatedResult(serverType: ServerType,
                 success: addResult.Item1 == BM3Infrastructure.Enums.ResultCode.SUCCESS,
                 code: addResult.Item1,
