@@ -34,7 +34,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
                 "GetFullEventAsync failed to get server access.");
             // On no access, empty lists are returned instead of null, so callers can enumerate the
             // result without checking for null.
-            return ((ResultCode, SessionListModel, ScoringGroupListModel))(
+            return (
                 ResultCode.ServerAccessError, new SessionListModel(), new ScoringGroupListModel());
         }
 
@@ -206,7 +206,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
             // Any exception while building the event gives empty lists with BackendFailure.
             // Partially built data is thrown away.
             CompositeErrorLogger.Error(exception);
-            return ((ResultCode, SessionListModel, ScoringGroupListModel))
+            return
                 (ResultCode.BackendFailure, new SessionListModel(), new ScoringGroupListModel());
         }
         finally

@@ -178,7 +178,7 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
             // The same software version fills both HardwareVersion and ServerVersion.
             Version serverVersion = _service.GetServerSoftwareVersion();
             var channel = await _service.GetServerChannelAsync().ConfigureAwait(false);
-            var result = new ServerInfo
+            return new ServerInfo
             {
                 HardwareVersion = serverVersion,
                 ServerType = ServerInfo.BridgemateServerType.BmTwo,
@@ -189,7 +189,6 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator, ISe
                 Channel = channel.channel,
                 Region = channel.region
             };
-            return result;
         }
         catch (Exception ex)
         {

@@ -193,20 +193,18 @@ public async Task<BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResult
     public async Task<ServerUpdatedResult> UpdateBridgemateSettingsAsync(
             BridgemateSettingsModel singleBridgemateSettings)
     {
-        var result = new ServerUpdatedResult(await InitializeBridgemateSettingsAsync(
+        return new ServerUpdatedResult(await InitializeBridgemateSettingsAsync(
             singleBridgemateSettings));
-        return result;
     }
 
     public async Task<PlayerModel?> GetPlayerAsync(string playerNumberId)
     {
         // Passes an empty first filter and the player number as the second one. If nothing
         // matches, the result is null.
-        var result = (await GetFilteredPlayersAsync("", playerNumberId))
+        return (await GetFilteredPlayersAsync("", playerNumberId))
             .Select(t => t.Item1)
             .DefaultIfEmpty()
             .FirstOrDefault();
-        return result;
     }
 
     /// <summary>
