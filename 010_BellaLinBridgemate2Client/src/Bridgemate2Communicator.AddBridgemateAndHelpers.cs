@@ -144,7 +144,7 @@ public partial class Bridgemate2Communicator :
 			{
 				var response = await _service.GetPlayerNumberNamesAsync(bridgemate.SectionLetterId.ConvertToSectionNumber(), bridgemate.TableNumberId, direction);
 				// Only replies numbered 64 or higher carry player data; lower codes are skipped.
-				if ((byte)response.response.Result >= 64)
+				if (response.response.Result >= ServerResponse.ServerReply.COMMANDEXECUTED_RESULTBYTE)
 				{
 					var foundPlayer = (playerModel: new PlayerModel(response.playernumber, B3I_Source.Ui) { LastName = response.playername },
 						sectionLetters: bridgemate.SectionLetterId, tableNumber: bridgemate.TableNumberId, direction);
