@@ -501,30 +501,30 @@ namespace BellaLin.Bridgemate2.Client
             }
 
             //By default set major.minor, in later versions also set the .build and bit more info in firmware and set the  and commandset
-            byte res1 = response.ResultArray[0];
+            byte versionByte = response.ResultArray[0];
             // Bits 2 to 4 hold the major version minus 1, and bits 0 to 1 hold the minor. Example:
             // 0x09 (0b00001001) gives major 1 + 2 = 3, minor 1, so "3.1".
-            serverFirmware.FirmwareVersion = $"{1 + ((res1 & firmwareVersionMajorMask) >> 2)}.{res1 & firmwareVersionMinorMask}";
+            serverFirmware.FirmwareVersion = $"{1 + ((versionByte & firmwareVersionMajorMask) >> 2)}.{versionByte & firmwareVersionMinorMask}";
 
-            if ((res1 & firmwareBetaMask) > 0)
+            if ((versionByte & firmwareBetaMask) > 0)
             {
                 // Bits 5 to 7 give a beta suffix letter. It is appended only when a build byte is
                 // present.
-                firmBeta = ((res1 & firmwareBetaMask) >> 5).ToLowerCaseAscii().ToString();
+                firmBeta = ((versionByte & firmwareBetaMask) >> 5).ToLowerCaseAscii().ToString();
             }
 
             if (response.ResultArray.Length >= 2)
             {
                 //add the .build number
-                byte res2 = response.ResultArray[1];
-                serverFirmware.FirmwareVersion += $".{res2}{firmBeta}";
+                byte buildByte = response.ResultArray[1];
+                serverFirmware.FirmwareVersion += $".{buildByte}{firmBeta}";
             }
 
             if (response.ResultArray.Length == 3)
             {
                 //get the commandset
-			    byte res3 = response.ResultArray[2];
-				serverFirmware.CommandSetVersion = res3;
+			    byte commandSetByte = response.ResultArray[2];
+				serverFirmware.CommandSetVersion = commandSetByte;
             }
 
             return serverFirmware;
@@ -1054,10 +1054,10 @@ namespace BellaLin.Bridgemate2.Client
 
                                 if (item.HasBeenPlayed)
                                 {
-                                    var @byte = result.ResultArray[p + 1];
-                                    var integer1 = result.ResultArray[p + 2];
-                                    var byte2 = result.ResultArray[p + 3];
-                                    (BridgeContract contract, bool IsSwitched) getResult = BasSession.DecideContractResult(@byte, integer1, byte2);
+                                    var contractByte = result.ResultArray[p + 1];
+                                    var resultByte = result.ResultArray[p + 2];
+                                    var leadCardByte = result.ResultArray[p + 3];
+                                    (BridgeContract contract, bool IsSwitched) getResult = BasSession.DecideContractResult(contractByte, resultByte, leadCardByte);
                                     item.IsSwitched = getResult.IsSwitched;
                                     item.Contract = getResult.contract;
                                 }

@@ -365,8 +365,8 @@ public partial class Bridgemate2Communicator :
 
         // Make sure that the table picks up the setting change.
         settingsResponse = await Service.ActivateMessageAttentionBitAsync(sectionNumber, tableNumber);
-        var resultCode1 = ((CompositeCommunicationResult) HandleExecutionResultAsUpdateResult(settingsResponse.Result)).ResultCode;
-        switch (resultCode1)
+        var attentionResultCode = ((CompositeCommunicationResult) HandleExecutionResultAsUpdateResult(settingsResponse.Result)).ResultCode;
+        switch (attentionResultCode)
         {
             case ResultCode.Success: break;
             default:
@@ -378,7 +378,7 @@ public partial class Bridgemate2Communicator :
         // A write failure takes precedence over an attention-bit failure; only when the write
         // succeeded does the attention-bit result decide the outcome, so a caller sees the first
         // step that went wrong.
-        return resultCode != ResultCode.Success ? resultCode : resultCode1;
+        return resultCode != ResultCode.Success ? resultCode : attentionResultCode;
     }
 
 #if false // repeats DeleteBridgeTableAsync of Bridgemate2Communicator.ConnectionAndDeletes.cs (which deletes the table)
