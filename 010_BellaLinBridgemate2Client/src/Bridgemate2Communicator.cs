@@ -352,7 +352,7 @@ public partial class Bridgemate2Communicator :
                         currentSettings));
 
         // Any code but Success is logged but does not stop the method.
-        var resultCode = ((CompositeCommunicationResult) HandleExecutionResultAsUpdateResult(settingsResponse.Result)).ResultCode;
+        var resultCode = HandleExecutionResultAsUpdateResult(settingsResponse.Result).ResultCode;
         switch (resultCode)
         {
             case ResultCode.Success: break;
@@ -365,7 +365,7 @@ public partial class Bridgemate2Communicator :
 
         // Make sure that the table picks up the setting change.
         settingsResponse = await Service.ActivateMessageAttentionBitAsync(sectionNumber, tableNumber);
-        var attentionResultCode = ((CompositeCommunicationResult) HandleExecutionResultAsUpdateResult(settingsResponse.Result)).ResultCode;
+        var attentionResultCode = HandleExecutionResultAsUpdateResult(settingsResponse.Result).ResultCode;
         switch (attentionResultCode)
         {
             case ResultCode.Success: break;
