@@ -77,7 +77,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// Starting at -1 makes the first report, including 0%, always differ from the last
         /// reported value.
         /// </summary>
-#if false // repeats _lastReportedDownloadPercent of Viewmodel.19.cs
+#if false // repeats _lastReportedDownloadPercent of Viewmodel.ProgramUpdates.cs
         private int _lastReportedDownloadPercent = -1;
 #endif
         private bool _firstSync = true;

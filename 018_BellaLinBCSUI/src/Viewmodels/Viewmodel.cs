@@ -245,7 +245,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
   #region Debugging
 
-#if false // repeats the fields of ViewModel.8.cs
+#if false // repeats the fields of Viewmodel.PlayerEditsAndTimers.cs
   bool _isReading;
 
   private bool _isMonitoring;
@@ -301,7 +301,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
   private bool _cloudServerIsInitializing;
   private bool _enableMTP;
   private bool _noServersFound;
-#if false // repeats _isMockServerActive of Viewmodel.14.cs
+#if false // repeats _isMockServerActive of Viewmodel.MonitoringAndConnectionCheck.cs
   private bool _isMockServerActive;
 #endif
   private EventSelectionViewmodel _mockEventSelectionViewmodel;
@@ -331,7 +331,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
   private string _backgroundUpdateProgress;
 
-#if false // repeats the fields of Viewmodel.19.cs
+#if false // repeats the fields of Viewmodel.ProgramUpdates.cs
   private string _updateReleaseNotes;
 
   private string _updateReleaseNotesUrl;
@@ -347,7 +347,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
   /// <summary>
   /// Null means no support end date is known.
   /// </summary>
-#if false // repeats _updateSupportedUntilUtc of Viewmodel.19.cs
+#if false // repeats _updateSupportedUntilUtc of Viewmodel.ProgramUpdates.cs
   private DateTime? _updateSupportedUntilUtc;
 #endif
 
@@ -367,7 +367,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
   private bool _filterOnDebug;
 
   int _npcCounter = 0;
-#if false // repeats _updateDownloadLocation of Viewmodel.19.cs
+#if false // repeats _updateDownloadLocation of Viewmodel.ProgramUpdates.cs
   private string _updateDownloadLocation;
 #endif
 
