@@ -53,40 +53,40 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
       (ConnectionProbingResult Result, string FtdiId, string PhysicalId, string LocationId) result, 
       List<ObservableServer> servers)
    {
-      var list = await _monitor.ConnectToServicesAsync(serverTypes);
+      var connections = await _monitor.ConnectToServicesAsync(serverTypes);
       // Only FTDI and physical-ID connections get the extra reconnect probing below. Other server
       // types go straight to the server-info request.
-      var composite = list.Where(l => 
-         l.ServerType == BridgemateServerType.Ftdi ||
-         l.ServerType == BridgemateServerType.PhysicalId);
-      var compositeIsConnected = composite.Any();
+      var composite = connections.Where(connection => 
+         connection.ServerType == BridgemateServerType.Ftdi ||
+         connection.ServerType == BridgemateServerType.PhysicalId);
+      var compositeNotConnected = composite.Any();
 
-      foreach (var cresult in composite)
+      foreach (var compositeConnection in composite)
       {
-         compositeIsConnected = true;
+         compositeNotConnected = true;
          // Up to five probes per server type, each after a 100 ms pause. A device that never
          // answers therefore costs at least 500 ms plus the connect time of each probe.
          for (var attemptNum = 1; attemptNum <= 5; ++attemptNum)
          {
             await Task.Delay(100);
-            var l = await _monitor.ConnectToServicesAsync([cresult.ServerType]);
+            var retried = await _monitor.ConnectToServicesAsync([compositeConnection.ServerType]);
             // Single() expects exactly one result when one server type is requested, and throws on
             // any other count.
-            if (l.Single().IsConnected)
+            if (retried.Single().IsConnected)
             {
-               compositeIsConnected = false;
-               AddToLog($"{cresult.ServerType} was connected at attempt {attemptNum}", cresult.ServerType.ToSource(),
+               compositeNotConnected = false;
+               AddToLog($"{compositeConnection.ServerType} was connected at attempt {attemptNum}", compositeConnection.ServerType.ToSource(),
                   LogCategory.Communication, LogLevel.Debug, null);
                break;
             }
          }
-         if (compositeIsConnected)
+         if (compositeNotConnected)
          {
-            AddToLog($"Failed attempt to connect to recently connect {cresult.ServerType} server. Please reïnsert the server",
-               cresult.ServerType.ToSource(), LogCategory.Communication, LogLevel.Critical, null);
+            AddToLog($"Failed attempt to connect to recently connect {compositeConnection.ServerType} server. Please reïnsert the server",
+               compositeConnection.ServerType.ToSource(), LogCategory.Communication, LogLevel.Critical, null);
             // Dropping the type here keeps the server-info request from trying a device that did
             // not come up.
-            serverTypes.Remove(cresult.ServerType);
+            serverTypes.Remove(compositeConnection.ServerType);
          }
       }
 
@@ -152,9 +152,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
                // The Bridgemate 2 view model cannot be built without a firmware updater, so a
                // missing one is treated as fatal in the same way.
                var firmwareUpdater = bm2Communicator.FirmwareUpdater ?? throw new NullReferenceException("FirmwareUpdater");
-               var fpw = new FilePickerWrapper(BuildBm2FilePicker);
+               var filePicker = new FilePickerWrapper(BuildBm2FilePicker);
                var bm2UpdateViewmodel =
-                  new Bridgemate2UpdateViewmodel(firmwareUpdater, fpw, DebugLogger, ErrorLogger, PerformanceLogger);
+                  new Bridgemate2UpdateViewmodel(firmwareUpdater, filePicker, DebugLogger, ErrorLogger, PerformanceLogger);
                observableServer = new ObservableBridgemate2Server(
                      this,
                      serverInfoResult.ServerInfo,

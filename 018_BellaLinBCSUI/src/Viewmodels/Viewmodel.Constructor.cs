@@ -112,7 +112,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             _progressReporter.ProgressChanged += OnProgressChanged;
 
             _eventQueueLog = new RangeObservableCollection<ObservableEventQueueLogItem>();
-            _eventQueueLog.CollectionChanged += _eventQueueBoardResults_CollectionChanged;
+            _eventQueueLog.CollectionChanged += _eventQueueLog_CollectionChanged;
 
             _applicationSettings = ApplicationSettingsManager.Instance;
             // AppSettingsManager is built from _applicationSettings, so that field must be

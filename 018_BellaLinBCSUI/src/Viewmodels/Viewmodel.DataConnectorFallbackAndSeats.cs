@@ -193,7 +193,7 @@ namespace BellaLin.BCS.UI.Viewmodels
 			}
 			DoShowMainUIText(e, InfoLevel.Success, true, 5000);
 		}
-		private void _eventQueueBoardResults_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+		private void _eventQueueLog_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
 		}
 

@@ -549,8 +549,8 @@ public partial class Viewmodel : NotifyingObject, IDisposable , IStoreBoardResul
     /// </summary>
     private ModelBasedEventData? CachedEventData
       {
-      get => _cachedEventDat;
-      set => _cachedEventDat = value;
+      get => _cachedEventData;
+      set => _cachedEventData = value;
       }
     /// <summary>
     /// Returns the current score reader

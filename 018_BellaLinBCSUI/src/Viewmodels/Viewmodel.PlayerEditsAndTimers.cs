@@ -594,15 +594,15 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
     {
         try
         {
-            string[] defaultSounds =
+            string[] defaultLogos =
             [
                 "Bridgemate_logo_black.png", "roundstarted.png", "warning.png", "roundended.png",
             ];
 
-            foreach (var defaultSound in defaultSounds)
+            foreach (var defaultLogo in defaultLogos)
             {
-                var sourcePath = Path.Combine(sourceFolder, defaultSound);
-                var destinationPath = Path.Combine(destinationFolder, defaultSound);
+                var sourcePath = Path.Combine(sourceFolder, defaultLogo);
+                var destinationPath = Path.Combine(destinationFolder, defaultLogo);
 
                 // Only copy default (too) if files not already exist in destination folder
                 if (overwrite || !File.Exists(destinationPath))

@@ -122,7 +122,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
   private BridgeTimerWrapperViewmodel _selectedRoundTimer;
 
-  private ModelBasedEventData _cachedEventDat;
+  private ModelBasedEventData _cachedEventData;
 
   private bool _showTableMonitor;
   private bool _showPairsResults;
