@@ -326,8 +326,8 @@ namespace BellaLin.BCS.UI.Viewmodels
                 return;
             }
             var originalName = SelectedProfile.Name;
-            var x = new Bridgemate2SettingsViewmodelCreator(SafeResourceLoader.Instance);
-            var copy = x.Clone(SelectedProfile,
+            var creator = new Bridgemate2SettingsViewmodelCreator(SafeResourceLoader.Instance);
+            var copy = creator.Clone(SelectedProfile,
                 GetUniqueProfileName(string.Format(SafeResourceLoader.Instance.GetString("Servers_Text_ProfileCopyName"),originalName)),
                 isDefault:false);
            

@@ -367,8 +367,8 @@ public class ObservableBridgemate3Server : ObservableServer
         return;
       }
 
-      var (_, _, settings1) = ConvertBridgemate3Settings(SelectedProfile.Name).Single();
-      var list = Bridgemate3SettingsConfigFileHandler.CreateConfigFile(settings1);
+      var (_, _, settings) = ConvertBridgemate3Settings(SelectedProfile.Name).Single();
+      var configLines = Bridgemate3SettingsConfigFileHandler.CreateConfigFile(settings);
 
       var parent = Parent;
       Dictionary<string, IList<string>> names = new Dictionary<string, IList<string>>();
@@ -386,9 +386,9 @@ public class ObservableBridgemate3Server : ObservableServer
       // the picker leaves ExportResult unchanged.
       if (!file.IsNullOrWhiteSpace() && Directory.Exists(Path.GetDirectoryName(file)))
       {
-        File.WriteAllLines(file, list.ToArray());
+        File.WriteAllLines(file, configLines.ToArray());
         ExportResult = $"Settings '{SelectedProfile.Name}' exported to '{file}'";
-        list = null;
+        configLines = null;
       }
     }
     catch (Exception exception)

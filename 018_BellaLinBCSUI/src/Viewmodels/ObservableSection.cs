@@ -413,22 +413,22 @@ public class ObservableSection : NotifyingObjectWithLogging
         // and there is nothing to rename.
         if (!IsIndividualWithExplicitParticipations || participations is null) { return; }
 
-        List<ParticipationModel> list = participations.Where(p => p.Moment == B3I_Moment.Current).ToList();
+        List<ParticipationModel> currentParticipations = participations.Where(p => p.Moment == B3I_Moment.Current).ToList();
         IReadOnlyDictionary<string, int> rankingNumbers = PlayerNumberRules.AssignRankingNumbers(
-            list.Select(p => PlayerNumberRules.GetRankingIdentity(p.PlayerNumberId, p.CompositeName)));
+            currentParticipations.Select(p => PlayerNumberRules.GetRankingIdentity(p.PlayerNumberId, p.CompositeName)));
 
         Dictionary<int, string> namesByNumber = [];
-        foreach (ParticipationModel seat in list.Where(s => !s.CompositeName.IsNullOrWhiteSpace()))
+        foreach (ParticipationModel seat in currentParticipations.Where(s => !s.CompositeName.IsNullOrWhiteSpace()))
         {
             string? key = PlayerNumberRules.GetRankingIdentity(seat.PlayerNumberId, seat.CompositeName);
             if (key is not null)
             {
-                int num = rankingNumbers[key];
+                int rankingNumber = rankingNumbers[key];
                 // For a ranking number the first named seat found sets the name; later seats do
                 // not override it.
-                if (!namesByNumber.ContainsKey(num))
+                if (!namesByNumber.ContainsKey(rankingNumber))
                 {
-                    namesByNumber[num] = seat.CompositeName;
+                    namesByNumber[rankingNumber] = seat.CompositeName;
                 }
             }
         }

@@ -1375,12 +1375,12 @@ namespace BellaLin.BCS.UI.Viewmodels
         /// </summary>
         private static void CopyOptionValues(IReadOnlyList<SettingViewmodel> from, IReadOnlyList<SettingViewmodel> to)
         {
-            void CopyGroups(IReadOnlyList<GroupedOptions> f, IReadOnlyList<GroupedOptions> g)
+            void CopyGroups(IReadOnlyList<GroupedOptions> sourceGroups, IReadOnlyList<GroupedOptions> targetGroups)
             {
-                for (int i = 0; i < g.Count; i++)
+                for (int i = 0; i < targetGroups.Count; i++)
                 {
-                    var source = f[i];
-                    var target = g[i];
+                    var source = sourceGroups[i];
+                    var target = targetGroups[i];
 
                     for (int j = 0; j < target.Options.Count; j++)
                         target.Options[j].SettingValue = source.Options[j].SettingValue;
