@@ -458,10 +458,9 @@ namespace BellaLin.BCS.UI.Viewmodels
         {
             var converter =
                 new Bridgemate2SettingsViewmodelCreator(SafeResourceLoader.Instance);
-            var bm2SettingTuples = converter.CreateBridgemate2Settings(
+            return converter.CreateBridgemate2Settings(
                     SettingProfiles.Where(profile=>!profile.IsDeleted).Where(profile=>profileName is null ||
                  profile.Name == profileName));
-            return bm2SettingTuples;
         }
 
         protected override async Task CheckForServerUpdate()

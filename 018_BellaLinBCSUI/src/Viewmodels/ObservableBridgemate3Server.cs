@@ -429,8 +429,7 @@ public class ObservableBridgemate3Server : ObservableServer
       .Where(profile => !profile.IsDeleted)
       .Where(profile => profileName == null || profile.Name == profileName)
       .ToList();
-    var tuples = converter.CreateBridgemate3Settings(viewmodels);
-    return tuples;
+    return converter.CreateBridgemate3Settings(viewmodels);
   }
 
   #endregion

@@ -1756,8 +1756,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         {
             try
             {
-                List<EventQueueItem> data = await _communicator.PollNewEventDataAsync();
-                return data;
+                return await _communicator.PollNewEventDataAsync();
             }
             catch (Exception ex)
             {
@@ -2184,7 +2183,6 @@ namespace BellaLin.BCS.UI.Viewmodels
                         InfoLevel.HelpfulTip);
                     var data = await _communicator.GetPlayersAsync(pageNumber, pageSize);
                     sw.Stop();
-                    var t = sw.ElapsedMilliseconds;
                     playerData.AddRange(data);
                 }
                 this.PlayerData = new RangeObservableCollection<ObservablePlayer>(playerData
@@ -2699,9 +2697,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         public virtual async Task<List<ResultCode>> CloseUpToRound(IEnumerable<string> sectionLetters, int roundNumber)
         {
             await Task.CompletedTask;
-            var retval = new List<ResultCode>();
-            
-            return retval;
+            return new List<ResultCode>();
         }
     }
 

@@ -158,8 +158,7 @@ public class ObservableTableInRound : NotifyingObjectWithLogging
     {
         get
         {
-            var has = Boards.Any(board => board.HasIrregularity);
-            return has;
+            return Boards.Any(board => board.HasIrregularity);
         }
     }
 
@@ -171,8 +170,7 @@ public class ObservableTableInRound : NotifyingObjectWithLogging
     {
         get
         {
-            var has = Boards.Any(board => board.HasAcceptedUnlikelyContract);
-            return has;
+            return Boards.Any(board => board.HasAcceptedUnlikelyContract);
         }
     }
 

@@ -366,10 +366,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
     {
         get
         {
-            var eventLoaded = (UseDataConnector)
+            return (UseDataConnector)
                 ? !(CurrentDataConnectorEventGuid.IsNullOrEmpty())
                 : (!DatabasePath.IsNullOrEmpty() && System.IO.File.Exists(DatabasePath));
-            return eventLoaded;
         }
     }
 

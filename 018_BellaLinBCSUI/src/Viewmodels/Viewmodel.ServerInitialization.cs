@@ -290,8 +290,7 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
     private List<string> GetLettersForSectionsWithOfflineBridgemates()
     {
         var bms = CachedEventData?.GetBridgemates() ?? [];
-        var letters =bms.Where(bm => bm.Mode == BridgemateModel.ConnectionMode.Offline).Select(bm => bm.SectionLetterId).Distinct().ToList(); 
-        return letters;
+        return bms.Where(bm => bm.Mode == BridgemateModel.ConnectionMode.Offline).Select(bm => bm.SectionLetterId).Distinct().ToList(); 
     }
 
     private bool CanInitializeServer()

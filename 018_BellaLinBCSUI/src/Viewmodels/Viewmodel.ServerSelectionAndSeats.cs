@@ -793,10 +793,9 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
 
     public async Task<PlayerModel> ResolvePlayerByNumberAsync(string playerNumber, bool useBridgemate3Server)
     {
-        var player = await _monitor.ResolvePlayerByNumberAsync(
+        return await _monitor.ResolvePlayerByNumberAsync(
             playerNumber,
             useBridgemate3Server && Bridgemate3Server is not null);
-        return player;
     }
 
     public bool IsBridgemate3ServerConnected => Bridgemate3Server is not null;
