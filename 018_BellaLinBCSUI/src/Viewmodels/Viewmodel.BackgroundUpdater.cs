@@ -515,7 +515,7 @@ namespace BellaLin.BCS.UI.Viewmodels
             // The counter reaches 8 before the check passes, so synchronization runs on every
             // eighth call. Without a Bridgemate 3 server the counter keeps growing and is never
             // reset.
-            if (_timerSynchronizationCounter > 7 && HasBridgemate3Server)
+            if (_timerSynchronizationCounter > TimerSynchronizationThreshold && HasBridgemate3Server)
             {
                 _timerSynchronizationCounter = 0;
 

@@ -104,11 +104,11 @@ public partial class Viewmodel : NotifyingObject, IDisposable, IStoreBoardResult
         var result = await push();
         // At most two retries follow the first push, and only for Timeout or NoConnection; any
         // other result is returned at once.
-        for (var attempt = 1; attempt <= 2 && IsRetryableTimerPushResult(result); attempt++)
+        for (var attempt = 1; attempt <= BridgeTimerPushRetries && IsRetryableTimerPushResult(result); attempt++)
         {
             CompositeErrorLogger.Warn(
                 $"Bridge timer {pushName} returned {result}. " +
-                $"Retry {attempt} of 2 in {BridgeTimerPushRetryDelayMs} ms.");
+                $"Retry {attempt} of {BridgeTimerPushRetries} in {BridgeTimerPushRetryDelayMs} ms.");
             await Task.Delay(BridgeTimerPushRetryDelayMs);
             result = await push();
         }

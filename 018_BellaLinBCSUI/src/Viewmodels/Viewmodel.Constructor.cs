@@ -81,7 +81,7 @@ namespace BellaLin.BCS.UI.Viewmodels
         private int _lastReportedDownloadPercent = -1;
 #endif
         private bool _firstSync = true;
-        private int _timerSynchronizationCounter = 7;
+        private int _timerSynchronizationCounter = TimerSynchronizationThreshold;
 
 
         public Viewmodel(ClientServerMonitor monitor)
