@@ -1,8 +1,8 @@
 // Stands in for the WinUI XAML compiler's output for BcsRibbon that is not in the repo (see XamlComponent.cs):
 // InitializeComponent, loading BcsRibbon.4.xaml, the one of its XAML files that holds what its code names; Connect
 // (the named fields and the handlers, by the connection ids of that file); GetBindingConnector for the template
-// binding classes that are in the repo, and for the page (id 1) the start of its bindings, which BcsRibbon.2.cs and
-// BcsRibbon.2.xaml.cs set in code; the binding setters. Those binding classes do the rest.
+// binding classes that are in the repo, and for the page (id 1) the start of its bindings, which BcsRibbon.RibbonBindings.cs and
+// BcsRibbon.ServerRibbonBindings.cs set in code; the binding setters. Those binding classes do the rest.
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;

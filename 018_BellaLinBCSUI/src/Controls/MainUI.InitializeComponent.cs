@@ -1,6 +1,6 @@
 // Stands in for the WinUI XAML compiler's output for MainUI that is not in the repo (see XamlComponent.cs);
 // the generated code that is in the repo (Connect, the template binding classes) and the page bindings in code
-// (SetupViewmodelBindings, MainUI.9.xaml.cs) do the rest.
+// (SetupViewmodelBindings, MainUI.PageBindings.cs) do the rest.
 namespace BellaLin.BCS.UI.Controls;
 
 public sealed partial class MainUI
@@ -56,7 +56,7 @@ public sealed partial class MainUI
     private global::Microsoft.UI.Xaml.Controls.Grid grdConnections;
     private global::Microsoft.UI.Xaml.Controls.Grid grdBridgematesZone;
     private global::Microsoft.UI.Xaml.Controls.Grid grdTimers;
-    // the names that only the page bindings (SetupViewmodelBindings, MainUI.9.xaml.cs) use; Connect sets none of them
+    // the names that only the page bindings (SetupViewmodelBindings, MainUI.PageBindings.cs) use; Connect sets none of them
     private global::BellaLin.BCS.UI.Controls.BoardDetailControl resultBoardDetailControl;
     private global::Microsoft.UI.Xaml.Controls.TextBlock statusTextBlock;
     private global::Microsoft.UI.Xaml.Controls.TextBlock statusBannerTextBlock;

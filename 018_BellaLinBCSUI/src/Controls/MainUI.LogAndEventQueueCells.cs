@@ -47,7 +47,7 @@ namespace BellaLin.BCS.UI.Controls
             return textBlock;
         }
 
-#if false // repeats FindConverter of MainUI.6.xaml.cs
+#if false // repeats FindConverter of MainUI.PlayerGridCells.cs
         private IValueConverter FindConverter(string key)
         {
             // A converter in this control's own resources wins over an application resource with

@@ -267,7 +267,7 @@ public sealed partial class MainUI : UserControl
         BindingOperations.SetBinding(target, property, binding);
     }
 
-#if false // repeats FindConverter of MainUI.6.xaml.cs
+#if false // repeats FindConverter of MainUI.PlayerGridCells.cs
     private IValueConverter FindConverter(string key)
     {
         // Resources on this control take precedence over application resources with the same key.

@@ -1,4 +1,4 @@
-// The part of MainUI's PlayerNumberDialogState that no file holds, written from its callers (MainUI.10.xaml.cs):
+// The part of MainUI's PlayerNumberDialogState that no file holds, written from its callers (MainUI.PlayerNumberDialogAndUpdateLinks.cs):
 // the dialog's fields and the handlers ShowPlayerNumberDialogAsync attaches.
 using BellaLin.BCS.UI.Viewmodels;
 using Microsoft.UI.Xaml;

@@ -2,7 +2,7 @@
 // InitializeComponent, Connect (the named fields and the handlers, by the connection ids of OptionsDialogControl.xaml),
 // GetBindingConnector for the template binding classes that are in the repo, the fields of the obj61 template
 // binding class, and the binding setters. The generated binding classes that are in the repo do the rest; the page's
-// own bindings are set in code (OptionsDialogControl.4.xaml.cs), over the fields Connect sets here.
+// own bindings are set in code (OptionsDialogControl.PageBindings.cs), over the fields Connect sets here.
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;

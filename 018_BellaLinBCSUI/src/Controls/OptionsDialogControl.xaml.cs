@@ -23,7 +23,7 @@ public sealed partial class OptionsDialogControl : UserControl
     public OptionsDialogControl()
     {
         InitializeComponent();
-        // The page bindings start when the control loads (OptionsDialogControl.4.xaml.cs).
+        // The page bindings start when the control loads (OptionsDialogControl.PageBindings.cs).
         Loading += (_, _) => InitializeBindings();
         // Handlers on servers and the watched profile are removed on unload so those long-lived
         // viewmodels do not keep this control alive.
