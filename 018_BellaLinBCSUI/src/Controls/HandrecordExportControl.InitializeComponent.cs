@@ -9,7 +9,7 @@ public sealed partial class HandrecordExportControl
 
     void InitializeComponent()
     {
-        XamlComponent.Load(this, nameof(HandrecordExportControl), "BellaLin/FENRATRA/UI/Controls");
+        XamlComponent.Load(this, nameof(HandrecordExportControl));
         lbScoringGroups = (ListBox)FindName(nameof(lbScoringGroups));
         lbScoringGroups.SelectionChanged += lbScoringGroups_SelectionChanged;
     }

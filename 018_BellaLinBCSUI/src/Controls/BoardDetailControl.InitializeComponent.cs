@@ -9,7 +9,7 @@ public sealed partial class BoardDetailControl
 
     void InitializeComponent()
     {
-        XamlComponent.Load(this, nameof(BoardDetailControl), "BellaLin/FENRATRA/UI/Controls");
+        XamlComponent.Load(this, nameof(BoardDetailControl));
         scoresheet = (ScoresheetBoardControl)FindName(nameof(scoresheet));
         ((Grid)FindName("grdLeftColumn")).SizeChanged += LeftColumn_SizeChanged;
     }

@@ -6,5 +6,5 @@ namespace BellaLin.BCS.UI.Controls;
 
 public sealed partial class ServerRegistrationControl : UserControl
 {
-    void InitializeComponent() => XamlComponent.Load(this, nameof(ServerRegistrationControl), "BellaLin/FENRATRA/UI/Controls");
+    void InitializeComponent() => XamlComponent.Load(this, nameof(ServerRegistrationControl));
 }
