@@ -343,27 +343,27 @@ public partial class Viewmodel : Framework.WinUI.Viewmodels.NotifyingObject, IDi
 
                                 if (resultRounds.Any())
                                 {
-                                    var results2 = new List<string>();
+                                    var resultLines = new List<string>();
                                     // Only the North-South result of each result record is logged.
-                                    foreach (var round in resultRounds.Select(r=>r.NorthSouthResult))
+                                    foreach (var northSouthResult in resultRounds.Select(r=>r.NorthSouthResult))
                                     {
-                                        var contract = round.ToContract();
+                                        var contract = northSouthResult.ToContract();
 
-                                        var contestants = round.GetContestants();
+                                        var contestants = northSouthResult.GetContestants();
 
                                         var boardResult = $"{contestants.Contestant1,3}-{contestants.Contestant2,-3}";
-                                        var section = $"{round.SectionLetterId}{round.TableNumberId,-2}";
-                                        var roundNumber = $"round  {round.RoundId,-2}";
-                                        var boardNumber = $"board {round.BoardId,-2}";
+                                        var section = $"{northSouthResult.SectionLetterId}{northSouthResult.TableNumberId,-2}";
+                                        var roundNumber = $"round  {northSouthResult.RoundId,-2}";
+                                        var boardNumber = $"board {northSouthResult.BoardId,-2}";
                                         var contractBid = $"{getContractDescription(FENRATRAContractLevelDescriptor.Instance.GetDescription(contract.Level, ""), FenratraDenominationDescriptor.Instance.GetDescription(contract.Denomination, ""), FenratraContractStakeDescriptor.Instance.GetDescription(contract.Stake, ""), contract.Level == ContractLevel.Pass)} {getResultDescription(contract.Result)};" +
                                                           $" {PbnSuitDescriptor.Instance.GetDescription(contract.LeadSuit, "")}{NeutralCardFlagsDescriptor.Instance.GetDescription(contract.LeadCard, "")}";
 
                                         var result = $"{section} {boardResult} {roundNumber} {boardNumber} {contractBid}";
-                                        results2.Add(result);
+                                        resultLines.Add(result);
                                     }
                                     // All results for one round are joined into a single Data
                                     // record.
-                                    AddToLog(new VeldaNiaLogRecord(B3I_Source.Mediator, LogCategory.Data, string.Join("; ", results2)), true);
+                                    AddToLog(new VeldaNiaLogRecord(B3I_Source.Mediator, LogCategory.Data, string.Join("; ", resultLines)), true);
                                 }
                             }
                         }
@@ -437,18 +437,18 @@ public partial class Viewmodel : Framework.WinUI.Viewmodels.NotifyingObject, IDi
             var result = await _monitor.UpdateBridgemate2SettingsAsync(settings);
             // Single throws if the monitor returns no Bridgemate 2 entry or more than one; the
             // catch below turns that into false.
-            var result2 = result.Single(r => r.ServerType == BridgemateServerType.Bridgemate2);
+            var bridgemate2Result = result.Single(r => r.ServerType == BridgemateServerType.Bridgemate2);
 
-            if (result2.Success)
+            if (bridgemate2Result.Success)
             {
                 AddToLog("Bridgemate 2 settings successfully pushed to the Bridgemates from the application.", B3I_Source.Generic, LogCategory.Communication);
             }
             else
             {
-                AddToLog($"Bridgemate 2 settings failed to push to the Bridgemates from the application with message '{result2.Exception?.Message}'.", B3I_Source.Generic, LogCategory.Communication, LogLevel.Error);
+                AddToLog($"Bridgemate 2 settings failed to push to the Bridgemates from the application with message '{bridgemate2Result.Exception?.Message}'.", B3I_Source.Generic, LogCategory.Communication, LogLevel.Error);
             }
 
-            return result2.Success;
+            return bridgemate2Result.Success;
         }
         catch (Exception e)
         {
