@@ -30,10 +30,10 @@ public static class QrCodeHelper
         using var generator = new QRCodeGenerator();
         // Error correction level M tolerates roughly 15% damaged modules.
         var data = generator.CreateQrCode(text, QRCodeGenerator.ECCLevel.M);
-        var generator2 = new PngByteQRCode(data);
+        var pngGenerator = new PngByteQRCode(data);
         // Each module becomes pixelsPerModule pixels square, so a 25-module code at the default 8
         // yields a 200-pixel image before quiet zone.
-        var qrCodeBytes = generator2.GetGraphic(pixelsPerModule);
+        var qrCodeBytes = pngGenerator.GetGraphic(pixelsPerModule);
         var image = new BitmapImage();
         using var stream = new InMemoryRandomAccessStream();
         await stream.WriteAsync(qrCodeBytes.AsBuffer());

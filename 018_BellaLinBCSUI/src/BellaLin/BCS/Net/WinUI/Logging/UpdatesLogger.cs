@@ -151,8 +151,8 @@ namespace BellaLin.BCS.Net.WinUI.Logging
                 {
                     // A failure lists every section, not only those with board results, and is
                     // logged under the Deal category while successes use Network.
-                    var message2 = "Update of new boardresults failed for " + string.Join(", ", updateResult.UpdatedSections.Select(s => s.SectionLetters)) + ".";
-                    this.Logger.Error(updateResult.ServerType.ToSource(), LogCategory.Deal, message2);
+                    var failureMessage = "Update of new boardresults failed for " + string.Join(", ", updateResult.UpdatedSections.Select(s => s.SectionLetters)) + ".";
+                    this.Logger.Error(updateResult.ServerType.ToSource(), LogCategory.Deal, failureMessage);
                 }
             }
         }
