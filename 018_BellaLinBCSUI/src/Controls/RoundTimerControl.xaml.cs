@@ -17,7 +17,7 @@ namespace BellaLin.BCS.UI.Controls
         public BridgeTimerControls.Viewmodels.BridgeTimerViewmodel Viewmodel
         {
             // Stays null until assigned, because the metadata default is null.
-            get => (BridgeTimerControls.Viewmodels.BridgeTimerViewmodel)(global::System.Object)GetValue(ViewmodelProperty);
+            get => (BridgeTimerControls.Viewmodels.BridgeTimerViewmodel)GetValue(ViewmodelProperty);
             set => SetValue(ViewmodelProperty, value);
         }
 

@@ -87,7 +87,7 @@ namespace BellaLin.BCS.Net.UI
                 return Bridgemate2Settings.DefaultSettings();
             }
 
-            var bm2Settings = (Bridgemate2Settings)settings.Clone();
+            var bm2Settings = settings.Clone();
             bm2Settings.SetDefaultsForUnspecifiedValues(null);
             return bm2Settings;
         }
@@ -214,7 +214,7 @@ namespace BellaLin.BCS.Net.UI
             // show-results checkbox. The predicate reads the checkbox's current value, so these
             // options are enabled only while show results is ticked. The Set method reads these
             // four from DependentOptions, not from OptionGroups.
-            groupedPreviousResultSetting.SetDependentOptions(new[] { groupedBm2ResultsOverview, groupedShowOwnResult, groupedRepeatResults, groupedMaximumResults }, setting => (bool)(object)groupedPreviousResultSetting.Options.Single().SettingValue);
+            groupedPreviousResultSetting.SetDependentOptions(new[] { groupedBm2ResultsOverview, groupedShowOwnResult, groupedRepeatResults, groupedMaximumResults }, setting => (bool)groupedPreviousResultSetting.Options.Single().SettingValue);
 
             var optionsShowPercentage = new List<SettingOption>
             {
@@ -408,7 +408,7 @@ namespace BellaLin.BCS.Net.UI
             var validateLeadCardGroup = new GroupedOptions("BM2ValidateLeadCard", "", optionValidateLeadCard);
             // Validate lead card is enabled only while lead card entry is ticked. The Set method
             // reads it as the single dependent of the LeadCard group.
-            leadCardGroup.SetDependentOptions(new[] { validateLeadCardGroup }, o => (bool)(object)leadCardGroup.Options.Single().SettingValue);
+            leadCardGroup.SetDependentOptions(new[] { validateLeadCardGroup }, o => (bool)leadCardGroup.Options.Single().SettingValue);
 
             var optionMemberNumber = new List<SettingOption>()
             {
@@ -427,7 +427,7 @@ namespace BellaLin.BCS.Net.UI
             var memberNumberEachRoundGroup = new GroupedOptions("BM2NumberEntryEachRound", "", optionMemberNumberEachRound);
             // Both member-number sub-options depend on the member-numbers checkbox, and the Set
             // method looks them up by Id among its dependents.
-            memberNumberGroup.SetDependentOptions(new[] { memberNumberNoBlankEntryGroup, memberNumberEachRoundGroup }, o => (bool)(object)memberNumberGroup.Options.Single().SettingValue);
+            memberNumberGroup.SetDependentOptions(new[] { memberNumberNoBlankEntryGroup, memberNumberEachRoundGroup }, o => (bool)memberNumberGroup.Options.Single().SettingValue);
 
             var optionalSetting = new SettingViewmodel("OptionalSettings", _resourceloader.GetString("OptionaInfoControl_GroupBox_OptionalInfo"), new[] { leadCardGroup, memberNumberGroup });
 
@@ -590,7 +590,7 @@ namespace BellaLin.BCS.Net.UI
             // This splits the radio choice back into two settings. NoSummary clears the flag and
             // stores NorthSouth as the point kind. Any other choice sets the flag and stores that
             // kind. For example, TableResult gives a flag of true and points of TableResult.
-            bm2Settings.BM2GameSummary = (Bm2SummaryPointOption)summaryPoints != Bm2SummaryPointOption.NoSummary;
+            bm2Settings.BM2GameSummary = summaryPoints != Bm2SummaryPointOption.NoSummary;
             bm2Settings.BM2SummaryPoints = summaryPoints == Bm2SummaryPointOption.NoSummary ? Bm2SummaryPointOption.NorthSouth : summaryPoints;
         }
         #endregion
