@@ -28,8 +28,7 @@ public class DeclarerConverter : IValueConverter
 
         var direction = (PairOrPlayerDirection)value;
 
-        var text = CompactPairOrPlayerDescriptor.Instance().GetDescription(direction);
-        return text;
+        return CompactPairOrPlayerDescriptor.Instance().GetDescription(direction);
     }
 
     public object  ConvertBack( object value, Type targetType, object parameter, string language )

@@ -49,8 +49,7 @@ public class LeadToImageConverter : IValueConverter
             var fileName = prefix + "A.png";
             // Returns a Uri rather than an image object, so the binding target has to accept a Uri
             // source.
-            var uri = new Uri("ms-appx:///Images/Cards/" + fileName, UriKind.Absolute);
-            return uri;
+            return new Uri("ms-appx:///Images/Cards/" + fileName, UriKind.Absolute);
         }
 
         return null;

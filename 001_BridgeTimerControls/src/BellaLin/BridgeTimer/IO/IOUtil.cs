@@ -69,8 +69,7 @@ namespace BellaLin.BridgeTimer.IO
 
             // The host receives only the default extension, and the task completes with null when
             // no picker handler is registered.
-            var task = TimerRoot.PickFile?.Invoke([defaultExtension]) ?? Task.FromResult<string?>(null);
-            return task;
+            return TimerRoot.PickFile?.Invoke([defaultExtension]) ?? Task.FromResult<string?>(null);
         }
 
         public static Task<string?> GetSavePath(

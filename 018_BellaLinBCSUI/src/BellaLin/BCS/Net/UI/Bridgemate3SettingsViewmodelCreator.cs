@@ -129,8 +129,7 @@ namespace BellaLin.BCS.Net.UI
             // Only the settings are taken from this tuple; the name and default flag are replaced
             // by the arguments.
             var newTuple = CreateBridgemate3Settings( [profileViewmodel] ).Single();
-            var newProfile = GetBridgemate3SettingsViewmodels( [(newName, isDefault, newTuple.Settings)] ).Single();
-            return newProfile;
+            return GetBridgemate3SettingsViewmodels( [(newName, isDefault, newTuple.Settings)] ).Single();
         }
         #endregion
 

@@ -155,8 +155,7 @@ namespace BellaLin.BCS.Net.UI
             }
 
             var settings = CreateBridgemate2Settings(new[] { profileViewmodel }).Single();
-            var viewmodel = GetBridgemate2SettingsViewmodels(new[] { (newName, isDefault, settings.settings) }).Single();
-            return viewmodel;
+            return GetBridgemate2SettingsViewmodels(new[] { (newName, isDefault, settings.settings) }).Single();
         }
 
         #region Result
@@ -229,8 +228,7 @@ namespace BellaLin.BCS.Net.UI
             var groupedGroupSections = new GroupedOptions("GroupSections", _resourceloader.GetString("ResultsControl_CheckBox_GroupSections_Code"), optionsGroupSections);
             // Only three top-level groups are passed here. The four dependents are reached through
             // the ShowResults group.
-            var settingViewmodel = new SettingViewmodel("PreviousResultsSettings", _resourceloader.GetString("ResultsControl_GroupBox_Results_Code"), new[] { groupedPreviousResultSetting, groupedShowPercentage, groupedGroupSections });
-            return settingViewmodel;
+            return new SettingViewmodel("PreviousResultsSettings", _resourceloader.GetString("ResultsControl_GroupBox_Results_Code"), new[] { groupedPreviousResultSetting, groupedShowPercentage, groupedGroupSections });
         }
         /// <summary>
         /// The Id strings must match GetResultSettings. Dependent values are saved even when show
@@ -299,8 +297,7 @@ namespace BellaLin.BCS.Net.UI
             };
             var groupedBoardOrderVerification = new GroupedOptions("BoardOrderVerification", "", optionBoardOrderVerification);
 
-            var settingViewmodel = new SettingViewmodel("BehaviourSettings", _resourceloader.GetString("BehaviourControl_GroupBox_Behaviour"), new List<GroupedOptions>() { groupedScorePoitns, groupedEnterResultsSetting, groupedShowPairNumbers, groupedBoardOrderVerification });
-            return settingViewmodel;
+            return new SettingViewmodel("BehaviourSettings", _resourceloader.GetString("BehaviourControl_GroupBox_Behaviour"), new List<GroupedOptions>() { groupedScorePoitns, groupedEnterResultsSetting, groupedShowPairNumbers, groupedBoardOrderVerification });
         }
 
         private void SetBehaviourSetting(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -347,8 +344,7 @@ namespace BellaLin.BCS.Net.UI
             selectedVerificationTime.IsSelected = true;
             var groupedVerificationTimes = new GroupedOptions("VerificationTime", _resourceloader.GetString("IntervalControl_Label_VerificationMessage"), optionsVerificationTimes);
 
-            var settingViewmodel = new SettingViewmodel("IntervalSettings", _resourceloader.GetString("IntervalControl_GroupBox_IntervalSettings"), new[] { groupedAutopowerOffTimes, groupedVerificationTimes });
-            return settingViewmodel;
+            return new SettingViewmodel("IntervalSettings", _resourceloader.GetString("IntervalControl_GroupBox_IntervalSettings"), new[] { groupedAutopowerOffTimes, groupedVerificationTimes });
         }
 
         private void SetIntervalSettings(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -380,8 +376,7 @@ namespace BellaLin.BCS.Net.UI
             selectedOption.IsSelected = true;
             var groupedContractOptions = new GroupedOptions("ShowContract", _resourceloader.GetString("ContractControl_Label_ShowContractsUsing"), options);
 
-            var settingViewmodel = new SettingViewmodel("ContractSettings", _resourceloader.GetString("ContractControl_GroupBox_Contract"), new[] { groupedContractOptions });
-            return settingViewmodel;
+            return new SettingViewmodel("ContractSettings", _resourceloader.GetString("ContractControl_GroupBox_Contract"), new[] { groupedContractOptions });
         }
 
         private void SetContractSetting(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -487,8 +482,7 @@ namespace BellaLin.BCS.Net.UI
             // SelectedOption is set explicitly here. The Set method reads it, rather than
             // IsSelected.
             groupedOptions.SelectedOption = groupedOptions.Options.Single(o => o.IsSelected);
-            var setting = new SettingViewmodel("PairNumberEntrySettings", _resourceloader.GetString("PairNumberEntryControl_GroupBox_PairNumberEntryAsPartOfDeclarer"), new[] { groupedOptions });
-            return setting;
+            return new SettingViewmodel("PairNumberEntrySettings", _resourceloader.GetString("PairNumberEntryControl_GroupBox_PairNumberEntryAsPartOfDeclarer"), new[] { groupedOptions });
         }
 
         private void SetPairNumberAsPartOfDeclarerSetting(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -520,8 +514,7 @@ namespace BellaLin.BCS.Net.UI
             }
 
             var groupedOptions = new GroupedOptions("BM2ShowPlayerNames", "", optionsPlayerNames);
-            var playerNameSetting = new SettingViewmodel("PlayerNameSetting", _resourceloader.GetString("PlayerNamesControl_GroupBox_PlayerNames"), new[] { groupedOptions });
-            return playerNameSetting;
+            return new SettingViewmodel("PlayerNameSetting", _resourceloader.GetString("PlayerNamesControl_GroupBox_PlayerNames"), new[] { groupedOptions });
         }
 
         private void SetPlayerNameSetting(List<SettingViewmodel> settings, Bridgemate2Settings bridgemate2Settings)
@@ -571,8 +564,7 @@ namespace BellaLin.BCS.Net.UI
             }
             var groupedGameSummary = new GroupedOptions("BM2GameSummary", _resourceloader.GetString("RankingControl_Label_Scorecard"), optionsGameSummary);
 
-            var settingViewmodel = new SettingViewmodel("RankingAndSummarySetting", _resourceloader.GetString("RankingControl_GroupBox_Summary"), new[] { groupedRanking, groupedGameSummary });
-            return settingViewmodel;
+            return new SettingViewmodel("RankingAndSummarySetting", _resourceloader.GetString("RankingControl_GroupBox_Summary"), new[] { groupedRanking, groupedGameSummary });
         }
 
         private void SetRankingAndSummarySettings(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -644,8 +636,7 @@ namespace BellaLin.BCS.Net.UI
                 SelectedOption = optionsHandrecordsEntry.SingleOrDefault(o => o.IsSelected),
             };
 
-            var settingViewmodel = new SettingViewmodel("Handrecords", _resourceloader.GetString("Setting_Handrecords"), new[] { groupedViewHandrecords, groupedHandrecordEntry });
-            return settingViewmodel;
+            return new SettingViewmodel("Handrecords", _resourceloader.GetString("Setting_Handrecords"), new[] { groupedViewHandrecords, groupedHandrecordEntry });
         }
 
         #endregion
@@ -678,8 +669,7 @@ namespace BellaLin.BCS.Net.UI
             };
             var tdCallSetting = new GroupedOptions("BM2TDCall", "", optionTdCall);
 
-            var settingViewmodel = new SettingViewmodel("TDSettings", _resourceloader.GetString("TDControl_Header_OptionsForTournamentDirector"), new[] { pincodeSetting, confirmNotPlaySetting, tdCallSetting });
-            return settingViewmodel;
+            return new SettingViewmodel("TDSettings", _resourceloader.GetString("TDControl_Header_OptionsForTournamentDirector"), new[] { pincodeSetting, confirmNotPlaySetting, tdCallSetting });
         }
 
         private void SetTdSettings(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -741,8 +731,7 @@ namespace BellaLin.BCS.Net.UI
             };
             var scoreCorrectionSetting = new GroupedOptions("BM2ScoreCorrection", "", scoreCorrectionOptions);
 
-            var optionGroup = new SettingViewmodel("AdditionalSettings", _resourceloader.GetString("AdditionInfoControl_GroupBox_DisplayAdditionalInformation"), new[] { remainingBoardsSettings, nextSeatingsSettings, scoreRecapGroup, scoreCorrectionSetting });
-            return optionGroup;
+            return new SettingViewmodel("AdditionalSettings", _resourceloader.GetString("AdditionInfoControl_GroupBox_DisplayAdditionalInformation"), new[] { remainingBoardsSettings, nextSeatingsSettings, scoreRecapGroup, scoreCorrectionSetting });
         }
 
         private void SetAdditionalSettings(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -796,8 +785,7 @@ namespace BellaLin.BCS.Net.UI
             // renames the Id. The Set method does not look the group up by Id, so it is
             // unaffected.
             var groupedSettings = new GroupedOptions(nameof(Bridgemate2Settings.BM2AutoBoardNumber), "", options);
-            var setting = new SettingViewmodel("AutoBoardNumberSetting", _resourceloader.GetString("BoardsControl_Groupbox_BoardNumbers"), new[] { groupedSettings });
-            return setting;
+            return new SettingViewmodel("AutoBoardNumberSetting", _resourceloader.GetString("BoardsControl_Groupbox_BoardNumbers"), new[] { groupedSettings });
         }
 
         private void SetAutoBoardNumberSetting(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
@@ -822,8 +810,7 @@ namespace BellaLin.BCS.Net.UI
             options.Add(new SettingOption(_bm2Settings.BM2ResetFunctionKey!.Value, typeof(bool), _resourceloader.GetString("BoardsControl_CheckBox_EnableResetKey")));
 
             var groupedSettings = new GroupedOptions(nameof(Bridgemate2Settings.BM2ResetFunctionKey), "", options);
-            var setting = new SettingViewmodel("ResetKeySetting", _resourceloader.GetString("BoardsControl_Groupbox_ResetKey"), new[] { groupedSettings });
-            return setting;
+            return new SettingViewmodel("ResetKeySetting", _resourceloader.GetString("BoardsControl_Groupbox_ResetKey"), new[] { groupedSettings });
         }
 
         private void SetResetKeySetting(List<SettingViewmodel> settings, Bridgemate2Settings bm2Settings)
