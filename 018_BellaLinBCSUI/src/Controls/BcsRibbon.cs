@@ -109,10 +109,10 @@ public sealed partial class BcsRibbon : UserControl
         // Advanced, Debug and Event all map to index 0; only Bm3, Bm2 and App get their own index.
         SelectedTabIndex = selected switch
         {
-            "Bm3" => 1,
-            "Bm2" => 2,
-            "App" => 3,
-            _ => 0
+            "Bm3" => MainUI.Bm3TabIndex,
+            "Bm2" => MainUI.Bm2TabIndex,
+            "App" => MainUI.AppTabIndex,
+            _ => MainUI.EventTabIndex
         };
         
         // Each tab switch resets the scroller to the left edge before the arrow buttons are
