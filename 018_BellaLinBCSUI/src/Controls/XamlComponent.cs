@@ -6,6 +6,6 @@ namespace BellaLin.BCS.UI.Controls;
 
 internal static class XamlComponent
 {
-    internal static void Load(object component, string name, string folder = "Controls") =>
-        Application.LoadComponent(component, new Uri($"ms-appx:///{folder}/{name}.xaml"));
+    internal static void Load(object component, string name) =>
+        Application.LoadComponent(component, new Uri($"ms-appx:///Controls/{name}.xaml"));
 }
