@@ -333,7 +333,8 @@ public partial class Bridgemate2Communicator : BridgemateServerCommunicator
             RoundListModel selectedRounds = await GetRoundsAsync(sectionLetters, tableNumber, roundNumber, true); // Include boardMode information
             List<TwinnedBoardResult> allResults = [];
             IEnumerable<TwinnedBoardResult> twinnedBoardResults =
-                    selectedRounds.SelectMany(round => round.BoardModel.BoardResults, (round, result) => result);
+                    selectedRounds.SelectMany(round => round.BoardModel.BoardResults, (round, result) => result)
+                                  .Where(result => !boardNumber.HasValue || result.BoardNumber == boardNumber.Value);
             allResults.AddRange(twinnedBoardResults);
             return allResults;
 

@@ -71,6 +71,20 @@ public class Bridgemate2CommunicatorTests
     }
 
     [Fact]
+    public async Task Results_of_a_table_read_for_one_board_hold_that_board_only()
+    {
+        var (bm2, _) = await ConnectAsync();
+        await LoadMovementAsync(bm2);
+        var contract = new BridgeContract(ContractLevel.Three, Denomination.NoTrump, ContractStake.Undoubled, (ContractTricksMade)9,
+            PairDirection.NorthSouth, PlayerDirection.North, false, Suit.None, CardFlags.None);
+        var results = new[] { 3, 4 }.Select(board => TwinnedBoardResult.Create(
+            new BoardResultModel(board, 0, "A", 2, 2, board, B3I_ScoringSide.NS, contract, B3I_Source.Ui, false))).ToList();
+        Assert.Equal(ResultCode.Success, (await ((IServerCommunication)bm2).UpdateBoardResultsAsync(results)).Item2);
+
+        Assert.Equal(4, Assert.Single(await bm2.GetBoardResultsAsync("A", 2, boardNumber: 4)).BoardNumber);
+    }
+
+    [Fact]
     public async Task A_result_entered_at_a_table_arrives_as_new_event_data()
     {
         var (bm2, station) = await ConnectAsync();
