@@ -127,10 +127,9 @@ public partial class Bridgemate2Communicator
                 tableNumberIds = new List<int> { tableNumberId.Value };
             }
             
-            // Settings are requested with the caller's original section and table arguments, not
-            // the current loop values, and Single() throws unless exactly one settings entry comes
-            // back.
-            var settingsDtos = await BridgemateSettingsProvider.GetBridgemateSettingsAsync(string.Empty, sectionLetters: sectionLetterId, tableNumber: tableNumberId);
+            // Settings are requested for the section of this loop pass with the caller's table
+            // argument, and Single() throws unless exactly one settings entry comes back.
+            var settingsDtos = await BridgemateSettingsProvider.GetBridgemateSettingsAsync(string.Empty, sectionLetters: sectionLetter, tableNumber: tableNumberId);
             var bridgemate2Settings = settingsDtos.Single().Value;
             serverRequests.Add((sectionLetter.ConvertToSectionNumber(), tableNumberIds, reset, bridgemate2Settings));
         }
