@@ -467,7 +467,7 @@ namespace BellaLin.Bridgemate3.DapperBwsProvider
                 {
                     // Participations are read before the flags are cleared, so the result still
                     // shows which records were updated.
-                    var result = GetExpandedParticipationsForSection(connection, sectionLetters);
+                    var result = GetExpandedParticipationsForSection(connection, sectionLetters).Where(p => p.RoundId >= startingFromRound).ToList();
 
                     if (clearUpdateFlags)
                     {

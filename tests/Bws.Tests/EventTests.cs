@@ -56,6 +56,18 @@ public class EventTests
         Assert.Equal(("1234", "Ann Smith"), (player.PlayerNumberId, player.CompositeName()));
     }
 
+    [Fact]
+    public void ParticipationsOfASectionStartAtTheGivenRound()
+    {
+        using var file = new BwsFile();
+        var bws = BwsFile.Open(file.Path);
+        bws.HandlePlayerEventQueueItem(new SetPlayerDataEventQueueItem(BwsFile.SessionGuid, 1, B3I_Source.Manual, "A", 1,
+            B3I_Direction.North, 1, B3I_Moment.EndSitout, "1234", B3I_Direction.East, "Ann", "Smith"));
+
+        Assert.Single(bws.GetParticipationsForSection("A", 1, false));
+        Assert.Empty(bws.GetParticipationsForSection("A", 2, false));
+    }
+
     /// <summary>A new event from the data connector's transfer objects: section B, table 2, round 1 on boards 1-2, on 5 January 2026 at 19:30.</summary>
     private static bool CreateEvent(string path, IEnumerable<HandrecordDTO>? handrecords = null, IEnumerable<Bridgemate3SettingsDTO>? bridgemate3Settings = null,
         int scoringMethod = 0, SectionDTO[]? otherSections = null)
