@@ -29,4 +29,12 @@ public class TimerProgramTests
             (settings.NumberOfRounds, settings.PlayingTimeHours, settings.PlayingTimeMinutes, settings.WarningTime, settings.ChangeTime,
              settings.Title, settings.SelectedRemoteControlMode, settings.TimeHostPortNumber));
     }
+
+    [Fact]
+    public void TheMaximizeSwitch_TakesNoValue()
+    {
+        var options = Parser.Default.ParseArguments<StartupOptions>(["-m", "-r9"]).Value;
+
+        Assert.Equal((true, 9), (options?.StartMaximized, options?.NumberOfRounds));
+    }
 }

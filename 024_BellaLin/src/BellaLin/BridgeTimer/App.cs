@@ -43,7 +43,7 @@ public partial class App : Application, ITimeProvision
         if (options.PlayTime is int playTime) (settings.PlayingTimeHours, settings.PlayingTimeMinutes) = (playTime / 60, playTime % 60);
         if (options.WarningTime is int warning) settings.WarningTime = warning;
         if (options.ChangeTime is int change) settings.ChangeTime = change;
-        if (options.StartMaximized is bool maximized) settings.StartMaximized = maximized;
+        if (options.StartMaximized) settings.StartMaximized = true;
         if (options.Title != null) settings.Title = options.Title;
         if (options.HostingConfiguration is { } mode) settings.SelectedRemoteControlMode = mode;
         if (options.TimeHostPortNumber > 0) settings.TimeHostPortNumber = options.TimeHostPortNumber;

@@ -26,10 +26,10 @@ namespace BridgeTimer.Settings
         public int? ChangeTime { get; set; }
 
         /// <summary>
-        /// Nullable bool, so the switch sets true and its absence leaves null rather than false.
+        /// A switch: given, it sets true; absent, it reads false and the stored setting stays.
         /// </summary>
         [Option(shortName: 'm', longName: "maximized", Required = false, HelpText = "Start the application maximized.")]
-        public bool? StartMaximized { get; set; }
+        public bool StartMaximized { get; set; }
 
         [Option(shortName: 't', longName: "title", Required = false, HelpText = "Set the title of the timer.")]
         public string Title { get; set; }
