@@ -200,8 +200,8 @@ public class TcpQueueServer
 
         DebugLogger.Debug($"Received {nameof(InterProcessCommands.PeekLast)}.");
 
-        var settingsPayload = PipeDataStore.LastSettingsPayload;
         var settingsVersion = PipeDataStore.SettingsVersion;
+        var settingsPayload = PipeDataStore.LastSettingsPayload;
 
         if (!string.IsNullOrEmpty(settingsPayload))
         {
