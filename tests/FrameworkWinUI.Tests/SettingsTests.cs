@@ -38,6 +38,17 @@ public class SettingsTests
     }
 
     [Fact]
+    public void Undo_brings_back_the_value_before_the_change()
+    {
+        var rounds = new SettingOption(5, typeof(int), "Rounds");
+        rounds.SettingValue = 7;
+
+        rounds.UndoCommand.Execute(null);
+
+        Assert.Equal(5, rounds.SettingValue);
+    }
+
+    [Fact]
     public void A_copied_profile_takes_its_own_changes()
     {
         var on = new SettingOption(true, typeof(bool), "On", isSelected: true);

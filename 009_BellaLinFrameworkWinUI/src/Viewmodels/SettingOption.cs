@@ -89,9 +89,10 @@ namespace BellaLin.Framework.WinUI.Viewmodels
                     }
                 }
 
+                var previousValue = settingValue;
                 settingValue = value;
-                // Pushes the pair after it is updated.
-                PerformUndoablePropertyChanged(((settingDescription, settingValue)), 
+                // Pushes the pair as it was before the update, which undo restores.
+                PerformUndoablePropertyChanged(((settingDescription, previousValue)), 
                      nameof(SettingValue));
             }
         }
