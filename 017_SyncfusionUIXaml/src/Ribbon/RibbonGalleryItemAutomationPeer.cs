@@ -1,6 +1,7 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Automation;
 using Microsoft.UI.Xaml.Automation.Peers;
+using Microsoft.UI.Xaml.Automation.Provider;
 
 namespace Syncfusion.UI.Xaml.Ribbon
 {
@@ -58,9 +59,9 @@ namespace Syncfusion.UI.Xaml.Ribbon
         /// <returns>An object representing the PatternInterface.</returns>
         protected override object GetPatternCore(PatternInterface patternInterface)
         {
-            // Returns this peer for the SelectionItem pattern, pairing with the Selection pattern
-            // on the gallery peer.
-            if (patternInterface == PatternInterface.SelectionItem)
+            // Returns this peer for the SelectionItem pattern when it provides selection, pairing
+            // with the Selection pattern on the gallery peer; any other pattern goes to the base peer.
+            if (patternInterface == PatternInterface.SelectionItem && this is ISelectionItemProvider)
                 return this;
             return base.GetPatternCore(patternInterface);
         }
