@@ -74,6 +74,18 @@ public class HandrecordTests : IDisposable
         AssertSameCards(Deal(KnownDeal), handrecord);
     }
 
+    [Fact]
+    public async Task PbnImport_KeepsABoardWhoseOptimumResultTableIsIncomplete()
+    {
+        var file = File("short.pbn", $"[Board \"1\"]\n[Dealer \"N\"]\n[Vulnerable \"None\"]\n[Deal \"{KnownDeal}\"]\n" +
+            "[OptimumResultTable \"Declarer;Denomination\\2R;Result\\2R\"]\nN NT 9\nS NT 9\n\n");
+        var (reader, writer) = Bws();
+
+        var result = await new PbnHandrecordImporterExporter().ImportHandrecordsAsync(file, reader, writer, default, SectionA);
+
+        Assert.False(Assert.Single(result.ImportedHandrecords).HasCalculatedOptimalTricks());
+    }
+
     [Theory]
     [InlineData(".pbn")]
     [InlineData(".dup")]

@@ -113,8 +113,8 @@ public partial class PbnToHandrecordConverter
                     }
                     else
                     {
-                        // Skips the fill check below for this line, so an incomplete table never
-                        // reaches the twenty-row validation.
+                        // An incomplete table is not filled, on this line or on any later one.
+                        hasOptimumResultTableStart = false;
                         continue;
                     }
                     break;
