@@ -12,6 +12,7 @@ using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BM3Infrastructure.Enums;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 using Bws.Tests;
 using Xunit;
 
@@ -72,6 +73,20 @@ public class MonitoringTests
         Assert.True((await Cycle()).IsMovementUpdate);
         Assert.Equal(3, Assert.Single(await bm3.GetMovementsAsync("A", 1)).PairEastWest);
         Assert.Equal(0L, BwsFile.Sql(file.Path, "SELECT COUNT(*) FROM Tables WHERE UpdateFromRound <> 0"));
+    }
+
+    [Fact]
+    public async Task APlayerRemovedFromASeatIsClearedWithoutAFailure()
+    {
+        using var file = new BwsFile();
+        var (monitor, _, _) = await MonitorWithBridgemate3(file.Path);
+        BridgemateServerType[] bm3 = [BridgemateServerType.Bridgemate3];
+        await monitor.AssignPlayerToSeatAsync(BwsFile.SessionGuid, "A", 1, 1, B3I_Direction.North, "1001", "Ann", "Lee", bm3);
+
+        var (result, message, removed) = await monitor.RemovePlayerFromSeatAsync(BwsFile.SessionGuid, "A", 1, 1, B3I_Direction.North, bm3);
+
+        Assert.NotEmpty(removed);
+        Assert.Equal((CommunicationResult.Success, ""), (result, message));
     }
 
     [Fact]

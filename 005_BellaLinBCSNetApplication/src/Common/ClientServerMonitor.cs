@@ -176,10 +176,10 @@ namespace BellaLin.BCS.Net.Application.Common
                 List<ServerUpdatedResult> cleanUpResults = await _serverCommunicator.DeleteParticipationsAsync(
                     seat.SectionLetterId, seat.TableNumberId, seat.RoundId, seat.Position, false, allowedServers);
 
-                // NoServerMatch and RoundProhibited are not counted as failures. Every other
-                // result code, including success codes, is listed as a failure.
+                // Success, NoServerMatch and RoundProhibited are not counted as failures. Every
+                // other result code is listed as a failure.
                 failures.AddRange(cleanUpResults
-                    .Where(r => r.ResultCode != ResultCode.NoServerMatch && r.ResultCode != ResultCode.RoundProhibited)
+                    .Where(r => r.ResultCode != ResultCode.Success && r.ResultCode != ResultCode.NoServerMatch && r.ResultCode != ResultCode.RoundProhibited)
                     .Select(r => $"Server {r.ServerType} did not clear {seat.SectionLetterId}{seat.TableNumberId} " +
                                  $"round {seat.RoundId} {seat.Position}: {r.ResultCode}."));
             }
