@@ -90,6 +90,19 @@ public class MonitoringTests
     }
 
     [Fact]
+    public async Task APlayerNumberGoesOnlyToTheServersAsked()
+    {
+        using var file = new BwsFile();
+        var (monitor, bm3, _) = await MonitorWithBridgemate3(file.Path);
+        BwsFile.Sql(file.Path, "INSERT INTO PlayerNames (ID, Name, strID) VALUES (1001, 'Ann Lee', '1001');");
+
+        var (result, _, _) = await monitor.AssignPlayerToSeatAsync(BwsFile.SessionGuid, "A", 1, 1, B3I_Direction.North, "1001", "", "", [BridgemateServerType.BcsApp]);
+
+        Assert.Equal(CommunicationResult.Success, result);
+        Assert.Empty(await bm3.GetParticipationsAsync("A", 1, 1));
+    }
+
+    [Fact]
     public async Task APlayerTheScoringFileDoesNotKnowIsLookedUpOnTheBridgemate3()
     {
         using var file = new BwsFile();

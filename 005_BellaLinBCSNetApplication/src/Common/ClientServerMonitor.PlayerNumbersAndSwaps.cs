@@ -120,9 +120,9 @@ public partial class ClientServerMonitor
 
                 var exceptedServers = new List<BridgemateServerType>();
 
-                // Servers that need the names immediately are updated first.
+                // Servers that need the names immediately are updated first, within the filter.
                 var timeCriticalServers = _serverCommunicator.Communicators
-                    .Where(c => c.NeedsImmediateNameWriteBack)
+                    .Where(c => c.NeedsImmediateNameWriteBack && (allowedServers == null || allowedServers.Contains(c.ServerType)))
                     .Select(c => c.ServerType)
                     .ToList();
                 // The time-critical servers receive the movements before the source write-back and
@@ -154,10 +154,10 @@ public partial class ClientServerMonitor
                     exceptedServers.Add(serverType);
                 }
 
-                // Servers already updated in the time-critical pass or excepted above are removed
-                // here, so each communicator receives the participations at most once per group.
-                // The source server is excepted even when it took no name write-back.
-                filter = GetBridgemateServerTypes(_serverCommunicator.Communicators.Select(c => c.ServerType).Except(filter.Concat(exceptedServers)));
+                // Servers outside the filter, already updated in the time-critical pass or excepted
+                // above are removed here, so each communicator receives the participations at most
+                // once per group. The source server is excepted even when it took no name write-back.
+                filter = GetBridgemateServerTypes(_serverCommunicator.Communicators.Select(c => c.ServerType).Where(t => allowedServers == null || allowedServers.Contains(t)).Except(filter.Concat(exceptedServers)));
                 await _serverCommunicator.UpdateParticipationsAsync(movements, sectionMapping, filter);
                 LogPerformance(sw.ElapsedMilliseconds, nameof(HandlePlayerNumberEventQueueItemsAsync));
                 sw.Stop();
