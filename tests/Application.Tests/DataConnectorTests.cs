@@ -4,6 +4,7 @@ using BellaLin.Bridgemate.DataConnectorClasses.Communication;
 using BellaLin.Bridgemate.DataConnectorClasses.SharedDTO;
 using Bws.Tests;
 using Xunit;
+using static BellaLin.Bridgemate3.Infrastructure.ValueTypes.ServerInfo;
 
 namespace Application.Tests;
 
@@ -23,5 +24,21 @@ public class DataConnectorTests
         var players = await monitor.GetDataConnectorPlayerData(["S0", "S1"]);
 
         Assert.Equal(("12", "Smith"), (Assert.Single(players).PlayerNumberId, players[0].LastName));
+    }
+
+    [Fact]
+    public async Task ParticipationsFromTheDataConnectorReachTheServersWithTheirTables()
+    {
+        using var service = new RunningService();
+        await service.ScoringProgram(ScoringProgramCommand.Put, DataConnectorResponseData.Participations, BwsFile.SessionGuid, new[] { new ParticipationDTO
+            { SessionGuid = BwsFile.SessionGuid, SectionLetters = "A", TableNumber = 1, RoundNumber = 1, Direction = TableDirection.N, PlayerNumber = "12", LastName = "Smith" } });
+        using var file = new BwsFile();
+        var (monitor, _, _) = await MonitoringTests.MonitorWithBridgemate3(file.Path);
+        monitor.DataConnectorClient = service.Bcs();
+
+        var results = await monitor.ProcessNewExternalPlayerData(false, [BridgemateServerType.Bridgemate3]);
+
+        var section = Assert.Single(Assert.Single(results).UpdatedSections);
+        Assert.Equal(("A", 1), (section.SectionLetters, Assert.Single(section.Tables).TableNumber));
     }
 }

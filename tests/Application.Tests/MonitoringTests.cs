@@ -34,7 +34,7 @@ public class MonitoringTests
             PairDirection.NorthSouth, PlayerDirection.North, false, Suit.Hearts, CardFlags.King), false, false, 1, 2);
 
     /// <summary>A monitor joined as the main program joins it, with a Bridgemate 3 that holds the event of the scoring file.</summary>
-    private static async Task<(ClientServerMonitor, Bridgemate3Communicator, Bm3USBDotNetService)> MonitorWithBridgemate3(string path)
+    internal static async Task<(ClientServerMonitor, Bridgemate3Communicator, Bm3USBDotNetService)> MonitorWithBridgemate3(string path)
     {
         var bws = BwsFile.Open(path);
         var device = new Bm3USBDotNetService();

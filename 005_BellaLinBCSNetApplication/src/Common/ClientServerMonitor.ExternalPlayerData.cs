@@ -103,7 +103,7 @@ namespace BellaLin.BCS.Net.Application.Common
                 }
 
                 // Update the player data on the table servers
-                if (updatedNames.PlayerModels.Any())
+                if (updatedNames.PlayerModels.Any() || updatedNames.ParticipationModels.Any())
                 {
                     DebugLogger.Debug($"{updatedNames.PlayerModels.Count} updated players.");
                     DebugLogger.Debug($"{updatedNames.ParticipationModels.Count} updated participations.");
