@@ -3,9 +3,12 @@ using BellaLin.BCS.Net.Application.Common;
 using BellaLin.BCS.Net.Application.Common.Interfaces;
 using BellaLin.BCS.Net.Application.Common.Logging;
 using BellaLin.BCS.Net.Application.Net;
+using BellaLin.Bridgemate.EfSqLiteDataProvider;
+using BellaLin.Bridgemate.EfSqLiteDataProvider.Context;
 using BellaLin.Bridge.Net5.Domain;
 using BellaLin.Bridge.Net5.Interfaces;
 using BellaLin.Bridgemate3.Infrastructure.Interfaces;
+using BellaLin.Bridgemate3.Infrastructure.Models;
 using BellaLin.Bridgemate3.Infrastructure.Models.CommunicationResults;
 using BellaLin.Bridgemate3.Infrastructure.Models.EventQueue;
 using BellaLin.Framework.Net5.Interfaces;
@@ -55,6 +58,21 @@ public class SynchronizationTests
         var result = Assert.Single(bws.GetBoardResults(BwsFile.SessionGuid, false)).NorthSouthResult;
         Assert.Equal((2, B3I_ContractLevel.Level4, 10), (result.BoardId, result.Level, result.Tricks));
         Assert.Empty(await server.PollNewEventDataAsync());
+    }
+
+    [Fact]
+    public void ARegistrationByTheNumberOfAPlayerEnteredByNameOnlyCarriesTheName()
+    {
+        BcsSqLiteDataContext.FullDbatabasePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, BcsSqLiteDataContext.DatabaseFileName);
+        BcsSqLiteDataContext.UpdateDatabase();
+        var events = new EntityFrameworkSqLiteBwsDataProvider("E1", () => false, () => "");
+        var number = PlayerNumberRules.GenerateForSeat("A", 1, 1, B3I_Direction.North);
+        events.HandlePlayerEventQueueItem(new SetPlayerDataEventQueueItem("S1", 1, B3I_Source.Bm3, "A", 1, B3I_Direction.North, 1, B3I_Moment.Changed, number, B3I_Direction.North, "Ann", "Lee"));
+
+        var records = PlayerRegistrationRecordBuilder.Build([new SetPlayerNumberEventQueueItem("S1", 2, B3I_Source.Bm3, "A", 1, B3I_Direction.North, 1, B3I_Moment.Changed, number, B3I_Direction.North)],
+            [], events, (_, _, _, _, _) => { });
+
+        Assert.Equal(("Ann", "Lee"), (Assert.Single(records).FirstName, records[0].LastName));
     }
 
     [Fact]

@@ -15,8 +15,8 @@ public static class PlayerRegistrationRecordBuilder
     /// <summary>
     /// One record per <see cref="SetPlayerDataEventQueueItem"/>, carrying the names the items
     /// themselves contain, followed by one per <see cref="SetPlayerNumberEventQueueItem"/> —
-    /// named from the players registered in the database by number (looked up for those
-    /// without a generated key), or with empty names if the number is unknown.
+    /// named from the players registered in the database by number, or with empty names if
+    /// the number is unknown.
     /// </summary>
     public static List<PlayerRegistrationRecord> Build(
         IReadOnlyList<SetPlayerNumberEventQueueItem> setPlayerNumberEvents,
@@ -24,13 +24,11 @@ public static class PlayerRegistrationRecordBuilder
         IBwsReader reader,
         Action<string, BM3Infrastructure.Enums.B3I_Source, Common.Interfaces.LogCategory, LogLevel, Exception?> addToLog)
     {
-        // Numbers with a generated key are not looked up, and Distinct avoids asking for one
-        // number twice; ToDictionary would still throw if the reader returned two players with the
-        // same number.
+        // Distinct avoids asking for one number twice; ToDictionary would still throw if the
+        // reader returned two players with the same number.
         var existingPlayers = reader
             .GetPlayersByNumbers(
                 setPlayerNumberEvents
-                    .Where(item => !item.HasGeneratedKey)
                     .Select(item => item.PlayerNumber)
                     .Distinct())
             .ToDictionary(player => player.PlayerNumberId);
@@ -43,8 +41,7 @@ public static class PlayerRegistrationRecordBuilder
 
         foreach (var setPlayerNumberEvent in setPlayerNumberEvents)
         {
-            // Items with a generated key were not looked up, so they miss here unless another item
-            // with the same number was, and are logged and recorded as unknown numbers.
+            // Numbers the database does not know are logged and recorded as unknown numbers.
             var existingPlayer = existingPlayers.SafeGet(setPlayerNumberEvent.PlayerNumber);
             if (existingPlayer == null)
             {
