@@ -25,6 +25,8 @@ namespace BellaLin.Framework.Net5.Interfaces
         void Trace(TSource source, TCategory category, string message);
         void Debug(TSource source, TCategory category, string message);
         void Info(TSource source, TCategory category, string message);
+        void Warn(TSource source, TCategory category, string message);
         void Error(TSource source, TCategory category, string message);
+        void Fatal(TSource source, TCategory category, string message);
     }
 }

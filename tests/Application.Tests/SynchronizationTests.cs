@@ -104,4 +104,23 @@ public class SynchronizationTests
 
         Assert.Empty(batch.NewBoardResults);
     }
+
+    /// <summary>Records the name of each logging method called.</summary>
+    public class CallRecordingLogger : DispatchProxy
+    {
+        public List<string> Calls { get; } = [];
+        protected override object? Invoke(MethodInfo? targetMethod, object?[]? args) { Calls.Add(targetMethod!.Name); return null; }
+    }
+
+    [Fact]
+    public void WarningsAndCriticalMessagesOfTheEventQueueKeepTheirSeverity()
+    {
+        var logger = DispatchProxy.Create<ILoggingService<B3I_Source, LogCategory>, CallRecordingLogger>();
+        var eventQueueLogger = new EventQueueLogger(logger);
+
+        eventQueueLogger.Log(LogLevel.Warning, B3I_Source.Bm3, LogCategory.Handrecord, "Update handrecord failed");
+        eventQueueLogger.Log(LogLevel.Critical, B3I_Source.Bm3, LogCategory.Player, "Update player data failed");
+
+        Assert.Equal(["Warn", "Fatal"], ((CallRecordingLogger)(object)logger).Calls);
+    }
 }

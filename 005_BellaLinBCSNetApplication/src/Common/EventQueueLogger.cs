@@ -248,7 +248,7 @@ namespace BellaLin.BCS.Net.Application.Common
                     break;
 
                 case LogLevel.Warning:
-                    _logger.Info(source, category, message);
+                    _logger.Warn(source, category, message);
                     break;
 
                 case LogLevel.Error:
@@ -256,7 +256,7 @@ namespace BellaLin.BCS.Net.Application.Common
                     break;
 
                 case LogLevel.Critical:
-                    _logger.Error(source, category, message);
+                    _logger.Fatal(source, category, message);
                     break;
 
                 default:
