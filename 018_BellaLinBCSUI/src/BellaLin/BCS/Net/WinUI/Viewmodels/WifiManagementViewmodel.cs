@@ -91,15 +91,25 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
         }
         
         /// <summary>
-        /// Runs on the UI thread through DispatcherTimer, and async void means an exception from
-        /// GetCurrentWifiNetworkConfig is not caught here. If the await throws, IsCheckingConfig
-        /// stays true.
+        /// Runs on the UI thread through DispatcherTimer, and async void means no caller sees an
+        /// exception, so a failed poll is caught and logged here and IsCheckingConfig is cleared
+        /// either way.
         /// </summary>
         private async void _wifiConfigTimer_Tick(object sender, object e)
         {
             IsCheckingConfig = true;
-            await GetCurrentWifiNetworkConfig();
-            IsCheckingConfig = false;
+            try
+            {
+                await GetCurrentWifiNetworkConfig();
+            }
+            catch (Exception ex)
+            {
+                CompositeErrorLogger.Error(ex);
+            }
+            finally
+            {
+                IsCheckingConfig = false;
+            }
         }
 
         #region State and status properties
