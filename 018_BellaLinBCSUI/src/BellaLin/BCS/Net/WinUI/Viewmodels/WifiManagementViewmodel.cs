@@ -478,9 +478,12 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
         
         public async Task GetCurrentWifiNetworkConfig()    
         {
-            // The result and message are not checked, so whatever info comes back, even after a
-            // failed call, overwrites every displayed field.
+            // A failed call leaves the displayed fields as they were.
             var (result, message, info) = await _bm3Client.GetCurrentWifiNetworkInfo();
+            if (result != CommunicationResult.Succes)
+            {
+                return;
+            }
             State = info.State;
             SSID = info.SSID;
             BSSID = info.BSSID;
