@@ -36,6 +36,7 @@ namespace BellaLin.BCS.UI.Controls
                                    Text=""{Binding Contract}""
                                    Foreground=""{Binding Status, Converter={StaticResource ScoresheetFgConverter}}""/>
                         <TextBlock Grid.Column=""2""
+                                   Text=""{Binding ResultDescription}""
                                    Foreground=""{Binding Status, Converter={StaticResource ScoresheetFgConverter}}""/>
                         <TextBlock Grid.Column=""3""/>
                     </Grid>
