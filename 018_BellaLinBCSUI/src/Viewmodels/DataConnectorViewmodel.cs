@@ -273,13 +273,13 @@ public class DataConnectorViewmodel : NotifyingObjectWithLogging
       LEDStatus ledStatus;
       if (response.DataType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.DataConnectorResponseData.Error)
       {
-         IsConnected = false;
          // MessageNotFound leaves the link open with the light off; any other error disconnects
          // the client.
          if (response.ErrorType == BellaLin.Bridgemate.DataConnector.ScoringProgramClient.ErrorType.MessageNotFound)
             ledStatus = LEDStatus.Off;
          else
          {
+            IsConnected = false;
             ledStatus = LEDStatus.Error;
             await _getClient().DisconnectAsync();
          }
