@@ -616,6 +616,10 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
         public async Task GetWifiNetworkServerVariables()    
         {
             var (result, message, accessPointName, password) = await _bm3Client.GetConfiguredWifiNetworkAsync();
+            if (result != CommunicationResult.Succes)
+            {
+                return;
+            }
             AccesspointName = accessPointName;
             Password = password;
         }
