@@ -305,7 +305,11 @@ namespace DdsWrapper
                 var sw = new Stopwatch();
                 sw.Start();
                 // The vulnerability value is passed as the mode argument.
-                CalcAllTables(ref tableDeals, ( int ) vulnerability, trumpFilter, ref results, ref parScores);
+                var tableCode = CalcAllTables(ref tableDeals, ( int ) vulnerability, trumpFilter, ref results, ref parScores);
+                if (tableCode != (int) ReturnCode.NoFault)
+                {
+                    throw new InvalidOperationException($"The double dummy analysis of the deals failed with return code {(ReturnCode) tableCode}");
+                }
                 sw.Stop();
                 results.NumberOfResults = count;
                 var resultsCollection = new List<ParResultsMasterSides>();
@@ -474,7 +478,11 @@ namespace DdsWrapper
                 var sw = new Stopwatch();
                 sw.Start();
 
-                CalcAllTables(ref tableDeals, (int) vulnerability, trumpFilter, ref results, ref parScores);
+                var tableCode = CalcAllTables(ref tableDeals, (int) vulnerability, trumpFilter, ref results, ref parScores);
+                if (tableCode != (int) ReturnCode.NoFault)
+                {
+                    throw new InvalidOperationException($"The double dummy analysis of the deals failed with return code {(ReturnCode) tableCode}");
+                }
 
                 sw.Stop();
                 results.NumberOfResults = count;

@@ -1,3 +1,4 @@
+using System;
 using DdsWrapper;
 using Xunit;
 
@@ -19,5 +20,16 @@ public class DoubleDummyTableTests
         Assert.Equal(DDSCOMWrapper.ReturnCode.NoFault, rc);
         // Rows: spades, hearts, diamonds, clubs, notrump; columns: N, E, S, W.
         Assert.Equal(new[,] { { 13, 0, 13, 0 }, { 0, 13, 0, 13 }, { 13, 0, 13, 0 }, { 0, 13, 0, 13 }, { 0, 0, 0, 0 } }, table);
+    }
+
+    [Fact]
+    public void CalculateDeals_ThrowsWhenTheSolverRejectsADeal()
+    {
+        // West holds no cards, so DDS rejects the deal (wrong card count) and fills no table.
+        var deal = new int[4, 4];
+        for (var hand = 0; hand < 3; hand++)
+            deal[hand, hand] = FullSuit;
+
+        Assert.Throws<InvalidOperationException>(() => new DDSCOMWrapper().CalculateDeals(new[] { deal }, DDSCOMWrapper.Vulnerable.None));
     }
 }
