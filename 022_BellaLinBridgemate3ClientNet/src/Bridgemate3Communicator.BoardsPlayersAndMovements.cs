@@ -119,14 +119,14 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
         try
         {
             var boards = (await _bm3ServerClient.GetBoardsAsync(sectionLetterId, tableNumberId, roundNumberId))
-                .Where(b => !boardNumberId.HasValue || b.BoardIds.Contains(boardNumberId.Value));
+                .Where(b => !boardNumberId.HasValue || b.BoardIds.Contains(boardNumberId.Value))
+                .SelectMany(b => (boardNumberId.HasValue ? [boardNumberId.Value] : b.BoardIds).Select(number => (b, number)));
 
-            foreach (var board in boards)
+            foreach (var (board, boardNumber) in boards)
             {
-                // Each board's results are fetched for the single board number given, so this path
-                // needs boardNumberId set; with it null the filter above keeps every board, but
-                // this dereference throws and the catch turns it into an external-error response.
-                var scores = await _bm3ServerClient.GetBoardResultsAsync(board.SectionLetterId, board.TableNumberId, board.RoundId, boardNumberId!.Value);
+                // Results are fetched one board number at a time: the one given, or with none given
+                // each board number of the table and round.
+                var scores = await _bm3ServerClient.GetBoardResultsAsync(board.SectionLetterId, board.TableNumberId, board.RoundId, boardNumber);
                 // Only a table and round with no score at all for the board gets not-played
                 // results; a board that already has any result is left untouched, so repeated
                 // calls add nothing twice.
@@ -138,7 +138,7 @@ public partial class Bridgemate3Communicator : BridgemateServerCommunicator, ISe
                     // throw, which ends the whole run through the catch.
                     var movement = movements.Single(mov => mov.Moment == B3I_Moment.Scoreboard);
 
-                    var result = BoardResultModel.CreateNotPlayedResults(board.SectionLetterId, board.TableNumberId, board.RoundId, boardNumberId.Value,
+                    var result = BoardResultModel.CreateNotPlayedResults(board.SectionLetterId, board.TableNumberId, board.RoundId, boardNumber,
                         movement.PairNorthSouth, movement.PairEastWest, B3I_Source.SystemEmpty);
                     foreach (var r in result)
                     {

@@ -119,6 +119,16 @@ public class Bridgemate3CommunicatorTests
     }
 
     [Fact]
+    public async Task SetEmptyResultsToNotPlayed_WithNoBoardGiven_FillsEveryBoardWithoutResults()
+    {
+        await _client.InitializeTableDomainDataAsync(OneTableEvent());
+        Assert.Equal(ResultCode.NoChange, (await _client.SetEmptyResultsToNotPlayed()).Code);
+        var results = await _client.GetBoardResultsAsync("A", 1, 1);
+        Assert.Equal(new[] { 1, 2 }, results.Select(r => r.BoardNumber).Order());
+        Assert.All(results, r => Assert.Equal(B3I_ContractLevel.NotPlayed, r.NorthSouthResult.Level));
+    }
+
+    [Fact]
     public async Task UploadPlayers_StoresThemAndDeleteAllRemovesThem()
     {
         var players = new PlayerListModel { new PlayerModel("1001") { FirstName = "Ann", LastName = "Lee" }, new PlayerModel("1002") { LastName = "Roe" } };
