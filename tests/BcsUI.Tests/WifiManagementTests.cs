@@ -1,5 +1,6 @@
 using BellaLin.BCS.Net.WinUI.Viewmodels;
 using BellaLin.Bridgemate3.Client;
+using BellaLin.Bridgemate3.Client.Requests;
 using BellaLin.Bridgemate3.Infrastructure.ValueTypes;
 using BellaLin.Framework.Net5.Interfaces;
 using BM3Infrastructure.Enums;
@@ -25,5 +26,26 @@ public class WifiManagementTests
         await screen.GetCurrentWifiNetworkConfig();
 
         Assert.Equal(("ClubNet", "10.0.0.5", CurrentWifiNetworkInfo.WifiNetworkState.Connected), (screen.SSID, screen.IpAddress, screen.State));
+    }
+
+    [Fact]
+    public async Task A_lost_network_is_reported_as_not_connected()
+    {
+        var logger = new EmptyLogger();
+        var server = new Bm3USBDotNetService();
+        server.Networks.Add(("ClubNet", 80, ""));
+        var bm3 = new BM3(server);
+        await bm3.WifiPower(WifiPowerRequest.PowerMode.ON);
+        await bm3.SetNetworkConfigAsync("ClubNet", "", SetNetworkConfigRequest.AuthenticationType.Open, 0, 0);
+        await bm3.WifiConnectAsync("ClubNet");
+        var screen = new WifiManagementViewmodel(new CurrentWifiNetworkInfo(), bm3, logger, logger, logger);
+        var states = new List<bool>();
+        screen.WifiStateChanged += (_, state) => states.Add(state.isConnected);
+
+        await screen.GetCurrentWifiNetworkConfig();
+        await bm3.WifiDisconnectAsync();
+        await screen.GetCurrentWifiNetworkConfig();
+
+        Assert.Equal(new[] { true, false }, states);
     }
 }

@@ -491,13 +491,9 @@ namespace BellaLin.BCS.Net.WinUI.Viewmodels
             Netmask = info.NetMask;
             MacAddress = info.MacAddress;
             Gateway = info.Gateway;
-            // The event fires only when an IP address is present, and it always reports
-            // "connected". Losing the connection raises no event, so subscribers see only connect
-            // transitions.
-            if (!IpAddress.IsNullOrWhiteSpace())
-            {
-                WifiStateChanged?.Invoke(this, (true,SSID));
-            }
+            // The event reports "connected" when an IP address is present and "not connected"
+            // otherwise, so subscribers also see a lost connection.
+            WifiStateChanged?.Invoke(this, (!IpAddress.IsNullOrWhiteSpace(),SSID));
         }
 
         public bool IsCheckingConfig
