@@ -311,9 +311,9 @@ namespace BellaLin.BCS.UI.Viewmodels
                         topPerScoringGroup,
                         newPlayerRankings);
                     stopwatch.Stop();
-                    // Every recalculated result is collected, including those of other sections,
-                    // so the score reader below gets the suspicion state from each session's pass.
-                    allResults.AddRange(res);
+                    // Only results of this session's own sections are collected, as for the update above,
+                    // so the score reader below gets each result from its own session's pass.
+                    allResults.AddRange(res.Where(br => sectionLetters.Contains(br.SectionLetters)));
                     AddToLog($"Time to update the observable events: {stopwatch.ElapsedMilliseconds}", B3I_Source.AppServer, LogCategory.Performance, LogLevel.Info);
                 }
 
