@@ -37,8 +37,8 @@ public sealed partial class BcsRibbon : UserControl
         set => SetValue(ShowLegacyRibbonProperty, value);
     }
     /// <summary>
-    /// Exactly one ribbon is visible at a time. True shows ShellRibbon and collapses
-    /// ShellRibbonLegacyAsync, and false does the reverse. The old value is not used.
+    /// Exactly one ribbon is visible at a time. True shows ShellRibbonLegacyAsync and collapses
+    /// ShellRibbon, and false does the reverse. The old value is not used.
     /// </summary>
-    private void OnShowLegacyRibbonChanged(bool oldValue, bool newValue) => (ShellRibbon.Visibility, ShellRibbonLegacyAsync.Visibility) = newValue ? (Visibility.Visible, Visibility.Collapsed) : (Visibility.Collapsed, Visibility.Visible);
+    private void OnShowLegacyRibbonChanged(bool oldValue, bool newValue) => (ShellRibbon.Visibility, ShellRibbonLegacyAsync.Visibility) = newValue ? (Visibility.Collapsed, Visibility.Visible) : (Visibility.Visible, Visibility.Collapsed);
 }
